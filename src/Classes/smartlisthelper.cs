@@ -1,0 +1,60 @@
+using System;
+using SmartView.Classes;
+
+namespace SmartView.Classes
+{
+	/// <summary>
+	/// Determines the correct method based on SmartListResource
+	/// </summary>
+	class SmartListHelper
+	{
+        public static Enums.SmartListType GetSmartListType(string smartlistId)
+        {
+            string modifiedSmartListId = string.Empty;
+            return GetSmartListType(smartlistId, out modifiedSmartListId);
+        }
+
+        public static Enums.SmartListType GetSmartListType(string smartlistId, out string modifiedSmartListId)
+		{
+			// Only the parse has an effect here. A malformed "." id throws from the constructor,
+			// and the id itself is returned unchanged.
+			if (smartlistId.StartsWith("."))
+			{
+                SmartListResource smartlistResource = new SmartListResource(smartlistId);
+                modifiedSmartListId = smartlistId;
+				return Enums.SmartListType.Dynamics;
+			}
+			
+			modifiedSmartListId = smartlistId;
+			if (smartlistId.StartsWith(":"))
+				return Enums.SmartListType.Extender;
+			
+			return Enums.SmartListType.SmartListBuilder;
+		}
+
+		public static Enums.SmartListType GetSmartListType(Enums.ConnectorType connector, Int16 prodid, Int16 smartlist_number)
+		{
+			switch (connector)
+			{
+				case Enums.ConnectorType.DynamicsGp:
+					return Enums.SmartListType.Dynamics;
+				case Enums.ConnectorType.SmartListBuilder:
+					// Product 3107 from the SmartList Builder connector is routed to the Extender
+					// path.
+					if (prodid == 3107)
+						return Enums.SmartListType.Extender;
+					else
+						return Enums.SmartListType.SmartListBuilder;
+				default:
+					return Enums.SmartListType.Dynamics;
+			}
+		}
+
+        public static string GetModifiedSmartListId(SmartListResource smartlist)
+        {
+            // This uses a multiplier of 32768, not the 100000 that SmartListResource uses. For
+            // example, product 1 and number 5 give ".32773".
+            return "." + Convert.ToString((smartlist.ProductId * 32768) + smartlist.Number);
+        }
+	}
+}

@@ -1,0 +1,1054 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using SmartView.Classes;
+using SmartView.Connectors;
+
+// ReSharper disable InconsistentNaming
+namespace SmartView
+{
+    public partial class DataAccess
+    {
+        public void SelectFavoriteFields(TreeList treeFieldList, int smartlistIndex, int favoriteNumber)
+        {
+            // Previously checked nodes are cleared first, so only the favourite's fields end up
+            // checked.
+            ClearCheckedNodes(treeFieldList);
+
+            //Query the Favorite Fields
+            var sql = "select COLNUMBR, Sort_Column, Sort_Order, Footer_Summary, Group_Summary, Table_Number, Field_Number from {0}..SV00101";
+            sql += " where Favorite_Number = {1} order by COLNUMBR";
+            sql = string.Format(sql, SmartViewDatabase, favoriteNumber);
+            using (var dt = new DataTable())
+            {
+                using (var adapter = new SqlDataAdapter(sql, _dataConnection))
+                {
+                    adapter.Fill(dt);
+                }
+
+                //Loop through Favorite Fields
+                foreach (DataRow row in dt.Rows)
+                {
+                    // The parse calls throw on a null or non-numeric column, which stops the whole
+                    // loop.
+                    var fieldNumber = int.Parse(row["Field_Number"].ToString());
+                    var tableNumber = short.Parse(row["Table_Number"].ToString());
+                    var sortColumn = int.Parse(row["Sort_Column"].ToString());
+                    var sortOrder = short.Parse(row["Sort_Order"].ToString());
+                    var footerSummary = short.Parse(row["Footer_Summary"].ToString());
+                    var index = GetIndexFromTableFieldNumber(tableNumber, fieldNumber);
+                    // A sort item is added for every saved row, even when the table and field pair
+                    // maps to no index.
+                    AddSortItem(smartlistIndex, index, sortColumn, sortOrder, footerSummary);
+
+                    // Index 0 or less means no matching field was found, so no tree node is
+                    // checked for it.
+                    if(index > 0)
+                    {
+                        //Select Field in the treeFieldList
+                        var node = FindTreeListNode(treeFieldList, index.ToString());
+                        if (node != null) node.CheckState = CheckState.Checked;
+                    }
+                    
+                }
+            }
+        }
+
+        public string GetColumnSql(int smartlistIndex, int favoriteNumber)
+        {
+            switch (_smartLists[smartlistIndex].Connector)
+            {
+                    case Enums.ConnectorType.DynamicsGp:
+                    return DynamicsGpConnector.GetColumnSql(SmartViewDatabase, _smartLists[smartlistIndex].SmartlistId, favoriteNumber);
+                
+            }
+
+            // Connectors other than DynamicsGp get no column SQL.
+            return string.Empty;
+        }
+
+        public void LoadColumnsFromSql(TreeList treeFieldList, string columnSql, int smartlistIndex, int favoriteNumber)
+        {
+            var ds = new DataTable();
+            using (var adapter = new SqlDataAdapter(columnSql, _dataConnection))
+            {
+                adapter.Fill(ds);
+            }
+
+            foreach (DataRow row in ds.Rows)
+            {
+                var nFieldNumber = short.Parse(row["Field_Number"].ToString());
+                var szDisplayName = row["Field_Display_Name"].ToString();
+                var shDefault = int.Parse(row["Default_Field"].ToString()) == 1;
+                var nFieldType = short.Parse(row["Field_Type"].ToString());
+                var szFieldOrig = row["Field_Physical_Name"].ToString();
+                var nListId = short.Parse(row["List_ID"].ToString());
+                var nProdId = short.Parse(row["Product_Id"].ToString());
+                var nColumn = short.Parse(row["Column_Number"].ToString());
+                var nSortColumn = short.Parse(row["Sort_Column"].ToString());
+                var nSortOrder = short.Parse(row["Sort_Order"].ToString());
+                var nFooter = short.Parse(row["Footer_Summary"].ToString());
+                var nGroup = short.Parse(row["Group_Summary"].ToString());
+                bool isSelected;
+
+                // Favourite 0 means the default layout, where the field's own default flag decides
+                // selection; for a saved favourite a field is selected when its column number is
+                // not -1.
+                if (favoriteNumber == 0)
+                {
+                    isSelected = shDefault;
+                }
+                else
+                {
+                    isSelected = nColumn != -1;
+                }
+
+                var szFieldFormat = GetDynamicsNumberFormat(nFieldType);
+                // Only selected fields get their physical name turned into formatted SQL;
+                // unselected fields keep the raw physical name.
+                if (isSelected)
+                {
+                    szFieldOrig = GetDynamicsFieldSql(szFieldOrig, nFieldType, nListId);
+                }
+
+                LoadField(treeFieldList, smartlistIndex, szFieldOrig, szDisplayName, nFieldType, szFieldFormat, 0, nFieldNumber, favoriteNumber, isSelected, nColumn, nSortColumn, nSortOrder, nFooter, nGroup, nProdId, 0, nListId);
+            }
+        }
+
+        public void LoadColumns(TreeList treeFieldList, int smartlistIndex, int favoriteNumber)
+        {
+            try
+            {
+                ClearColumns();
+                ClearGroupItems();
+                ClearSortItems();
+                ClearSummaryItems();
+                treeFieldList.Nodes.Clear();
+                treeFieldList.ClearColumnsFilter();
+                treeFieldList.Refresh();
+
+                // A list that carries its own column definitions is loaded from them and skips the
+                // database connectors.
+                if (_smartLists[smartlistIndex].Columns != null)
+                {
+                    foreach (var c in _smartLists[smartlistIndex].Columns)
+                    {
+                        _columns.Add(c);
+                        var state = CheckState.Unchecked;
+                        if (c.Default)
+                        {
+                            state = CheckState.Checked;
+                        }
+
+                        var node = treeFieldList.AppendNode(new object[] { c.ColumnName, GetFieldTypeDescription(c.FieldType) }, null, state);
+                        // The tag holds the column index as invariant text, which the favourite
+                        // code later uses to find the node.
+                        node.Tag = c.Index.ToString(CultureInfo.InvariantCulture);
+
+                        if (favoriteNumber == 0 && c.Default)
+                        {
+                            // Default sort items exist only for the default layout; 6 is passed as
+                            // the footer summary.
+                            AddSortItem(smartlistIndex, c.Index, c.SortColumn, c.SortOrder, 6);
+                        }
+                    }
+                }
+                else
+                {
+                    // BeginUpdate and EndUpdate bracket the bulk load; if a loader throws,
+                    // EndUpdate is not reached before the catch.
+                    treeFieldList.BeginUpdate();
+                    // The column SQL is computed here but not passed on to any of the loaders
+                    // below.
+                    var columnSql = GetColumnSql(smartlistIndex, favoriteNumber);
+                    switch (_smartLists[smartlistIndex].Connector)
+                    {
+                        case Enums.ConnectorType.DynamicsGp:
+                            LoadDynamicsFields(treeFieldList, favoriteNumber, smartlistIndex);
+
+                            // Extender window fields are added only when product 3107 is installed
+                            // and the list belongs to product 0.
+                            if (IsProductInstalled(3107) && _smartLists[smartlistIndex].ProductId == 0)
+                            {
+                                LoadExtenderWindowFields(treeFieldList, smartlistIndex, favoriteNumber);
+                            }
+                            break;
+                        case Enums.ConnectorType.SmartListBuilder:
+                            LoadSmartListBuilderFields(treeFieldList, smartlistIndex, favoriteNumber);
+                            break;
+                        case Enums.ConnectorType.Extender:
+                            LoadExtenderFields(treeFieldList, smartlistIndex, favoriteNumber);
+                            break;
+                    }
+
+                    treeFieldList.EndUpdate();
+                }
+            }
+            catch (Exception e)
+            {
+                DisplayError(e);
+            }
+        }
+
+        /// <summary>
+        /// Format 2 is the phone mask, 3 the SSN mask and 4 the caller's own mask; every other
+        /// format means no mask.
+        /// </summary>
+        public string GetStringMask(int stringFormat, string mask)
+        {
+            switch (stringFormat)
+            {
+                case 2:
+                    return MaskPhoneNumber;
+                case 3:
+                    return MaskSsn;
+                case 4:
+                    return mask;
+                default:
+                    return string.Empty;
+            }
+        }
+
+        public string GetFieldSql(int smartlistIndex, short tableNumber, short fieldNumber, int fieldType, string calc, string physicalName, bool useCurrencySymbol, bool useThousands, bool usePercentSymbol, short decimals, int stringFormat, string mask, out string numberFormat, bool displayAsAccount, bool displayAsNote, bool negativeValues, short negativeTable, short negativeField, short displayBlankDates, string tableName, string sqlDatabaseName)
+        {
+            try
+            {
+                numberFormat = string.Empty;
+                string sql;
+
+                // ReSharper disable once InvertIf
+                if (tableNumber != 0)
+                {
+                    if (fieldNumber != 0)
+                    {
+                        // A calculated field still gets the T{tableNumber} alias and brackets, so
+                        // calc is expected to be a column name on that table rather than a full
+                        // expression.
+                        sql = string.IsNullOrWhiteSpace(calc) ? string.Format("T{0}.{1}", tableNumber, SqlHelper.AddBrackets(physicalName)) : string.Format("T{0}.{1}", tableNumber, SqlHelper.AddBrackets(calc));
+                    }
+                    else
+                    {
+                        //SLB; type 0 is alway flat data (one value) one field so no field number.
+                        sql = "SLB_TYPE_" + tableNumber;
+                    }
+                }
+                else
+                {
+                    // With no table number the calc text is used as the whole expression,
+                    // unbracketed and without an alias.
+                    sql = calc;
+                }
+
+                // Field types handled here are 1 and 2 (scaled numbers), 3 (dates), 4 (numbers
+                // divided for percent), 5 (strings) and 6 (booleans); any other type keeps the raw
+                // expression and an empty number format.
+                switch (fieldType)
+                {
+                    case 5:
+                        var stringMask = GetStringMask(stringFormat, mask);
+                        sql = GetStringSql(sql, stringMask, tableName, sqlDatabaseName, string.Format("T{0}", tableNumber));
+                        break;
+                    case 6:
+                        sql = SqlHelper.GetBooleanSql(sql);
+                        break;
+                    case 1:
+                    case 2:
+                        if (decimals > 0 || usePercentSymbol)
+                        {
+                            if (decimals > 0)
+                            {
+                                // With decimals > 0 the divisor gets one zero per decimal place,
+                                // so 2 decimals yields "/100" and 3 yields "/1000"; the cast to
+                                // numeric(19,5) keeps the division from truncating as integer
+                                // division.
+                                sql = string.Format("cast({0} as numeric(19,5))/1", sql) + "".PadRight(decimals, '0');
+                            }
+                            else
+                            {
+                                // When decimals is zero but a percent symbol is wanted, the
+                                // divisor starts as "/1" so the "00" appended next still produces
+                                // "/100".
+                                sql = string.Format("cast({0} as numeric(19,5))/1", sql);
+                            }
+                            // Appending "00" multiplies the divisor by a further 100, so a percent
+                            // value with 2 decimals becomes "/10000"; with no decimals it becomes
+                            // "/100".
+                            if (usePercentSymbol) sql = sql + "00";
+                        }
+
+                        if (negativeValues)
+                        {
+                            // The negative-value wrap is applied after any scaling, so the case
+                            // expression compares the line item column but negates the already
+                            // divided value.
+                            sql = GetNegativeValuesSql(sql, _smartLists[smartlistIndex].SmartlistId, tableNumber, fieldNumber, negativeTable, negativeField);
+                        }
+
+                        numberFormat = GetNumberFormat(useCurrencySymbol, useThousands, usePercentSymbol, decimals);
+                        break;
+                    case 4:
+                        if (usePercentSymbol)
+                        {
+                            // Type 4 values are divided by 100 only for a percent display; the
+                            // decimals setting is not applied to the SQL here and only feeds the
+                            // number format.
+                            sql = string.Format("({0}/100)", sql);
+                        }
+
+                        if (negativeValues)
+                        {
+                            sql = GetNegativeValuesSql(sql, _smartLists[smartlistIndex].SmartlistId, tableNumber, fieldNumber, negativeTable, negativeField);
+                        }
+
+                        numberFormat = GetNumberFormat(useCurrencySymbol, useThousands, usePercentSymbol, decimals);
+                        break;
+                    case 3:
+                        if (displayBlankDates == 1)
+                        {
+                            // The value '1900-01-01' is treated as the blank date and turned into
+                            // NULL; sql is passed twice, but only {0} is used in the format.
+                            sql = string.Format("case when {0} = '1900-01-01' then NULL else {0} end", sql, sql);
+                        }
+
+                        break;
+                }
+
+                // Account and note lookups wrap whatever expression was built above, so they run
+                // after the type-specific formatting and receive the formatted value as the lookup
+                // key.
+                if (displayAsAccount) sql = GetAccountIndexSql(sql, sqlDatabaseName);
+                if (displayAsNote) sql = GetNoteSql(sql);
+
+                return sql;
+            }
+            catch (Exception e)
+            {
+                DisplayError(e);
+                numberFormat = string.Empty;
+                return string.Empty;
+            }
+        }
+
+        public string GetStringSql(string fieldName, string mask, string tableName, string sqlDatabaseName, string tableAlias)
+        {
+            //Check for mask
+            if (!string.IsNullOrWhiteSpace(mask)) return SqlHelper.GetMaskStringSql(fieldName, mask);
+            
+            var database = string.Empty;
+            // A blank database name or the company placeholder means the field lives in the
+            // current company database.
+            if (string.IsNullOrWhiteSpace(sqlDatabaseName) || sqlDatabaseName == "[<<COMPANY_ID>>]")
+            {
+                //This is a Dynamics GP Field
+                database = DatabaseName;
+            }
+            else
+            {
+                database = sqlDatabaseName;
+            }
+
+            // The column name is recovered by stripping the alias, brackets and dots from the
+            // expression; the result is only a plain column name when fieldName has the form
+            // "T{n}.[name]".
+            var column = fieldName.Replace(tableAlias, "").Replace("[", "").Replace("]", "").Replace(".", "");
+            var fieldType = GetSqlFieldType(database, tableName, column);
+            // Columns of SQL type text are returned unwrapped, because rtrim is only applied to
+            // the other string types.
+            if (fieldType == "text")
+            {
+                return fieldName;
+            }
+            
+            return string.Format("rtrim({0})", fieldName);
+        }
+
+        public static string GetAccountIndexSql(string fieldName, string database)
+        {
+            return string.Format("isnull((select top 1 rtrim(ACTNUMST) from {0}..GL00105 where ACTINDX = {1}),'')", database, fieldName);
+        }
+
+        public string GetAccountNumberSql(string fieldName)
+        {
+            var company = GetCurrentCompany();
+            var sql = string.Empty;
+
+            foreach(var s in company.Segments)
+            {
+                // Each segment is taken as a column named {fieldName}_{segment number}, cut to the
+                // segment length, e.g. ACTNUMBR_1 with length 3.
+                sql += string.Format("substring({0}_{1}, 1, {2})", fieldName, s.Number, s.Length);
+
+                // The separator is added after every segment except the one whose number equals
+                // NumberOfSegments, so the segments are expected to be numbered
+                // 1..NumberOfSegments with the last one last.
+                if (s.Number != company.NumberOfSegments)
+                {
+                    sql += string.Format(" + {0} + ", SqlHelper.FormatString(AccountSeparator));
+                }
+            }
+
+            return sql;
+        }
+
+        public string GetNegativeValuesSql(string fieldName, string smartlistId, short tableNumber, short fieldNumber, short negativeTable, short negativeField)
+        {
+            var sql = string.Format("select LNITMSEQ from {0}..SLB11500 where SmartList_ID = {1} and Table_Number = {2} and Field_Number = {3}", SmartViewDatabase, SqlHelper.FormatString(smartlistId), tableNumber, fieldNumber);
+            var dt = new DataTable();
+            using (var adapter = new SqlDataAdapter(sql, _dataConnection))
+            {
+                adapter.Fill(dt);
+            }
+
+            // With no line items configured for this field, the expression is returned unchanged
+            // and no extra lookup is made.
+            if(dt.Rows.Count > 0)
+            {
+                //Get Physical Name
+                var physicalName = GetSmartListBuilderFieldPhysicalName(smartlistId, negativeTable, negativeField);
+                var stringSql = string.Format("case T{0}.{1}", negativeTable, physicalName);
+
+                // Each LNITMSEQ becomes a "when n then -1 * value" branch, e.g. rows 2 and 5 give
+                // "case T3.col when 2 then -1 * x when 5 then -1 * x else x end".
+                stringSql = dt.Rows.Cast<DataRow>().Select(r => int.Parse(r["LNITMSEQ"].ToString())).Aggregate(stringSql, (current, lineItem) => current + string.Format(" when {0} then -1 * {1}", lineItem, fieldName));
+                stringSql += string.Format(" else {0} end", fieldName);
+
+                return stringSql;
+            }
+            
+            return fieldName;
+        }
+
+        public string GetSmartListBuilderFieldPhysicalName(string smartlistId, short tableNumber, short fieldNumber)
+        {
+            var sql = "select rtrim(TBLPHYSNM) as TBLPHYSNM, rtrim(substring(TXTFIELD, 1, 255)) as TXTFIELD  from {0}..SLB10200 where SmartList_ID = {1} and Table_Number = {2} and Field_Number = {3}";
+            sql = string.Format(sql, SmartViewDatabase, SqlHelper.FormatString(smartlistId), tableNumber, fieldNumber);
+
+            var tbl = GetSqlStringValue(sql, "TBLPHYSNM", string.Empty);
+            var col = GetSqlStringValue(sql, "TXTFIELD", string.Empty);
+
+            // The text field name is preferred, and the table physical name is used only when the
+            // text field is blank; both values come from two separate runs of the same query.
+            if (!string.IsNullOrWhiteSpace(col))
+            {
+                return col;
+            }
+            
+            return tbl;
+        }
+
+        public short GetSmartListBuilderFieldType(string smartlistId, short tableNumber, short fieldNumber)
+        {
+            var sql = "select FIELDTYPE from {0}..SLB10200 where SmartList_ID = {1} and Table_Number = {2} and Field_Number = {3}";
+            sql = string.Format(sql, SmartViewDatabase, SqlHelper.FormatString(smartlistId), tableNumber, fieldNumber);
+
+            return GetSqlShortValue(sql, "FIELDTYPE", 0);
+        }
+
+        public string GetNoteSql(string fieldName)
+        {
+            return string.Format("isnull((select top 1 TXTFIELD from {0}..SY03900 where NOTEINDX = {1}),'')", DatabaseName, fieldName);
+        }
+
+        public static string GetKey(GridView gridView, int numberOfKeys, char keySeparator)
+        {
+            try
+            {
+                var key = string.Empty;
+                
+                // The key is taken from the focused row rather than from the selection, as long as
+                // at least one row is selected; with none an empty key is returned.
+                if (gridView.SelectedRowsCount > 0)
+                {
+                    var row = gridView.GetDataRow(gridView.FocusedRowHandle);
+                    
+                    // The key columns are assumed to be the first numberOfKeys columns of the row,
+                    // trimmed and joined by the separator, e.g. "ABC:2".
+                    for (var i = 0; i < numberOfKeys; i++)
+                    {
+                        if (i != 0)
+                        {
+                            key += keySeparator.ToString();
+                        }
+                        key += row.ItemArray[i].ToString().Trim();
+                    }
+                }
+
+                return key;
+            }
+            catch (Exception e)
+            {
+                ErrorHelper.DisplayError(e);
+                return string.Empty;
+            }
+        }
+
+        public static char GetKeySeparator()
+        {
+            var keySeparator = ":"[0];
+
+            return keySeparator;
+        }
+
+        public static short GetNumberOfKeys(string smartlistId, string intercompanyID, string system_db, SqlConnection overrideConnection)
+        {
+            try
+            {
+                var smartlistType = SmartListHelper.GetSmartListType(smartlistId, out _);
+
+                switch (smartlistType)
+                {
+                    case Enums.SmartListType.Dynamics:
+                        var listRes = new SmartListResource(smartlistId);
+                        // For Dynamics lists the key count comes from a fixed table of product and
+                        // list numbers.
+                        return GetNumberOfDynamicKeys(listRes);
+                    case Enums.SmartListType.Extender:
+                        var extenderResource = new ExtenderResource(smartlistId);
+                        return GetNumberOfExtenderKeys(smartlistId, intercompanyID, overrideConnection);
+                    case Enums.SmartListType.SmartListBuilder:
+                        return GetNumberOfSmartListBuilderReportKeys(smartlistId, system_db, overrideConnection);
+                }
+                return 0;
+            }
+            catch (Exception e)
+            {
+                ErrorHelper.DisplayError(e);
+                return 0;
+            }
+        }
+
+        public short GetNumberofKeys(int smartlist_index)
+        {
+            var connector = _smartLists[smartlist_index].Connector;
+            var prodid = _smartLists[smartlist_index].ProductId;
+            var smartlist_number = _smartLists[smartlist_index].SmartListNumber;
+            var smartlist_id = _smartLists[smartlist_index].SmartlistId;
+
+            var smlist = SmartListHelper.GetSmartListType(connector, prodid, smartlist_number);
+            // This overload resolves the list type from connector, product and number before
+            // delegating.
+            return GetNumberOfKeys(smlist, prodid, smartlist_number, smartlist_id);
+        }
+
+        public short GetNumberOfKeys(Enums.SmartListType smartlist_type, short prodid, short smartList_number, string smartlist_id)
+        {
+            try
+            {
+                var listRes = new SmartListResource(prodid, smartList_number);
+                switch (smartlist_type)
+                {
+                    case Enums.SmartListType.Dynamics:
+                        return GetNumberOfDynamicKeys(listRes);
+                    case Enums.SmartListType.Extender:
+                        var res = new SmartListResource(prodid, smartList_number);
+                        var extenderResource = new ExtenderResource(res.Id);
+                        return GetNumberOfExtenderKeys(res.Id);
+                    case Enums.SmartListType.SmartListBuilder:
+                        return GetNumberOfSmartListBuilderReportKeys(smartlist_id);
+                }
+                return 0;
+            }
+            catch (Exception e)
+            {
+                ErrorHelper.DisplayError(e);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// The number of keys per product and list must match the column count of the matching
+        /// entry in GetDynamicKeySql; unknown products or lists give 0, meaning no key.
+        /// </summary>
+        public static short GetNumberOfDynamicKeys(SmartListResource smartlist)
+        {
+            var prodid = smartlist.ProductId;
+            
+            switch (prodid)
+            {
+                case 0:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                        case 2:
+                        case 3:
+                        case 4:
+                        case 5:
+                        case 17:
+                        case 22:
+                        case 27:
+                        case 30:
+                        case 31:
+                        case 32:
+                            return 1;
+                        case 10:
+                        case 13:
+                        case 15:
+                        case 16:
+                        case 23:
+                        case 24:
+                        case 28:
+                        case 36:
+                            return 2;
+                        case 7:
+                        case 11:
+                        case 18:
+                        case 19:
+                        case 21:
+                            return 3;
+                        case 6:
+                        case 8:
+                        case 9:
+                        case 20:
+                            return 4;
+                        case 12:
+                        case 14:
+                        case 29:
+                            return 6;
+                        default:
+                            return 0;
+                    }
+
+                case 258:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                        case 2:
+                        case 3:
+                        case 4:
+                        case 5:
+                        case 6:
+                        case 9:
+                        case 15:
+                            return 1;
+                        case 7:
+                        case 8:
+                        case 10:
+                        case 11:
+                        case 12:
+                        case 13:
+                        case 14:
+                        case 16:
+                        case 17:
+                        case 18:
+                        case 23:
+                            return 2;
+                        default:
+                            return 0;
+                    }
+
+                case 309:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                        case 3:
+                            return 1;
+                        case 2:
+                            return 2;
+                        default:
+                            return 0;
+                    }
+
+                case 949:
+                    switch (smartlist.Number)
+                    {
+                        case 26006:
+                        case 26009:
+                        case 26010:
+                        case 26016:
+                        case 26018:
+                            return 1;
+                        case 26005:
+                        case 26007:
+                        case 26011:
+                        case 26012:
+                        case 26013:
+                        case 26015:
+                        case 26017:
+                        case 26019:
+                        case 26020:
+                            return 2;
+                        case 26008:
+                        case 26014:
+                            return 3;
+                        default:
+                            return 0;
+                    }
+
+                case 414:
+                    switch (smartlist.Number)
+                    {
+                        case 20:
+                            return 1;
+                        case 23:
+                        case 24:
+                        case 25:
+                            return 2;
+                        case 26:
+                            return 0;
+                        default:
+                            return 0;
+                    }
+
+                case 346:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                        case 4:
+                        case 5:
+                        case 6:
+                        case 7:
+                        case 8:
+                        case 9:
+                            return 1;
+                        case 2:
+                        case 3:
+                            return 3;
+                        default:
+                            return 0;
+                    }
+
+                case 3180:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                        case 3:
+                        case 4:
+                        case 8:
+                        case 9:
+                            return 1;
+                        case 2:
+                            return 2;
+                        case 6:
+                        case 7:
+                            return 0;
+                        default:
+                            return 0;
+                    }
+
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// Each string ends with ", " so it can be placed directly before further columns in a
+        /// select list; the number of columns must agree with GetNumberOfDynamicKeys for the same
+        /// list.
+        /// </summary>
+        public static string GetDynamicKeySql(SmartListResource smartlist)
+        {
+            var prodid = smartlist.ProductId;
+            
+
+            switch (prodid)
+            {
+                case 0:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                            return "GL00100.ACTINDX, ";
+                        case 2:
+                            return "RM00101.CUSTNMBR, ";
+                        case 3:
+                            return "PM00200.VENDORID, ";
+                        case 4:
+                            return "IV00101.ITEMNMBR, ";
+                        case 5:
+                            return "UPR00100.EMPLOYID, ";
+                        case 6:
+                            return "svSOPTrx.SOPNUMBE, svSOPTrx.SOPTYPE, svSOPTrx.DOCID, svSOPTrx.CUSTNMBR, ";
+                        case 7:
+                            return "svPOPTrx.PONUMBER, svPOPTrx.POTYPE, svPOPTrx.VENDORID, ";
+                        case 8:
+                            return "svRMTrx.DOCNUMBR, svRMTrx.RMDTYPAL, svRMTrx.CUSTNMBR, svRMTrx.ASI_Document_Status, ";
+                        case 9:
+                            return "svPMTrx.VCHRNMBR, svPMTrx.DOCTYPE, svPMTrx.VENDORID, svPMTrx.ASI_Document_Status, ";
+                        case 10:
+                            return "UPR10302.EMPLOYID, UPR10302.COMPTRNM, ";
+                        case 11:
+                            return "IV00102.ITEMNMBR, IV00102.RCRDTYPE, IV00102.LOCNCODE, ";
+                        case 12:
+                            return "svGLTrx.ACTINDX, svGLTrx.JRNENTRY, svGLTrx.ASI_Document_Status, svGLTrx.BCHSOURC, svGLTrx.ORGNATYP, svGLTrx.OPENYEAR, ";
+                        case 13:
+                            return "svGLSum.ACTINDX, svGLSum.YEAR1, ";
+                        case 14:
+                            return "DTA10200.DTASERIES, DTA10200.DTAREF, DTA10200.SEQNUMBR, DTA10200.GROUPID, DTA10200.CODEID, DTA10200.ACTINDX, ";
+                        case 15:
+                            return "RM00102.CUSTNMBR, RM00102.ADRSCODE, ";
+                        case 16:
+                            return "PM00300.VENDORID, PM00300.ADRSCODE, ";
+                        case 17:
+                            return "SOP00200.PROSPID, ";
+                        case 18:
+                            return "UPR30300.EMPLOYID, UPR30300.AUCTRLCD, UPR30300.CHEKNMBR, ";
+                        case 19:
+                            return "svIVTrx.IVDOCTYP, svIVTrx.DOCNUMBR, svIVTrx.ITEMNMBR, ";
+                        case 20:
+                            return "svSOPLine.SOPTYPE, svSOPLine.SOPNUMBE, svSOPLine.CMPNTSEQ, svSOPLine.LNITMSEQ, ";
+                        case 21:
+                            return "svPOPLine.PONUMBER, svPOPLine.ORD, svPOPLine.ITEMNMBR, ";
+                        case 22:
+                            return "svBankTrx.CMRECNUM, ";
+                        case 23:
+                            return "IV00103.ITEMNMBR, IV00103.VENDORID, ";
+                        case 24:
+                            return "SOP60300.ITEMNMBR, SOP60300.CUSTNMBR, ";
+                        case 27:
+                            return "svReceivingTrx.POPRCTNM, ";
+                        case 28:
+                            return "svReceivingLine.POPRCTNM, svReceivingLine.RCPTLNNM, ";
+                        case 29:
+                            // SERIES is aliased so it does not clash with another column of that
+                            // name in the select list.
+                            return "TX30000.TAXDTLID, TX30000.DOCNUMBR, TX30000.CustomerVendor_ID, TX30000.DOCTYPE, TX30000.SERIES as Series1, TX30000.CURRNIDX, ";
+                        case 30:
+                            return "IV41100.Landed_Cost_ID, ";
+                        case 31:
+                            return "IV41102.Landed_Cost_Group_ID, ";
+                        case 32:
+                            return "UPR00900.EMPLOYID, ";
+                        case 36:
+                            return "IV10200.ITEMNMBR, IV10200.TRXLOCTN, ";
+                        default:
+                            return String.Empty;
+                    }
+
+                case 258:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                            return "PA01101.PACONTNUMBER, ";
+                        case 2:
+                            return "PA01201.PAPROJNUMBER, ";
+                        case 3:
+                            return "PA01001.PACOSTCATID, ";
+                        case 4:
+                            return "PA00701.PAEQUIPTID, ";
+                        case 5:
+                            return "PA00801.PSMISCID, ";
+                        case 6:
+                            return "PA02000.PABILLCYCLEID, ";
+                        case 7:
+                            return "PA10500.PAertrxtype, PA10500.PAerdocnumber, ";
+                        case 8:
+                            return "PA10100.PAEQLTRX, PA10100.PAEQLOGNO, ";
+                        case 9:
+                            return "PA10900.PAIV_Document_No, ";
+                        case 10:
+                            return "PA10200.PSMISCLTRXTYPE, PA10200.PAMISCLDOCNO, ";
+                        case 11:
+                            return "PA10000.PATSTYP, PA10000.PATSNO, ";
+                        case 12:
+                            return "PA30300.PSMISCLTRXTYPE, PA30300.PAMISCLDOCNO, ";
+                        case 13:
+                            return "PA30200.PAEQLTRX, PA30200.PAEQLOGNO, ";
+                        case 14:
+                            return "PA30100.PATSTYP, PA30100.PATSNO, ";
+                        case 15:
+                            return "PA30900.PAIV_Document_No, ";
+                        case 16:
+                            return "PA30500.PAertrxtype, PA30500.PAerdocnumber, ";
+                        case 17:
+                            return "PA33100.PABILLTRXT, PA33100.PADocnumber20, ";
+                        case 18:
+                            return "PA13100.PABILLTRXT, PA13100.PADocnumber20, ";
+                        case 23:
+                            return "PA23100.PABILLTRXT, PA23100.PADocnumber20, ";
+                        default:
+                            return String.Empty;
+                    }
+
+                case 309:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                            return "FA00100.ASSETINDEX, ";
+                        case 2:
+                            return "FA00200.ASSETINDEX, FA00200.BOOKINDX, ";
+                        case 3:
+                            return "FA01400.ASSETINDEX, ";
+                        default:
+                            return String.Empty;
+                    }
+
+                case 949:
+                    switch (smartlist.Number)
+                    {
+                        case 26005:
+                            return "SVC00200.SRVRECTYPE, SVC00200.CALLNBR, ";
+                        case 26012:
+                            return "SVC30200.SRVRECTYPE, SVC30200.CALLNBR, ";
+                        case 26006:
+                            return "SVC00300.EQUIPID, ";
+                        case 26009:
+                            return "SVC05000.RETDOCID, ";
+                        case 26010:
+                            return "SVC05600.RTV_Number, ";
+                        case 26011:
+                            return "SVC06100.WORECTYPE, SVC06100.WORKORDNUM, ";
+                        case 26016:
+                            return "SVC35000.RETDOCID, ";
+                        case 26018:
+                            return "SVC35600.RTV_Number, ";
+                        case 26007:
+                            return "SVC00600.CONSTS, SVC00600.CONTNBR, ";
+                        case 26013:
+                            return "SVC30600.CONSTS, SVC30600.CONTNBR, ";
+                        case 26015:
+                            return "SVC05200.RETDOCID, SVC05200.LNSEQNBR, ";
+                        case 26017:
+                            return "SVC35200.RETDOCID, SVC35200.LNSEQNBR, ";
+                        case 26019:
+                            return "SVC05601.RTV_Number, SVC05601.RTV_Line, ";
+                        case 26020:
+                            return "SVC35601.RTV_Number, SVC35601.RTV_Line, ";
+                        case 26008:
+                            return "SVC00601.CONSTS, SVC00601.CONTNBR, SVC00601.LNSEQNBR, ";
+                        case 26014:
+                            return "SVC30601.CONSTS, SVC30601.CONTNBR, SVC30601.LNSEQNBR, ";
+                        default:
+                            return String.Empty;
+                    }
+
+                case 414:
+                    switch (smartlist.Number)
+                    {
+                        case 20:
+                            return "HR2APP12.APPLICANTNUMBER_I, ";
+                        case 23:
+                            return "UPR00112.EMPLOYID, UPR00112.SEQNUMBR, ";
+                        case 24:
+                            return "HR2APP04.APPLICANTNUMBER_I, HR2APP04.ISEQUENCENUMBER_I, ";
+                        case 25:
+                            // BENEFIT is aliased to BENEFITKEY to keep the key column name apart
+                            // from the regular field.
+                            return "BE010130.EMPID_I, BE010130.BENEFIT as BENEFITKEY, ";
+                        case 26:
+                            return String.Empty;
+                        default:
+                            return String.Empty;
+                    }
+
+                case 346:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                            return "IS010001.MANUFACTUREORDER_I, ";
+                        case 2:
+                            return "MOP1000.MANUFACTUREORDER_I, MOP1000.ITEMNMBR, MOP1000.TO_SITE_I, ";
+                        case 3:
+                            return "EXPV1000.SOPTYPE, EXPV1000.SOPNUMBE, EXPV1000.ITEMNMBR, ";
+                        case 4:
+                            return "EXPV1001.PPN_I, ";
+                        case 5:
+                            return "WO010032.MANUFACTUREORDER_I, ";
+                        case 6:
+                            return "OSRC1300.MANUFACTUREORDER_I, ";
+                        case 7:
+                            return "OSRC1200.MANUFACTUREORDER_I, ";
+                        case 8:
+                            return "EXPV1002.MANUFACTUREORDER_I, ";
+                        case 9:
+                            return "EXPV1003.MANUFACTUREORDER_I, ";
+                        default:
+                            return String.Empty;
+                    }
+
+                case 3180:
+                    switch (smartlist.Number)
+                    {
+                        case 1:
+                            return "AAG00400.aaTrxDimID, ";
+                        case 2:
+                            return "AAG00401.aaTrxDimID, AAG00401.aaTrxDimCodeID, ";
+                        case 3:
+                            return "AAG00201.aaAcctClassID, ";
+                        case 4:
+                            return "AAG00600.aaTreeID, ";
+                        case 8:
+                            return "AAG30000.JRNENTRY, ";
+                        case 9:
+                            return "AAG30000.JRNENTRY, ";
+                        case 6:
+                            return String.Empty;
+                        case 7:
+                            return String.Empty;
+                        default:
+                            return String.Empty;
+                    }
+
+                default:
+                    return string.Empty;
+            }
+        }
+        
+        public static string FormatKey(string key)
+        {
+            try
+            {
+                // Doubled single quotes are collapsed to one, undoing SQL string escaping; null or
+                // blank keys are returned as they are.
+                return string.IsNullOrWhiteSpace(key) ? key : key.Trim().Replace("''", "'");
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                return key;
+            }
+            catch (Exception e)
+            {
+                ErrorHelper.DisplayError(e);
+                return key;
+            }
+        }
+
+        public static string GetKeySql(string smartlistId)
+        {
+            try
+            {
+                var smartlistType = SmartListHelper.GetSmartListType(smartlistId, out _);
+
+                switch (smartlistType)
+                {
+                    case Enums.SmartListType.Dynamics:
+                        var listRes = new SmartListResource(smartlistId);
+                        return GetDynamicKeySql(listRes);
+                }
+                return string.Empty;
+            }
+            catch (Exception e)
+            {
+                ErrorHelper.DisplayError(e);
+                return string.Empty;
+            }
+        }
+
+        public string GetKeyFieldList(int smartlist_index)
+        {
+            // The count comes from StaticVar.NumberOfKeys, not from the list index passed in.
+            return BuildKeyListByNumberOfKeys(StaticVar.NumberOfKeys);
+        }
+
+        public string BuildKeyListByNumberOfKeys(int numsegs)
+        {
+            var keys = string.Empty;
+
+            for (var ndx = 0; ndx < numsegs; ndx++)
+            {
+                // Each key becomes a placeholder column, e.g. 2 keys give "0 as lanlera_ptr_0,0
+                // as lanlera_ptr_1,", with a trailing comma for the next column.
+                keys = keys + "0 as lanlera_ptr_" + ndx + ",";
+            }
+
+            return keys;
+        }
+    }
+}
+// ReSharper restore InconsistentNaming

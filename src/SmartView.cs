@@ -1,0 +1,671 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Data.Filtering;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraLayout;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraPrinting.Preview;
+using DevExpress.XtraSplashScreen;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+using SmartView.Classes;
+using SmartView.Dialogs;
+using SmartView.Properties;
+
+namespace SmartView
+{
+    public partial class SmartView : RibbonForm
+    {
+        public DataAccess DataObject;
+        public short NumberOfKeys;
+        public int MaxRecords;
+        public bool SavingFavorite;
+        public GridControl SmartViewGrid;
+        public GridView gridView1;
+        public ContextMenuStrip contextMenuSmartLists;
+        public ToolStripMenuItem addFavoriteToolStripMenuItem;
+        public ToolStripMenuItem editFavoriteToolStripMenuItem;
+        public ToolStripMenuItem deleteFavoriteToolStripMenuItem;
+        public ToolStripSeparator toolStripMenuItem9;
+        public ContextMenuStrip contextMenuFields;
+        public ContextMenuStrip contextMenuSmartView;
+        public ToolStripMenuItem copyToolStripMenuItem1;
+        public ToolStripMenuItem selectAllToolStripMenuItem1;
+        public ToolStripSeparator toolStripMenuItem10;
+        public ToolStripMenuItem selectNoneToolStripMenuItem;
+        public ToolStripSeparator toolStripMenuItem16;
+        public ToolStripMenuItem defaultSummariesToolStripMenuItem;
+        public ToolStripMenuItem displayGroupSummaryAreaToolStripMenuItem;
+        public ToolStripMenuItem hideThisListToolStripMenuItem;
+        public ToolStripMenuItem hideThisListToolStripMenuItem1;
+        public TreeList SmartListTreeList;
+        public TreeListColumn FavoriteName;
+        public TreeListColumn FieldNameColumn;
+        public TreeListColumn FieldTypeColumn;
+        public ToolStripMenuItem showFieldTypesToolStripMenuItem;
+        public ToolStripSeparator toolStripMenuItem11;
+        public RibbonControl ribbonControl1;
+        public RibbonPage ribbonPage1;
+        public RibbonPageGroup pageFavorites;
+        public SplitContainerControl splitContainerControl1;
+        public SplitContainerControl splitContainerControl2;
+        public GroupControl groupControl3;
+        public GroupControl groupControl1;
+        public SplitContainerControl splitContainerControl3;
+        public GroupControl groupControl4;
+        public GroupControl groupColumns;
+        public BarButtonItem buttonEditFavorite;
+        public RibbonStatusBar ribbonStatusBar1;
+        public BarButtonItem buttonDeleteFavorite;
+        public BarButtonItem buttonCopy;
+        public BarButtonItem buttonSelectAll;
+        public BarButtonItem buttonSelectNone;
+        public BarButtonItem buttonPrint;
+        public BarButtonItem buttonPrintPreview;
+        public BarButtonItem buttonExportToExcel;
+        public BarButtonItem buttonExportToCSV;
+        public BarSubItem buttonPDF;
+        public BarButtonItem buttonExportToPortraitPDF;
+        public BarButtonItem buttonExportToLandscapePDF;
+        public RibbonPageGroup pageEdit;
+        public RibbonPageGroup pagePrint;
+        public RibbonPageGroup pageExport;
+        public RibbonPageGroup pageView;
+        public RibbonPage ribbonPage3;
+        public BarButtonItem buttonRefresh;
+        public BarButtonItem buttonAutofitColumns;
+        public RibbonPageGroup pageRefresh;
+        public BarStaticItem txtUserId;
+        public BarButtonItem buttonLogIn;
+        public BarButtonItem buttonFilterEditor;
+        public BarButtonItem buttonClearGroups;
+        public BarButtonItem buttonCollapseAllGroups;
+        public BarButtonItem buttonExpandAllGroups;
+        public BarButtonItem buttonClearFilters;
+        public RibbonPageGroup pageFilter;
+        public TreeList ReminderList;
+        public BarButtonGroup buttonGroupEditorMode;
+        public BarCheckItem barCheckItem1;
+        public BarCheckItem barCheckItem2;
+        public BarButtonGroup buttonGroupDateFilterMode;
+        public BarCheckItem barCheckItem3;
+        public BarCheckItem barCheckItem4;
+        public BarStaticItem barStaticItem1;
+        public BarSubItem EditorModeList;
+        public BarCheckItem EditorModeItemVisual;
+        public BarCheckItem EditorModeItemText;
+        public BarCheckItem EditorModeItemVisualText;
+        public BarSubItem DateFilterModeList;
+        public BarCheckItem DateModeItemCalendar;
+        public BarCheckItem DateModeItemList;
+        public BarButtonItem buttonAddFavorite;
+        public BarStaticItem statusTimer;
+        public RepositoryItemLookUpEdit repositoryItemLookUpEdit1;
+        public RepositoryItemComboBox repositoryItemComboBox1;
+        public RepositoryItemCheckedComboBoxEdit repositoryItemCheckedComboBoxEdit1;
+        public RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit1;
+        public BarStaticItem txtCompany;
+        public RepositoryItemCheckEdit repositoryItemCheckEdit1;
+        public BarEditItem checkViewLists;
+        public RepositoryItemCheckEdit checkViewListsEdit;
+        public BarEditItem checkViewColumns;
+        public RepositoryItemCheckEdit checkViewColumnsEdit;
+        public BarEditItem checkViewStatus;
+        public RepositoryItemCheckEdit checkViewGroupPanelEdit;
+        public BarEditItem checkViewGroupPanel;
+        public BarEditItem checkViewFindPanel;
+        public RepositoryItemCheckEdit checkViewFindPanelEdit;
+        public BarEditItem checkViewAutofilter;
+        public RepositoryItemCheckEdit checkViewAutofilterEdit;
+        public RepositoryItemCheckEdit checkViewStatusEdit;
+        public TreeList FieldTreeList;
+        public System.Windows.Forms.Timer timer1;
+        public BackstageViewTabItem backstageViewTabItem1;
+        public DefaultBarAndDockingController defaultBarAndDockingController1;
+        public DefaultLookAndFeel defaultLookAndFeel1;
+        public BarButtonItem buttonInvertSelection;
+        public BarButtonItem buttonAbout;
+        public RibbonPageGroup pageAbout;
+        public TableLayoutPanel tableLayoutPanel1;
+        public GroupControl groupStatus;
+        public RibbonPageGroup pageFilterMain;
+        public RibbonPageGroup pageGroups;
+        public ImageCollection SmallToolbarImageCollection;
+        public ImageCollection LargeToolbarImageCollection;
+        public ImageCollection ListIconCollection;
+        public TreeList treeStatus;
+        public TreeListColumn StatusNameColumn;
+        public RibbonPage pageActions;
+        public RibbonPageGroup pagegroupGoTo;
+        public BarButtonItem buttonRefreshSmartLists;
+        public RibbonPageGroup pageSmartListBuilder;
+        public BarButtonItem buttonAddCalc;
+        public RibbonPageGroup pageCalc;
+        public GroupControl groupOptions;
+        public GroupControl groupCompanies;
+        public TreeList ManagementReportTree;
+        public CheckEdit cbProfitAndLossDateRangeOption;
+        public TreeList CompaniesTree;
+        public TreeListColumn LevelsTreeLevelColumn;
+        public GroupControl groupBudgets;
+        public DevExpress.Utils.ToolTipController toolTipController1;
+        public ContextMenuStrip contextMenuManagementReports;
+        public ToolStripMenuItem addNoteToolStripMenuItem;
+        public ToolStripMenuItem editNoteToolStripMenuItem;
+        public ToolStripMenuItem deleteNoteToolStripMenuItem;
+        public DevExpress.XtraGrid.Views.Grid.GridView DetailGridView;
+        public GroupControl groupDetailColumns;
+        public TreeList DetailFieldTreeList;
+        public TreeListColumn treeListColumn1;
+        public ToolStripMenuItem copyValueToolStripMenuItem;
+        public ToolStripMenuItem copyRowToolStripMenuItem;
+        public ToolStripSeparator toolStripMenuItem2;
+        public ToolStripSeparator toolStripMenuItem1;
+        public ToolStripMenuItem accountTransactionsToolStripMenuItem;
+        public RepositoryItemTrackBar repositoryItemTrackBar1;
+        public BarEditItem sliderZoom;
+        public BarButtonItem buttonZoom;
+        public RibbonPageGroup pageZoom;
+        public BarButtonItem buttonZoom100;
+        public RepositoryItemZoomTrackBar repositoryItemZoomTrackBar1;
+        public BarStaticItem txtSelectedRecords;
+        public BarButtonItem statusZoom;
+        public BarButtonItem statusRecords;
+
+        private const int StatusPanel = 2;
+        private const string SmartViewProductName = "SmartView";
+        private const string SystemAdmin = "sa";
+
+        private TreeListHitInfo _dragStartHitInfo;
+        private string _tableSql;
+        private int _currentSmartList;
+        private string _currentFilter;
+        private int _currentFavoriteNumber;
+        private string _sqlScript;
+        private string _filterClause;
+        private bool _disableFilters;
+        private string _connectionString;
+
+        private SqlConnection _gridConnection;
+
+        private TreeListNode _clickNode;
+        private string _gotoFilter;
+        private ColumnSortOrder _tempSortOrder;
+        private int _tempSortColumn;
+
+        private string _viewName = "SmartView";
+        private string _itemName = "records";
+
+        public static SmartView StaticVar;
+
+        private System.ComponentModel.IContainer components;
+        private SplashScreenManager splashScreenManager1;
+        public RepositoryItemLookUpEdit repositoryItemLookUpEdit2;
+        public RepositoryItemPopupContainerEdit repositoryItemPopupContainerEdit1;
+        public BarButtonItem buttonGoBack;
+
+        private FilterPopupMode _dateFilterMode = FilterPopupMode.DateSmart;
+
+        public SmartView()
+        {
+            InitializeComponent();
+            // StaticVar gives dialogs and other classes static access to this form instance.
+            StaticVar = this;
+
+            // Custom criteria functions are registered with CriteriaOperator, so filter
+            // expressions and the filter editor can use them.
+            CriteriaOperator.RegisterCustomFunction(new GetMonthStr());
+            CriteriaOperator.RegisterCustomFunction(new GetDayOfWeekStr());
+            InitializeRibbon();
+
+            ManagementReportTree.Visible = false;
+
+            repositoryItemZoomTrackBar1.EditValueChanged += ChangeZoom;
+
+            statusRecords.Visibility = BarItemVisibility.OnlyInRibbon;
+
+            // Every control placed in the options group is stretched to fill it.
+            foreach (Control control in groupOptions.Controls)
+            {
+                control.Dock = DockStyle.Fill;
+            }
+
+        }
+
+
+        public void ChangeZoom(object sender, EventArgs e)//this is for when you change zoom with the zoom slider
+        {
+            // Only a TrackBarControl sender is handled. Any other sender is ignored and the zoom
+            // stays as it is.
+            var slider = sender as TrackBarControl;
+            if (slider != null)
+                ChangeZoom(slider.Value, false);
+        }
+
+        public void ChangeZoom(int zoomPercent, bool resizeColumns)//this is to change to a specific zoom % e.g. 100%
+        {
+            this.statusZoom.Caption = string.Format("{0}%", zoomPercent);
+            // The base font size is 8.25 points, scaled by the zoom percentage. For example, 150%
+            // gives 8.25 * 150 / 100 = 12.375 points, and 100% gives back 8.25.
+            var size = (float)(8.25 * zoomPercent / 100);
+            // Which controls get the new font depends on the current list type. For any other list
+            // type, only the status caption changes.
+            switch (DataObject.GetListType(_currentSmartList))//change sizes of fonts for each type of list
+            {
+                case Enums.ListType.SmartList:
+                case Enums.ListType.PmTrialBalance:
+                case Enums.ListType.RmTrialBalance:
+                    // One Font instance is shared by the header, the rows and both tree lists, so
+                    // they always match in size. The face name is taken from the current grid row
+                    // font.
+                    var newFont = new Font(this.gridView1.Appearance.Row.Font.Name, size);
+                    this.gridView1.Appearance.HeaderPanel.Font = newFont;
+                    this.gridView1.Appearance.Row.Font = newFont;
+                    this.SmartListTreeList.Font = newFont;
+                    this.SmartListTreeList.Appearance.Row.Font = newFont;
+                    this.FieldTreeList.Appearance.Row.Font = newFont;
+                    // Columns are refitted only when the caller asks, so dragging the slider does
+                    // not refit on every change.
+                    if (resizeColumns)
+                        this.gridView1.BestFitColumns();
+                    break;
+                case Enums.ListType.BalanceSheet:
+                case Enums.ListType.ProfitAndLoss:
+                    // Management reports draw in ManagementReportTree, not the grid, so its row
+                    // font is scaled instead. The grid is left unchanged.
+                    newFont = new Font(this.ManagementReportTree.Font.Name, size);
+                    this.ManagementReportTree.Appearance.Row.Font = newFont;
+                    this.SmartListTreeList.Appearance.Row.Font = newFont;
+                    this.FieldTreeList.Appearance.Row.Font = newFont;
+                    break;
+            }
+        }
+
+        public void ShowWaitForm()
+        {
+            this.splashScreenManager1.ShowWaitForm();
+        }
+
+        public void CloseWaitForm()
+        {
+            this.splashScreenManager1.CloseWaitForm();
+        }
+
+        public void SetTheme()
+        {
+            var theme = ConfigSettings.ReadSetting("Theme").Trim();
+            switch (theme)
+            {
+                case "Default":
+                // A blank setting is treated the same as "Default". Any unrecognised name is
+                // passed straight to SetSkinStyle as a skin name.
+                case "":
+                    this.defaultLookAndFeel1.LookAndFeel.SetSkinStyle("Office 2013");
+                    break;
+                case "Christmas":
+                    this.defaultLookAndFeel1.LookAndFeel.SetSkinStyle("Xmas 2008 Blue");
+                    break;
+                default:
+                    this.defaultLookAndFeel1.LookAndFeel.SetSkinStyle(theme);
+                    break;
+            }
+            // Refresh repaints the form at once so the new skin shows.
+            this.Refresh();
+        }
+
+        ///<summary>Load Login screen when SmartView is started</summary>
+        public void formSmartView_Load(object sender, EventArgs e)
+        {
+            var bConnectionValid = false;
+
+            // The Actions page stays hidden until a list that uses it is opened.
+            pageActions.Visible = false;
+
+            SetTheme();
+
+            DataObject = new DataAccess();
+            StaticVar = this;
+
+            //see if password has been saved
+            var strPassword = ConfigSettings.ReadSetting("Password");     
+
+            // Automatic sign-in is tried only when a non-blank password is saved in the settings.
+            // Otherwise, or if any check below fails, control falls through to the login form at
+            // the end.
+            if ((!string.IsNullOrWhiteSpace(strPassword)))//if we have the password
+            {
+                var serverName = ConfigSettings.ReadSetting("Server");
+                var networkId = ConfigSettings.ReadSetting("User");
+
+                // The encrypted form of the saved password is tried first. If it is rejected, the
+                // saved text is tried as it stands.
+                DataObject.Initialise(serverName, networkId, DataAccess.Encrypt(strPassword));
+
+                if (!DataObject.IsSqlConnectionValid(false))//check encrypted password works
+                {
+                    DataObject.Initialise(serverName, networkId, strPassword);
+
+                    if (DataObject.IsSqlConnectionValid(false))//check unencrypted password works
+                    {
+                        bConnectionValid = true;
+                        // When only the plain password works, the SQL password is changed to its
+                        // encrypted form. After that, the connection is initialised again with the
+                        // encrypted value. If the change fails, the plain password stays in use
+                        // for this session.
+                        if (StaticVar.DataObject.ChangeUserPasswordInSQL(networkId, DataAccess.Encrypt(strPassword), strPassword))//change password in sql
+                        {
+                            DataObject.Initialise(serverName, networkId, DataAccess.Encrypt(strPassword));
+                            // This pauses the UI thread for five seconds before the install and
+                            // user checks run against the newly changed password.
+                            System.Threading.Thread.Sleep(5000);
+                        }
+                    }
+                }
+                else
+                {
+                    bConnectionValid = true;
+                }
+
+                if (bConnectionValid)
+                {
+                    // A database without SmartView installed stops loading here with a message,
+                    // and no login form is shown.
+                    if (!DataObject.IsSmartViewInstalled())//if SmartView has not been correctly installed
+                    {
+                        MessageBox.Show("SmartView has not been installed on the database.");
+                        return;
+                    }
+
+                    // The sa login skips the registration check. For any other user, a failed
+                    // check returns without showing the login form.
+                    if (networkId != SystemAdmin && !DataObject.IsRegistrationValid())//if not sa and SmartView is not registered
+                        return;
+
+                    // sa is always let through. Other users must be SmartView users. If they are
+                    // not, or if the default company fails to load, the login form is shown.
+                    if (networkId == SystemAdmin || DataObject.IsSmartViewUser(networkId))//if user is sa or a SmartView user
+                    {
+                        if (DataObject.LoadDefaultCompany())
+                        {
+                            // The wait form covers the whole load. Login must run first because it
+                            // builds the connection string and connections that the later steps
+                            // use.
+                            splashScreenManager1.ShowWaitForm();
+
+                            Login();
+                            DataObject.LoadConnectors();
+                            DataObject.AddCustomExportFormats();
+                            LoadSmartLists();
+
+                            splashScreenManager1.CloseWaitForm();
+                            return;
+                        }
+                    }
+                }
+            }
+            // Manual start position is needed so the Location set on the next line takes effect
+            // instead of the default placement.
+            var formLogin = new LoginForm { StartPosition = FormStartPosition.Manual }; //will be set programmatically
+            formLogin.Location =  GetWindowLocation(formLogin.Width, formLogin.Height);
+            formLogin.Activate();
+            formLogin.Show();
+            formLogin.Focus();
+            formLogin.DefaultValues();
+        }
+
+        public void Login()
+        {
+            try
+            {
+                // If building the connection string or either connection throws, the error is
+                // shown in a dialog and the method returns normally. Callers continue with
+                // whatever connections were set before.
+                _connectionString = DataObject.GetConnectionString();
+                _gridConnection = new SqlConnection(_connectionString);
+                DataObject.CreateDataConnection(_connectionString);
+            }
+            catch (Exception e)
+            {
+                var ErrorDialog = new ErrorDialog();
+                ErrorDialog.Activate();
+                ErrorDialog.Show();
+                ErrorDialog.DisplayError(e.Source, e.Message, e.StackTrace);
+            }
+        }
+
+        ///<summary>Load all SmartView smart lists</summary>
+        public void LoadSmartLists()
+        {
+            try
+            {
+                this.txtUserId.Caption = DataObject.GetUserId();
+                // The company name is appended on each call, so repeated calls add repeated
+                // entries to the combo box.
+                repositoryItemComboBox1.Items.Add(DataObject.GetCompanyName());
+                DataObject.LoadSmartLists(SmartListTreeList);
+                // Sorting is wrapped in BeginSort/EndSort so the list re-sorts once,
+                // alphabetically by favourite name.
+                SmartListTreeList.BeginSort();
+                SmartListTreeList.Columns["FavoriteName"].SortOrder = System.Windows.Forms.SortOrder.Ascending;
+                SmartListTreeList.EndSort();
+                // The Smart List Builder group is visible only when DataAccess reports that the
+                // builder is installed.
+                pageSmartListBuilder.Visible = DataObject.SmartListBuilderInstalled;
+            }
+            catch (Exception e)
+            {
+                DataObject.DisplayError(e);
+            }
+        }
+
+        ///<summary>Search for column name</summary>
+        ///<param name="findColumnNumber">Visible index of the column you're looking for</param>
+        ///<param name="groupColumn">If this column is grouped in the grid</param>
+        ///<returns>Field Name of the sought column</returns>
+        public string FindColumn(int findColumnNumber, bool groupColumn)
+        {
+            // The search starts at NumberOfKeys, so key columns at the front of the column
+            // collection are never returned.
+            for (var i = NumberOfKeys; i < gridView1.Columns.Count; i++)
+            {
+                // Grouped columns have a GroupIndex other than -1. Only columns matching the
+                // requested grouped or ungrouped state are compared by visible index.
+                if ((groupColumn && gridView1.Columns[i].GroupIndex != -1)
+                    || (!groupColumn && gridView1.Columns[i].GroupIndex == -1))
+                {
+                    if (gridView1.Columns[i].VisibleIndex == findColumnNumber)
+                    {
+                        return gridView1.Columns[i].FieldName;
+                    }
+                }
+            }
+            // An empty string means no column in the requested state has that visible index.
+            return string.Empty;
+        }
+
+        public void ChangeDateFilterMode(FilterPopupMode filterMode)
+        {
+            // The mode is stored before the null check, so it is kept even when no data is loaded
+            // yet.
+            _dateFilterMode = filterMode;
+
+            if (DataObject == null)
+                return;
+            for (int i = 0, num = DataObject.GetSortItemCount(); i < num; i++)
+            {
+                int columnIndex = DataObject.GetSortItemColumnIndex(i);
+                // Sort items with a negative column index have no grid column and are skipped.
+                if (columnIndex >= 0)
+                {
+                    string fieldName = DataObject.GetColumnName(columnIndex);
+                    // Only DateTime columns get the date filter popup mode. The column is looked
+                    // up by the name from DataAccess, so it must exist in gridView1 under that
+                    // name.
+                    if (DataObject.GetFieldType(columnIndex) == Enums.FieldType.DateTime)
+                    {
+                        gridView1.Columns[fieldName].OptionsFilter.FilterPopupMode = filterMode;
+                    }
+                }
+            }
+        }
+
+        ///<summary>Set the grid summary totals for currency columns</summary>
+        public void DefaultSummaries()
+        {
+            try
+            {
+                // Group summaries are cleared first so repeated calls do not add duplicates.
+                // Column total summaries are simply overwritten for each money column.
+                gridView1.GroupSummary.Clear();
+                var nodes = FieldTreeList.Nodes;
+                var descriptionColumn = FieldTreeList.Columns["FieldNameColumn"];
+                foreach (TreeListNode node in nodes)
+                {
+                    // Only checked field nodes are used. node.Tag holds the field number, and the
+                    // displayed text must equal the grid column's field name.
+                    if (node.Checked)
+                    {
+                        var fieldNumber = Convert.ToInt32(node.Tag);
+                        var displayedColumnName = node.GetDisplayText(descriptionColumn);
+                        // Only Money fields get Sum totals, and they use the field's own display
+                        // format. All other types get no summary.
+                        if (DataObject.GetFieldType(fieldNumber) == Enums.FieldType.Money)
+                        {
+                            var format = DataObject.GetFormat(fieldNumber);
+                            gridView1.GroupSummary.Add(DevExpress.Data.SummaryItemType.Sum, displayedColumnName, gridView1.Columns[displayedColumnName], format);
+                            gridView1.Columns[displayedColumnName].SummaryItem.FieldName = displayedColumnName;
+                            gridView1.Columns[displayedColumnName].SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Sum;
+                            gridView1.Columns[displayedColumnName].SummaryItem.DisplayFormat = format;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
+        }
+
+        ///<summary>Change max number of records to show in grid</summary>
+        public void SetMaxRecords(int maxRecords)
+        {
+            MaxRecords = maxRecords;
+            // Changing the limit reloads the list straight away so the grid reflects the new
+            // maximum.
+            RefreshList(true);
+        }
+
+        ///<summary> Print the management report</summary>
+        public void PrintManagementReport(bool preview)
+        {
+            try
+            {
+                // The grid's printing check stands in for the tree's, because the printing library
+                // is shared by both controls.
+                if (!SmartViewGrid.IsPrintingAvailable)
+                {
+                    MessageBox.Show("Cannot print", "Error");
+                    return;
+                }
+
+                var printSystem = new PrintingSystem();
+                var printableComponentLink = new PrintableComponentLink();
+                printableComponentLink.Component = ManagementReportTree;
+                var reportComponentLink = printableComponentLink;
+
+                var logoAdded = AddLogoToPrintDocument(reportComponentLink);
+
+                var pageHeaderFooter = reportComponentLink.PageHeaderFooter as PageHeaderFooter;
+                var favoriteNameColumn = SmartListTreeList.Columns["FavoriteName"];
+                // A level-2 favourite is headed "Parent - Child". For example, with parent "Profit
+                // and Loss" and child "Monthly", the heading is "Profit and Loss - Monthly". Other
+                // levels use only the node's own name. A focused node is required.
+                var reportHeading = SmartListTreeList.FocusedNode.Level == 2
+                    ? $"{SmartListTreeList.FocusedNode.ParentNode.GetDisplayText(favoriteNameColumn)} - {SmartListTreeList.FocusedNode.GetDisplayText(favoriteNameColumn)}"
+                    : SmartListTreeList.FocusedNode.GetDisplayText(favoriteNameColumn);
+                // The header and footer are built only when the link's PageHeaderFooter is the
+                // PageHeaderFooter type.
+                if (pageHeaderFooter != null) CreateHeaderFooter(pageHeaderFooter, reportHeading, logoAdded);
+                // Landscape must be set before CreateDocument, because pages are laid out when the
+                // document is created.
+                reportComponentLink.Landscape = true;
+
+                // Generate a presentation's pages.
+                reportComponentLink.CreateDocument(printSystem);
+                // This scales the report so its full width fits on one page across.
+                printSystem.Document.AutoFitToPagesWidth = 1;
+
+                if (preview)
+                {
+                    // The preview form is set up before it is shown. The ribbon is customised
+                    // afterwards, once the preview has created its ribbon items.
+                    printSystem.PreviewRibbonFormEx.Icon = Resources.print_preview;
+                    printSystem.PreviewRibbonFormEx.PrintControl.ShowPageMargins = false;
+                    var ribbon = printSystem.PreviewRibbonFormEx.RibbonControl;
+                    reportComponentLink.ShowRibbonPreview(defaultLookAndFeel1.LookAndFeel);
+                    CustomiseRibbon(ribbon.SelectedPage);
+                    ribbon.Refresh();
+                }
+                else
+                {
+                    reportComponentLink.PrintDlg();
+                }
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
+        }
+
+        /// <summary>
+        /// The preview ribbon is changed by group name and by item position. If the preview
+        /// ribbon's layout changes, these indexes pick different buttons or throw. Glyph numbers
+        /// are positions in LargeToolbarImageCollection, so that collection must keep its order and
+        /// have at least 65 images.
+        /// </summary>
+        public void CustomiseRibbon(RibbonPage page)
+        {
+            page.Groups["Document"].Visible = false;
+            page.Groups["Print"].ItemLinks[0].Item.LargeGlyph = LargeToolbarImageCollection.Images[15];
+            page.Groups["Print"].ItemLinks[1].Item.LargeGlyph = LargeToolbarImageCollection.Images[49];
+            page.Groups["Print"].ItemLinks[2].Visible = false;
+            page.Groups["Print"].ItemLinks[3].Visible = false;
+            page.Groups["PageSetup"].ItemLinks[0].Item.LargeGlyph = LargeToolbarImageCollection.Images[54];
+            page.Groups["PageSetup"].ItemLinks[1].Item.LargeGlyph = LargeToolbarImageCollection.Images[64];
+            page.Groups["PageSetup"].ItemLinks[2].Item.LargeGlyph = LargeToolbarImageCollection.Images[51];
+            page.Groups["PageSetup"].ItemLinks[3].Item.LargeGlyph = LargeToolbarImageCollection.Images[52];
+            page.Groups["PageSetup"].ItemLinks[4].Item.LargeGlyph = LargeToolbarImageCollection.Images[53];
+            page.Groups["Navigation"].ItemLinks[0].Item.LargeGlyph = LargeToolbarImageCollection.Images[57];
+            page.Groups["Navigation"].ItemLinks[1].Visible = false;
+            page.Groups["Navigation"].ItemLinks[2].Visible = false;
+            page.Groups["Navigation"].ItemLinks[3].Visible = false;
+            page.Groups["Navigation"].ItemLinks[4].Item.LargeGlyph = LargeToolbarImageCollection.Images[58];
+            page.Groups["Navigation"].ItemLinks[5].Item.LargeGlyph = LargeToolbarImageCollection.Images[60];
+            page.Groups["Navigation"].ItemLinks[6].Item.LargeGlyph = LargeToolbarImageCollection.Images[61];
+            page.Groups["Navigation"].ItemLinks[7].Item.LargeGlyph = LargeToolbarImageCollection.Images[59];
+            page.Groups["Background"].Visible = false;
+            page.Groups["Zoom"].ItemLinks[3].Item.LargeGlyph = LargeToolbarImageCollection.Images[63];
+            // Only the fourth Zoom item is renamed; the others keep their captions.
+            page.Groups["Zoom"].ItemLinks[3].Item.Caption = "Multiple pages";
+            page.Groups["Zoom"].ItemLinks[4].Item.LargeGlyph = LargeToolbarImageCollection.Images[55];
+            page.Groups["Zoom"].ItemLinks[5].Item.LargeGlyph = LargeToolbarImageCollection.Images[45];
+            page.Groups["Zoom"].ItemLinks[6].Item.LargeGlyph = LargeToolbarImageCollection.Images[56];
+            page.Groups["Close"].Visible = false;
+        }
+    }
+}
