@@ -8,7 +8,7 @@ namespace SmartView
 {
   public partial class DataAccess
   {
-    public class CalculatedField
+    public partial class CalculatedField
     {
       public string Calc { get; set; }
 
@@ -418,6 +418,23 @@ namespace SmartView
 
     public class Column
     {
+      /// <summary>
+      /// Column data types as the program's field type codes (Constants.FieldType*).
+      /// </summary>
+      public enum DatatypeValue : short
+      {
+        Date = 3,
+        Currency = 4,
+        Char = 5,
+        Boolean = 6,
+        Choice = 7,
+        AccountNumber = 9,
+        PhoneNumber = 10,
+        Time = 12,
+        Percent = 14,
+        Quantity = 15
+      }
+
       public Column()
       {
       }

@@ -8,8 +8,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
 using SmartView.Classes;
-using Enums = SmartView.Classes.Enums;
-using StaticVar = SmartView.StaticVar;
 
 namespace SmartView
 {

@@ -13,6 +13,14 @@ namespace SmartView
       Extender
     }
 
+    public enum CurrencySymbolPlacement
+    {
+      /// <summary>
+      /// The currency setup's placement code; zero puts the symbol first.
+      /// </summary>
+      Before = 0
+    }
+
     public enum DateValueType
     {
       Today,
@@ -40,6 +48,15 @@ namespace SmartView
       StartOfTwoWeeksAway
     }
 
+    /// <summary>
+    /// The program's field type codes (Constants.FieldType*) that are compared with int values.
+    /// </summary>
+    public static class FieldType
+    {
+      public const int DateTime = 3;
+      public const int Money = 4;
+    }
+
     public enum ListType
     {
       /// <summary>
@@ -50,7 +67,9 @@ namespace SmartView
       BalanceSheet = 1,
       ProfitAndLoss = 2,
       PmTrialBalance = 3,
-      RmTrialBalance = 4
+      RmTrialBalance = 4,
+      ManagementReport = 5,
+      Report = 6
     }
 
     public enum ManagementReportDateType
@@ -58,6 +77,34 @@ namespace SmartView
       FiscalYear,
       CalendarYear,
       DateRange
+    }
+
+    public enum NegativeSymbol
+    {
+      /// <summary>
+      /// The currency setup's negative symbol codes: 1 '-', 2 '(x)', 3 'Cr', 4 'CR', 5 'cr'.
+      /// </summary>
+      Minus = 1,
+      Parenthesis = 2,
+      CreditSmallcaps = 3,
+      CreditUppercase = 4,
+      CreditLowercase = 5
+    }
+
+    public enum NegativeSymbolAmountPlacement
+    {
+      /// <summary>
+      /// The currency setup's placement code; zero puts the credit text before the currency symbol.
+      /// </summary>
+      BeforeSymbol = 0
+    }
+
+    public enum NegativeSymbolPlacement
+    {
+      /// <summary>
+      /// The currency setup's placement code; zero puts the credit text at the beginning of the number.
+      /// </summary>
+      BeginningOfNum = 0
     }
 
     public enum NumberFormatType
@@ -113,10 +160,29 @@ namespace SmartView
     public enum SecurityType
     {
       /// <summary>
-      /// Explicit values; the default of zero matches neither security type.
+      /// Explicit values; zero is the SmartView user's own security.
       /// </summary>
+      User = 0,
       LinkedUser = 1,
       Role = 2
+    }
+
+    /// <summary>
+    /// Field types as the program's field type codes (Constants.FieldType*): the numeric types, whose
+    /// filter values lose their type suffix and whose blank value is zero, and the date, time and list types.
+    /// </summary>
+    public enum SmartViewFieldTypes
+    {
+      ShortField = 1,
+      LongField = 2,
+      DateField = 3,
+      MathField = 4,
+      ListField = 7,
+      TimeField = 12,
+      StringField = 14,
+      OptionField = 15,
+      GP80000 = 17,
+      DBDateField = 18
     }
 
     /// <summary>

@@ -126,6 +126,55 @@ namespace SmartView
             }
         }
 
+        /// <summary>
+        /// DisplayList starts the timer once the query is built; the grid is filled on its tick.
+        /// </summary>
+        public void timer1_Tick(object sender, EventArgs e)
+        {
+            timer1.Stop();
+            UpdateGridDataSource();
+        }
+
+        public void UpdateStatusTimer(TimeSpan elapsed)
+        {
+            statusTimer.Caption = string.Format("{0:0.00} seconds", elapsed.TotalSeconds);
+        }
+
+        /// <summary>
+        /// Drops partly loaded data after a failed load.
+        /// </summary>
+        public void ClearData()
+        {
+            SmartViewGrid.DataSource = null;
+            gridView1.Columns.Clear();
+            statusRecords.Caption = string.Empty;
+            statusTimer.Caption = string.Empty;
+        }
+
+        public void DisplayRibbonForList(Enums.ListType listType)
+        {
+            // Lists and trial balances show in the grid; balance sheets and profit and loss show in
+            // the report tree, which has no grid buttons.
+            bool gridList = listType != Enums.ListType.BalanceSheet && listType != Enums.ListType.ProfitAndLoss;
+            pageEdit.Visible = gridList;
+            pageExport.Visible = gridList;
+            pageFilterMain.Visible = gridList;
+            pageFilter.Visible = gridList;
+            pageCalc.Visible = gridList;
+            pageGroups.Visible = false;
+            EnableRibbonButtons(true);
+        }
+
+        public void SaveTempGroupList()
+        {
+            // The grouped columns are kept in group order, so LoadGroups restores them in turn.
+            DataObject.ClearGroupItems();
+            for (int i = 0; i < gridView1.GroupCount; i++)
+            {
+                DataObject.AddGroupItem(gridView1.GroupedColumns[i].FieldName);
+            }
+        }
+
         public void DisplayStatusPanel(int smartlistIndex)
         {
             // Display the status panel if the smartlist has a status
@@ -165,16 +214,9 @@ namespace SmartView
                 SmartViewGrid.Refresh();
                 statusTimer.Caption = string.Empty;
 
-                // Picking the same list again only reloads the field list. The data query, the
-                // tracking update and DisplayList are skipped, so the wait form opened here has to
-                // be closed elsewhere.
-                if (smartlistIndex == _currentSmartList)
-                {
-                    // If this is the same list as last time, just update the field list and the filter clause
-                    splashScreenManager1.ShowWaitForm();
-                    DataObject.LoadColumns(FieldTreeList, smartlistIndex, favoriteNumber);
-                }
-                else if (DataObject.GetListType(smartlistIndex) == Enums.ListType.SmartList)
+                // Picking a list, the same list again or one of its favourites always loads the
+                // fields and the data.
+                if (DataObject.GetListType(smartlistIndex) == Enums.ListType.SmartList)
                 {
                     splashScreenManager1.ShowWaitForm();
                     ManagementReportTree.Visible = false;
@@ -774,6 +816,16 @@ namespace SmartView
                 if (pageExport.ItemLinks[i].Item.Enabled != buttonsEnabled)
                     pageExport.ItemLinks[i].Item.Enabled = buttonsEnabled;
             }
+        }
+
+        /// <summary>
+        /// Adds an export item for a custom export format to the export group.
+        /// </summary>
+        public void AddCustomExportFormat(string formatName, string formatId)
+        {
+            var item = new BarButtonItem { Caption = formatName, Tag = formatId };
+            ribbonControl1.Items.Add(item);
+            pageExport.ItemLinks.Add(item);
         }
 
         public void EnableFavoriteButtons(bool buttonsEnabled)

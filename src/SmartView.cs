@@ -193,7 +193,7 @@ namespace SmartView
 
         private TreeListHitInfo _dragStartHitInfo;
         private string _tableSql;
-        private int _currentSmartList;
+        private int _currentSmartList = -1;
         private string _currentFilter;
         private int _currentFavoriteNumber;
         private string _sqlScript;
@@ -247,6 +247,21 @@ namespace SmartView
 
         }
 
+
+        ///<summary>Set the ribbon as it starts: no list is open, so the list buttons are disabled</summary>
+        public void InitializeRibbon()
+        {
+            EnableRibbonButtons(false);
+            EnableFavoriteButtons(false);
+            pageGroups.Visible = false;
+            ribbonControl1.SelectedPage = ribbonPage1;
+        }
+
+        ///<summary>Location that centres a window of the given size on this window</summary>
+        public Point GetWindowLocation(int width, int height)
+        {
+            return new Point(Location.X + (Width - width) / 2, Location.Y + (Height - height) / 2);
+        }
 
         public void ChangeZoom(object sender, EventArgs e)//this is for when you change zoom with the zoom slider
         {
@@ -570,6 +585,36 @@ namespace SmartView
             RefreshList(true);
         }
 
+        ///<summary>Query the open list again, keeping its filter, sorting, groups and summaries</summary>
+        ///<param name="saveColumns">Keep the grid's column order too</param>
+        public void RefreshList(bool saveColumns)
+        {
+            SaveTempSettings(_currentSmartList, saveColumns);
+            splashScreenManager1.ShowWaitForm();
+            DisplayList(_currentSmartList, 0, string.Empty);
+        }
+
+        ///<summary>Put the logo named by the Logo setting in the print document</summary>
+        ///<returns>Whether a logo was added</returns>
+        public bool AddLogoToPrintDocument(PrintableComponentLink link)
+        {
+            var logoFile = ConfigSettings.ReadSetting("Logo");
+            if (string.IsNullOrWhiteSpace(logoFile) || !System.IO.File.Exists(logoFile))
+                return false;
+
+            link.Images.Add(Image.FromFile(logoFile));
+            return true;
+        }
+
+        ///<summary>Page header with the logo, the report heading and the company; footer with the date and page numbers</summary>
+        public void CreateHeaderFooter(PageHeaderFooter pageHeaderFooter, string reportHeading, bool logoAdded)
+        {
+            pageHeaderFooter.Header.Content.Clear();
+            pageHeaderFooter.Header.Content.AddRange(new[] { logoAdded ? "[Image 0]" : string.Empty, reportHeading, DataObject.CurrentCompanyName });
+            pageHeaderFooter.Footer.Content.Clear();
+            pageHeaderFooter.Footer.Content.AddRange(new[] { "[Date Printed]", string.Empty, "[Page # of Pages #]" });
+        }
+
         ///<summary> Print the management report</summary>
         public void PrintManagementReport(bool preview)
         {
@@ -630,6 +675,125 @@ namespace SmartView
             {
                 DataObject.DisplayError(ex);
             }
+        }
+
+        ///<summary>Picking a list opens it; picking a favourite opens its list with the favourite</summary>
+        public void SmartListTreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
+        {
+            if (e.Node == null || e.Node.Level == 0)
+                return;
+
+            EnableFavoriteButtons(e.Node.Level == 2);
+            if (e.Node.Level == 1)
+                DisplaySmartList(Convert.ToInt32(e.Node.Tag), 0);
+            else
+                DisplaySmartList(Convert.ToInt32(e.Node.ParentNode.Tag), Convert.ToInt32(e.Node.Tag));
+        }
+
+        ///<summary>Remember the node under the mouse for the list tree's context menu</summary>
+        public void SmartListTreeList_MouseDown(object sender, MouseEventArgs e)
+        {
+            _clickNode = SmartListTreeList.CalcHitInfo(e.Location).Node;
+        }
+
+        ///<summary>Ticking a field adds its column to the list, unticking removes it</summary>
+        public void FieldTreeList_AfterCheckNode(object sender, NodeEventArgs e)
+        {
+            if (_currentSmartList == -1)
+                return;
+
+            SaveTempColumnOrder(_currentSmartList);
+            var columnIndex = Convert.ToInt32(e.Node.Tag);
+            if (e.Node.Checked)
+                DataObject.AddSortItem(_currentSmartList, columnIndex, -1, (short)ColumnSortOrder.None, (short)DevExpress.Data.SummaryItemType.None);
+            else
+                DataObject.RemoveSortItem(columnIndex);
+            RefreshList(false);
+        }
+
+        ///<summary>Start dragging a field from the field list</summary>
+        public void FieldTreeList_MouseDown(object sender, MouseEventArgs e)
+        {
+            _dragStartHitInfo = FieldTreeList.CalcHitInfo(e.Location);
+        }
+
+        public void FieldTreeList_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && _dragStartHitInfo != null && _dragStartHitInfo.Node != null && !_dragStartHitInfo.Node.Checked)
+            {
+                FieldTreeList.DoDragDrop(_dragStartHitInfo.Node, DragDropEffects.Copy);
+                _dragStartHitInfo = null;
+            }
+        }
+
+        public void SmartViewGrid_DragOver(object sender, DragEventArgs e)
+        {
+            e.Effect = e.Data.GetDataPresent(typeof(TreeListNode)) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        ///<summary>A field dropped on the grid is ticked, which adds its column</summary>
+        public void SmartViewGrid_DragDrop(object sender, DragEventArgs e)
+        {
+            var node = (TreeListNode)e.Data.GetData(typeof(TreeListNode));
+            node.Checked = true;
+            FieldTreeList_AfterCheckNode(FieldTreeList, new NodeEventArgs(node));
+        }
+
+        public void showFieldTypesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            showFieldTypesToolStripMenuItem.Checked = !showFieldTypesToolStripMenuItem.Checked;
+            FieldTypeColumn.Visible = showFieldTypesToolStripMenuItem.Checked;
+        }
+
+        public void hideThisListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            checkViewLists.EditValue = false;
+        }
+
+        public void hideThisListToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            checkViewColumns.EditValue = false;
+        }
+
+        ///<summary>Ticking a status queries the list again from the matching views</summary>
+        public void treeStatus_AfterCheckNode(object sender, NodeEventArgs e)
+        {
+            _tableSql = DataObject.GetTableSql(_currentSmartList, treeStatus, true);
+            RefreshList(true);
+        }
+
+        public void buttonRefresh_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            RefreshList(true);
+        }
+
+        public void buttonRefreshSmartLists_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            LoadSmartLists();
+        }
+
+        public void buttonLogIn_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            var formLogin = new LoginForm { StartPosition = FormStartPosition.Manual };
+            formLogin.Location = GetWindowLocation(formLogin.Width, formLogin.Height);
+            formLogin.Show();
+            formLogin.DefaultValues();
+        }
+
+        ///<summary>A click on the company in the status bar offers the user's companies</summary>
+        public void txtCompany_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (DataObject == null || DataObject.GetNumberOfCompanies() == 0)
+                return;
+
+            var selectCompanyDialog = new SelectCompanyDialog();
+            selectCompanyDialog.DisplayCompanies();
+            selectCompanyDialog.Show();
+        }
+
+        public void buttonAbout_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            MessageBox.Show(string.Format("{0}\nVersion {1}", SmartViewProductName, Application.ProductVersion), "About " + SmartViewProductName);
         }
 
         /// <summary>

@@ -159,4 +159,15 @@ namespace SmartView.Classes
             return string.Empty;
         }
     }
+
+    static class StringExtensions
+    {
+        /// <summary>
+        /// The same quoting as SqlHelper.FormatString, written as an extension of the string.
+        /// </summary>
+        public static string FormatString(this string unformatted)
+        {
+            return SqlHelper.FormatString(unformatted);
+        }
+    }
 }

@@ -1,0 +1,519 @@
+// Stand-in for DevExpress.XtraGrid (GridControl, GridView, GridColumn, summaries, sorting, grouping, filtering):
+// a GridControl shows its main GridView in a virtual-mode DataGridView bound to a DataTable/DataView,
+// with group rows and group footers, a footer line of column summaries, header-click sorting and
+// filtering through the criteria language (DevExpress.Data.Filtering).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Data.Filtering;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnFilterMode { Value, DisplayText }
+
+    public class GridColumnSummaryItem : DevExpress.XtraGrid.GridSummaryItem
+    {
+        public GridColumnSummaryItem() { }
+        public GridColumnSummaryItem(SummaryItemType type, string fieldName, string displayFormat)
+        {
+            SummaryType = type; FieldName = fieldName; DisplayFormat = displayFormat;
+        }
+    }
+
+    public class GridGroupSummaryItem : GridSummaryItem
+    {
+        public GridColumn ShowInGroupColumnFooter { get; set; }
+    }
+
+    /// <summary>A summary: kind, field and display format; Compute() evaluates it over rows.</summary>
+    public class GridSummaryItem
+    {
+        public SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
+        public string FieldName { get; set; } = string.Empty;
+        public string DisplayFormat { get; set; } = string.Empty;
+        public object Tag { get; set; }
+        public object SummaryValue { get; internal set; }
+
+        internal object Compute(IEnumerable<object> values)
+        {
+            var list = values.Where(v => v != null && !(v is DBNull)).ToList();
+            switch (SummaryType)
+            {
+                case SummaryItemType.Count: return list.Count;
+                case SummaryItemType.Sum: return list.Count == 0 ? 0m : list.Sum(v => ToDecimal(v));
+                case SummaryItemType.Average: return list.Count == 0 ? (object)null : list.Average(v => ToDecimal(v));
+                case SummaryItemType.Min: return list.Count == 0 ? null : list.OrderBy(v => v, ValueComparer.Instance).First();
+                case SummaryItemType.Max: return list.Count == 0 ? null : list.OrderBy(v => v, ValueComparer.Instance).Last();
+                default: return null;
+            }
+        }
+
+        internal string FormatValue(object value)
+        {
+            if (SummaryType == SummaryItemType.None) return string.Empty;
+            var fmt = string.IsNullOrEmpty(DisplayFormat) ? DefaultFormat : DisplayFormat;
+            return FormatInfo.Format(value, fmt.Contains("{0") ? fmt : "{0:" + fmt + "}");
+        }
+
+        private string DefaultFormat
+        {
+            get
+            {
+                switch (SummaryType)
+                {
+                    case SummaryItemType.Sum: return "SUM={0}";
+                    case SummaryItemType.Count: return "{0}";
+                    case SummaryItemType.Average: return "AVG={0:0.##}";
+                    case SummaryItemType.Min: return "MIN={0}";
+                    case SummaryItemType.Max: return "MAX={0}";
+                    default: return "{0}";
+                }
+            }
+        }
+
+        private static decimal ToDecimal(object v)
+        {
+            try { return Convert.ToDecimal(v, CultureInfo.InvariantCulture); } catch { return 0m; }
+        }
+    }
+
+    /// <summary>Orders mixed values: nulls first, numbers numerically, others by their natural comparison.</summary>
+    internal class ValueComparer : IComparer<object>
+    {
+        public static readonly ValueComparer Instance = new ValueComparer();
+        public int Compare(object x, object y)
+        {
+            bool xn = x == null || x is DBNull, yn = y == null || y is DBNull;
+            if (xn || yn) return xn && yn ? 0 : xn ? -1 : 1;
+            if (IsNumber(x) && IsNumber(y)) return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
+            if (x.GetType() == y.GetType() && x is IComparable c) return c.CompareTo(y);
+            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCultureIgnoreCase);
+        }
+        internal static bool IsNumber(object o) => o is int || o is long || o is short || o is decimal || o is double || o is float || o is byte || o is uint || o is ulong || o is ushort || o is sbyte;
+    }
+
+    public class ViewRepositoryCollection : IEnumerable
+    {
+        private readonly List<BaseView> _views = new List<BaseView>();
+        private readonly GridControl _grid;
+        internal ViewRepositoryCollection(GridControl grid) { _grid = grid; }
+        public int Count => _views.Count;
+        public BaseView this[int index] => _views[index];
+        public void Add(BaseView view) { if (_views.Contains(view)) return; _views.Add(view); view.GridControl = _grid; if (_grid.MainView == null) _grid.MainView = view; }
+        public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
+        public void Remove(BaseView view) => _views.Remove(view);
+        public IEnumerator GetEnumerator() => _views.GetEnumerator();
+    }
+
+
+    /// <summary>The grid control: shows its MainView (a GridView) over the DataSource.</summary>
+    public class GridControl : Control, ISupportInitialize
+    {
+        private object _dataSource;
+        private BaseView _mainView;
+        internal readonly DataGridView Table;
+        internal readonly DataGridView Footer;
+        internal readonly Panel GroupPanel;
+        internal readonly Label GroupPanelLabel;
+        internal readonly TextBox FindBox;
+
+        public GridControl()
+        {
+            ViewCollection = new ViewRepositoryCollection(this);
+            Table = new DataGridView
+            {
+                Dock = DockStyle.Fill, VirtualMode = true, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+                AllowUserToResizeRows = false, RowHeadersWidth = 24, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                AutoGenerateColumns = false, BackgroundColor = SystemColors.Window, BorderStyle = BorderStyle.None,
+                AllowUserToOrderColumns = true
+            };
+            Footer = new DataGridView
+            {
+                Dock = DockStyle.Bottom, Height = 24, ReadOnly = true, AllowUserToAddRows = false, ColumnHeadersVisible = false,
+                RowHeadersWidth = 24, ScrollBars = ScrollBars.None, Visible = false, BackgroundColor = SystemColors.Control,
+                BorderStyle = BorderStyle.None, Enabled = false, AutoGenerateColumns = false, CellBorderStyle = DataGridViewCellBorderStyle.None
+            };
+            GroupPanelLabel = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.GrayText };
+            GroupPanel = new Panel { Dock = DockStyle.Top, Height = 24, Visible = false };
+            GroupPanel.Controls.Add(GroupPanelLabel);
+            FindBox = new TextBox { Dock = DockStyle.Top, Visible = false };
+            Controls.Add(Table);
+            Controls.Add(Footer);
+            Controls.Add(FindBox);
+            Controls.Add(GroupPanel);
+            Size = new Size(400, 200);
+        }
+
+        public ViewRepositoryCollection ViewCollection { get; }
+        public ViewRepositoryCollection Views => ViewCollection;
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public bool IsPrintingAvailable => true;
+        public string DataMember { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public GridView DefaultView => _mainView as GridView;
+
+        public BaseView MainView
+        {
+            get { return _mainView; }
+            set
+            {
+                _mainView = value;
+                if (value != null) { ViewCollection.Add(value); value.GridControl = this; (value as GridView)?.Attach(); }
+            }
+        }
+
+        public object DataSource
+        {
+            get { return _dataSource; }
+            set
+            {
+                _dataSource = value;
+                if (_mainView == null) MainView = new GridView(this);
+                _mainView.OnDataSourceChanged();
+            }
+        }
+
+        internal DataView DataView
+        {
+            get
+            {
+                switch (_dataSource)
+                {
+                    case DataTable t: return t.DefaultView;
+                    case DataView v: return v;
+                    case DataSet s:
+                        var table = string.IsNullOrEmpty(DataMember) ? (s.Tables.Count > 0 ? s.Tables[0] : null) : s.Tables[DataMember];
+                        return table?.DefaultView;
+                    default: return null;
+                }
+            }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { (_mainView as GridView)?.Attach(); }
+        public void BeginUpdate() { }
+        public void EndUpdate() { _mainView?.RefreshData(); }
+        public override void Refresh() { (_mainView as GridView)?.RefreshData(); base.Refresh(); }
+        public void ShowPrintPreview() { (_mainView as GridView)?.ShowPrintPreview(); }
+        public void Print() { (_mainView as GridView)?.Print(); }
+        public void ExportToCsv(string path) { (_mainView as GridView)?.ExportToCsv(path); }
+        public void ExportToXlsx(string path) { (_mainView as GridView)?.ExportToXlsx(path); }
+        public void ExportToXls(string path) { (_mainView as GridView)?.ExportToXls(path); }
+        public void ExportToPdf(string path) { (_mainView as GridView)?.ExportToPdf(path); }
+        public void ExportToHtml(string path) { (_mainView as GridView)?.ExportToHtml(path); }
+        public void ExportToText(string path) { (_mainView as GridView)?.ExportToText(path); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    /// <summary>
+    /// Filter popup modes. The enum itself is DevExpress.XtraEditors.XtraForm.FilterPopupMode (so that program forms,
+    /// which import both the grid and the tree-list namespaces, see one type); this class names its values.
+    /// </summary>
+    public static class FilterPopupMode
+    {
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Default = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Default;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode List = DevExpress.XtraEditors.XtraForm.FilterPopupMode.List;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode CheckedList = DevExpress.XtraEditors.XtraForm.FilterPopupMode.CheckedList;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Date = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Date;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode DateSmart = DevExpress.XtraEditors.XtraForm.FilterPopupMode.DateSmart;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode DateAlt = DevExpress.XtraEditors.XtraForm.FilterPopupMode.DateAlt;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Custom = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Custom;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Excel = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Excel;
+    }
+
+    public enum FixedStyle { None, Left, Right }
+
+    public class OptionsColumn
+    {
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
+        public bool AllowGroup { get; set; } = true;
+        public bool AllowMove { get; set; } = true;
+        public bool AllowSize { get; set; } = true;
+        public bool AllowFocus { get; set; } = true;
+        public bool ReadOnly { get; set; }
+        public bool FixedWidth { get; set; }
+        public bool ShowInCustomizationForm { get; set; } = true;
+    }
+
+    public class OptionsColumnFilter
+    {
+        public bool AllowFilter { get; set; } = true;
+        public bool AllowAutoFilter { get; set; } = true;
+        public bool ImmediateUpdateAutoFilter { get; set; } = true;
+        public DevExpress.XtraEditors.XtraForm.FilterPopupMode FilterPopupMode { get; set; }
+    }
+
+    /// <summary>The part of the view's filter that concerns one column ("" when none).</summary>
+    public class ColumnFilterInfo
+    {
+        internal ColumnFilterInfo(CriteriaOperator criteria) { FilterCriteria = criteria; }
+        public CriteriaOperator FilterCriteria { get; }
+        public string FilterString => ReferenceEquals(FilterCriteria, null) ? string.Empty : FilterCriteria.ToString();
+        public static ColumnFilterInfo Empty => new ColumnFilterInfo(null);
+    }
+
+    public class GridColumnSummaryItemCollection : IEnumerable
+    {
+        private readonly List<GridColumnSummaryItem> _items = new List<GridColumnSummaryItem>();
+        private readonly GridColumn _column;
+        internal GridColumnSummaryItemCollection(GridColumn column) { _column = column; }
+        public int Count => _items.Count;
+        public GridColumnSummaryItem this[int index] => _items[index];
+        public GridColumnSummaryItem Add(SummaryItemType type) => Add(type, _column.FieldName, string.Empty);
+        public GridColumnSummaryItem Add(SummaryItemType type, string fieldName, string displayFormat)
+        {
+            var item = new GridColumnSummaryItem(type, fieldName, displayFormat);
+            Add(item);
+            return item;
+        }
+        public void Add(GridColumnSummaryItem item) { _items.Add(item); _column.View?.OnLayoutChanged(); }
+        public void AddRange(GridColumnSummaryItem[] items) { foreach (var i in items) Add(i); }
+        public void Remove(GridColumnSummaryItem item) { _items.Remove(item); _column.View?.OnLayoutChanged(); }
+        public void Clear() { _items.Clear(); _column.View?.OnLayoutChanged(); }
+        internal GridColumnSummaryItem First => _items.Count > 0 ? _items[0] : null;
+        public IEnumerator GetEnumerator() => _items.GetEnumerator();
+    }
+
+    /// <summary>A grid column: a field of the data source or an unbound (expression) column.</summary>
+    public class GridColumn : Component
+    {
+        private string _fieldName = string.Empty;
+        private string _caption;
+        internal bool _visible;
+        internal double _order;
+        internal ColumnSortOrder _sortOrder;
+        private int _width = 75;
+
+        public GridColumn()
+        {
+            Summary = new GridColumnSummaryItemCollection(this);
+        }
+
+        public GridView View { get; internal set; }
+        public string Name { get; set; } = string.Empty;
+        public object Tag { get; set; }
+        public string FieldName { get { return _fieldName; } set { _fieldName = value ?? string.Empty; View?.OnLayoutChanged(); } }
+        public string Caption { get { return string.IsNullOrEmpty(_caption) ? _fieldName : _caption; } set { _caption = value; View?.OnLayoutChanged(); } }
+        public string ToolTip { get; set; }
+        public int Width { get { return _width; } set { _width = value; View?.OnLayoutChanged(); } }
+        public int MinWidth { get; set; } = 20;
+        public FixedStyle Fixed { get; set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+        public ColumnFilterMode FilterMode { get; set; }
+        public RepositoryItem ColumnEdit { get; set; }
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public string UnboundExpression { get; set; } = string.Empty;
+        public UnboundColumnType UnboundType { get; set; } = UnboundColumnType.Bound;
+        public GridColumnSummaryItemCollection Summary { get; }
+        internal bool IsUnbound => UnboundType != UnboundColumnType.Bound || !string.IsNullOrEmpty(UnboundExpression);
+
+        /// <summary>The first summary of the column (created on demand, type None).</summary>
+        public GridColumnSummaryItem SummaryItem
+        {
+            get
+            {
+                if (Summary.Count == 0) Summary.Add(new GridColumnSummaryItem(SummaryItemType.None, FieldName, string.Empty));
+                return Summary[0];
+            }
+        }
+
+        public int AbsoluteIndex => View == null ? -1 : View.Columns.IndexOf(this);
+
+        public Type ColumnType
+        {
+            get
+            {
+                var dc = View?.DataColumnOf(this);
+                if (dc != null) return dc.DataType;
+                switch (UnboundType)
+                {
+                    case UnboundColumnType.Decimal: return typeof(decimal);
+                    case UnboundColumnType.Integer: return typeof(int);
+                    case UnboundColumnType.DateTime: return typeof(DateTime);
+                    case UnboundColumnType.Boolean: return typeof(bool);
+                    case UnboundColumnType.String: return typeof(string);
+                    default: return typeof(object);
+                }
+            }
+        }
+
+        public bool Visible
+        {
+            get { return _visible; }
+            set
+            {
+                if (_visible == value) return;
+                _visible = value;
+                if (value && View != null) _order = View.Columns.Cast<GridColumn>().Where(c => c != this).Select(c => c._order).DefaultIfEmpty(0).Max() + 1;
+                View?.OnLayoutChanged();
+            }
+        }
+
+        /// <summary>Position among the visible, ungrouped columns (-1 when hidden or grouped).</summary>
+        public int VisibleIndex
+        {
+            get { return View == null ? (_visible ? 0 : -1) : View.VisibleColumns.IndexOf(this); }
+            set
+            {
+                if (value < 0) { Visible = false; return; }
+                _visible = true;
+                if (View == null) return;
+                var list = View.VisibleColumns.Where(c => c != this).ToList();
+                list.Insert(Math.Min(value, list.Count), this);
+                for (int i = 0; i < list.Count; i++) list[i]._order = i;
+                View.OnLayoutChanged();
+            }
+        }
+
+        public ColumnSortOrder SortOrder
+        {
+            get { return _sortOrder; }
+            set
+            {
+                _sortOrder = value;
+                if (View == null) return;
+                if (value == ColumnSortOrder.None) { View.SortList.Remove(this); View.GroupList.Remove(this); }
+                else if (!View.SortList.Contains(this) && !View.GroupList.Contains(this)) View.SortList.Add(this);
+                View.OnDataChanged();
+            }
+        }
+
+        /// <summary>Position among the sorted columns (grouped columns first); -1 when not sorted.</summary>
+        public int SortIndex
+        {
+            get { return View == null ? -1 : View.SortedColumns.IndexOf(this); }
+            set
+            {
+                if (View == null) return;
+                View.SortList.Remove(this);
+                if (value < 0) { if (!View.GroupList.Contains(this)) _sortOrder = ColumnSortOrder.None; }
+                else
+                {
+                    if (_sortOrder == ColumnSortOrder.None) _sortOrder = ColumnSortOrder.Ascending;
+                    if (!View.GroupList.Contains(this)) View.SortList.Insert(Math.Max(0, Math.Min(value - View.GroupList.Count, View.SortList.Count)), this);
+                }
+                View.OnDataChanged();
+            }
+        }
+
+        /// <summary>Grouping level (-1 when not grouped); assigning GroupCount appends a level.</summary>
+        public int GroupIndex
+        {
+            get { return View == null ? -1 : View.GroupList.IndexOf(this); }
+            set
+            {
+                if (View == null) return;
+                View.GroupList.Remove(this);
+                if (value >= 0)
+                {
+                    View.SortList.Remove(this);
+                    View.GroupList.Insert(Math.Min(value, View.GroupList.Count), this);
+                    if (_sortOrder == ColumnSortOrder.None) _sortOrder = ColumnSortOrder.Ascending;
+                }
+                else if (_sortOrder != ColumnSortOrder.None && !View.SortList.Contains(this)) View.SortList.Add(this);
+                View.OnDataChanged();
+            }
+        }
+
+        public ColumnFilterInfo FilterInfo
+        {
+            get { return View == null ? ColumnFilterInfo.Empty : new ColumnFilterInfo(View.ActiveFilter.CriteriaOf(this)); }
+            set { View?.ActiveFilter.SetColumnCriteria(this, value?.FilterCriteria); }
+        }
+
+        public void BestFit() { View?.BestFitColumn(this); }
+        public override string ToString() => Caption;
+    }
+
+    public class GridColumnCollection : IEnumerable
+    {
+        private readonly List<GridColumn> _columns = new List<GridColumn>();
+        private readonly GridView _view;
+        internal GridColumnCollection(GridView view) { _view = view; }
+        public int Count => _columns.Count;
+        public GridColumn this[int index] => index >= 0 && index < _columns.Count ? _columns[index] : null;
+        /// <summary>Looks a column up by FieldName, then Name (null when missing).</summary>
+        public GridColumn this[string fieldName] => ColumnByFieldName(fieldName) ?? _columns.FirstOrDefault(c => c.Name == fieldName);
+        public GridColumn ColumnByFieldName(string fieldName) =>
+            _columns.FirstOrDefault(c => c.FieldName == fieldName) ?? _columns.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
+        public GridColumn ColumnByName(string name) => _columns.FirstOrDefault(c => c.Name == name);
+        public int IndexOf(GridColumn column) => _columns.IndexOf(column);
+        public GridColumn AddField(string fieldName)
+        {
+            var c = new GridColumn { FieldName = fieldName };
+            Add(c);
+            return c;
+        }
+        public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
+        public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
+        public GridColumn Add() { var c = new GridColumn(); Add(c); return c; }
+        public void Add(GridColumn column)
+        {
+            if (_columns.Contains(column)) return;
+            var visible = column._visible;
+            column.View = _view;
+            _columns.Add(column);
+            if (visible) column._order = _columns.Where(c => c != column).Select(c => c._order).DefaultIfEmpty(0).Max() + 1;
+            _view.OnLayoutChanged();
+        }
+        public void AddRange(GridColumn[] columns) { foreach (var c in columns) Add(c); }
+        public void Remove(GridColumn column)
+        {
+            if (!_columns.Remove(column)) return;
+            _view.SortList.Remove(column); _view.GroupList.Remove(column);
+            _view.OnDataChanged();
+        }
+        public void Clear()
+        {
+            _columns.Clear();
+            _view.SortList.Clear(); _view.GroupList.Clear();
+            _view.OnDataChanged();
+        }
+        public IEnumerator GetEnumerator() => _columns.ToList().GetEnumerator();
+        internal List<GridColumn> List => _columns;
+    }
+
+    public class GridColumnReadOnlyCollection : IEnumerable
+    {
+        private readonly List<GridColumn> _list;
+        internal GridColumnReadOnlyCollection(IEnumerable<GridColumn> columns) { _list = columns.ToList(); }
+        public int Count => _list.Count;
+        public GridColumn this[int index] => _list[index];
+        public int IndexOf(GridColumn column) => _list.IndexOf(column);
+        public bool Contains(GridColumn column) => _list.Contains(column);
+        public IEnumerator GetEnumerator() => _list.GetEnumerator();
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+    public enum GridHitTest { None, RowCell, Column, GroupRow, Footer, RowIndicator, EmptyRow }
+
+    public class GridHitInfo
+    {
+        public int RowHandle { get; internal set; } = int.MinValue;
+        public GridColumn Column { get; internal set; }
+        public GridHitTest HitTest { get; internal set; }
+        public bool InRow => RowHandle != int.MinValue;
+        public bool InRowCell => HitTest == GridHitTest.RowCell;
+    }
+}

@@ -1,0 +1,519 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.GridView (presentation part): group rows, group footers,
+// column footer summaries, header-click sorting, column menus and checked-list column filters on a DataGridView;
+// export to CSV/text/HTML/XLSX/PDF and printing.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Data.Filtering;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    internal enum RowKind { Data, Group, GroupFooter }
+
+    internal sealed class RowEntry
+    {
+        public RowKind Kind;
+        public int Handle;
+        public int Level;
+        public string Key;
+        public GridColumn Column;
+        public object Value;
+        public List<DataRow> Rows;
+    }
+
+    public partial class GridView
+    {
+        private bool _rendering;
+
+        private void BuildDisplay()
+        {
+            _display = new List<RowEntry>();
+            var handles = new Dictionary<DataRow, int>();
+            for (int i = 0; i < _rows.Count; i++) handles[_rows[i]] = i;
+            int groupHandle = -1;
+            void Build(List<DataRow> rows, int level, string parentKey)
+            {
+                if (level >= GroupList.Count)
+                {
+                    foreach (var r in rows) _display.Add(new RowEntry { Kind = RowKind.Data, Handle = handles[r], Level = level });
+                    return;
+                }
+                var col = GroupList[level];
+                var groups = new List<KeyValuePair<object, List<DataRow>>>();
+                foreach (var r in rows)
+                {
+                    var v = GetValue(r, col);
+                    if (groups.Count > 0 && ValueComparer.Instance.Compare(groups[groups.Count - 1].Key, v) == 0) groups[groups.Count - 1].Value.Add(r);
+                    else groups.Add(new KeyValuePair<object, List<DataRow>>(v, new List<DataRow> { r }));
+                }
+                foreach (var g in groups)
+                {
+                    string key = parentKey + "\u0001" + Convert.ToString(g.Key, CultureInfo.InvariantCulture);
+                    var entry = new RowEntry { Kind = RowKind.Group, Handle = groupHandle--, Level = level, Key = key, Column = col, Value = g.Key, Rows = g.Value };
+                    _display.Add(entry);
+                    bool expanded = !(_collapseAll || _collapsed.Contains(key));
+                    if (expanded) Build(g.Value, level + 1, key);
+                    var mode = OptionsView.GroupFooterShowMode;
+                    if (GroupSummary.Count > 0 && (mode == GroupFooterShowMode.VisibleAlways || (mode == GroupFooterShowMode.VisibleIfExpanded && expanded)))
+                        _display.Add(new RowEntry { Kind = RowKind.GroupFooter, Handle = InvalidRowHandle, Level = level, Key = key, Column = col, Rows = g.Value });
+                }
+            }
+            Build(_rows, 0, string.Empty);
+            if (_collapseAll)
+            {
+                _collapseAll = false;
+                foreach (var e in _display.Where(d => d.Kind == RowKind.Group)) _collapsed.Add(e.Key);
+            }
+        }
+
+        public bool GetRowExpanded(int rowHandle) { EnsureData(); var e = _display.FirstOrDefault(d => d.Handle == rowHandle && d.Kind == RowKind.Group); return e != null && !_collapsed.Contains(e.Key); }
+        public void SetRowExpanded(int rowHandle, bool expanded)
+        {
+            EnsureData();
+            var e = _display.FirstOrDefault(d => d.Handle == rowHandle && d.Kind == RowKind.Group);
+            if (e == null) return;
+            if (expanded) _collapsed.Remove(e.Key); else _collapsed.Add(e.Key);
+            OnDataChanged();
+        }
+
+        /// <summary>Footer summary text of a column (its Summary items computed over the filtered rows).</summary>
+        public string GetFooterText(GridColumn column)
+        {
+            EnsureData();
+            var parts = new List<string>();
+            foreach (GridColumnSummaryItem item in column.Summary)
+            {
+                if (item.SummaryType == SummaryItemType.None) continue;
+                var field = FindColumn(string.IsNullOrEmpty(item.FieldName) ? column.FieldName : item.FieldName) ?? column;
+                item.SummaryValue = item.Compute(_rows.Select(r => GetValue(r, field)));
+                parts.Add(item.FormatValue(item.SummaryValue));
+            }
+            return string.Join(" ", parts);
+        }
+
+        private string GroupSummaryText(RowEntry entry, GridColumn inColumn)
+        {
+            var parts = new List<string>();
+            foreach (GridGroupSummaryItem item in GroupSummary)
+            {
+                if (item.ShowInGroupColumnFooter != inColumn) continue;
+                var field = FindColumn(item.FieldName);
+                if (field == null) continue;
+                parts.Add(item.FormatValue(item.Compute(entry.Rows.Select(r => GetValue(r, field)))));
+            }
+            return string.Join(" ", parts);
+        }
+
+        private string GroupRowText(RowEntry e)
+        {
+            var text = e.Column.Caption + ": " + DisplayText(e.Column, e.Value, -1) + " (Count=" + e.Rows.Count + ")";
+            var inRow = GroupSummaryText(e, null);
+            return inRow.Length > 0 ? text + " " + inRow : text;
+        }
+
+        #region presentation
+
+        protected override void OnGridControlSet() { Attach(); }
+
+        internal void Attach()
+        {
+            var grid = GridControl;
+            if (grid == null || _attached || grid.MainView != this) return;
+            _attached = true;
+            var t = grid.Table;
+            t.CellValueNeeded += (s, e) => e.Value = CellText(e.RowIndex, e.ColumnIndex);
+            t.CellFormatting += OnCellFormatting;
+            t.CellClick += (s, e) =>
+            {
+                if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
+                var entry = _display[e.RowIndex];
+                if (entry.Kind == RowKind.Group) SetRowExpanded(entry.Handle, _collapsed.Contains(entry.Key));
+                if (e.ColumnIndex >= 0) FocusedColumn = t.Columns[e.ColumnIndex].Tag as GridColumn;
+            };
+            t.CurrentCellChanged += (s, e) =>
+            {
+                if (_rendering || t.CurrentCell == null) return;
+                int idx = t.CurrentCell.RowIndex;
+                if (idx < 0 || idx >= _display.Count) return;
+                var handle = _display[idx].Handle;
+                if (handle != _focusedRowHandle)
+                {
+                    var prev = _focusedRowHandle;
+                    _focusedRowHandle = handle;
+                    FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, handle));
+                }
+            };
+            t.SelectionChanged += (s, e) => { if (!_rendering) SelectionChanged?.Invoke(this, EventArgs.Empty); };
+            t.ColumnHeaderMouseClick += OnHeaderClick;
+            t.ColumnWidthChanged += (s, e) =>
+            {
+                if (_rendering) return;
+                if (e.Column.Tag is GridColumn c) c.Width = e.Column.Width;
+                SyncFooter();
+                ColumnWidthChanged?.Invoke(this, EventArgs.Empty);
+            };
+            t.ColumnDisplayIndexChanged += (s, e) =>
+            {
+                if (_rendering) return;
+                foreach (DataGridViewColumn dc in t.Columns) if (dc.Tag is GridColumn c) c._order = dc.DisplayIndex;
+                ColumnPositionChanged?.Invoke(this, EventArgs.Empty);
+                OnLayoutChanged();
+            };
+            t.Scroll += (s, e) => { if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) grid.Footer.HorizontalScrollingOffset = t.HorizontalScrollingOffset; };
+            t.Click += (s, e) => Click?.Invoke(this, e);
+            t.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) DoubleClick?.Invoke(this, EventArgs.Empty); };
+            t.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+            t.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
+            t.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+            grid.FindBox.TextChanged += (s, e) => ApplyFindFilter(grid.FindBox.Text);
+            grid.HandleCreated += (s, e) => OnLayoutChanged();
+            if (grid.IsHandleCreated) OnLayoutChanged();
+        }
+
+        private string CellText(int rowIndex, int columnIndex)
+        {
+            if (rowIndex < 0 || rowIndex >= _display.Count) return string.Empty;
+            var t = GridControl.Table;
+            var col = t.Columns[columnIndex].Tag as GridColumn;
+            var e = _display[rowIndex];
+            switch (e.Kind)
+            {
+                case RowKind.Data: return col == null ? string.Empty : GetRowCellDisplayText(e.Handle, col);
+                case RowKind.Group:
+                    if (columnIndex != FirstDisplayedColumnIndex()) return string.Empty;
+                    return new string(' ', e.Level * 4) + (_collapsed.Contains(e.Key) ? "[+] " : "[-] ") + GroupRowText(e);
+                default: return col == null ? string.Empty : GroupSummaryText(e, col);
+            }
+        }
+
+        private int FirstDisplayedColumnIndex()
+        {
+            var t = GridControl.Table;
+            var first = t.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            return first?.Index ?? 0;
+        }
+
+        private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
+            var entry = _display[e.RowIndex];
+            if (entry.Kind == RowKind.Group)
+            {
+                e.CellStyle.Font = new Font(Appearance.Row.Font, FontStyle.Bold);
+                e.CellStyle.BackColor = SystemColors.ControlLight;
+                e.CellStyle.WrapMode = DataGridViewTriState.False;
+            }
+            else if (entry.Kind == RowKind.GroupFooter)
+            {
+                e.CellStyle.BackColor = SystemColors.Control;
+                e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                e.CellStyle.Font = new Font(Appearance.Row.Font, FontStyle.Italic);
+            }
+            else if (GridControl.Table.Columns[e.ColumnIndex].Tag is GridColumn c && IsNumeric(c)) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+        }
+
+        private bool IsNumeric(GridColumn c)
+        {
+            var t = c.ColumnType;
+            return t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(int) || t == typeof(long) || t == typeof(short);
+        }
+
+        private void SyncFocusToTable()
+        {
+            var t = GridControl?.Table;
+            if (t == null || _rendering) return;
+            int idx = _display.FindIndex(d => d.Handle == _focusedRowHandle);
+            if (idx < 0 || t.Columns.Count == 0 || idx >= t.RowCount) return;
+            _rendering = true;
+            try
+            {
+                var col = t.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                if (col != null) t.CurrentCell = t.Rows[idx].Cells[col.Index];
+            }
+            catch (InvalidOperationException) { }
+            finally { _rendering = false; }
+        }
+
+        /// <summary>Rebuilds the table columns and rows from the view.</summary>
+        internal void Render()
+        {
+            var grid = GridControl;
+            if (grid == null || grid.MainView != this) return;
+            EnsureData();
+            var t = grid.Table;
+            _rendering = true;
+            try
+            {
+                var cols = VisibleColumns;
+                bool same = t.Columns.Count == cols.Count && cols.Select((c, i) => t.Columns[i].Tag == c).All(x => x);
+                t.RowCount = 0;
+                if (!same)
+                {
+                    t.Columns.Clear();
+                    foreach (var c in cols)
+                        t.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.Programmatic, Tag = c, Name = c.Name ?? string.Empty });
+                }
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    var dc = t.Columns[i];
+                    var c = cols[i];
+                    dc.HeaderText = c.Caption;
+                    dc.ToolTipText = c.ToolTip ?? c.Caption;
+                    dc.MinimumWidth = Math.Max(2, c.MinWidth);
+                    dc.AutoSizeMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
+                    if (OptionsView.ColumnAutoWidth) dc.FillWeight = Math.Max(1, c.Width); else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
+                    dc.Frozen = c.Fixed == FixedStyle.Left;
+                    dc.HeaderCell.SortGlyphDirection = c._sortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending
+                        : c._sortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
+                    var filtered = !ReferenceEquals(ActiveFilter.CriteriaOf(c), null);
+                    if (filtered) dc.HeaderText = c.Caption + " \u25BC";
+                }
+                t.DefaultCellStyle.Font = Appearance.Row.Font;
+                t.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
+                t.RowTemplate.Height = Math.Max(18, Appearance.Row.Font.Height + 6);
+                t.RowHeadersVisible = OptionsView.ShowIndicator;
+                t.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
+                t.MultiSelect = OptionsSelection.MultiSelect;
+                t.RowCount = _display.Count;
+                t.Invalidate();
+                grid.GroupPanel.Visible = OptionsView.ShowGroupPanel;
+                grid.GroupPanelLabel.Text = GroupList.Count == 0 ? "Drag a column header here to group by that column (or use the column menu)"
+                    : "Grouped by: " + string.Join(" > ", GroupList.Select(c => c.Caption));
+                grid.FindBox.Visible = OptionsFind.AlwaysVisible;
+                RenderFooter(cols);
+            }
+            finally { _rendering = false; }
+            SyncFocusToTable();
+            Layout?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void RenderFooter(List<GridColumn> cols)
+        {
+            var f = GridControl.Footer;
+            bool any = cols.Any(c => c.Summary.Cast<GridColumnSummaryItem>().Any(s => s.SummaryType != SummaryItemType.None));
+            f.Visible = OptionsView.ShowFooter || any;
+            f.Columns.Clear();
+            f.Rows.Clear();
+            if (!f.Visible) return;
+            foreach (var c in cols) f.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable });
+            f.RowHeadersVisible = OptionsView.ShowIndicator;
+            f.Rows.Add(cols.Select(c => (object)GetFooterText(c)).ToArray());
+            f.DefaultCellStyle.Font = Appearance.FooterPanel.Options.UseFont ? Appearance.FooterPanel.Font : Appearance.Row.Font;
+            f.DefaultCellStyle.SelectionBackColor = f.DefaultCellStyle.BackColor = SystemColors.Control;
+            f.DefaultCellStyle.SelectionForeColor = f.DefaultCellStyle.ForeColor = SystemColors.ControlText;
+            f.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            f.ClearSelection();
+            f.Height = f.Rows[0].Height + 4;
+            SyncFooter();
+        }
+
+        private void SyncFooter()
+        {
+            var t = GridControl.Table;
+            var f = GridControl.Footer;
+            if (!f.Visible || f.Columns.Count != t.Columns.Count) return;
+            f.RowHeadersWidth = t.RowHeadersWidth;
+            for (int i = 0; i < t.Columns.Count; i++) { f.Columns[i].Width = t.Columns[i].Width; f.Columns[i].DisplayIndex = t.Columns[i].DisplayIndex; }
+            f.HorizontalScrollingOffset = t.HorizontalScrollingOffset;
+        }
+
+        private void OnHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            var col = GridControl.Table.Columns[e.ColumnIndex].Tag as GridColumn;
+            if (col == null) return;
+            if (e.Button == MouseButtons.Left)
+            {
+                if (!OptionsCustomization.AllowSort || !col.OptionsColumn.AllowSort) return;
+                StartSorting?.Invoke(this, EventArgs.Empty);
+                var next = col._sortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
+                if ((Control.ModifierKeys & Keys.Shift) == 0)
+                    foreach (var other in SortList.ToList()) if (other != col) { other._sortOrder = ColumnSortOrder.None; SortList.Remove(other); }
+                col.SortOrder = next;
+                EndSorting?.Invoke(this, EventArgs.Empty);
+            }
+            else if (e.Button == MouseButtons.Right && OptionsMenu.EnableColumnMenu) ShowColumnMenu(col);
+        }
+
+        private void ShowColumnMenu(GridColumn col)
+        {
+            var menu = new ContextMenuStrip();
+            void Add(string text, bool enabled, Action action) { var i = menu.Items.Add(text); i.Enabled = enabled; i.Click += (s, e) => action(); }
+            Add("Sort Ascending", col.OptionsColumn.AllowSort, () => { col.SortOrder = ColumnSortOrder.Ascending; EndSorting?.Invoke(this, EventArgs.Empty); });
+            Add("Sort Descending", col.OptionsColumn.AllowSort, () => { col.SortOrder = ColumnSortOrder.Descending; EndSorting?.Invoke(this, EventArgs.Empty); });
+            Add("Clear Sorting", col._sortOrder != ColumnSortOrder.None, () => { col.SortOrder = ColumnSortOrder.None; EndSorting?.Invoke(this, EventArgs.Empty); });
+            menu.Items.Add(new ToolStripSeparator());
+            Add("Group By This Column", OptionsCustomization.AllowGroup && col.OptionsColumn.AllowGroup && col.GroupIndex < 0,
+                () => { StartGrouping?.Invoke(this, EventArgs.Empty); col.GroupIndex = GroupCount; EndGrouping?.Invoke(this, EventArgs.Empty); });
+            Add("Ungroup", col.GroupIndex >= 0, () => { col.GroupIndex = -1; EndGrouping?.Invoke(this, EventArgs.Empty); });
+            menu.Items.Add(new ToolStripSeparator());
+            Add("Filter...", col.OptionsFilter.AllowFilter && OptionsCustomization.AllowFilter, () => ShowColumnFilter(col));
+            Add("Clear Filter", !ReferenceEquals(ActiveFilter.CriteriaOf(col), null), () => ActiveFilter.SetColumnCriteria(col, null));
+            Add("Filter Editor...", OptionsFilter.AllowFilterEditor, () => ShowFilterEditor(col));
+            menu.Items.Add(new ToolStripSeparator());
+            Add("Best Fit", true, () => { BestFitColumn(col); OnLayoutChanged(); });
+            Add("Best Fit (all columns)", true, BestFitColumns);
+            menu.Show(Cursor.Position);
+        }
+
+        /// <summary>Checked list of the column's values (rows filtered by the other columns); sets the column's criteria.</summary>
+        public void ShowColumnFilter(GridColumn col)
+        {
+            var others = CriteriaOperator.And(Columns.List.Where(c => c != col).Select(c => ActiveFilter.CriteriaOf(c)).Concat(new[] { ActiveFilter.NonColumnFilterCriteria }));
+            var source = GridControl?.DataView?.Cast<DataRowView>().Select(r => r.Row) ?? Enumerable.Empty<DataRow>();
+            if (!ReferenceEquals(others, null)) source = source.Where(r => FilterMatch(others, r));
+            bool byText = col.FilterMode == ColumnFilterMode.DisplayText;
+            var values = source.Select(r => GetValue(r, col)).Select(v => byText ? (object)DisplayText(col, v, -1) : v)
+                .Distinct().OrderBy(v => v, ValueComparer.Instance).ToList();
+            var current = ActiveFilter.CriteriaOf(col);
+            using (var form = new Form { Text = "Filter: " + col.Caption, Size = new Size(300, 400), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false, MaximizeBox = false })
+            {
+                var list = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
+                foreach (var v in values)
+                {
+                    var text = v == null || v is DBNull ? "(Blanks)" : byText ? (string)v : DisplayText(col, v, -1);
+                    bool check = !ReferenceEquals(current, null) && FilterMatchValue(current, col, v);
+                    list.Items.Add(new FilterValue { Value = v, Text = text }, check);
+                }
+                var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                panel.Controls.Add(cancel); panel.Controls.Add(ok);
+                form.Controls.Add(list); form.Controls.Add(panel);
+                form.AcceptButton = ok; form.CancelButton = cancel;
+                if (form.ShowDialog(GridControl?.FindForm()) != DialogResult.OK) return;
+                var chosen = list.CheckedItems.Cast<FilterValue>().Select(f => f.Value).ToList();
+                if (chosen.Count == 0 || chosen.Count == values.Count) { ActiveFilter.SetColumnCriteria(col, null); return; }
+                var prop = "[" + col.FieldName + "]";
+                var parts = chosen.Where(v => v != null && !(v is DBNull)).Select(CriteriaText.Literal).ToList();
+                string text2 = parts.Count == 1 ? prop + " = " + parts[0] : parts.Count > 1 ? prop + " In (" + string.Join(", ", parts) + ")" : null;
+                if (chosen.Any(v => v == null || v is DBNull)) text2 = text2 == null ? "IsNull(" + prop + ")" : "(" + text2 + " Or IsNull(" + prop + "))";
+                ActiveFilter.SetColumnCriteria(col, CriteriaOperator.Parse(text2));
+            }
+        }
+
+        private bool FilterMatchValue(CriteriaOperator criteria, GridColumn col, object value)
+        {
+            try { return criteria.Evaluate(n => FindColumn(n) == col ? value : null) is bool b && b; }
+            catch (Exception) { return false; }
+        }
+
+        private sealed class FilterValue
+        {
+            public object Value;
+            public string Text;
+            public override string ToString() => Text;
+        }
+
+        #endregion
+
+        #region export and printing
+
+        /// <summary>The shown rows as text: header line, data and group rows, footer line.</summary>
+        internal List<string[]> ExportLines(bool includeGroups, out List<GridColumn> cols)
+        {
+            EnsureData();
+            cols = VisibleColumns;
+            var lines = new List<string[]>();
+            var c2 = cols;
+            lines.Add(cols.Select(c => c.Caption).ToArray());
+            foreach (var e in _display)
+            {
+                if (e.Kind == RowKind.Data) lines.Add(c2.Select(c => GetRowCellDisplayText(e.Handle, c)).ToArray());
+                else if (includeGroups && e.Kind == RowKind.Group) { var l = new string[c2.Count]; if (l.Length > 0) l[0] = GroupRowText(e); lines.Add(l); }
+                else if (includeGroups && e.Kind == RowKind.GroupFooter) lines.Add(c2.Select(c => GroupSummaryText(e, c)).ToArray());
+            }
+            if (cols.Any(c => c.Summary.Count > 0)) lines.Add(cols.Select(GetFooterText).ToArray());
+            return lines;
+        }
+
+        internal List<object[]> ExportValues(out List<GridColumn> cols)
+        {
+            EnsureData();
+            cols = VisibleColumns;
+            var c2 = cols;
+            return _rows.Select(r => c2.Select(c => GetValue(r, c)).ToArray()).ToList();
+        }
+
+        public void ExportToCsv(string path) { ExportToText(path, ","); }
+        public void ExportToText(string path) { ExportToText(path, "\t"); }
+
+        public void ExportToText(string path, string separator)
+        {
+            var lines = ExportLines(false, out _);
+            using (var w = new StreamWriter(path, false, new UTF8Encoding(true)))
+                foreach (var l in lines) w.WriteLine(string.Join(separator, l.Select(v => Quote(v ?? string.Empty, separator))));
+        }
+
+        private static string Quote(string v, string sep) =>
+            v.Contains(sep) || v.Contains("\"") || v.Contains("\n") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v;
+
+        public void ExportToHtml(string path)
+        {
+            var lines = ExportLines(true, out _);
+            var sb = new StringBuilder("<html><body><table border=\"1\">");
+            for (int i = 0; i < lines.Count; i++)
+                sb.Append("<tr>").Append(string.Concat(lines[i].Select(v => (i == 0 ? "<th>" : "<td>") + System.Net.WebUtility.HtmlEncode(v ?? string.Empty) + (i == 0 ? "</th>" : "</td>")))).Append("</tr>");
+            sb.Append("</table></body></html>");
+            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+        }
+
+        public void ExportToXlsx(string path)
+        {
+            var values = ExportValues(out var cols);
+            DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, cols.Select(c => c.Caption).ToArray(), values,
+                cols.Select(c => c.DisplayFormat.FormatString).ToArray());
+        }
+
+        public void ExportToXls(string path) { ExportToXlsx(path); }
+
+        public void ExportToPdf(string path) { ExportToPdf(path, false); }
+
+        public void ExportToPdf(string path, bool landscape)
+        {
+            var lines = ExportLines(true, out _);
+            DevExpress.XtraPrinting.SimpleExport.WritePdf(path, ViewCaption ?? string.Empty, lines, landscape);
+        }
+
+        public void ShowPrintPreview()
+        {
+            var lines = ExportLines(true, out _);
+            DevExpress.XtraPrinting.SimpleExport.Preview(ViewCaption ?? string.Empty, lines, false, false);
+        }
+
+        public void Print()
+        {
+            var lines = ExportLines(true, out _);
+            DevExpress.XtraPrinting.SimpleExport.Preview(ViewCaption ?? string.Empty, lines, false, true);
+        }
+
+        public GridHitInfo CalcHitInfo(Point pt)
+        {
+            var info = new GridHitInfo();
+            var t = GridControl?.Table;
+            if (t == null) return info;
+            var h = t.HitTest(pt.X, pt.Y);
+            if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.HitTest = GridHitTest.Column; info.Column = t.Columns[h.ColumnIndex].Tag as GridColumn; }
+            else if (h.RowIndex >= 0 && h.RowIndex < _display.Count)
+            {
+                var e = _display[h.RowIndex];
+                info.RowHandle = e.Handle;
+                info.HitTest = e.Kind == RowKind.Group ? GridHitTest.GroupRow : GridHitTest.RowCell;
+                if (h.ColumnIndex >= 0) info.Column = t.Columns[h.ColumnIndex].Tag as GridColumn;
+            }
+            return info;
+        }
+
+        #endregion
+    }
+}

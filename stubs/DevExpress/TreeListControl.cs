@@ -1,0 +1,658 @@
+// Stand-in for DevExpress.XtraTreeList.TreeList (the control, its options, events and hit info): unbound nodes shown
+// in a virtual-mode DataGridView — an optional tri-state check column, a state-image column, the first visible column
+// indented by level with [+]/[-] glyphs — plus an auto-filter text row, sorting and printing/export of the nodes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraGrid;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace DevExpress.XtraTreeList
+{
+    /// <summary>Tree-list summary kinds (no numbers are stored for these).</summary>
+    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+
+    /// <summary>Names the filter popup modes (the enum is DevExpress.XtraEditors.XtraForm.FilterPopupMode, shared with the grid).</summary>
+    public static class FilterPopupMode
+    {
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Default = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Default;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode List = DevExpress.XtraEditors.XtraForm.FilterPopupMode.List;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode CheckedList = DevExpress.XtraEditors.XtraForm.FilterPopupMode.CheckedList;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Date = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Date;
+        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Excel = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Excel;
+    }
+
+    public enum HitInfoType { None, Cell, Column, Button, StateImage, SelectImage, Check, Row, RowIndicator, Empty, ColumnEdge, AutoFilterRow }
+
+    public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
+    public delegate void NodeEventHandler(object sender, NodeEventArgs e);
+    public delegate void CheckNodeEventHandler(object sender, CheckNodeEventArgs e);
+    public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
+
+    public class NodeEventArgs : EventArgs
+    {
+        public NodeEventArgs(TreeListNode node) { Node = node; }
+        public TreeListNode Node { get; }
+    }
+
+    public class FocusedNodeChangedEventArgs : NodeEventArgs
+    {
+        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
+        public TreeListNode OldNode { get; }
+    }
+
+    public class CheckNodeEventArgs : NodeEventArgs
+    {
+        public CheckNodeEventArgs(TreeListNode node, CheckState prev, CheckState state) : base(node) { PrevState = prev; State = state; }
+        public CheckState PrevState { get; }
+        public CheckState State { get; set; }
+        public bool CanCheck { get; set; } = true;
+    }
+
+    public class BeforeExpandEventArgs : NodeEventArgs
+    {
+        public BeforeExpandEventArgs(TreeListNode node) : base(node) { }
+        public bool CanExpand { get; set; } = true;
+    }
+
+
+    public class TreeListHitInfo
+    {
+        public TreeListNode Node { get; internal set; }
+        public TreeListColumn Column { get; internal set; }
+        public HitInfoType HitInfoType { get; internal set; }
+        public Point MousePoint { get; internal set; }
+        public bool InRow => Node != null;
+        public bool InRowCell => Node != null && HitInfoType == HitInfoType.Cell;
+    }
+
+    public class TreeListOptionsBehavior
+    {
+        public bool Editable { get; set; } = true;
+        public bool AllowRecursiveNodeChecking { get; set; }
+        public bool AutoSelectAllInEditor { get; set; } = true;
+        public bool CloseEditorOnLostFocus { get; set; } = true;
+        public bool ExpandNodeOnDrag { get; set; } = true;
+        public bool ImmediateEditor { get; set; } = true;
+        public bool KeepSelectedOnClick { get; set; } = true;
+        public bool MoveOnEdit { get; set; } = true;
+        public bool ShowToolTips { get; set; } = true;
+        public bool SmartMouseHover { get; set; } = true;
+        public bool AllowExpandOnDblClick { get; set; } = true;
+        public bool ReadOnly { get; set; }
+    }
+
+    public class TreeListOptionsView
+    {
+        internal Action Changed;
+        private bool _checkBoxes, _columns = true, _root = true, _indicator = true, _autoFilterRow, _autoWidth = true;
+        public bool ShowCheckBoxes { get { return _checkBoxes; } set { _checkBoxes = value; Changed?.Invoke(); } }
+        public bool ShowColumns { get { return _columns; } set { _columns = value; Changed?.Invoke(); } }
+        public bool ShowRoot { get { return _root; } set { _root = value; Changed?.Invoke(); } }
+        public bool ShowIndicator { get { return _indicator; } set { _indicator = value; Changed?.Invoke(); } }
+        public bool ShowAutoFilterRow { get { return _autoFilterRow; } set { _autoFilterRow = value; Changed?.Invoke(); } }
+        public bool AutoWidth { get { return _autoWidth; } set { _autoWidth = value; Changed?.Invoke(); } }
+        public bool ShowFocusedFrame { get; set; } = true;
+        public bool ShowHorzLines { get; set; } = true;
+        public bool ShowVertLines { get; set; } = true;
+        public bool ShowRowFooterSummary { get; set; }
+        public bool ShowSummaryFooter { get; set; }
+        public bool ShowButtons { get; set; } = true;
+        public bool ShowPreview { get; set; }
+        public bool EnableAppearanceEvenRow { get; set; }
+        public bool EnableAppearanceOddRow { get; set; }
+        public bool ShowFilterPanelMode { get; set; }
+    }
+
+    public class TreeListOptionsSelection
+    {
+        public bool MultiSelect { get; set; }
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+        public bool EnableAppearanceFocusedRow { get; set; } = true;
+    }
+
+    public class TreeListOptionsPrint
+    {
+        public bool AutoWidth { get; set; } = true;
+        public bool UsePrintStyles { get; set; }
+    }
+
+    public class TreeListAppearanceCollection
+    {
+        public AppearanceObject Row { get; } = new AppearanceObject();
+        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
+        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
+        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
+        public AppearanceObject EvenRow { get; } = new AppearanceObject();
+        public AppearanceObject OddRow { get; } = new AppearanceObject();
+        public AppearanceObject FooterPanel { get; } = new AppearanceObject();
+        public AppearanceObject GroupFooter { get; } = new AppearanceObject();
+        public AppearanceObject Empty { get; } = new AppearanceObject();
+    }
+
+    /// <summary>The tree list control (unbound mode).</summary>
+    public class TreeList : Control, ISupportInitialize
+    {
+        private readonly DataGridView _table;
+        private readonly TextBox _filterBox = new TextBox { Dock = DockStyle.Top, Visible = false };
+        private List<TreeListNode> _display = new List<TreeListNode>();
+        private List<TreeListColumn> _shownColumns = new List<TreeListColumn>();
+        private TreeListNode _focused;
+        private int _updateCount, _sortCount, _nextId;
+        private bool _pending, _rendering, _dirty = true;
+        private string _filterText = string.Empty;
+        private int _checkCol = -1, _imageCol = -1, _treeCol = -1;
+
+        public TreeList()
+        {
+            Nodes = new TreeListNodes(this, null);
+            Columns = new TreeListColumnCollection(this);
+            OptionsView.Changed = LayoutChanged;
+            Appearance.Row.Changed += (s, e) => LayoutChanged();
+            _table = new DataGridView
+            {
+                Dock = DockStyle.Fill, VirtualMode = true, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+                AllowUserToResizeRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false,
+                BackgroundColor = SystemColors.Window, BorderStyle = BorderStyle.None, RowHeadersWidth = 20, AutoGenerateColumns = false,
+                CellBorderStyle = DataGridViewCellBorderStyle.SingleHorizontal
+            };
+            Controls.Add(_table);
+            Controls.Add(_filterBox);
+            Size = new Size(200, 200);
+            _table.CellValueNeeded += OnCellValueNeeded;
+            _table.CellFormatting += OnCellFormatting;
+            _table.CellMouseClick += OnCellMouseClick;
+            _table.CellMouseDoubleClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0 && e.RowIndex < _display.Count && e.ColumnIndex != _checkCol && OptionsBehavior.AllowExpandOnDblClick)
+                {
+                    var n = _display[e.RowIndex];
+                    if (n.HasChildren) ToggleExpanded(n);
+                }
+            };
+            _table.CurrentCellChanged += (s, e) =>
+            {
+                if (_rendering || _table.CurrentCell == null) return;
+                int i = _table.CurrentCell.RowIndex;
+                if (i >= 0 && i < _display.Count) FocusedNode = _display[i];
+            };
+            _table.KeyDown += OnTableKeyDown;
+            _table.Click += (s, e) => OnClick(e);
+            _table.DoubleClick += (s, e) => OnDoubleClick(e);
+            _table.MouseDown += (s, e) => OnMouseDown(Translate(e));
+            _table.MouseUp += (s, e) => OnMouseUp(Translate(e));
+            _table.MouseMove += (s, e) => OnMouseMove(Translate(e));
+            _table.ColumnHeaderMouseClick += (s, e) =>
+            {
+                if (e.Button != MouseButtons.Left || !(_table.Columns[e.ColumnIndex].Tag is TreeListColumn c) || !c.OptionsColumn.AllowSort) return;
+                foreach (var other in Columns) if (other != c) other.SortOrderCore(SortOrder.None);
+                c.SortOrder = c.SortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
+            };
+            _table.ColumnWidthChanged += (s, e) => { if (!_rendering && e.Column.Tag is TreeListColumn c) c.WidthCore(e.Column.Width); };
+            _filterBox.TextChanged += (s, e) => { _filterText = _filterBox.Text; StructureChanged(); };
+        }
+
+        public TreeListNodes Nodes { get; }
+        public TreeListColumnCollection Columns { get; }
+        public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
+        public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
+        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
+        public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
+        public object StateImageList { get; set; }
+        public object SelectImageList { get; set; }
+        public object DataSource { get; set; }
+        public int RowHeight { get; set; }
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+
+        public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event NodeEventHandler AfterCheckNode;
+        public event CheckNodeEventHandler BeforeCheckNode;
+        public event NodeEventHandler AfterExpand;
+        public event NodeEventHandler AfterCollapse;
+        public event BeforeExpandEventHandler BeforeExpand;
+        public event BeforeExpandEventHandler BeforeCollapse;
+        public event NodeEventHandler NodeChanged;
+        public event EventHandler SelectionChanged;
+
+        #region nodes
+
+        internal int NextId() => _nextId++;
+
+        internal static object[] ToValues(object data)
+        {
+            switch (data)
+            {
+                case null: return new object[0];
+                case object[] a: return (object[])a.Clone();
+                case System.Data.DataRow r: return r.ItemArray;
+                case IList l: return l.Cast<object>().ToArray();
+                default: return new[] { data };
+            }
+        }
+
+        /// <summary>Adds a node with values by column position under parentNode (null = root).</summary>
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
+        {
+            var nodes = parentNode == null ? Nodes : parentNode.Nodes;
+            return nodes.Add(nodeData);
+        }
+
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, CheckState nodeCheckState)
+        {
+            var node = AppendNode(nodeData, parentNode);
+            node.CheckState = nodeCheckState;
+            return node;
+        }
+
+        public TreeListNode AppendNode(object nodeData, int parentNodeId)
+        {
+            return AppendNode(nodeData, parentNodeId < 0 ? null : FindNodeByID(parentNodeId));
+        }
+
+        public TreeListNode FindNodeByID(int id) => AllNodes().FirstOrDefault(n => n.Id == id);
+        public TreeListNode FindNodeByFieldValue(string fieldName, object value)
+        {
+            var col = Columns[fieldName];
+            return col == null ? null : AllNodes().FirstOrDefault(n => Equals(n.GetValue(col), value));
+        }
+
+        public void DeleteNode(TreeListNode node) { (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
+
+        internal IEnumerable<TreeListNode> AllNodes()
+        {
+            var stack = new Stack<TreeListNode>(Nodes.Reverse());
+            while (stack.Count > 0)
+            {
+                var n = stack.Pop();
+                yield return n;
+                foreach (var c in n.Nodes.Reverse()) stack.Push(c);
+            }
+        }
+
+        /// <summary>All nodes whose check state is Checked.</summary>
+        public List<TreeListNode> GetAllCheckedNodes() => AllNodes().Where(n => n.Checked).ToList();
+        public List<TreeListNode> GetNodeList() => AllNodes().ToList();
+
+        public void CheckAll() { BeginUpdate(); foreach (var n in AllNodes()) n.CheckState = CheckState.Checked; EndUpdate(); }
+        public void UncheckAll() { BeginUpdate(); foreach (var n in AllNodes()) n.CheckState = CheckState.Unchecked; EndUpdate(); }
+
+        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
+        {
+            node.CheckState = state;
+            if (recursive) { foreach (var c in node.Nodes) SetNodeCheckState(c, state, true); UpdateParentCheck(node.ParentNode); }
+        }
+
+        private void UpdateParentCheck(TreeListNode parent)
+        {
+            for (var p = parent; p != null; p = p.ParentNode)
+            {
+                var states = p.Nodes.Select(n => n.CheckState).Distinct().ToList();
+                p.CheckState = states.Count == 1 ? states[0] : CheckState.Indeterminate;
+            }
+        }
+
+        public TreeListNode FocusedNode
+        {
+            get { return _focused; }
+            set
+            {
+                if (value == _focused) return;
+                var old = _focused;
+                _focused = value;
+                if (value != null) for (var p = value.ParentNode; p != null; p = p.ParentNode) if (!p.Expanded) p.Expanded = true;
+                SyncFocus();
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+                SelectionChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public TreeListColumn FocusedColumn { get; set; }
+        public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
+        public TreeListNode Selection => _focused;
+        public void MakeNodeVisible(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
+        public void ExpandAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = true; EndUpdate(); }
+        public void CollapseAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = false; EndUpdate(); }
+        public void MoveFirst() { EnsureDisplay(); FocusedNode = _display.FirstOrDefault(); }
+        public void MoveLast() { EnsureDisplay(); FocusedNode = _display.LastOrDefault(); }
+
+        internal void NodeRemoved(TreeListNode node)
+        {
+            if (_focused != null && (_focused == node || _focused.HasAsParent(node))) FocusedNode = node.ParentNode;
+            StructureChanged();
+        }
+
+        private void ToggleExpanded(TreeListNode node)
+        {
+            var e = new BeforeExpandEventArgs(node);
+            if (node.Expanded) BeforeCollapse?.Invoke(this, e); else BeforeExpand?.Invoke(this, e);
+            if (!e.CanExpand) return;
+            node.Expanded = !node.Expanded;
+            if (node.Expanded) AfterExpand?.Invoke(this, new NodeEventArgs(node)); else AfterCollapse?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        private void ToggleCheck(TreeListNode node)
+        {
+            var prev = node.CheckState;
+            var e = new CheckNodeEventArgs(node, prev, prev == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
+            BeforeCheckNode?.Invoke(this, e);
+            if (!e.CanCheck) return;
+            if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(node, e.State, true);
+            else node.CheckState = e.State;
+            AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        #endregion
+
+        #region sorting and filtering
+
+        public void BeginSort() { _sortCount++; }
+        public void EndSort() { if (_sortCount > 0) _sortCount--; if (_sortCount == 0) { ApplySort(); StructureChanged(); } }
+
+        internal void SortChanged(TreeListColumn column)
+        {
+            if (_sortCount > 0) return;
+            ApplySort();
+            StructureChanged();
+        }
+
+        private void ApplySort()
+        {
+            var col = Columns.FirstOrDefault(c => c.SortOrder != SortOrder.None);
+            if (col == null) return;
+            int sign = col.SortOrder == SortOrder.Descending ? -1 : 1;
+            Nodes.Sort((a, b) => sign * ValueComparer.Instance.Compare(a.GetValue(col), b.GetValue(col)));
+        }
+
+        public void ClearSorting() { foreach (var c in Columns) c.SortOrderCore(SortOrder.None); }
+
+        /// <summary>Clears the auto-filter row text.</summary>
+        public void ClearColumnsFilter()
+        {
+            _filterText = string.Empty;
+            if (_filterBox.Text.Length > 0) _filterBox.Text = string.Empty;
+            StructureChanged();
+        }
+
+        public void ApplyFindFilter(string text) { _filterBox.Text = text ?? string.Empty; }
+
+        private bool MatchesFilter(TreeListNode node)
+        {
+            if (string.IsNullOrEmpty(_filterText)) return true;
+            var cols = VisibleColumns;
+            if (cols.Any(c => node.GetDisplayText(c).IndexOf(_filterText, StringComparison.CurrentCultureIgnoreCase) >= 0)) return true;
+            return node.Nodes.Any(MatchesFilter);
+        }
+
+        #endregion
+
+        #region update and layout
+
+        public void BeginUpdate() { _updateCount++; }
+        public void EndUpdate() { if (_updateCount > 0) _updateCount--; if (_updateCount == 0) StructureChanged(); }
+        public void BeginInit() { BeginUpdate(); }
+        public void EndInit() { EndUpdate(); }
+        public void LayoutChanged() { _dirty = true; Schedule(); }
+        internal void StructureChanged() { _dirty = true; Schedule(); }
+        internal void Invalidated(TreeListNode node)
+        {
+            if (_updateCount == 0 && !_dirty && IsHandleCreated) _table.Invalidate();
+            NodeChanged?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        internal List<TreeListColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c._order).ToList();
+
+        public void BestFitColumns()
+        {
+            foreach (var c in VisibleColumns) BestFitColumn(c);
+        }
+
+        internal void BestFitColumn(TreeListColumn column)
+        {
+            var font = Appearance.Row.Font;
+            int w = TextRenderer.MeasureText(column.Caption ?? string.Empty, font).Width + 20;
+            bool first = VisibleColumns.FirstOrDefault() == column;
+            foreach (var n in AllNodes().Take(2000))
+                w = Math.Max(w, TextRenderer.MeasureText(n.GetDisplayText(column), font).Width + 12 + (first ? (n.Level + 1) * 16 : 0));
+            column.WidthCore(Math.Min(w, 800));
+            LayoutChanged();
+        }
+
+        private void Schedule()
+        {
+            if (_updateCount > 0 || !IsHandleCreated || _pending) return;
+            _pending = true;
+            BeginInvoke(new Action(() => { _pending = false; Render(); }));
+        }
+
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Render(); }
+        public override void Refresh() { _dirty = true; if (IsHandleCreated && _updateCount == 0) Render(); base.Refresh(); }
+
+        private void EnsureDisplay()
+        {
+            if (!_dirty) return;
+            var list = new List<TreeListNode>();
+            void Walk(IEnumerable<TreeListNode> nodes)
+            {
+                foreach (var n in nodes)
+                {
+                    if (!n.Visible || !MatchesFilter(n)) continue;
+                    list.Add(n);
+                    if (n.Expanded || !string.IsNullOrEmpty(_filterText)) Walk(n.Nodes);
+                }
+            }
+            Walk(Nodes);
+            _display = list;
+        }
+
+        private void Render()
+        {
+            if (_updateCount > 0) return;
+            EnsureDisplay();
+            _dirty = false;
+            _rendering = true;
+            try
+            {
+                var cols = VisibleColumns;
+                bool images = StateImageList != null || SelectImageList != null;
+                var key = (OptionsView.ShowCheckBoxes ? "c" : "") + (images ? "i" : "") + string.Join(",", cols.Select(c => c.GetHashCode()));
+                _table.RowCount = 0;
+                if (!Equals(_table.Tag, key))
+                {
+                    _table.Columns.Clear();
+                    _checkCol = _imageCol = -1;
+                    if (OptionsView.ShowCheckBoxes)
+                        _checkCol = _table.Columns.Add(new DataGridViewCheckBoxColumn { ThreeState = true, Width = 24, Resizable = DataGridViewTriState.False, HeaderText = string.Empty, SortMode = DataGridViewColumnSortMode.NotSortable });
+                    if (images)
+                        _imageCol = _table.Columns.Add(new DataGridViewImageColumn { Width = 22, Resizable = DataGridViewTriState.False, HeaderText = string.Empty, ImageLayout = DataGridViewImageCellLayout.Normal, DefaultCellStyle = { NullValue = null } });
+                    foreach (var c in cols)
+                        _table.Columns.Add(new DataGridViewTextBoxColumn { Tag = c, SortMode = DataGridViewColumnSortMode.Programmatic, Name = c.Name ?? string.Empty });
+                    _table.Tag = key;
+                }
+                _shownColumns = cols;
+                _treeCol = cols.Count > 0 ? _table.Columns.Count - cols.Count : -1;
+                bool lastFill = false;
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    var dc = _table.Columns[_treeCol + i];
+                    var c = cols[i];
+                    dc.HeaderText = c.Caption;
+                    dc.Frozen = c.Fixed == FixedStyle.Left && i == 0;
+                    dc.HeaderCell.SortGlyphDirection = c.SortOrder;
+                    dc.MinimumWidth = Math.Max(2, c.MinWidth);
+                    if (OptionsView.AutoWidth && cols.Count == 1) { dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill; lastFill = true; }
+                    else { dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None; dc.Width = Math.Max(dc.MinimumWidth, c.Width); }
+                    if (c.Format.FormatType == FormatType.Numeric || c.UnboundType == UnboundColumnType.Decimal) dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                }
+                if (!lastFill && OptionsView.AutoWidth && cols.Count > 1)
+                {
+                    int sum = cols.Sum(c => c.Width);
+                    if (sum < _table.ClientSize.Width - 40) _table.Columns[_table.Columns.Count - 1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                }
+                _table.ColumnHeadersVisible = OptionsView.ShowColumns;
+                _table.RowHeadersVisible = OptionsView.ShowIndicator;
+                _table.CellBorderStyle = OptionsView.ShowHorzLines ? (OptionsView.ShowVertLines ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.SingleHorizontal)
+                    : (OptionsView.ShowVertLines ? DataGridViewCellBorderStyle.SingleVertical : DataGridViewCellBorderStyle.None);
+                _table.DefaultCellStyle.Font = Appearance.Row.HasFontOrNull() ?? Font;
+                _table.RowTemplate.Height = Math.Max(RowHeight > 0 ? RowHeight : 18, _table.DefaultCellStyle.Font.Height + 4);
+                _table.ReadOnly = true;
+                _filterBox.Visible = OptionsView.ShowAutoFilterRow;
+                _table.RowCount = _display.Count;
+                _table.Invalidate();
+            }
+            finally { _rendering = false; }
+            SyncFocus();
+        }
+
+        private void SyncFocus()
+        {
+            if (_rendering || !IsHandleCreated || _dirty) { Schedule(); return; }
+            int i = _focused == null ? -1 : _display.IndexOf(_focused);
+            _rendering = true;
+            try
+            {
+                if (i < 0 || _table.Columns.Count == 0) { _table.ClearSelection(); if (_focused == null) _table.CurrentCell = null; }
+                else
+                {
+                    int col = _treeCol >= 0 ? _treeCol : 0;
+                    _table.CurrentCell = _table.Rows[i].Cells[col];
+                    _table.Rows[i].Selected = true;
+                }
+            }
+            catch (InvalidOperationException) { }
+            finally { _rendering = false; }
+        }
+
+        private void OnCellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
+            var node = _display[e.RowIndex];
+            if (e.ColumnIndex == _checkCol) { e.Value = node.CheckState; return; }
+            if (e.ColumnIndex == _imageCol)
+            {
+                int idx = node.StateImageIndex;
+                e.Value = ImageSource.Get(StateImageList, idx) ?? ImageSource.Get(SelectImageList, node == _focused && node.SelectImageIndex >= 0 ? node.SelectImageIndex : node.ImageIndex);
+                return;
+            }
+            if (!(_table.Columns[e.ColumnIndex].Tag is TreeListColumn col)) return;
+            var text = node.GetDisplayText(col);
+            if (e.ColumnIndex == _treeCol)
+            {
+                int indent = OptionsView.ShowRoot ? node.Level + 1 : node.Level;
+                var glyph = node.HasChildren && OptionsView.ShowButtons ? (node.Expanded ? "[-] " : "[+] ") : (indent > 0 ? "    " : string.Empty);
+                text = new string(' ', Math.Max(0, indent - 1) * 4) + glyph + text;
+            }
+            e.Value = text;
+        }
+
+        private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
+            var node = _display[e.RowIndex];
+            if (node == _focused && Appearance.FocusedRow.Options.UseFont) e.CellStyle.Font = Appearance.FocusedRow.Font;
+            if (e.ColumnIndex == _treeCol && node.HasChildren && e.CellStyle.Font != null && OptionsView.ShowButtons && node.Level == 0 && Columns.Count > 1)
+                e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Bold);
+        }
+
+        private void OnCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.RowIndex >= _display.Count || e.Button != MouseButtons.Left) return;
+            var node = _display[e.RowIndex];
+            if (e.ColumnIndex == _checkCol) { ToggleCheck(node); return; }
+            if (e.ColumnIndex == _treeCol && node.HasChildren)
+            {
+                int indent = OptionsView.ShowRoot ? node.Level + 1 : node.Level;
+                int glyphEnd = TextRenderer.MeasureText(new string(' ', Math.Max(0, indent - 1) * 4) + "[-] ", _table.DefaultCellStyle.Font).Width + 4;
+                if (e.X <= glyphEnd) ToggleExpanded(node);
+            }
+        }
+
+        private void OnTableKeyDown(object sender, KeyEventArgs e)
+        {
+            var n = _focused;
+            if (n != null)
+            {
+                if ((e.KeyCode == Keys.Right || e.KeyCode == Keys.Add) && n.HasChildren && !n.Expanded) { ToggleExpanded(n); e.Handled = true; }
+                else if ((e.KeyCode == Keys.Left || e.KeyCode == Keys.Subtract) && n.Expanded) { ToggleExpanded(n); e.Handled = true; }
+                else if (e.KeyCode == Keys.Space && OptionsView.ShowCheckBoxes) { ToggleCheck(n); e.Handled = true; }
+            }
+            if (!e.Handled) OnKeyDown(e);
+        }
+
+        private MouseEventArgs Translate(MouseEventArgs e)
+        {
+            var p = PointToClient(_table.PointToScreen(e.Location));
+            return new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
+        }
+
+        /// <summary>Hit test at a point in the tree's client coordinates.</summary>
+        public TreeListHitInfo CalcHitInfo(Point pt)
+        {
+            var info = new TreeListHitInfo { MousePoint = pt };
+            var p = _table.PointToClient(PointToScreen(pt));
+            var h = _table.HitTest(p.X, p.Y);
+            if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.HitInfoType = HitInfoType.Column; info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn; return info; }
+            if (h.RowIndex < 0 || h.RowIndex >= _display.Count) { info.HitInfoType = HitInfoType.Empty; return info; }
+            info.Node = _display[h.RowIndex];
+            info.HitInfoType = h.ColumnIndex == _checkCol ? HitInfoType.Check : h.ColumnIndex == _imageCol ? HitInfoType.StateImage
+                : h.Type == DataGridViewHitTestType.RowHeader ? HitInfoType.RowIndicator : HitInfoType.Cell;
+            if (h.ColumnIndex >= 0) info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn;
+            return info;
+        }
+
+        public TreeListNode GetNodeAt(Point pt) => CalcHitInfo(pt).Node;
+        public TreeListNode GetNodeAt(int x, int y) => GetNodeAt(new Point(x, y));
+
+        #endregion
+
+        #region printing and export
+
+        /// <summary>The nodes as text lines (all nodes, indented in the first visible column).</summary>
+        internal List<string[]> ExportLines()
+        {
+            var cols = VisibleColumns;
+            var lines = new List<string[]> { cols.Select(c => c.Caption).ToArray() };
+            foreach (var n in AllNodes())
+            {
+                bool visible = true;
+                for (var p = n; p != null; p = p.ParentNode) if (!p.Visible) visible = false;
+                if (!visible) continue;
+                lines.Add(cols.Select((c, i) => (i == 0 ? new string(' ', n.Level * 4) : string.Empty) + n.GetDisplayText(c)).ToArray());
+            }
+            return lines;
+        }
+
+        public void ExportToCsv(string path)
+        {
+            using (var w = new System.IO.StreamWriter(path, false, new System.Text.UTF8Encoding(true)))
+                foreach (var l in ExportLines()) w.WriteLine(string.Join(",", l.Select(v => v.Contains(",") || v.Contains("\"") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v)));
+        }
+
+        public void ExportToXlsx(string path)
+        {
+            var lines = ExportLines();
+            DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, lines[0], lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null);
+        }
+
+        public void ExportToPdf(string path) { DevExpress.XtraPrinting.SimpleExport.WritePdf(path, string.Empty, ExportLines(), false); }
+        public void ShowPrintPreview() { DevExpress.XtraPrinting.SimpleExport.Preview(string.Empty, ExportLines(), false, false); }
+        public void Print() { DevExpress.XtraPrinting.SimpleExport.Preview(string.Empty, ExportLines(), false, true); }
+        public bool IsPrintingAvailable => true;
+
+        #endregion
+    }
+
+    internal static class AppearanceExtensions
+    {
+        public static Font HasFontOrNull(this AppearanceObject a) => a.HasFont ? a.Font : null;
+    }
+}

@@ -1,0 +1,45 @@
+using SmartView.Classes;
+using Xunit;
+
+namespace SmartView.Tests
+{
+    public class NumberFormatsTests
+    {
+        private static string[][] Generate(string symbol, short placement, bool space, short negative, short negativePlacement, short amountPlacement)
+        {
+            var formats = new string[6][];
+            for (int i = 0; i < 6; i++)
+                formats[i] = new string[6];
+            NumberFormats.GenerateNumberFormats(symbol, placement, space, negative, negativePlacement, amountPlacement, 2, 3,
+                ref formats[0], ref formats[1], ref formats[2], ref formats[3], ref formats[4], ref formats[5]);
+            return formats;
+        }
+
+        [Fact]
+        public void MinusSignWithSymbolFirst()
+        {
+            var formats = Generate("$", 0, false, 1, 0, 0);
+            Assert.Equal("{0:$0.00}", formats[0][2]);
+            Assert.Equal("{0:$#,##0.00}", formats[1][2]);
+            Assert.Equal("{0:0.00}", formats[2][2]);
+            Assert.Equal("{0:0%}", formats[4][0]);
+            Assert.Equal("$1,234.50", string.Format(formats[1][2], 1234.5m));
+        }
+
+        [Fact]
+        public void ParenthesisWithSymbolAfterAndSpace()
+        {
+            var formats = Generate("€", 1, true, 2, 0, 0);
+            Assert.Equal("(1,234.50 €)", string.Format(formats[1][2], -1234.5m));
+            Assert.Equal("(3)", string.Format(formats[2][0], -3m));
+        }
+
+        [Fact]
+        public void CreditTextPlacements()
+        {
+            Assert.Equal("Cr$5.00", string.Format(Generate("$", 0, false, 3, 0, 0)[0][2], -5m));
+            Assert.Equal("$5.00CR", string.Format(Generate("$", 0, false, 4, 0, 1)[0][2], -5m));
+            Assert.Equal("cr5.00$", string.Format(Generate("$", 1, false, 5, 0, 0)[0][2], -5m));
+        }
+    }
+}
