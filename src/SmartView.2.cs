@@ -218,6 +218,10 @@ namespace SmartView
                 // fields and the data.
                 if (DataObject.GetListType(smartlistIndex) == Enums.ListType.SmartList)
                 {
+                    // Calculated fields belong to the list they were added to.
+                    if (smartlistIndex != _currentSmartList)
+                        DataObject.ClearCalculatedFields();
+
                     splashScreenManager1.ShowWaitForm();
                     ManagementReportTree.Visible = false;
                     SmartViewGrid.Visible = true;

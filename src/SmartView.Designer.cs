@@ -577,6 +577,47 @@ namespace SmartView
             this.buttonLogIn.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonLogIn_ItemClick);
             this.txtCompany.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.txtCompany_ItemClick);
             this.buttonAbout.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonAbout_ItemClick);
+            this.gridView1.ColumnFilterChanged += new System.EventHandler(this.gridView1_ColumnFilterChanged);
+            this.gridView1.EndGrouping += new System.EventHandler(this.gridView1_EndGrouping);
+            this.gridView1.SelectionChanged += new System.EventHandler(this.gridView1_SelectionChanged);
+            this.buttonFilterEditor.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonFilterEditor_ItemClick);
+            this.buttonClearFilters.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonClearFilters_ItemClick);
+            this.checkViewAutofilter.EditValueChanged += new System.EventHandler(this.checkViewAutofilter_EditValueChanged);
+            this.EditorModeItemVisual.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.EditorModeItem_ItemClick);
+            this.EditorModeItemText.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.EditorModeItem_ItemClick);
+            this.EditorModeItemVisualText.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.EditorModeItem_ItemClick);
+            this.DateModeItemCalendar.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DateModeItem_ItemClick);
+            this.DateModeItemList.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DateModeItem_ItemClick);
+            this.checkViewGroupPanel.EditValueChanged += new System.EventHandler(this.checkViewGroupPanel_EditValueChanged);
+            this.buttonClearGroups.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonClearGroups_ItemClick);
+            this.buttonCollapseAllGroups.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonCollapseAllGroups_ItemClick);
+            this.buttonExpandAllGroups.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonExpandAllGroups_ItemClick);
+            this.defaultSummariesToolStripMenuItem.Click += new System.EventHandler(this.defaultSummariesToolStripMenuItem_Click);
+            this.displayGroupSummaryAreaToolStripMenuItem.Click += new System.EventHandler(this.displayGroupSummaryAreaToolStripMenuItem_Click);
+            this.buttonAddCalc.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonAddCalc_ItemClick);
+            this.buttonAutofitColumns.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonAutofitColumns_ItemClick);
+            this.checkViewFindPanel.EditValueChanged += new System.EventHandler(this.checkViewFindPanel_EditValueChanged);
+            this.checkViewLists.EditValueChanged += new System.EventHandler(this.checkViewPanels_EditValueChanged);
+            this.checkViewColumns.EditValueChanged += new System.EventHandler(this.checkViewPanels_EditValueChanged);
+            this.checkViewStatus.EditValueChanged += new System.EventHandler(this.checkViewStatus_EditValueChanged);
+            this.buttonCopy.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonCopy_ItemClick);
+            this.copyToolStripMenuItem1.Click += new System.EventHandler(this.buttonCopy_ItemClick);
+            this.copyValueToolStripMenuItem.Click += new System.EventHandler(this.copyValueToolStripMenuItem_Click);
+            this.copyRowToolStripMenuItem.Click += new System.EventHandler(this.copyRowToolStripMenuItem_Click);
+            this.buttonSelectAll.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonSelectAll_ItemClick);
+            this.selectAllToolStripMenuItem1.Click += new System.EventHandler(this.buttonSelectAll_ItemClick);
+            this.buttonSelectNone.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonSelectNone_ItemClick);
+            this.selectNoneToolStripMenuItem.Click += new System.EventHandler(this.buttonSelectNone_ItemClick);
+            this.buttonInvertSelection.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonInvertSelection_ItemClick);
+            this.buttonZoom100.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonZoom100_ItemClick);
+            this.statusZoom.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonZoom100_ItemClick);
+            this.buttonZoom.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonZoom_ItemClick);
+            this.buttonAddFavorite.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonAddFavorite_ItemClick);
+            this.addFavoriteToolStripMenuItem.Click += new System.EventHandler(this.buttonAddFavorite_ItemClick);
+            this.buttonEditFavorite.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonEditFavorite_ItemClick);
+            this.editFavoriteToolStripMenuItem.Click += new System.EventHandler(this.buttonEditFavorite_ItemClick);
+            this.buttonDeleteFavorite.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonDeleteFavorite_ItemClick);
+            this.deleteFavoriteToolStripMenuItem.Click += new System.EventHandler(this.buttonDeleteFavorite_ItemClick);
             // 
             // timer1
             // 

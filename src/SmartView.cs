@@ -796,6 +796,225 @@ namespace SmartView
             MessageBox.Show(string.Format("{0}\nVersion {1}", SmartViewProductName, Application.ProductVersion), "About " + SmartViewProductName);
         }
 
+        ///<summary>The favourite node a menu item or button acts on: the right-clicked node, or the focused one</summary>
+        private TreeListNode GetFavoriteNode(object sender)
+        {
+            var node = sender is ToolStripMenuItem && _clickNode != null ? _clickNode : SmartListTreeList.FocusedNode;
+            return node != null && node.Level == 2 ? node : null;
+        }
+
+        ///<summary>Saves the open list's view as a new favourite under the list</summary>
+        public void buttonAddFavorite_ItemClick(object sender, EventArgs e)
+        {
+            if (_currentSmartList == -1)
+                return;
+
+            var favoriteDialog = new FavoriteDialog(0, _currentSmartList, string.Empty);
+            if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                var smartlistNode = DataObject.FindSmartList(SmartListTreeList, _currentSmartList);
+                DataObject.AddFavoriteNode(SmartListTreeList, smartlistNode, favoriteDialog.txtName.Text.Trim(), favoriteDialog.FavoriteNumber);
+                smartlistNode.Expanded = true;
+            }
+        }
+
+        public void buttonEditFavorite_ItemClick(object sender, EventArgs e)
+        {
+            var node = GetFavoriteNode(sender);
+            if (node == null)
+                return;
+
+            var favoriteNumber = Convert.ToInt32(node.Tag);
+            if (DataObject.IsFavoriteLocked(favoriteNumber))
+            {
+                MessageBox.Show("This favorite is locked and cannot be changed.");
+                return;
+            }
+
+            var favoriteDialog = new FavoriteDialog(favoriteNumber, Convert.ToInt32(node.ParentNode.Tag), node.GetDisplayText(FavoriteName));
+            if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
+                node.SetValue(FavoriteName, favoriteDialog.txtName.Text.Trim());
+        }
+
+        public void buttonDeleteFavorite_ItemClick(object sender, EventArgs e)
+        {
+            var node = GetFavoriteNode(sender);
+            if (node == null)
+                return;
+
+            if (MessageBox.Show(string.Format("Delete the favorite {0}?", node.GetDisplayText(FavoriteName)), SmartViewProductName, MessageBoxButtons.YesNo) != DialogResult.Yes)
+                return;
+
+            DataObject.DeleteFavorite(Convert.ToInt32(node.Tag));
+            node.ParentNode.Nodes.Remove(node);
+            EnableFavoriteButtons(false);
+        }
+
+        ///<summary>A changed filter queries the list again on the server, unless the grid is being filled</summary>
+        public void gridView1_ColumnFilterChanged(object sender, EventArgs e)
+        {
+            if (!_disableFilters && _currentSmartList != -1)
+                RefreshList(true);
+        }
+
+        public void buttonFilterEditor_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.ShowFilterEditor(null);
+        }
+
+        public void buttonClearFilters_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.ActiveFilterString = string.Empty;
+        }
+
+        public void checkViewAutofilter_EditValueChanged(object sender, EventArgs e)
+        {
+            gridView1.OptionsView.ShowAutoFilterRow = Convert.ToBoolean(checkViewAutofilter.EditValue);
+        }
+
+        ///<summary>The filter editor opens in the checked view: visual, text, or both</summary>
+        public void EditorModeItem_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            EditorModeItemVisual.Checked = e.Item == EditorModeItemVisual;
+            EditorModeItemText.Checked = e.Item == EditorModeItemText;
+            EditorModeItemVisualText.Checked = e.Item == EditorModeItemVisualText;
+            gridView1.OptionsFilter.DefaultFilterEditorView = e.Item == EditorModeItemText ? FilterEditorViewMode.Text
+                : e.Item == EditorModeItemVisualText ? FilterEditorViewMode.VisualAndText : FilterEditorViewMode.Visual;
+        }
+
+        ///<summary>Date column filters pop up as a calendar or as a list of values</summary>
+        public void DateModeItem_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            DateModeItemCalendar.Checked = e.Item == DateModeItemCalendar;
+            DateModeItemList.Checked = e.Item == DateModeItemList;
+            ChangeDateFilterMode(e.Item == DateModeItemList ? FilterPopupMode.List : FilterPopupMode.DateSmart);
+        }
+
+        public void checkViewGroupPanel_EditValueChanged(object sender, EventArgs e)
+        {
+            gridView1.OptionsView.ShowGroupPanel = Convert.ToBoolean(checkViewGroupPanel.EditValue);
+        }
+
+        public void gridView1_EndGrouping(object sender, EventArgs e)
+        {
+            EnableGroupButtons();
+        }
+
+        public void buttonClearGroups_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.ClearGrouping();
+            EnableGroupButtons();
+        }
+
+        public void buttonCollapseAllGroups_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            GridViewHelper.CollapseAllGroups(gridView1);
+        }
+
+        public void buttonExpandAllGroups_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.ExpandAllGroups();
+        }
+
+        public void defaultSummariesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            DefaultSummaries();
+        }
+
+        public void displayGroupSummaryAreaToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            gridView1.OptionsView.GroupFooterShowMode = displayGroupSummaryAreaToolStripMenuItem.Checked
+                ? GroupFooterShowMode.VisibleIfExpanded : GroupFooterShowMode.Hidden;
+        }
+
+        public void buttonAddCalc_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            new CalculatedFieldDialog().ShowDialog(this);
+        }
+
+        public void buttonAutofitColumns_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.BestFitColumns();
+        }
+
+        public void checkViewFindPanel_EditValueChanged(object sender, EventArgs e)
+        {
+            gridView1.OptionsFind.AlwaysVisible = Convert.ToBoolean(checkViewFindPanel.EditValue);
+        }
+
+        ///<summary>Shows or hides the lists and columns panels; the left side closes when both are hidden</summary>
+        public void checkViewPanels_EditValueChanged(object sender, EventArgs e)
+        {
+            var lists = Convert.ToBoolean(checkViewLists.EditValue);
+            var columns = Convert.ToBoolean(checkViewColumns.EditValue);
+            splitContainerControl2.PanelVisibility = lists && columns ? SplitPanelVisibility.Both : lists ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Panel2;
+            splitContainerControl1.PanelVisibility = lists || columns ? SplitPanelVisibility.Both : SplitPanelVisibility.Panel2;
+        }
+
+        public void checkViewStatus_EditValueChanged(object sender, EventArgs e)
+        {
+            groupStatus.Visible = Convert.ToBoolean(checkViewStatus.EditValue);
+        }
+
+        public void buttonCopy_ItemClick(object sender, EventArgs e)
+        {
+            gridView1.CopyToClipboard();
+        }
+
+        public void copyValueToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (gridView1.FocusedColumn != null)
+                Clipboard.SetText(gridView1.GetFocusedDisplayText());
+        }
+
+        public void copyRowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            foreach (GridColumn column in gridView1.VisibleColumns)
+                values.Add(gridView1.GetRowCellDisplayText(gridView1.FocusedRowHandle, column));
+            Clipboard.SetText(string.Join("\t", values));
+        }
+
+        public void buttonSelectAll_ItemClick(object sender, EventArgs e)
+        {
+            gridView1.SelectAll();
+        }
+
+        public void buttonSelectNone_ItemClick(object sender, EventArgs e)
+        {
+            gridView1.ClearSelection();
+        }
+
+        public void buttonInvertSelection_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            gridView1.BeginSelection();
+            for (var rowHandle = 0; rowHandle < gridView1.DataRowCount; rowHandle++)
+            {
+                if (gridView1.IsRowSelected(rowHandle))
+                    gridView1.UnselectRow(rowHandle);
+                else
+                    gridView1.SelectRow(rowHandle);
+            }
+            gridView1.EndSelection();
+        }
+
+        public void gridView1_SelectionChanged(object sender, EventArgs e)
+        {
+            txtSelectedRecords.Caption = string.Format("{0} SELECTED", gridView1.SelectedRowsCount);
+        }
+
+        public void buttonZoom100_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            sliderZoom.EditValue = 100;
+            ChangeZoom(100, true);
+        }
+
+        ///<summary>Applies the slider's zoom and fits the columns to it</summary>
+        public void buttonZoom_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ChangeZoom(Convert.ToInt32(sliderZoom.EditValue), true);
+        }
+
         /// <summary>
         /// The preview ribbon is changed by group name and by item position. If the preview
         /// ribbon's layout changes, these indexes pick different buttons or throw. Glyph numbers

@@ -69,7 +69,6 @@ namespace DevExpress.XtraBars
         public int LargeImageIndex { get { return _largeImageIndex; } set { _largeImageIndex = value; UpdateViews(); } }
 
         public event ItemClickEventHandler ItemClick;
-        public event ItemClickEventHandler ItemPress;
 
         public virtual void PerformClick() { OnClick(Links.FirstOrDefault()); }
 
@@ -77,7 +76,6 @@ namespace DevExpress.XtraBars
         {
             if (!Enabled) return;
             var e = new ItemClickEventArgs(this, link);
-            ItemPress?.Invoke((object)Ribbon ?? this, e);
             ItemClick?.Invoke((object)Ribbon ?? this, e);
             Ribbon?.RaiseItemClick(e);
         }
@@ -188,6 +186,7 @@ namespace DevExpress.XtraBars
         {
             base.ApplyView(link, view);
             if (view is ToolStripButton b) b.Checked = _checked;
+            else if (view is ToolStripMenuItem m) m.Checked = _checked;
         }
     }
 
@@ -218,7 +217,6 @@ namespace DevExpress.XtraBars
                 if (!(sub.Item is BarSubItem)) v.Click += (s, e) => sub.Item.OnClick(sub);
                 sub.View = v;
                 sub.Item.ApplyView(sub, v);
-                if (v is ToolStripMenuItem mi && sub.Item is BarCheckItem ci) mi.Checked = ci.Checked;
                 if (sub.BeginGroup && dd.DropDownItems.Count > 0) dd.DropDownItems.Add(new ToolStripSeparator());
                 dd.DropDownItems.Add(v);
             }
@@ -443,9 +441,8 @@ namespace DevExpress.XtraBars.Ribbon
             Items = new BarItems(this);
             Pages = new RibbonPageCollection(this);
             ExpandCollapseItem = new BarButtonItem { Caption = "Expand/Collapse" };
-            ApplicationButtonDropDownControl = null;
             Dock = DockStyle.Top;
-            Height = 118;
+            Height = 132;
             Controls.Add(_tabs);
             _tabs.SelectedIndexChanged += (s, e) =>
             {
@@ -470,7 +467,6 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }
         public object Images { get; set; }
         public object LargeImages { get; set; }
-        public Control ApplicationButtonDropDownControl { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public DefaultBarAndDockingController Controller { get; set; }

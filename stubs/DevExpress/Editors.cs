@@ -168,6 +168,8 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors
 {
+    public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
+
     public class XtraForm : Form
     {
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;

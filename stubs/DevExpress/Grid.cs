@@ -128,6 +128,7 @@ namespace DevExpress.XtraGrid
         internal readonly Panel GroupPanel;
         internal readonly Label GroupPanelLabel;
         internal readonly TextBox FindBox;
+        internal readonly Panel AutoFilterRow = new Panel { Dock = DockStyle.Top, Height = 22, Visible = false };
 
         public GridControl()
         {
@@ -151,6 +152,7 @@ namespace DevExpress.XtraGrid
             FindBox = new TextBox { Dock = DockStyle.Top, Visible = false };
             Controls.Add(Table);
             Controls.Add(Footer);
+            Controls.Add(AutoFilterRow);
             Controls.Add(FindBox);
             Controls.Add(GroupPanel);
             Size = new Size(400, 200);
@@ -243,12 +245,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get; set; } = true;
         public bool AllowSort { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
-        public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool FixedWidth { get; set; }
-        public bool ShowInCustomizationForm { get; set; } = true;
     }
 
     public class OptionsColumnFilter
@@ -310,7 +307,6 @@ namespace DevExpress.XtraGrid.Columns
         public object Tag { get; set; }
         public string FieldName { get { return _fieldName; } set { _fieldName = value ?? string.Empty; View?.OnLayoutChanged(); } }
         public string Caption { get { return string.IsNullOrEmpty(_caption) ? _fieldName : _caption; } set { _caption = value; View?.OnLayoutChanged(); } }
-        public string ToolTip { get; set; }
         public int Width { get { return _width; } set { _width = value; View?.OnLayoutChanged(); } }
         public int MinWidth { get; set; } = 20;
         public FixedStyle Fixed { get; set; }
@@ -319,8 +315,6 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public ColumnFilterMode FilterMode { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public string UnboundExpression { get; set; } = string.Empty;
         public UnboundColumnType UnboundType { get; set; } = UnboundColumnType.Bound;
         public GridColumnSummaryItemCollection Summary { get; }
@@ -371,13 +365,13 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Position among the visible, ungrouped columns (-1 when hidden or grouped).</summary>
         public int VisibleIndex
         {
-            get { return View == null ? (_visible ? 0 : -1) : View.VisibleColumns.IndexOf(this); }
+            get { return View == null ? (_visible ? 0 : -1) : View.ShownColumns.IndexOf(this); }
             set
             {
                 if (value < 0) { Visible = false; return; }
                 _visible = true;
                 if (View == null) return;
-                var list = View.VisibleColumns.Where(c => c != this).ToList();
+                var list = View.ShownColumns.Where(c => c != this).ToList();
                 list.Insert(Math.Min(value, list.Count), this);
                 for (int i = 0; i < list.Count; i++) list[i]._order = i;
                 View.OnLayoutChanged();
@@ -455,7 +449,6 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[string fieldName] => ColumnByFieldName(fieldName) ?? _columns.FirstOrDefault(c => c.Name == fieldName);
         public GridColumn ColumnByFieldName(string fieldName) =>
             _columns.FirstOrDefault(c => c.FieldName == fieldName) ?? _columns.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
-        public GridColumn ColumnByName(string name) => _columns.FirstOrDefault(c => c.Name == name);
         public int IndexOf(GridColumn column) => _columns.IndexOf(column);
         public GridColumn AddField(string fieldName)
         {
@@ -513,7 +506,5 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public int RowHandle { get; internal set; } = int.MinValue;
         public GridColumn Column { get; internal set; }
         public GridHitTest HitTest { get; internal set; }
-        public bool InRow => RowHandle != int.MinValue;
-        public bool InRowCell => HitTest == GridHitTest.RowCell;
     }
 }

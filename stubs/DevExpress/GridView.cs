@@ -135,8 +135,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public class ColumnViewOptionsSelection
     {
         public bool MultiSelect { get; set; }
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
 
@@ -148,14 +146,9 @@ namespace DevExpress.XtraGrid.Views.Base
     public class ColumnViewOptionsFilter
     {
         public bool AllowFilterEditor { get; set; } = true;
+        public DevExpress.XtraEditors.FilterEditorViewMode DefaultFilterEditorView { get; set; }
     }
 
-    public class ColumnViewOptionsPrint
-    {
-        public bool AutoWidth { get; set; } = true;
-        public bool ExpandAllGroups { get; set; } = true;
-        public bool UsePrintStyles { get; set; }
-    }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
@@ -178,8 +171,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowColumnHeaders { get { return _showColumnHeaders; } set { _showColumnHeaders = value; Changed?.Invoke(); } }
         public GroupFooterShowMode GroupFooterShowMode { get { return _groupFooterShowMode; } set { _groupFooterShowMode = value; Changed?.Invoke(); } }
         public bool ShowGroupedColumns { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
     }
 
@@ -202,7 +193,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableColumnMenu { get; set; } = true;
     }
 
-    public class GridOptionsPrint : ColumnViewOptionsPrint { }
 
     public class GridViewAppearances
     {
@@ -212,10 +202,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject GroupRow { get; } = new AppearanceObject();
         public AppearanceObject GroupFooter { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject GroupPanel { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject OddRow { get; } = new AppearanceObject();
     }
 
     public class GridGroupSummaryItemCollection : IEnumerable
@@ -280,7 +267,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
-        public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public string ViewCaption { get; set; }
         public int RowHeight { get; set; }
@@ -291,23 +277,21 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler EndSorting;
         public event EventHandler StartSorting;
         public event EventHandler EndGrouping;
-        public event EventHandler StartGrouping;
-        public event EventHandler DataSourceChanged;
         public event EventHandler SelectionChanged;
         public event EventHandler Click;
         public event EventHandler DoubleClick;
         public event MouseEventHandler MouseDown;
         public event MouseEventHandler MouseUp;
         public event KeyEventHandler KeyDown;
-        public event EventHandler ColumnPositionChanged;
         public event EventHandler ColumnWidthChanged;
-        public event EventHandler Layout;
 
         #region columns, sorting, grouping
 
-        internal List<GridColumn> VisibleColumns =>
+        internal List<GridColumn> ShownColumns =>
             Columns.List.Where(c => c._visible && (OptionsView.ShowGroupedColumns || !GroupList.Contains(c))).OrderBy(c => c._order).ToList();
 
+        /// <summary>The shown columns in display order.</summary>
+        public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(ShownColumns);
         public GridColumnReadOnlyCollection SortedColumns => new GridColumnReadOnlyCollection(GroupList.Concat(SortList.Where(c => !GroupList.Contains(c))));
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(GroupList);
         public int GroupCount => GroupList.Count;
@@ -363,7 +347,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void BestFitColumns()
         {
-            foreach (var c in VisibleColumns) BestFitColumn(c);
+            foreach (var c in ShownColumns) BestFitColumn(c);
             OnLayoutChanged();
         }
 
@@ -441,7 +425,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             _focusedRowHandle = InvalidRowHandle;
             if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns && GridControl?.DataView != null) PopulateColumns();
             OnDataChanged();
-            DataSourceChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public override void RefreshData() { _unboundCache.Clear(); OnDataChanged(); }
@@ -500,6 +483,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             var r = GetDataRow(rowHandle);
             return r == null || column == null ? string.Empty : DisplayText(column, GetValue(r, column), rowHandle);
         }
+        public string GetFocusedDisplayText() => FocusedColumn == null ? string.Empty : GetRowCellDisplayText(FocusedRowHandle, FocusedColumn);
+        public void BeginSelection() { }
+        public void EndSelection() { }
         public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
 
         public int SelectedRowsCount => GetSelectedRows().Length;
@@ -514,9 +500,27 @@ namespace DevExpress.XtraGrid.Views.Grid
                 .Select(i => _display[i]).Where(e => e.Kind == RowKind.Data).Select(e => e.Handle).OrderBy(h => h).ToArray();
         }
 
-        public void SelectRow(int rowHandle) { FocusedRowHandle = rowHandle; }
-        public void MoveFirst() { FocusedRowHandle = 0; }
-        public void MoveLast() { FocusedRowHandle = DataRowCount - 1; }
+        public void SelectRow(int rowHandle) { SetRowSelected(rowHandle, true); }
+        public void UnselectRow(int rowHandle) { SetRowSelected(rowHandle, false); }
+        public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
+
+        private void SetRowSelected(int rowHandle, bool selected)
+        {
+            EnsureData();
+            var t = GridControl?.Table;
+            int i = _display.FindIndex(d => d.Handle == rowHandle);
+            if (t == null || i < 0 || i >= t.RowCount) return;
+            t.Rows[i].Selected = selected;
+        }
+
+        /// <summary>Copies the selected rows (tab-separated display text, with column captions) to the clipboard.</summary>
+        public void CopyToClipboard()
+        {
+            var cols = ShownColumns;
+            var sb = new StringBuilder(string.Join("\t", cols.Select(c => c.Caption))).AppendLine();
+            foreach (var h in GetSelectedRows()) sb.AppendLine(string.Join("\t", cols.Select(c => GetRowCellDisplayText(h, c))));
+            Clipboard.SetText(sb.ToString());
+        }
 
         internal object GetValue(DataRow row, GridColumn column)
         {
@@ -592,7 +596,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!string.IsNullOrWhiteSpace(_findText))
             {
                 var words = _findText.Trim();
-                var cols = VisibleColumns;
+                var cols = ShownColumns;
                 rows = rows.Where(r => cols.Any(c => DisplayText(c, GetValue(r, c), -1).IndexOf(words, StringComparison.CurrentCultureIgnoreCase) >= 0)).ToList();
             }
             var order = SortedColumns.Cast<GridColumn>().Where(c => c._sortOrder != ColumnSortOrder.None || GroupList.Contains(c)).ToList();

@@ -161,16 +161,21 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (_rendering) return;
                 if (e.Column.Tag is GridColumn c) c.Width = e.Column.Width;
                 SyncFooter();
+                if (grid.AutoFilterRow.Visible) LayoutAutoFilterRow();
                 ColumnWidthChanged?.Invoke(this, EventArgs.Empty);
             };
             t.ColumnDisplayIndexChanged += (s, e) =>
             {
                 if (_rendering) return;
                 foreach (DataGridViewColumn dc in t.Columns) if (dc.Tag is GridColumn c) c._order = dc.DisplayIndex;
-                ColumnPositionChanged?.Invoke(this, EventArgs.Empty);
                 OnLayoutChanged();
             };
-            t.Scroll += (s, e) => { if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) grid.Footer.HorizontalScrollingOffset = t.HorizontalScrollingOffset; };
+            t.Scroll += (s, e) =>
+            {
+                if (e.ScrollOrientation != ScrollOrientation.HorizontalScroll) return;
+                grid.Footer.HorizontalScrollingOffset = t.HorizontalScrollingOffset;
+                if (grid.AutoFilterRow.Visible) LayoutAutoFilterRow();
+            };
             t.Click += (s, e) => Click?.Invoke(this, e);
             t.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) DoubleClick?.Invoke(this, EventArgs.Empty); };
             t.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
@@ -255,7 +260,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _rendering = true;
             try
             {
-                var cols = VisibleColumns;
+                var cols = ShownColumns;
                 bool same = t.Columns.Count == cols.Count && cols.Select((c, i) => t.Columns[i].Tag == c).All(x => x);
                 t.RowCount = 0;
                 if (!same)
@@ -269,10 +274,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                     var dc = t.Columns[i];
                     var c = cols[i];
                     dc.HeaderText = c.Caption;
-                    dc.ToolTipText = c.ToolTip ?? c.Caption;
+                    dc.ToolTipText = c.Caption;
                     dc.MinimumWidth = Math.Max(2, c.MinWidth);
                     dc.AutoSizeMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
-                    if (OptionsView.ColumnAutoWidth) dc.FillWeight = Math.Max(1, c.Width); else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
+                    // DataGridView limits the sum of fill weights to 65535.
+                    if (OptionsView.ColumnAutoWidth) dc.FillWeight = Math.Max(1f, c.Width * Math.Min(1f, 60000f / Math.Max(1, cols.Sum(x => Math.Max(1, x.Width)))));
+                    else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
                     dc.Frozen = c.Fixed == FixedStyle.Left;
                     dc.HeaderCell.SortGlyphDirection = c._sortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending
                         : c._sortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
@@ -288,14 +295,61 @@ namespace DevExpress.XtraGrid.Views.Grid
                 t.RowCount = _display.Count;
                 t.Invalidate();
                 grid.GroupPanel.Visible = OptionsView.ShowGroupPanel;
-                grid.GroupPanelLabel.Text = GroupList.Count == 0 ? "Drag a column header here to group by that column (or use the column menu)"
+                grid.GroupPanelLabel.Text = GroupList.Count == 0 ? "Right-click a column header to group by that column"
                     : "Grouped by: " + string.Join(" > ", GroupList.Select(c => c.Caption));
                 grid.FindBox.Visible = OptionsFind.AlwaysVisible;
+                grid.AutoFilterRow.Visible = OptionsView.ShowAutoFilterRow;
+                if (OptionsView.ShowAutoFilterRow) LayoutAutoFilterRow();
                 RenderFooter(cols);
             }
             finally { _rendering = false; }
             SyncFocusToTable();
-            Layout?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>One text box per visible column; Enter (or each change when ImmediateUpdateAutoFilter) sets the column's criteria.</summary>
+        private void LayoutAutoFilterRow()
+        {
+            var grid = GridControl;
+            var t = grid.Table;
+            var row = grid.AutoFilterRow;
+            row.Controls.Clear();
+            int x = t.RowHeadersVisible ? t.RowHeadersWidth : 0;
+            foreach (DataGridViewColumn dc in t.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex))
+            {
+                var col = dc.Tag as GridColumn;
+                var box = new TextBox { Left = x - t.HorizontalScrollingOffset, Top = 0, Width = dc.Width, Enabled = col != null && col.OptionsFilter.AllowAutoFilter && col.OptionsFilter.AllowFilter };
+                x += dc.Width;
+                if (col == null) continue;
+                box.Text = AutoFilterText(col);
+                void Apply() { if (box.Text != AutoFilterText(col)) ActiveFilter.SetColumnCriteria(col, AutoFilterCriteria(col, box.Text)); }
+                box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { Apply(); e.SuppressKeyPress = true; } };
+                box.Leave += (s, e) => Apply();
+                box.TextChanged += (s, e) => { if (col.OptionsFilter.ImmediateUpdateAutoFilter) Apply(); };
+                row.Controls.Add(box);
+            }
+        }
+
+        private string AutoFilterText(GridColumn col)
+        {
+            var c = ActiveFilter.CriteriaOf(col);
+            if (c is FunctionOperator f && f.Operands.Count == 2 && f.Operands[1] is OperandValue v) return Convert.ToString(v.Value, CultureInfo.CurrentCulture);
+            if (c is BinaryOperator b && b.RightOperand is OperandValue bv) return Convert.ToString(bv.Value, CultureInfo.CurrentCulture);
+            return string.Empty;
+        }
+
+        private CriteriaOperator AutoFilterCriteria(GridColumn col, string text)
+        {
+            if (string.IsNullOrEmpty(text)) return null;
+            var type = col.ColumnType;
+            var prop = new OperandProperty(col.FieldName);
+            if (type == typeof(string) || col.FilterMode == ColumnFilterMode.DisplayText)
+                return new FunctionOperator("StartsWith", new CriteriaOperator[] { prop, new OperandValue(text) });
+            try
+            {
+                var value = type == typeof(DateTime) ? (object)DateTime.Parse(text, CultureInfo.CurrentCulture) : Convert.ChangeType(text, Nullable.GetUnderlyingType(type) ?? type, CultureInfo.CurrentCulture);
+                return new BinaryOperator(prop, new OperandValue(value), BinaryOperatorType.Equal);
+            }
+            catch (Exception) { return new FunctionOperator("StartsWith", new CriteriaOperator[] { prop, new OperandValue(text) }); }
         }
 
         private void RenderFooter(List<GridColumn> cols)
@@ -354,7 +408,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Add("Clear Sorting", col._sortOrder != ColumnSortOrder.None, () => { col.SortOrder = ColumnSortOrder.None; EndSorting?.Invoke(this, EventArgs.Empty); });
             menu.Items.Add(new ToolStripSeparator());
             Add("Group By This Column", OptionsCustomization.AllowGroup && col.OptionsColumn.AllowGroup && col.GroupIndex < 0,
-                () => { StartGrouping?.Invoke(this, EventArgs.Empty); col.GroupIndex = GroupCount; EndGrouping?.Invoke(this, EventArgs.Empty); });
+                () => { col.GroupIndex = GroupCount; EndGrouping?.Invoke(this, EventArgs.Empty); });
             Add("Ungroup", col.GroupIndex >= 0, () => { col.GroupIndex = -1; EndGrouping?.Invoke(this, EventArgs.Empty); });
             menu.Items.Add(new ToolStripSeparator());
             Add("Filter...", col.OptionsFilter.AllowFilter && OptionsCustomization.AllowFilter, () => ShowColumnFilter(col));
@@ -423,29 +477,63 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal List<string[]> ExportLines(bool includeGroups, out List<GridColumn> cols)
         {
             EnsureData();
-            cols = VisibleColumns;
-            var lines = new List<string[]>();
+            // Data exports carry the grouped columns as leading columns; printed layouts show group rows and footers instead.
+            cols = includeGroups ? ShownColumns : GroupList.Concat(ShownColumns).Distinct().ToList();
             var c2 = cols;
-            lines.Add(cols.Select(c => c.Caption).ToArray());
+            var lines = new List<string[]> { cols.Select(c => c.Caption).ToArray() };
             foreach (var e in _display)
             {
                 if (e.Kind == RowKind.Data) lines.Add(c2.Select(c => GetRowCellDisplayText(e.Handle, c)).ToArray());
                 else if (includeGroups && e.Kind == RowKind.Group) { var l = new string[c2.Count]; if (l.Length > 0) l[0] = GroupRowText(e); lines.Add(l); }
                 else if (includeGroups && e.Kind == RowKind.GroupFooter) lines.Add(c2.Select(c => GroupSummaryText(e, c)).ToArray());
             }
-            if (cols.Any(c => c.Summary.Count > 0)) lines.Add(cols.Select(GetFooterText).ToArray());
+            if (!includeGroups && _display.Any(d => d.Kind != RowKind.Data))
+            {
+                lines.RemoveRange(1, lines.Count - 1);
+                lines.AddRange(_rows.Select((r, i) => c2.Select(c => GetRowCellDisplayText(i, c)).ToArray()));
+            }
+            if (includeGroups && cols.Any(c => c.Summary.Cast<GridColumnSummaryItem>().Any(x => x.SummaryType != SummaryItemType.None)))
+                lines.Add(cols.Select(GetFooterText).ToArray());
             return lines;
         }
 
         internal List<object[]> ExportValues(out List<GridColumn> cols)
         {
             EnsureData();
-            cols = VisibleColumns;
+            cols = GroupList.Concat(ShownColumns).Distinct().ToList();
             var c2 = cols;
             return _rows.Select(r => c2.Select(c => GetValue(r, c)).ToArray()).ToList();
         }
 
         public void ExportToCsv(string path) { ExportToText(path, ","); }
+
+        /// <summary>CSV with the options' separator, quoting and value/text mode.</summary>
+        public void ExportToCsv(string path, DevExpress.XtraPrinting.CsvExportOptions options)
+        {
+            var sep = string.IsNullOrEmpty(options?.Separator) ? "," : options.Separator;
+            bool text = options == null || options.TextExportMode == DevExpress.XtraPrinting.TextExportMode.Text;
+            var lines = new List<string[]>();
+            if (text) lines = ExportLines(false, out _);
+            else
+            {
+                var values = ExportValues(out var cols);
+                lines.Add(cols.Select(c => c.Caption).ToArray());
+                lines.AddRange(values.Select(r => r.Select(v => Convert.ToString(v, CultureInfo.CurrentCulture)).ToArray()));
+            }
+            bool quote = options == null || options.QuoteStringsWithSeparators;
+            using (var w = new StreamWriter(path, false, options?.Encoding ?? new UTF8Encoding(true)))
+                foreach (var l in lines) w.WriteLine(string.Join(sep, l.Select(v => quote ? Quote(v ?? string.Empty, sep) : v ?? string.Empty)));
+        }
+
+        public void ExportToXlsx(string path, DevExpress.XtraPrinting.XlsxExportOptions options)
+        {
+            if (options != null && options.TextExportMode == DevExpress.XtraPrinting.TextExportMode.Text)
+            {
+                var lines = ExportLines(false, out _);
+                DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, lines[0], lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null);
+            }
+            else ExportToXlsx(path);
+        }
         public void ExportToText(string path) { ExportToText(path, "\t"); }
 
         public void ExportToText(string path, string separator)

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraPrinting (+ .Preview, .Control), DevExpress.XtraPrintingLinks: a printing system that
-// lays a tree list or grid out as text rows on System.Drawing.Printing pages, a ribbon preview form (PrintPreviewControl
-// with the named ribbon groups the program restyles), page headers/footers, and plain XLSX / PDF writers for exports.
+// lays a tree list or grid out as text rows on pages (rendered to bitmaps for the preview, so no printer is needed;
+// printed through System.Drawing.Printing), a ribbon preview form with the named groups the program restyles,
+// page headers/footers with "[Page # of Pages #]"-style fields and logo images, and plain XLSX / PDF writers.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -28,13 +29,35 @@ namespace DevExpress.XtraPrintingLinks
 
 namespace DevExpress.XtraPrinting.Control
 {
-    /// <summary>The preview surface (a PrintPreviewControl).</summary>
+    /// <summary>The preview surface: the rendered pages one under another, zoomable (needs no printer).</summary>
     public class PrintControl : System.Windows.Forms.Control
     {
-        internal readonly PrintPreviewControl Preview = new PrintPreviewControl { Dock = DockStyle.Fill, AutoZoom = true };
-        public PrintControl() { Controls.Add(Preview); }
+        private readonly FlowLayoutPanel _pages = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false, BackColor = SystemColors.AppWorkspace };
+        private List<Bitmap> _bitmaps = new List<Bitmap>();
+        private float _zoom = 0.8f;
+        public PrintControl() { Controls.Add(_pages); }
         public bool ShowPageMargins { get; set; } = true;
         public PrintingSystem PrintingSystem { get; set; }
+        public float Zoom { get { return _zoom; } set { _zoom = Math.Max(0.1f, Math.Min(4f, value)); Layout2(); } }
+        internal int PageIndex { get; private set; }
+
+        internal void ShowPages(List<Bitmap> pages) { _bitmaps = pages; Layout2(); }
+
+        private void Layout2()
+        {
+            _pages.SuspendLayout();
+            _pages.Controls.Clear();
+            foreach (var b in _bitmaps)
+                _pages.Controls.Add(new PictureBox { Image = b, SizeMode = PictureBoxSizeMode.Zoom, Size = new Size((int)(b.Width * _zoom), (int)(b.Height * _zoom)), Margin = new Padding(10), BorderStyle = BorderStyle.FixedSingle });
+            _pages.ResumeLayout();
+        }
+
+        internal void GoToPage(int index)
+        {
+            if (_pages.Controls.Count == 0) return;
+            PageIndex = Math.Max(0, Math.Min(_pages.Controls.Count - 1, index));
+            _pages.ScrollControlIntoView(_pages.Controls[PageIndex]);
+        }
     }
 }
 
@@ -54,17 +77,16 @@ namespace DevExpress.XtraPrinting.Preview
             RibbonControl = new RibbonControl();
             var page = new RibbonPage("Print Preview") { Name = "PrintPreview" };
             RibbonControl.Pages.Add(page);
-            var p = PrintControl.Preview;
+            var p = PrintControl;
             Group(page, "Document", ("Open", null), ("Save", () => Export("pdf")));
             Group(page, "Print", ("Print", () => _ps.PrintDlg()), ("Quick Print", () => _ps.Print()), ("Options", null), ("Parameters", null));
             Group(page, "PageSetup", ("Header/Footer", null), ("Scale", null), ("Margins", () => _ps.PageSetup()),
                 ("Orientation", () => { _ps.Landscape = !_ps.Landscape; _ps.Refresh(); }), ("Size", () => _ps.PageSetup()));
             Group(page, "Navigation", ("Find", null), ("Thumbnails", null), ("Bookmarks", null), ("Parameters", null),
-                ("First Page", () => p.StartPage = 0), ("Previous Page", () => p.StartPage = Math.Max(0, p.StartPage - 1)),
-                ("Next Page", () => p.StartPage = Math.Min(_ps.PageCount - 1, p.StartPage + 1)), ("Last Page", () => p.StartPage = Math.Max(0, _ps.PageCount - 1)));
-            Group(page, "Zoom", ("Pointer", null), ("Hand Tool", null), ("Magnifier", null), ("Many Pages", () => { p.Columns = 2; p.Rows = 2; }),
-                ("Zoom Out", () => { p.AutoZoom = false; p.Zoom = Math.Max(0.1, p.Zoom * 0.8); }), ("Zoom", () => { p.AutoZoom = true; p.Columns = 1; p.Rows = 1; }),
-                ("Zoom In", () => { p.AutoZoom = false; p.Zoom = Math.Min(5, p.Zoom * 1.25); }));
+                ("First Page", () => p.GoToPage(0)), ("Previous Page", () => p.GoToPage(p.PageIndex - 1)),
+                ("Next Page", () => p.GoToPage(p.PageIndex + 1)), ("Last Page", () => p.GoToPage(int.MaxValue)));
+            Group(page, "Zoom", ("Pointer", null), ("Hand Tool", null), ("Magnifier", null), ("Many Pages", () => p.Zoom = 0.35f),
+                ("Zoom Out", () => p.Zoom *= 0.8f), ("Zoom", () => p.Zoom = 1f), ("Zoom In", () => p.Zoom *= 1.25f));
             Group(page, "Background", ("Page Color", null), ("Watermark", null));
             Group(page, "Export", ("PDF File", () => Export("pdf")), ("Excel File", () => Export("xlsx")), ("CSV File", () => Export("csv")));
             Group(page, "Close", ("Close Print Preview", Close));
@@ -72,7 +94,7 @@ namespace DevExpress.XtraPrinting.Preview
             Controls.Add(PrintControl);
             Controls.Add(RibbonControl);
             Ribbon = RibbonControl;
-            p.Document = ps.PrintDocument;
+            Shown += (s, e) => p.ShowPages(ps.RenderPages());
         }
 
         private void Group(RibbonPage page, string name, params (string caption, Action action)[] items)
@@ -107,6 +129,24 @@ namespace DevExpress.XtraPrinting.Preview
 
 namespace DevExpress.XtraPrinting
 {
+
+    public enum TextExportMode { Value, Text }
+
+    public class CsvExportOptions
+    {
+        public CsvExportOptions() { }
+        public CsvExportOptions(string separator, Encoding encoding) { Separator = separator; Encoding = encoding; }
+        public string Separator { get; set; } = ",";
+        public Encoding Encoding { get; set; }
+        public bool QuoteStringsWithSeparators { get; set; } = true;
+        public TextExportMode TextExportMode { get; set; } = TextExportMode.Text;
+    }
+
+    public class XlsxExportOptions
+    {
+        public TextExportMode TextExportMode { get; set; } = TextExportMode.Value;
+        public string SheetName { get; set; }
+    }
 
     public class Document
     {
@@ -152,26 +192,31 @@ namespace DevExpress.XtraPrinting
 
     public delegate void CreateAreaEventHandler(object sender, CreateAreaEventArgs e);
 
-    /// <summary>Holds the document made from a link and shows, prints and exports it.</summary>
+    /// <summary>Holds the document made from a link: lays its rows out on pages, renders, prints and exports them.</summary>
     public class PrintingSystem : Component
     {
         private PrintPreviewRibbonFormEx _preview;
         private List<string[]> _lines = new List<string[]>();
-        private int _lineIndex, _page;
+        private int _printPage;
         internal readonly PrintDocument PrintDocument = new PrintDocument();
+        internal Margins Margins = new Margins(50, 50, 50, 50);
 
         public PrintingSystem()
         {
-            PrintDocument.BeginPrint += (s, e) => { _lineIndex = 0; _page = 0; };
-            PrintDocument.PrintPage += OnPrintPage;
+            PrintDocument.BeginPrint += (s, e) => _printPage = 0;
+            PrintDocument.PrintPage += (s, e) =>
+            {
+                DrawPage(e.Graphics, e.PageBounds.Size, _printPage++);
+                e.HasMorePages = _printPage < PageCount;
+            };
         }
-        public PrintingSystem(IContainer container) : this() { container?.Add(this); }
 
         public Document Document { get; } = new Document();
-        public bool Landscape { get { return PrintDocument.DefaultPageSettings.Landscape; } set { PrintDocument.DefaultPageSettings.Landscape = value; } }
+        /// <summary>Page orientation (kept here: printer settings need an installed printer).</summary>
+        public bool Landscape { get; set; }
         public PageHeaderFooter PageHeaderFooter { get; set; } = new PageHeaderFooter();
         public PrintableComponentLink Link { get; internal set; }
-        public int PageCount { get; private set; }
+        public int PageCount => Math.Max(1, Pages().Count);
         internal BrickGraphics MarginalHeader { get; set; }
         internal List<Image> Images { get; set; } = new List<Image>();
         public string Title { get; set; }
@@ -188,60 +233,69 @@ namespace DevExpress.XtraPrinting
         internal void SetLines(List<string[]> lines)
         {
             _lines = lines ?? new List<string[]>();
-            PageCount = Math.Max(1, CountPages());
             Document.PageCount = PageCount;
         }
 
         internal List<string[]> Lines => _lines;
+        private Size PaperSize => Landscape ? new Size(1100, 850) : new Size(850, 1100);
+        private const int LineHeight = 15;
 
-        private int CountPages()
+        /// <summary>Body line ranges (start, count) per page; line 0 is the header repeated on each page.</summary>
+        private List<Tuple<int, int>> Pages()
         {
-            var bounds = PrintDocument.DefaultPageSettings;
-            var h = (Landscape ? bounds.PaperSize.Width : bounds.PaperSize.Height) - bounds.Margins.Top - bounds.Margins.Bottom - 80;
-            return (int)Math.Ceiling(Math.Max(1, _lines.Count - 1) / Math.Max(1.0, h / 16.0));
+            int header = (PageHeaderFooter?.Header.Content.Count > 0 ? 70 : 0) + (MarginalHeader != null ? 60 : 0);
+            int perPage = Math.Max(1, (PaperSize.Height - Margins.Top - Margins.Bottom - header - 40) / LineHeight - 1);
+            var pages = new List<Tuple<int, int>>();
+            for (int i = 1; i < _lines.Count; i += perPage) pages.Add(Tuple.Create(i, Math.Min(perPage, _lines.Count - i)));
+            return pages;
         }
 
-        private void OnPrintPage(object sender, PrintPageEventArgs e)
+        /// <summary>The pages as 100-dpi bitmaps.</summary>
+        internal List<Bitmap> RenderPages()
         {
-            var g = e.Graphics;
-            var area = e.MarginBounds;
+            var list = new List<Bitmap>();
+            for (int i = 0; i < PageCount; i++)
+            {
+                var bmp = new Bitmap(PaperSize.Width, PaperSize.Height);
+                using (var g = Graphics.FromImage(bmp)) { g.Clear(Color.White); DrawPage(g, PaperSize, i); }
+                list.Add(bmp);
+            }
+            return list;
+        }
+
+        private void DrawPage(Graphics g, Size paper, int pageIndex)
+        {
+            var area = new Rectangle(Margins.Left, Margins.Top, paper.Width - Margins.Left - Margins.Right, paper.Height - Margins.Top - Margins.Bottom);
             var font = new Font(FontFamily.GenericSansSerif, 8f);
             var bold = new Font(font, FontStyle.Bold);
-            _page++;
             float y = area.Top;
-            if (MarginalHeader != null && _page == 1)
+            if (MarginalHeader != null && pageIndex == 0)
             {
-                foreach (var d in MarginalHeader.Draw) d(g, new RectangleF(area.Left, area.Top - 60, area.Width, 60));
+                foreach (var d in MarginalHeader.Draw) d(g, new RectangleF(area.Left, area.Top, area.Width, 60));
+                y += 60;
             }
-            y = DrawArea(g, PageHeaderFooter?.Header, area, y, true);
-            if (_lines.Count == 0) { e.HasMorePages = false; return; }
-            var header = _lines[0];
-            int n = header.Length;
-            var widths = ColumnWidths(g, font, area.Width, n);
-            DrawRow(g, bold, header, widths, area.Left, ref y);
-            g.DrawLine(Pens.Gray, area.Left, y, area.Right, y);
-            if (_lineIndex == 0) _lineIndex = 1;
-            float bottom = area.Bottom - 20;
-            while (_lineIndex < _lines.Count && y + font.GetHeight(g) < bottom)
+            y = DrawArea(g, PageHeaderFooter?.Header, area, y, pageIndex);
+            var pages = Pages();
+            if (_lines.Count > 0)
             {
-                DrawRow(g, font, _lines[_lineIndex], widths, area.Left, ref y);
-                _lineIndex++;
+                var widths = ColumnWidths(g, font, area.Width, _lines[0].Length);
+                DrawRow(g, bold, _lines[0], widths, area.Left, ref y);
+                g.DrawLine(Pens.Gray, area.Left, y, area.Right, y);
+                if (pageIndex < pages.Count)
+                    for (int i = pages[pageIndex].Item1, n = 0; n < pages[pageIndex].Item2; i++, n++) DrawRow(g, font, _lines[i], widths, area.Left, ref y);
             }
-            DrawArea(g, PageHeaderFooter?.Footer, new Rectangle(area.Left, area.Bottom, area.Width, 30), area.Bottom + 4, false);
-            e.HasMorePages = _lineIndex < _lines.Count;
-            if (!e.HasMorePages) { _lineIndex = 0; _page = 0; }
+            DrawArea(g, PageHeaderFooter?.Footer, area, area.Bottom - 18, pageIndex);
         }
 
-        private float DrawArea(Graphics g, PageHeaderArea a, Rectangle area, float y, bool header)
+        private float DrawArea(Graphics g, PageHeaderArea a, Rectangle area, float y, int pageIndex)
         {
             if (a == null || a.Content.Count == 0) return y;
             var fmt = new[] { StringAlignment.Near, StringAlignment.Center, StringAlignment.Far };
             float h = 0;
             for (int i = 0; i < Math.Min(3, a.Content.Count); i++)
             {
-                var text = (a.Content[i] ?? string.Empty).Replace("[Page # of Pages #]", _page + " of " + PageCount).Replace("[Page #]", _page.ToString())
+                var text = (a.Content[i] ?? string.Empty).Replace("[Page # of Pages #]", (pageIndex + 1) + " of " + PageCount).Replace("[Page #]", (pageIndex + 1).ToString())
                     .Replace("[Date Printed]", DateTime.Now.ToShortDateString()).Replace("[Time Printed]", DateTime.Now.ToShortTimeString());
-                var sf = new StringFormat { Alignment = fmt[i] };
                 var m = System.Text.RegularExpressions.Regex.Match(text, @"^\[Image (\d+)\]$");
                 if (m.Success)
                 {
@@ -256,6 +310,7 @@ namespace DevExpress.XtraPrinting
                     }
                     continue;
                 }
+                var sf = new StringFormat { Alignment = fmt[i] };
                 var size = g.MeasureString(text, a.Font, area.Width, sf);
                 g.DrawString(text, a.Font, Brushes.Black, new RectangleF(area.Left, y, area.Width, size.Height), sf);
                 h = Math.Max(h, size.Height);
@@ -275,32 +330,49 @@ namespace DevExpress.XtraPrinting
 
         private static void DrawRow(Graphics g, Font font, string[] cells, float[] widths, float x, ref float y)
         {
-            float h = font.GetHeight(g) + 2;
             for (int i = 0; i < widths.Length && i < cells.Length; i++)
             {
-                var rect = new RectangleF(x, y, widths[i], h);
                 var sf = new StringFormat { Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap };
-                if (i > 0 && decimal.TryParse((cells[i] ?? string.Empty).Replace("(", "-").Replace(")", "").Replace("$", "").Replace("%", ""), NumberStyles.Any, CultureInfo.CurrentCulture, out _))
+                var text = cells[i] ?? string.Empty;
+                if (i > 0 && decimal.TryParse(text.Replace("(", "-").Replace(")", "").Replace("$", "").Replace("%", ""), NumberStyles.Any, CultureInfo.CurrentCulture, out _))
                     sf.Alignment = StringAlignment.Far;
-                g.DrawString(cells[i] ?? string.Empty, font, Brushes.Black, rect, sf);
+                g.DrawString(text, font, Brushes.Black, new RectangleF(x, y, widths[i], LineHeight), sf);
                 x += widths[i];
             }
-            y += h;
+            y += LineHeight;
         }
 
-        internal void Refresh() { Link?.CreateDocument(this); if (_preview != null && !_preview.IsDisposed) _preview.PrintControl.Preview.InvalidatePreview(); }
+        internal void Refresh()
+        {
+            Link?.CreateDocument(this);
+            if (_preview != null && !_preview.IsDisposed) _preview.PrintControl.ShowPages(RenderPages());
+        }
+
+        /// <summary>Runs a printer action; without an installed printer it says so.</summary>
+        private static void WithPrinter(Action action)
+        {
+            try { action(); }
+            catch (InvalidPrinterException ex) { MessageBox.Show(ex.Message, "Print", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
+        }
 
         public void PrintDlg()
         {
-            using (var dlg = new PrintDialog { Document = PrintDocument, UseEXDialog = true })
-                if (dlg.ShowDialog() == DialogResult.OK) PrintDocument.Print();
+            WithPrinter(() =>
+            {
+                PrintDocument.DefaultPageSettings.Landscape = Landscape;
+                using (var dlg = new PrintDialog { Document = PrintDocument, UseEXDialog = true })
+                    if (dlg.ShowDialog() == DialogResult.OK) PrintDocument.Print();
+            });
         }
-        public void Print() { PrintDocument.Print(); }
-        public void Print(string printerName) { PrintDocument.PrinterSettings.PrinterName = printerName; PrintDocument.Print(); }
+        public void Print() { WithPrinter(() => { PrintDocument.DefaultPageSettings.Landscape = Landscape; PrintDocument.Print(); }); }
+        public void Print(string printerName) { PrintDocument.PrinterSettings.PrinterName = printerName; Print(); }
         internal void PageSetup()
         {
-            using (var dlg = new PageSetupDialog { Document = PrintDocument })
-                if (dlg.ShowDialog() == DialogResult.OK) Refresh();
+            WithPrinter(() =>
+            {
+                using (var dlg = new PageSetupDialog { Document = PrintDocument })
+                    if (dlg.ShowDialog() == DialogResult.OK) { Landscape = PrintDocument.DefaultPageSettings.Landscape; Refresh(); }
+            });
         }
         public void ExportToPdf(string path) { SimpleExport.WritePdf(path, Title ?? string.Empty, _lines, Landscape); }
         public void ExportToXlsx(string path) { SimpleExport.WriteXlsx(path, _lines.FirstOrDefault() ?? new string[0], _lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null); }
@@ -333,7 +405,7 @@ namespace DevExpress.XtraPrinting
             PrintingSystem = ps;
             ps.Link = this;
             ps.Landscape = Landscape;
-            ps.PrintDocument.DefaultPageSettings.Margins = Margins;
+            ps.Margins = Margins;
             if (PageHeaderFooter is PageHeaderFooter phf) ps.PageHeaderFooter = phf;
             var graph = new BrickGraphics();
             CreateMarginalHeaderArea?.Invoke(this, new CreateAreaEventArgs(graph));
@@ -476,9 +548,9 @@ namespace DevExpress.XtraPrinting
         public static void Preview(string title, List<string[]> lines, bool landscape, bool printDirect)
         {
             var ps = new PrintingSystem { Title = title, Landscape = landscape };
+            ps.PageHeaderFooter.Header.Content.AddRange(new[] { string.Empty, title, string.Empty });
             ps.SetLines(lines);
-            if (printDirect) { ps.PrintDlg(); return; }
-            using (var dlg = new PrintPreviewDialog { Document = ps.PrintDocument, Width = 900, Height = 700 }) dlg.ShowDialog();
+            if (printDirect) ps.PrintDlg(); else ps.PreviewRibbonFormEx.ShowDialog();
         }
     }
 }

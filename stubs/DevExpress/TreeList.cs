@@ -54,14 +54,10 @@ namespace DevExpress.XtraTreeList.Nodes
         public int Id { get; internal set; }
         public bool HasChildren => Nodes.Count > 0;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
-        public TreeListNode RootNode => ParentNode == null ? this : ParentNode.RootNode;
-        public TreeListNode FirstNode => Nodes.Count > 0 ? Nodes[0] : null;
-        public TreeListNode LastNode => Nodes.Count > 0 ? Nodes[Nodes.Count - 1] : null;
         public TreeListNode PrevNode { get { var s = Siblings; int i = s.IndexOf(this); return i > 0 ? s[i - 1] : null; } }
         public TreeListNode NextNode { get { var s = Siblings; int i = s.IndexOf(this); return i >= 0 && i < s.Count - 1 ? s[i + 1] : null; } }
         private TreeListNodes Siblings => ParentNode?.Nodes ?? TreeList.Nodes;
-        public bool Focused => TreeList?.FocusedNode == this;
-        public bool Selected { get { return Focused; } set { if (value) TreeList.FocusedNode = this; } }
+        public bool Selected { get { return TreeList?.FocusedNode == this; } set { if (value) TreeList.FocusedNode = this; } }
 
         public CheckState CheckState
         {
@@ -128,8 +124,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeList TreeList => _tree;
         public int Count => _nodes.Count;
         public TreeListNode this[int index] => index >= 0 && index < _nodes.Count ? _nodes[index] : null;
-        public TreeListNode FirstNode => this[0];
-        public TreeListNode LastNode => this[_nodes.Count - 1];
 
         public TreeListNode Add(object nodeData)
         {
@@ -181,12 +175,7 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowSort { get; set; } = true;
-        public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool FixedWidth { get; set; }
-        public bool ShowInCustomizationForm { get; set; } = true;
     }
 
     public class TreeListOptionsColumnFilter
@@ -220,8 +209,6 @@ namespace DevExpress.XtraTreeList.Columns
         public UnboundColumnType UnboundType { get; set; } = UnboundColumnType.Bound;
         public SummaryItemType RowFooterSummary { get; set; } = SummaryItemType.None;
         public SummaryItemType SummaryFooter { get; set; } = SummaryItemType.None;
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public int AbsoluteIndex => TreeList == null ? -1 : TreeList.Columns.IndexOf(this);
 
@@ -294,7 +281,6 @@ namespace DevExpress.XtraTreeList.Columns
             _columns.FirstOrDefault(c => c.FieldName == fieldName) ?? _columns.FirstOrDefault(c => c.Name == fieldName)
             ?? _columns.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
         public TreeListColumn ColumnByFieldName(string fieldName) => _columns.FirstOrDefault(c => c.FieldName == fieldName);
-        public TreeListColumn ColumnByName(string name) => _columns.FirstOrDefault(c => c.Name == name);
         public int IndexOf(TreeListColumn column) => _columns.IndexOf(column);
         public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
         public void Add(TreeListColumn column)

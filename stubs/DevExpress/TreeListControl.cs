@@ -34,8 +34,6 @@ namespace DevExpress.XtraTreeList
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
-    public delegate void CheckNodeEventHandler(object sender, CheckNodeEventArgs e);
-    public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
 
     public class NodeEventArgs : EventArgs
     {
@@ -49,19 +47,7 @@ namespace DevExpress.XtraTreeList
         public TreeListNode OldNode { get; }
     }
 
-    public class CheckNodeEventArgs : NodeEventArgs
-    {
-        public CheckNodeEventArgs(TreeListNode node, CheckState prev, CheckState state) : base(node) { PrevState = prev; State = state; }
-        public CheckState PrevState { get; }
-        public CheckState State { get; set; }
-        public bool CanCheck { get; set; } = true;
-    }
 
-    public class BeforeExpandEventArgs : NodeEventArgs
-    {
-        public BeforeExpandEventArgs(TreeListNode node) : base(node) { }
-        public bool CanExpand { get; set; } = true;
-    }
 
 
     public class TreeListHitInfo
@@ -69,9 +55,6 @@ namespace DevExpress.XtraTreeList
         public TreeListNode Node { get; internal set; }
         public TreeListColumn Column { get; internal set; }
         public HitInfoType HitInfoType { get; internal set; }
-        public Point MousePoint { get; internal set; }
-        public bool InRow => Node != null;
-        public bool InRowCell => Node != null && HitInfoType == HitInfoType.Cell;
     }
 
     public class TreeListOptionsBehavior
@@ -106,33 +89,20 @@ namespace DevExpress.XtraTreeList
         public bool ShowRowFooterSummary { get; set; }
         public bool ShowSummaryFooter { get; set; }
         public bool ShowButtons { get; set; } = true;
-        public bool ShowPreview { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
         public bool ShowFilterPanelMode { get; set; }
     }
 
     public class TreeListOptionsSelection
     {
         public bool MultiSelect { get; set; }
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
-    public class TreeListOptionsPrint
-    {
-        public bool AutoWidth { get; set; } = true;
-        public bool UsePrintStyles { get; set; }
-    }
 
     public class TreeListAppearanceCollection
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject OddRow { get; } = new AppearanceObject();
         public AppearanceObject FooterPanel { get; } = new AppearanceObject();
         public AppearanceObject GroupFooter { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
@@ -205,7 +175,6 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
-        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public object StateImageList { get; set; }
         public object SelectImageList { get; set; }
@@ -216,12 +185,6 @@ namespace DevExpress.XtraTreeList
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event NodeEventHandler AfterCheckNode;
-        public event CheckNodeEventHandler BeforeCheckNode;
-        public event NodeEventHandler AfterExpand;
-        public event NodeEventHandler AfterCollapse;
-        public event BeforeExpandEventHandler BeforeExpand;
-        public event BeforeExpandEventHandler BeforeCollapse;
-        public event NodeEventHandler NodeChanged;
         public event EventHandler SelectionChanged;
 
         #region nodes
@@ -254,12 +217,6 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
-        public TreeListNode AppendNode(object nodeData, int parentNodeId)
-        {
-            return AppendNode(nodeData, parentNodeId < 0 ? null : FindNodeByID(parentNodeId));
-        }
-
-        public TreeListNode FindNodeByID(int id) => AllNodes().FirstOrDefault(n => n.Id == id);
         public TreeListNode FindNodeByFieldValue(string fieldName, object value)
         {
             var col = Columns[fieldName];
@@ -322,8 +279,6 @@ namespace DevExpress.XtraTreeList
         public void MakeNodeVisible(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
         public void ExpandAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = true; EndUpdate(); }
         public void CollapseAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = false; EndUpdate(); }
-        public void MoveFirst() { EnsureDisplay(); FocusedNode = _display.FirstOrDefault(); }
-        public void MoveLast() { EnsureDisplay(); FocusedNode = _display.LastOrDefault(); }
 
         internal void NodeRemoved(TreeListNode node)
         {
@@ -333,21 +288,14 @@ namespace DevExpress.XtraTreeList
 
         private void ToggleExpanded(TreeListNode node)
         {
-            var e = new BeforeExpandEventArgs(node);
-            if (node.Expanded) BeforeCollapse?.Invoke(this, e); else BeforeExpand?.Invoke(this, e);
-            if (!e.CanExpand) return;
             node.Expanded = !node.Expanded;
-            if (node.Expanded) AfterExpand?.Invoke(this, new NodeEventArgs(node)); else AfterCollapse?.Invoke(this, new NodeEventArgs(node));
         }
 
         private void ToggleCheck(TreeListNode node)
         {
-            var prev = node.CheckState;
-            var e = new CheckNodeEventArgs(node, prev, prev == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
-            BeforeCheckNode?.Invoke(this, e);
-            if (!e.CanCheck) return;
-            if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(node, e.State, true);
-            else node.CheckState = e.State;
+            var state = node.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
+            if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(node, state, true);
+            else node.CheckState = state;
             AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
 
@@ -406,7 +354,6 @@ namespace DevExpress.XtraTreeList
         internal void Invalidated(TreeListNode node)
         {
             if (_updateCount == 0 && !_dirty && IsHandleCreated) _table.Invalidate();
-            NodeChanged?.Invoke(this, new NodeEventArgs(node));
         }
 
         internal List<TreeListColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c._order).ToList();
@@ -435,6 +382,7 @@ namespace DevExpress.XtraTreeList
         }
 
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Render(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); LayoutChanged(); }
         public override void Refresh() { _dirty = true; if (IsHandleCreated && _updateCount == 0) Render(); base.Refresh(); }
 
         private void EnsureDisplay()
@@ -597,7 +545,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>Hit test at a point in the tree's client coordinates.</summary>
         public TreeListHitInfo CalcHitInfo(Point pt)
         {
-            var info = new TreeListHitInfo { MousePoint = pt };
+            var info = new TreeListHitInfo();
             var p = _table.PointToClient(PointToScreen(pt));
             var h = _table.HitTest(p.X, p.Y);
             if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.HitInfoType = HitInfoType.Column; info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn; return info; }

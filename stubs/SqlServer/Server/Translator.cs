@@ -156,6 +156,8 @@ sealed class Translator
     public static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
 
     void Note(string name) { if (name.Length > 0 && !Names.ContainsKey(name.ToLowerInvariant())) Names[name.ToLowerInvariant()] = name; }
+    // An alias names a result column exactly as written, whatever case the same word has elsewhere.
+    void NoteAlias(string name) { if (name.Length > 0) Names[name.ToLowerInvariant()] = name; }
 
     public static int Match(List<Tok> t, int open)
     {
@@ -289,7 +291,7 @@ sealed class Translator
                             break;
                         case "as":
                             sb.Add("as");
-                            if (i + 1 < b && (t[i + 1].K == TK.Str || t[i + 1].K == TK.QIdent || t[i + 1].K == TK.Word)) { Note(t[i + 1].T); sb.Add(QuoteId(t[++i].T)); }
+                            if (i + 1 < b && (t[i + 1].K == TK.Str || t[i + 1].K == TK.QIdent || t[i + 1].K == TK.Word)) { NoteAlias(t[i + 1].T); sb.Add(QuoteId(t[++i].T)); }
                             continue;
                         case "cast":
                             {
@@ -326,7 +328,7 @@ sealed class Translator
                     case TK.Str:
                         // 'alias' written after an expression in a select list
                         if (atSel && cur.InList && i > cur.ItemStart && IsItemEnd(t, i + 1, b, depth) && (t[i - 1].IsOp(")") || t[i - 1].IsName || t[i - 1].K == TK.Num))
-                        { Note(k.T); sb.Add("as " + QuoteId(k.T)); continue; }
+                        { NoteAlias(k.T); sb.Add("as " + QuoteId(k.T)); continue; }
                         sb.Add(Lit(k.T)); continue;
                     case TK.Op:
                         sb.Add(k.T switch { "!<" => ">=", "!>" => "<=", "^" => "#", _ => k.T });
@@ -364,7 +366,7 @@ sealed class Translator
             var n = t[i + 1];
             if (n.K == TK.Var && AssignVars != null && _nest == 1 && s.Depth == 0)
             { s.PendingAlias = "@@c" + AssignVars.Count; AssignVars.Add(n.T.ToLowerInvariant()); i += 2; }
-            else if (n.K is TK.QIdent or TK.Str || (n.K == TK.Word && !Keywords.Contains(n.T))) { s.PendingAlias = n.T; Note(n.T); i += 2; }
+            else if (n.K is TK.QIdent or TK.Str || (n.K == TK.Word && !Keywords.Contains(n.T))) { s.PendingAlias = n.T; NoteAlias(n.T); i += 2; }
         }
         s.ItemStart = i + 1;
     }
