@@ -641,6 +641,11 @@ namespace SmartView
             _notes.Add(new Note(text, columnName, account));
         }
 
+        public void DeleteNote(string columnName, string account)
+        {
+            _notes.RemoveAll(note => note.ColumnName == columnName && note.Account == account);
+        }
+
         public void ClearNotes()
         {
             _notes.Clear();

@@ -271,14 +271,14 @@ namespace SmartView
                 {
                     if (int.Parse(posColumn.Tag.ToString()) == 3) childNode.SetValue(posColumn, calcBalance);
                     if (int.Parse(posColumn.Tag.ToString()) == 26) childNode.SetValue(posColumn, calcBloc);
-                    // Variance here is balance minus budget, and variance % is that divided by
-                    // budget. For example, balance 150 and budget 200 give -50 and -0.25. A zero
-                    // budget gives 0.
-                    if (int.Parse(posColumn.Tag.ToString()) == 27) childNode.SetValue(posColumn, calcBalance - calcBloc);
+                    // Variance is budget minus balance, as RefreshProfitAndLoss computes it, and
+                    // variance % is that divided by budget. For example, balance 150 and budget 200
+                    // give 50 and 0.25. A zero budget gives 0.
+                    if (int.Parse(posColumn.Tag.ToString()) == 27) childNode.SetValue(posColumn, calcBloc - calcBalance);
                     if (int.Parse(posColumn.Tag.ToString()) == 28) 
                     {
                         if (calcBloc == 0) childNode.SetValue(posColumn, 0); else
-                        childNode.SetValue(posColumn, (calcBalance - calcBloc) / calcBloc);
+                        childNode.SetValue(posColumn, (calcBloc - calcBalance) / calcBloc);
                     }
                 }
 
@@ -816,7 +816,7 @@ namespace SmartView
                 // Quarterly
                 for (short i = 1; i <= 4; i++)
                 {
-                    AddTreeListColumn(profitAndLossTree, string.Format("Quarter {0} Net Change", i), UnboundColumnType.Decimal, columnVisible[3], 3);
+                    AddTreeListColumn(profitAndLossTree, string.Format("Quarter {0} Net Change", i), UnboundColumnType.Decimal, columnVisible[5], 5);
                     AddTreeListColumn(profitAndLossTree, string.Format("Quarter {0} Balance", i), UnboundColumnType.Decimal, columnVisible[4], 4);
                 }
             }
@@ -827,13 +827,13 @@ namespace SmartView
                 var monthformat = new System.Globalization.DateTimeFormatInfo();
                 for (short i = 1; i <= 12; i++)
                 {
-                    AddTreeListColumn(profitAndLossTree, string.Format("{0} Net Change", monthformat.GetMonthName(i)), UnboundColumnType.Decimal, columnVisible[3], 3);
+                    AddTreeListColumn(profitAndLossTree, string.Format("{0} Net Change", monthformat.GetMonthName(i)), UnboundColumnType.Decimal, columnVisible[5], 5);
                     AddTreeListColumn(profitAndLossTree, string.Format("{0} Balance", monthformat.GetMonthName(i)), UnboundColumnType.Decimal, columnVisible[4], 4);
                 }
             }
 
-            // The year total here uses tag 5 and is always visible, whatever columnVisible holds.
-            AddTreeListColumn(profitAndLossTree, "Balance", UnboundColumnType.Decimal, true, 5);
+            // The year total uses tag 3, as in the fiscal year layout.
+            AddTreeListColumn(profitAndLossTree, "Balance", UnboundColumnType.Decimal, columnVisible[3], 3);
 
 
             // Set the segment columns

@@ -140,6 +140,11 @@ namespace SmartView
                     {
                         case Enums.ConnectorType.DynamicsGp:
                             LoadSmartListsFromSql(treeSmartLists, GetConnectorSmartListSql(t), t);
+                            // The management reports and aged trial balances sit in their series groups.
+                            AddSmartList(treeSmartLists, t, Enums.ListType.BalanceSheet, "BalanceSheet", "Balance Sheet", "accounts", 0, 1);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.ProfitAndLoss, "ProfitAndLoss", "Profit and Loss", "accounts", 0, 1);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.RmTrialBalance, "RmTrialBalance", "Receivables Aged Trial Balance", "customers", 0, 2);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.PmTrialBalance, "PmTrialBalance", "Payables Aged Trial Balance", "vendors", 0, 3);
                             break;
                         case Enums.ConnectorType.Extender:
                             // Extender lists are loaded only when Extender is installed. Every

@@ -88,8 +88,8 @@ namespace SmartView
             // Document columns use 13 + col and up, so with 4 buckets (col = 5) Document Type is
             // 18 and Misc Amount is 26.
             _columns.Add(new Column((short)(14 + col), "Document Number", "rtrim(DOCNUMBR)", (short)Column.DatatypeValue.Char, "", true, true));
-            _columns.Add(new Column((short)(15 + col), "Original Amount", "rtrim(DOCNUMBR)", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
-            _columns.Add(new Column((short)(16 + col), "Current Amount", "rtrim(DOCNUMBR)", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
+            _columns.Add(new Column((short)(15 + col), "Original Amount", "ORTRXAMT", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
+            _columns.Add(new Column((short)(16 + col), "Current Amount", "CURTRXAM", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
             _columns.Add(new Column((short)(17 + col), "Document Date", "DOCDATE", (short)Column.DatatypeValue.Date, "", true, true));
             _columns.Add(new Column((short)(18 + col), "Due Date", "DUEDATE", (short)Column.DatatypeValue.Date, "", true, true));
             _columns.Add(new Column((short)(19 + col), "Sales Amount", "SLSAMNT", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, false));

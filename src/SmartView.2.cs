@@ -163,6 +163,13 @@ namespace SmartView
             pageCalc.Visible = gridList;
             pageGroups.Visible = false;
             EnableRibbonButtons(true);
+            // Reports show their options above them and have no favourites; trial balances also
+            // show their detail columns.
+            buttonAddFavorite.Enabled = listType == Enums.ListType.SmartList;
+            splitContainerControl3.PanelVisibility = listType == Enums.ListType.SmartList ? SplitPanelVisibility.Panel2 : SplitPanelVisibility.Both;
+            tableLayoutPanel1.RowStyles[1].Height = listType == Enums.ListType.RmTrialBalance || listType == Enums.ListType.PmTrialBalance ? 150 : 0;
+            buttonGoBack.Enabled = _goBackSmartList != -1;
+            ShowReportOptions(listType);
         }
 
         public void SaveTempGroupList()
@@ -268,6 +275,11 @@ namespace SmartView
                     // The current list is recorded only after a successful display, so if an error
                     // is thrown the next pick of this list goes through the full load again.
                     _currentSmartList = smartlistIndex;
+                }
+                else
+                {
+                    // Management reports and aged trial balances are built from their options.
+                    DisplayReport(smartlistIndex, true);
                 }
             }
             catch (Exception e)
@@ -828,6 +840,7 @@ namespace SmartView
         public void AddCustomExportFormat(string formatName, string formatId)
         {
             var item = new BarButtonItem { Caption = formatName, Tag = formatId };
+            item.ItemClick += CustomExportFormat_ItemClick;
             ribbonControl1.Items.Add(item);
             pageExport.ItemLinks.Add(item);
         }

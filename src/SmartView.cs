@@ -589,6 +589,12 @@ namespace SmartView
         ///<param name="saveColumns">Keep the grid's column order too</param>
         public void RefreshList(bool saveColumns)
         {
+            // Reports are built again from their options instead of a list query.
+            if (DataObject.GetListType(_currentSmartList) != Enums.ListType.SmartList)
+            {
+                RefreshReport();
+                return;
+            }
             SaveTempSettings(_currentSmartList, saveColumns);
             splashScreenManager1.ShowWaitForm();
             DisplayList(_currentSmartList, 0, string.Empty);
@@ -702,12 +708,13 @@ namespace SmartView
             if (_currentSmartList == -1)
                 return;
 
+            // An unticked field's column leaves the grid first, so the saved layout no longer holds it.
+            var column = gridView1.Columns[e.Node.GetDisplayText(FieldNameColumn)];
+            if (!e.Node.Checked && column != null)
+                gridView1.Columns.Remove(column);
             SaveTempColumnOrder(_currentSmartList);
-            var columnIndex = Convert.ToInt32(e.Node.Tag);
             if (e.Node.Checked)
-                DataObject.AddSortItem(_currentSmartList, columnIndex, -1, (short)ColumnSortOrder.None, (short)DevExpress.Data.SummaryItemType.None);
-            else
-                DataObject.RemoveSortItem(columnIndex);
+                DataObject.AddSortItem(_currentSmartList, Convert.ToInt32(e.Node.Tag), -1, (short)ColumnSortOrder.None, (short)DevExpress.Data.SummaryItemType.None);
             RefreshList(false);
         }
 
@@ -848,6 +855,87 @@ namespace SmartView
             DataObject.DeleteFavorite(Convert.ToInt32(node.Tag));
             node.ParentNode.Nodes.Remove(node);
             EnableFavoriteButtons(false);
+        }
+
+        ///<summary>Asks for a file name, then writes the grid to it</summary>
+        private void ExportGrid(string filter, Action<string> export)
+        {
+            using (var saveFileDialog = new SaveFileDialog { Filter = filter, FileName = _viewName })
+            {
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                    export(saveFileDialog.FileName);
+            }
+        }
+
+        public void buttonExportToExcel_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ExportGrid("Excel Workbook (*.xlsx)|*.xlsx", gridView1.ExportToXlsx);
+        }
+
+        public void buttonExportToCSV_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ExportGrid("CSV (*.csv)|*.csv", gridView1.ExportToCsv);
+        }
+
+        public void buttonExportToPortraitPDF_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ExportGrid("PDF (*.pdf)|*.pdf", fileName => ExportToPdf(fileName, false));
+        }
+
+        public void buttonExportToLandscapePDF_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ExportGrid("PDF (*.pdf)|*.pdf", fileName => ExportToPdf(fileName, true));
+        }
+
+        ///<summary>The grid as shown, with the page header and footer of a printed list</summary>
+        public PrintableComponentLink CreateGridPrintLink(bool landscape)
+        {
+            var link = new PrintableComponentLink(new PrintingSystem()) { Component = SmartViewGrid, Landscape = landscape };
+            var pageHeaderFooter = link.PageHeaderFooter as PageHeaderFooter;
+            var heading = SmartListTreeList.FocusedNode != null ? SmartListTreeList.FocusedNode.GetDisplayText(FavoriteName) : _viewName;
+            if (pageHeaderFooter != null) CreateHeaderFooter(pageHeaderFooter, heading, AddLogoToPrintDocument(link));
+            link.CreateDocument();
+            return link;
+        }
+
+        public void ExportToPdf(string fileName, bool landscape)
+        {
+            CreateGridPrintLink(landscape).ExportToPdf(fileName);
+        }
+
+        ///<summary>Writes the grid as delimited text with the custom export format's delimiter, quotes and formatting</summary>
+        public void ExportToCustomFormat(string fileName, string formatId)
+        {
+            DataObject.GetCustomExportSettings(formatId, out var delimiter, out var useQuotes, out var useFormatting);
+            var options = new CsvExportOptions
+            {
+                Separator = delimiter,
+                QuoteStringsWithSeparators = useQuotes,
+                TextExportMode = useFormatting ? TextExportMode.Text : TextExportMode.Value
+            };
+            gridView1.ExportToCsv(fileName, options);
+        }
+
+        public void CustomExportFormat_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ExportGrid("Text (*.txt)|*.txt|All files (*.*)|*.*", fileName => ExportToCustomFormat(fileName, e.Item.Tag.ToString()));
+        }
+
+        ///<summary>Prints the report shown, or the grid</summary>
+        public void buttonPrint_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (ManagementReportTree.Visible)
+                PrintManagementReport(false);
+            else
+                CreateGridPrintLink(true).PrintDlg();
+        }
+
+        public void buttonPrintPreview_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (ManagementReportTree.Visible)
+                PrintManagementReport(true);
+            else
+                CreateGridPrintLink(true).ShowRibbonPreview(defaultLookAndFeel1.LookAndFeel);
         }
 
         ///<summary>A changed filter queries the list again on the server, unless the grid is being filled</summary>

@@ -706,6 +706,9 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
 
+        /// <summary>Keeps the designer's ClientSize: font scaling (Mono's default font is wider than 6x13) would widen the window past the screen.</summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified) { base.ScaleControl(new SizeF(1f, 1f), specified); }
+
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);

@@ -128,6 +128,8 @@ namespace DevExpress.XtraGrid
         internal readonly Panel GroupPanel;
         internal readonly Label GroupPanelLabel;
         internal readonly TextBox FindBox;
+        /// <summary>The filter panel under the rows: the filter text and a link that clears it.</summary>
+        internal readonly Label FilterPanel = new Label { Dock = DockStyle.Bottom, Height = 20, Visible = false, TextAlign = ContentAlignment.MiddleLeft };
         internal readonly Panel AutoFilterRow = new Panel { Dock = DockStyle.Top, Height = 22, Visible = false };
 
         public GridControl()
@@ -152,10 +154,23 @@ namespace DevExpress.XtraGrid
             FindBox = new TextBox { Dock = DockStyle.Top, Visible = false };
             Controls.Add(Table);
             Controls.Add(Footer);
+            var clear = new LinkLabel { Text = "Clear filter", Dock = DockStyle.Right, Width = 90, TextAlign = ContentAlignment.MiddleRight };
+            clear.LinkClicked += (s, e) => (_mainView as GridView)?.ClearColumnsFilter();
+            FilterPanel.Controls.Add(clear);
+            Controls.Add(FilterPanel);
             Controls.Add(AutoFilterRow);
             Controls.Add(FindBox);
             Controls.Add(GroupPanel);
             Size = new Size(400, 200);
+            Table.MouseDown += (s, e) => _headerMenu = e.Button == MouseButtons.Right && Table.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.ColumnHeader;
+        }
+
+        private bool _headerMenu;
+        /// <summary>A column header opens the column menu only: the control's own menu opens over rows.</summary>
+        protected override void OnContextMenuStripChanged(EventArgs e)
+        {
+            base.OnContextMenuStripChanged(e);
+            if (ContextMenuStrip != null) ContextMenuStrip.Opening += (s, a) => { if (_headerMenu) a.Cancel = true; };
         }
 
         public ViewRepositoryCollection ViewCollection { get; }
@@ -166,6 +181,7 @@ namespace DevExpress.XtraGrid
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public GridView DefaultView => _mainView as GridView;
+        public GridLevelTree LevelTree { get; } = new GridLevelTree();
 
         public BaseView MainView
         {
@@ -209,14 +225,6 @@ namespace DevExpress.XtraGrid
         public void BeginUpdate() { }
         public void EndUpdate() { _mainView?.RefreshData(); }
         public override void Refresh() { (_mainView as GridView)?.RefreshData(); base.Refresh(); }
-        public void ShowPrintPreview() { (_mainView as GridView)?.ShowPrintPreview(); }
-        public void Print() { (_mainView as GridView)?.Print(); }
-        public void ExportToCsv(string path) { (_mainView as GridView)?.ExportToCsv(path); }
-        public void ExportToXlsx(string path) { (_mainView as GridView)?.ExportToXlsx(path); }
-        public void ExportToXls(string path) { (_mainView as GridView)?.ExportToXls(path); }
-        public void ExportToPdf(string path) { (_mainView as GridView)?.ExportToPdf(path); }
-        public void ExportToHtml(string path) { (_mainView as GridView)?.ExportToHtml(path); }
-        public void ExportToText(string path) { (_mainView as GridView)?.ExportToText(path); }
     }
 }
 

@@ -19,7 +19,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    internal enum RowKind { Data, Group, GroupFooter }
+    internal enum RowKind { Data, Group, GroupFooter, DetailHeader, Detail }
 
     internal sealed class RowEntry
     {
@@ -46,7 +46,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 if (level >= GroupList.Count)
                 {
-                    foreach (var r in rows) _display.Add(new RowEntry { Kind = RowKind.Data, Handle = handles[r], Level = level });
+                    foreach (var r in rows) AddDataRowWithDetail(handles[r], r, level);
                     return;
                 }
                 var col = GroupList[level];
@@ -134,6 +134,19 @@ namespace DevExpress.XtraGrid.Views.Grid
             var t = grid.Table;
             t.CellValueNeeded += (s, e) => e.Value = CellText(e.RowIndex, e.ColumnIndex);
             t.CellFormatting += OnCellFormatting;
+            t.CellMouseClick += OnMasterCellMouseClick;
+            t.RowPostPaint += (s, e) =>
+            {
+                // A group row's text spans the whole row
+                if (e.RowIndex >= _display.Count || _display[e.RowIndex].Kind != RowKind.Group) return;
+                int x = t.RowHeadersVisible ? t.RowHeadersWidth : 0;
+                var rect = new Rectangle(e.RowBounds.X + x, e.RowBounds.Y, e.RowBounds.Width - x, e.RowBounds.Height - 1);
+                bool sel = (e.State & DataGridViewElementStates.Selected) != 0;
+                using (var b = new SolidBrush(sel ? t.DefaultCellStyle.SelectionBackColor : SystemColors.ControlLight)) e.Graphics.FillRectangle(b, rect);
+                using (var f = new Font(Appearance.Row.Font, FontStyle.Bold))
+                    TextRenderer.DrawText(e.Graphics, " " + CellText(e.RowIndex, FirstDisplayedColumnIndex()), f, rect, sel ? t.DefaultCellStyle.SelectionForeColor : SystemColors.ControlText,
+                        TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            };
             t.CellClick += (s, e) =>
             {
                 if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
@@ -194,7 +207,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             var e = _display[rowIndex];
             switch (e.Kind)
             {
-                case RowKind.Data: return col == null ? string.Empty : GetRowCellDisplayText(e.Handle, col);
+                case RowKind.Data: return col == null ? string.Empty : MasterGlyph(e.Handle, columnIndex) + GetRowCellDisplayText(e.Handle, col);
+                case RowKind.DetailHeader:
+                case RowKind.Detail: return DetailCellText(e, columnIndex);
                 case RowKind.Group:
                     if (columnIndex != FirstDisplayedColumnIndex()) return string.Empty;
                     return new string(' ', e.Level * 4) + (_collapsed.Contains(e.Key) ? "[+] " : "[-] ") + GroupRowText(e);
@@ -225,6 +240,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
                 e.CellStyle.Font = new Font(Appearance.Row.Font, FontStyle.Italic);
             }
+            else if (entry.Kind == RowKind.DetailHeader || entry.Kind == RowKind.Detail) FormatDetailCell(entry, e);
             else if (GridControl.Table.Columns[e.ColumnIndex].Tag is GridColumn c && IsNumeric(c)) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
         }
 
@@ -300,6 +316,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.FindBox.Visible = OptionsFind.AlwaysVisible;
                 grid.AutoFilterRow.Visible = OptionsView.ShowAutoFilterRow;
                 if (OptionsView.ShowAutoFilterRow) LayoutAutoFilterRow();
+                grid.FilterPanel.Text = ActiveFilterString;
+                grid.FilterPanel.Visible = OptionsView.ShowFilterPanelMode == ShowFilterPanelMode.ShowAlways || OptionsView.ShowFilterPanelMode == ShowFilterPanelMode.Default && grid.FilterPanel.Text.Length > 0;
                 RenderFooter(cols);
             }
             finally { _rendering = false; }
@@ -505,7 +523,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return _rows.Select(r => c2.Select(c => GetValue(r, c)).ToArray()).ToList();
         }
 
-        public void ExportToCsv(string path) { ExportToText(path, ","); }
+        public void ExportToCsv(string path) { ExportToCsv(path, null); }
 
         /// <summary>CSV with the options' separator, quoting and value/text mode.</summary>
         public void ExportToCsv(string path, DevExpress.XtraPrinting.CsvExportOptions options)
@@ -525,64 +543,20 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (var l in lines) w.WriteLine(string.Join(sep, l.Select(v => quote ? Quote(v ?? string.Empty, sep) : v ?? string.Empty)));
         }
 
-        public void ExportToXlsx(string path, DevExpress.XtraPrinting.XlsxExportOptions options)
-        {
-            if (options != null && options.TextExportMode == DevExpress.XtraPrinting.TextExportMode.Text)
-            {
-                var lines = ExportLines(false, out _);
-                DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, lines[0], lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null);
-            }
-            else ExportToXlsx(path);
-        }
-        public void ExportToText(string path) { ExportToText(path, "\t"); }
-
-        public void ExportToText(string path, string separator)
-        {
-            var lines = ExportLines(false, out _);
-            using (var w = new StreamWriter(path, false, new UTF8Encoding(true)))
-                foreach (var l in lines) w.WriteLine(string.Join(separator, l.Select(v => Quote(v ?? string.Empty, separator))));
-        }
-
         private static string Quote(string v, string sep) =>
             v.Contains(sep) || v.Contains("\"") || v.Contains("\n") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v;
 
-        public void ExportToHtml(string path)
-        {
-            var lines = ExportLines(true, out _);
-            var sb = new StringBuilder("<html><body><table border=\"1\">");
-            for (int i = 0; i < lines.Count; i++)
-                sb.Append("<tr>").Append(string.Concat(lines[i].Select(v => (i == 0 ? "<th>" : "<td>") + System.Net.WebUtility.HtmlEncode(v ?? string.Empty) + (i == 0 ? "</th>" : "</td>")))).Append("</tr>");
-            sb.Append("</table></body></html>");
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
-        }
-
+        /// <summary>The data rows (grouped columns first) as typed cells, through ClosedXML.</summary>
         public void ExportToXlsx(string path)
         {
             var values = ExportValues(out var cols);
-            DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, cols.Select(c => c.Caption).ToArray(), values,
-                cols.Select(c => c.DisplayFormat.FormatString).ToArray());
+            DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, cols.Select(c => c.Caption).ToArray(), values, null);
         }
 
-        public void ExportToXls(string path) { ExportToXlsx(path); }
-
-        public void ExportToPdf(string path) { ExportToPdf(path, false); }
-
-        public void ExportToPdf(string path, bool landscape)
+        /// <summary>The grid as printed (group rows, footer, page numbers), through PDFsharp.</summary>
+        public void ExportToPdf(string path, bool landscape = false)
         {
-            var lines = ExportLines(true, out _);
-            DevExpress.XtraPrinting.SimpleExport.WritePdf(path, ViewCaption ?? string.Empty, lines, landscape);
-        }
-
-        public void ShowPrintPreview()
-        {
-            var lines = ExportLines(true, out _);
-            DevExpress.XtraPrinting.SimpleExport.Preview(ViewCaption ?? string.Empty, lines, false, false);
-        }
-
-        public void Print()
-        {
-            var lines = ExportLines(true, out _);
-            DevExpress.XtraPrinting.SimpleExport.Preview(ViewCaption ?? string.Empty, lines, false, true);
+            new DevExpress.XtraPrinting.PrintableComponentLink { Component = GridControl, Landscape = landscape }.ExportToPdf(path);
         }
 
         public GridHitInfo CalcHitInfo(Point pt)

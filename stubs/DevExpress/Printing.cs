@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraPrinting (+ .Preview, .Control), DevExpress.XtraPrintingLinks: a printing system that
 // lays a tree list or grid out as text rows on pages (rendered to bitmaps for the preview, so no printer is needed;
 // printed through System.Drawing.Printing), a ribbon preview form with the named groups the program restyles,
-// page headers/footers with "[Page # of Pages #]"-style fields and logo images, and plain XLSX / PDF writers.
+// page headers/footers with "[Page # of Pages #]"-style fields and logo images. Files are written by NuGet packages:
+// xlsx by ClosedXML, PDF by PDFsharp (same page layout as the preview; fonts: DejaVu from /usr/share/fonts, fonts-dejavu-core).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +10,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -17,14 +17,14 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraPrinting.Control;
 using DevExpress.XtraPrinting.Preview;
+using ClosedXML.Excel;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
 
 namespace DevExpress.XtraPrintingLinks
 {
-    /// <summary>Several links printed one after another.</summary>
-    public class CompositeLink : DevExpress.XtraPrinting.PrintableComponentLink
-    {
-        public List<DevExpress.XtraPrinting.PrintableComponentLink> Links { get; } = new List<DevExpress.XtraPrinting.PrintableComponentLink>();
-    }
+    /// <summary>Several links printed one after another (the program names the namespace).</summary>
+    public class CompositeLink : DevExpress.XtraPrinting.PrintableComponentLink { }
 }
 
 namespace DevExpress.XtraPrinting.Control
@@ -142,12 +142,6 @@ namespace DevExpress.XtraPrinting
         public TextExportMode TextExportMode { get; set; } = TextExportMode.Text;
     }
 
-    public class XlsxExportOptions
-    {
-        public TextExportMode TextExportMode { get; set; } = TextExportMode.Value;
-        public string SheetName { get; set; }
-    }
-
     public class Document
     {
         public int AutoFitToPagesWidth { get; set; }
@@ -170,28 +164,6 @@ namespace DevExpress.XtraPrinting
         public PageFooterArea Footer { get; } = new PageFooterArea();
     }
 
-    public class BrickGraphics
-    {
-        internal readonly List<Action<Graphics, RectangleF>> Draw = new List<Action<Graphics, RectangleF>>();
-        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9f);
-        public Color BackColor { get; set; } = Color.Transparent;
-        public Color ForeColor { get; set; } = Color.Black;
-        public void DrawImage(Image image, RectangleF rect) { Draw.Add((g, area) => g.DrawImage(image, new RectangleF(area.X + rect.X, area.Y + rect.Y, rect.Width, rect.Height))); }
-        public void DrawImage(Image image, RectangleF rect, BrickBorderSide sides, Color backColor) => DrawImage(image, rect);
-        public void DrawString(string text, RectangleF rect) { var f = Font; var c = ForeColor; Draw.Add((g, area) => { using (var b = new SolidBrush(c)) g.DrawString(text, f, b, new RectangleF(area.X + rect.X, area.Y + rect.Y, rect.Width, rect.Height)); }); }
-        public void DrawString(string text, Color foreColor, RectangleF rect, BrickBorderSide sides) { ForeColor = foreColor; DrawString(text, rect); }
-    }
-
-    [Flags] public enum BrickBorderSide { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
-
-    public class CreateAreaEventArgs : EventArgs
-    {
-        internal CreateAreaEventArgs(BrickGraphics graph) { Graph = graph; }
-        public BrickGraphics Graph { get; }
-    }
-
-    public delegate void CreateAreaEventHandler(object sender, CreateAreaEventArgs e);
-
     /// <summary>Holds the document made from a link: lays its rows out on pages, renders, prints and exports them.</summary>
     public class PrintingSystem : Component
     {
@@ -206,7 +178,7 @@ namespace DevExpress.XtraPrinting
             PrintDocument.BeginPrint += (s, e) => _printPage = 0;
             PrintDocument.PrintPage += (s, e) =>
             {
-                DrawPage(e.Graphics, e.PageBounds.Size, _printPage++);
+                DrawPage(new GdiCanvas(e.Graphics), e.PageBounds.Size, _printPage++);
                 e.HasMorePages = _printPage < PageCount;
             };
         }
@@ -217,7 +189,6 @@ namespace DevExpress.XtraPrinting
         public PageHeaderFooter PageHeaderFooter { get; set; } = new PageHeaderFooter();
         public PrintableComponentLink Link { get; internal set; }
         public int PageCount => Math.Max(1, Pages().Count);
-        internal BrickGraphics MarginalHeader { get; set; }
         internal List<Image> Images { get; set; } = new List<Image>();
         public string Title { get; set; }
 
@@ -243,7 +214,7 @@ namespace DevExpress.XtraPrinting
         /// <summary>Body line ranges (start, count) per page; line 0 is the header repeated on each page.</summary>
         private List<Tuple<int, int>> Pages()
         {
-            int header = (PageHeaderFooter?.Header.Content.Count > 0 ? 70 : 0) + (MarginalHeader != null ? 60 : 0);
+            int header = PageHeaderFooter?.Header.Content.Count > 0 ? 70 : 0;
             int perPage = Math.Max(1, (PaperSize.Height - Margins.Top - Margins.Bottom - header - 40) / LineHeight - 1);
             var pages = new List<Tuple<int, int>>();
             for (int i = 1; i < _lines.Count; i += perPage) pages.Add(Tuple.Create(i, Math.Min(perPage, _lines.Count - i)));
@@ -257,37 +228,32 @@ namespace DevExpress.XtraPrinting
             for (int i = 0; i < PageCount; i++)
             {
                 var bmp = new Bitmap(PaperSize.Width, PaperSize.Height);
-                using (var g = Graphics.FromImage(bmp)) { g.Clear(Color.White); DrawPage(g, PaperSize, i); }
+                using (var g = Graphics.FromImage(bmp)) { g.Clear(Color.White); DrawPage(new GdiCanvas(g), PaperSize, i); }
                 list.Add(bmp);
             }
             return list;
         }
 
-        private void DrawPage(Graphics g, Size paper, int pageIndex)
+        /// <summary>Lays a page out on a canvas (a bitmap or printer page through GDI+, or a PDF page through PDFsharp).</summary>
+        private void DrawPage(PageCanvas g, Size paper, int pageIndex)
         {
             var area = new Rectangle(Margins.Left, Margins.Top, paper.Width - Margins.Left - Margins.Right, paper.Height - Margins.Top - Margins.Bottom);
             var font = new Font(FontFamily.GenericSansSerif, 8f);
             var bold = new Font(font, FontStyle.Bold);
-            float y = area.Top;
-            if (MarginalHeader != null && pageIndex == 0)
-            {
-                foreach (var d in MarginalHeader.Draw) d(g, new RectangleF(area.Left, area.Top, area.Width, 60));
-                y += 60;
-            }
-            y = DrawArea(g, PageHeaderFooter?.Header, area, y, pageIndex);
+            float y = DrawArea(g, PageHeaderFooter?.Header, area, area.Top, pageIndex);
             var pages = Pages();
             if (_lines.Count > 0)
             {
                 var widths = ColumnWidths(g, font, area.Width, _lines[0].Length);
                 DrawRow(g, bold, _lines[0], widths, area.Left, ref y);
-                g.DrawLine(Pens.Gray, area.Left, y, area.Right, y);
+                g.Line(area.Left, y, area.Right, y);
                 if (pageIndex < pages.Count)
                     for (int i = pages[pageIndex].Item1, n = 0; n < pages[pageIndex].Item2; i++, n++) DrawRow(g, font, _lines[i], widths, area.Left, ref y);
             }
             DrawArea(g, PageHeaderFooter?.Footer, area, area.Bottom - 18, pageIndex);
         }
 
-        private float DrawArea(Graphics g, PageHeaderArea a, Rectangle area, float y, int pageIndex)
+        private float DrawArea(PageCanvas g, PageHeaderArea a, Rectangle area, float y, int pageIndex)
         {
             if (a == null || a.Content.Count == 0) return y;
             var fmt = new[] { StringAlignment.Near, StringAlignment.Center, StringAlignment.Far };
@@ -305,38 +271,45 @@ namespace DevExpress.XtraPrinting
                         var img = Images[k];
                         float ih = Math.Min(60f, img.Height), iw = img.Width * ih / Math.Max(1, img.Height);
                         float ix = i == 0 ? area.Left : i == 1 ? area.Left + (area.Width - iw) / 2 : area.Right - iw;
-                        g.DrawImage(img, ix, y, iw, ih);
+                        g.Image(img, new RectangleF(ix, y, iw, ih));
                         h = Math.Max(h, ih);
                     }
                     continue;
                 }
-                var sf = new StringFormat { Alignment = fmt[i] };
-                var size = g.MeasureString(text, a.Font, area.Width, sf);
-                g.DrawString(text, a.Font, Brushes.Black, new RectangleF(area.Left, y, area.Width, size.Height), sf);
-                h = Math.Max(h, size.Height);
+                if (text.Length == 0) continue;
+                g.Text(text, a.Font, new RectangleF(area.Left, y, area.Width, LineHeight + 4), fmt[i]);
+                h = Math.Max(h, g.Measure(text, a.Font).Height);
             }
             return y + h + 6;
         }
 
-        private float[] ColumnWidths(Graphics g, Font font, float total, int n)
+        private float[] ColumnWidths(PageCanvas g, Font font, float total, int n)
         {
             var w = new float[n];
-            foreach (var l in _lines.Take(300))
-                for (int i = 0; i < n && i < l.Length; i++) w[i] = Math.Max(w[i], g.MeasureString(l[i] ?? string.Empty, font).Width + 6);
+            foreach (var l in _lines.Take(300).Where(l => !IsGroupLine(l)))
+                for (int i = 0; i < n && i < l.Length; i++) w[i] = Math.Max(w[i], g.Measure(l[i] ?? string.Empty, font).Width + 6);
             var sum = w.Sum();
             if (sum > total || Document.AutoFitToPagesWidth > 0) for (int i = 0; i < n; i++) w[i] = w[i] * total / Math.Max(1, sum);
             return w;
         }
 
-        private static void DrawRow(Graphics g, Font font, string[] cells, float[] widths, float x, ref float y)
+        /// <summary>A group row: text in the first cell only; it spans the row.</summary>
+        private static bool IsGroupLine(string[] l) => l.Length > 1 && l[0] != null && l.Skip(1).All(c => c == null);
+
+        private static void DrawRow(PageCanvas g, Font font, string[] cells, float[] widths, float x, ref float y)
         {
+            if (IsGroupLine(cells)) widths = new[] { widths.Sum() };
             for (int i = 0; i < widths.Length && i < cells.Length; i++)
             {
-                var sf = new StringFormat { Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap };
                 var text = cells[i] ?? string.Empty;
-                if (i > 0 && decimal.TryParse(text.Replace("(", "-").Replace(")", "").Replace("$", "").Replace("%", ""), NumberStyles.Any, CultureInfo.CurrentCulture, out _))
-                    sf.Alignment = StringAlignment.Far;
-                g.DrawString(text, font, Brushes.Black, new RectangleF(x, y, widths[i], LineHeight), sf);
+                bool number = i > 0 && decimal.TryParse(text.Replace("(", "-").Replace(")", "").Replace("$", "").Replace("%", ""), NumberStyles.Any, CultureInfo.CurrentCulture, out _);
+                // Trimmed to the cell with an ellipsis
+                if (g.Measure(text, font).Width > widths[i] - 2)
+                {
+                    while (text.Length > 1 && g.Measure(text + "\u2026", font).Width > widths[i] - 2) text = text.Substring(0, text.Length - 1);
+                    text += "\u2026";
+                }
+                g.Text(text, font, new RectangleF(x, y, widths[i] - 2, LineHeight), number ? StringAlignment.Far : StringAlignment.Near);
                 x += widths[i];
             }
             y += LineHeight;
@@ -374,10 +347,29 @@ namespace DevExpress.XtraPrinting
                     if (dlg.ShowDialog() == DialogResult.OK) { Landscape = PrintDocument.DefaultPageSettings.Landscape; Refresh(); }
             });
         }
-        public void ExportToPdf(string path) { SimpleExport.WritePdf(path, Title ?? string.Empty, _lines, Landscape); }
+        /// <summary>The pages as laid out for the preview, written by PDFsharp (1/100 inch layout units scaled to points).</summary>
+        public void ExportToPdf(string path)
+        {
+            SimpleExport.UseDejaVuFonts();
+            using (var doc = new PdfSharp.Pdf.PdfDocument())
+            {
+                doc.Info.Title = Title ?? Document.Name ?? string.Empty;
+                for (int i = 0; i < PageCount; i++)
+                {
+                    var page = doc.AddPage();
+                    page.Width = XUnit.FromPoint(PaperSize.Width * 0.72);
+                    page.Height = XUnit.FromPoint(PaperSize.Height * 0.72);
+                    using (var xg = XGraphics.FromPdfPage(page))
+                    {
+                        xg.ScaleTransform(0.72);
+                        DrawPage(new PdfCanvas(xg), PaperSize, i);
+                    }
+                }
+                doc.Save(path);
+            }
+        }
         public void ExportToXlsx(string path) { SimpleExport.WriteXlsx(path, _lines.FirstOrDefault() ?? new string[0], _lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null); }
         public void ExportToCsv(string path) { File.WriteAllLines(path, _lines.Select(l => string.Join(",", l.Select(v => (v ?? "").Contains(",") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v)))); }
-        public void ExportToXls(string path) { ExportToXlsx(path); }
     }
 
     /// <summary>Makes a document from a TreeList or GridControl.</summary>
@@ -394,9 +386,6 @@ namespace DevExpress.XtraPrinting
         public System.Drawing.Printing.PaperKind PaperKind { get; set; } = System.Drawing.Printing.PaperKind.Letter;
         /// <summary>Images that page header/footer text can name as "[Image n]".</summary>
         public List<Image> Images { get; } = new List<Image>();
-        public event CreateAreaEventHandler CreateMarginalHeaderArea;
-        public event CreateAreaEventHandler CreateReportHeaderArea;
-        public event CreateAreaEventHandler CreateMarginalFooterArea;
 
         public void CreateDocument() { CreateDocument(PrintingSystem ?? (PrintingSystem = new PrintingSystem())); }
 
@@ -407,11 +396,6 @@ namespace DevExpress.XtraPrinting
             ps.Landscape = Landscape;
             ps.Margins = Margins;
             if (PageHeaderFooter is PageHeaderFooter phf) ps.PageHeaderFooter = phf;
-            var graph = new BrickGraphics();
-            CreateMarginalHeaderArea?.Invoke(this, new CreateAreaEventArgs(graph));
-            CreateReportHeaderArea?.Invoke(this, new CreateAreaEventArgs(graph));
-            CreateMarginalFooterArea?.Invoke(this, new CreateAreaEventArgs(new BrickGraphics()));
-            ps.MarginalHeader = graph.Draw.Count > 0 ? graph : null;
             ps.Images = Images;
             List<string[]> lines;
             if (Component is DevExpress.XtraTreeList.TreeList tree) lines = tree.ExportLines();
@@ -438,119 +422,112 @@ namespace DevExpress.XtraPrinting
         public void ExportToXlsx(string path) { if (PrintingSystem == null) CreateDocument(); PrintingSystem.ExportToXlsx(path); }
     }
 
-    /// <summary>Plain writers: XLSX (Office Open XML spreadsheet), PDF (text pages) and a print preview of text rows.</summary>
+    /// <summary>Where a page is drawn: text, lines and images in layout units (1/100 inch).</summary>
+    internal abstract class PageCanvas
+    {
+        public abstract SizeF Measure(string text, Font font);
+        public abstract void Text(string text, Font font, RectangleF rect, StringAlignment alignment);
+        public abstract void Line(float x1, float y1, float x2, float y2);
+        public abstract void Image(Image image, RectangleF rect);
+    }
+
+    internal sealed class GdiCanvas : PageCanvas
+    {
+        private readonly Graphics _g;
+        public GdiCanvas(Graphics g) { _g = g; }
+        public override SizeF Measure(string text, Font font) => _g.MeasureString(text, font);
+        public override void Text(string text, Font font, RectangleF rect, StringAlignment alignment)
+        {
+            using (var sf = new StringFormat { Alignment = alignment, FormatFlags = StringFormatFlags.NoWrap }) _g.DrawString(text, font, Brushes.Black, rect, sf);
+        }
+        public override void Line(float x1, float y1, float x2, float y2) => _g.DrawLine(Pens.Gray, x1, y1, x2, y2);
+        public override void Image(Image image, RectangleF rect) => _g.DrawImage(image, rect);
+    }
+
+    /// <summary>A PDF page through PDFsharp; a GDI+ font's point size becomes the same size in points.</summary>
+    internal sealed class PdfCanvas : PageCanvas
+    {
+        private readonly XGraphics _g;
+        private readonly Dictionary<Font, XFont> _fonts = new Dictionary<Font, XFont>();
+        public PdfCanvas(XGraphics g) { _g = g; }
+        private XFont F(Font f)
+        {
+            if (!_fonts.TryGetValue(f, out var x))
+                _fonts[f] = x = new XFont("DejaVu Sans", f.SizeInPoints * 100 / 72, f.Bold ? XFontStyleEx.Bold : XFontStyleEx.Regular);
+            return x;
+        }
+        public override SizeF Measure(string text, Font font) { var m = _g.MeasureString(text, F(font)); return new SizeF((float)m.Width, (float)m.Height); }
+        public override void Text(string text, Font font, RectangleF rect, StringAlignment alignment)
+        {
+            var fmt = alignment == StringAlignment.Far ? XStringFormats.TopRight : alignment == StringAlignment.Center ? XStringFormats.TopCenter : XStringFormats.TopLeft;
+            _g.DrawString(text, F(font), XBrushes.Black, new XRect(rect.X, rect.Y, rect.Width, rect.Height), fmt);
+        }
+        public override void Line(float x1, float y1, float x2, float y2) => _g.DrawLine(XPens.Gray, x1, y1, x2, y2);
+        public override void Image(Image image, RectangleF rect)
+        {
+            var ms = new MemoryStream();
+            image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            ms.Position = 0;
+            using (var x = XImage.FromStream(ms)) _g.DrawImage(x, rect.X, rect.Y, rect.Width, rect.Height);
+        }
+    }
+
+    /// <summary>Writers for the text rows of a tree or grid: xlsx through ClosedXML, PDF through PDFsharp, and a print preview.</summary>
     public static class SimpleExport
     {
+        /// <summary>PDFsharp's fonts: DejaVu Sans (regular, bold) from the system's font folder.</summary>
+        private sealed class DejaVuFonts : IFontResolver
+        {
+            public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic) => new FontResolverInfo(bold ? "DejaVuSans-Bold" : "DejaVuSans");
+            public byte[] GetFont(string faceName)
+            {
+                foreach (var dir in new[] { "/usr/share/fonts/truetype/dejavu", Environment.GetFolderPath(Environment.SpecialFolder.Fonts) })
+                    if (!string.IsNullOrEmpty(dir) && File.Exists(Path.Combine(dir, faceName + ".ttf"))) return File.ReadAllBytes(Path.Combine(dir, faceName + ".ttf"));
+                throw new FileNotFoundException(faceName + ".ttf not found (Debian package fonts-dejavu-core)");
+            }
+        }
+
+        internal static void UseDejaVuFonts() { if (GlobalFontSettings.FontResolver == null) GlobalFontSettings.FontResolver = new DejaVuFonts(); }
+
+        /// <summary>One sheet: bold header row, then the rows with numbers, money (#,##0.00) and dates as typed cells.</summary>
         public static void WriteXlsx(string path, string[] header, IList<object[]> rows, string[] formats)
         {
-            if (File.Exists(path)) File.Delete(path);
-            using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
+            using (var book = new XLWorkbook())
             {
-                void Entry(string name, string text)
-                {
-                    using (var w = new StreamWriter(zip.CreateEntry(name).Open(), new UTF8Encoding(false))) w.Write(text);
-                }
-                Entry("[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/><Override PartName=\"/xl/styles.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.styles+xml\"/></Types>");
-                Entry("_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
-                Entry("xl/workbook.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
-                Entry("xl/_rels/workbook.xml.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet\" Target=\"worksheets/sheet1.xml\"/><Relationship Id=\"rId2\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles\" Target=\"styles.xml\"/></Relationships>");
-                Entry("xl/styles.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><styleSheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><fonts count=\"2\"><font><sz val=\"11\"/><name val=\"Calibri\"/></font><font><b/><sz val=\"11\"/><name val=\"Calibri\"/></font></fonts><fills count=\"1\"><fill><patternFill patternType=\"none\"/></fill></fills><borders count=\"1\"><border/></borders><cellStyleXfs count=\"1\"><xf/></cellStyleXfs><cellXfs count=\"4\"><xf/><xf fontId=\"1\" applyFont=\"1\"/><xf numFmtId=\"14\" applyNumberFormat=\"1\"/><xf numFmtId=\"4\" applyNumberFormat=\"1\"/></cellXfs></styleSheet>");
-                var sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>");
-                void Row(int r, IEnumerable<object> cells, bool bold)
-                {
-                    sb.Append("<row r=\"").Append(r).Append("\">");
-                    foreach (var v in cells)
+                var sheet = book.Worksheets.Add("Sheet1");
+                for (int c = 0; c < header.Length; c++) sheet.Cell(1, c + 1).Value = header[c];
+                sheet.Row(1).Style.Font.Bold = true;
+                for (int r = 0; r < rows.Count; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
                     {
-                        if (v == null || v is DBNull) { sb.Append("<c/>"); continue; }
-                        if (!bold && (v is decimal || v is double || v is float || v is int || v is long || v is short || v is byte))
-                            sb.Append("<c s=\"").Append(v is decimal ? 3 : 0).Append("\"><v>").Append(Convert.ToString(v, CultureInfo.InvariantCulture)).Append("</v></c>");
-                        else if (!bold && v is DateTime d)
-                            sb.Append("<c s=\"2\"><v>").Append(d.ToOADate().ToString(CultureInfo.InvariantCulture)).Append("</v></c>");
-                        else
-                            sb.Append("<c t=\"inlineStr\"").Append(bold ? " s=\"1\"" : "").Append("><is><t xml:space=\"preserve\">").Append(System.Security.SecurityElement.Escape(v.ToString())).Append("</t></is></c>");
+                        var v = rows[r][c] is DBNull ? null : rows[r][c];
+                        var cell = sheet.Cell(r + 2, c + 1);
+                        cell.Value = v is string str ? str : XLCellValue.FromObject(v, CultureInfo.InvariantCulture);
+                        if (v is decimal) cell.Style.NumberFormat.NumberFormatId = 4;
+                        else if (v is DateTime) cell.Style.NumberFormat.NumberFormatId = 14;
                     }
-                    sb.Append("</row>");
-                }
-                Row(1, header, true);
-                for (int i = 0; i < rows.Count; i++) Row(i + 2, rows[i], false);
-                sb.Append("</sheetData></worksheet>");
-                Entry("xl/worksheets/sheet1.xml", sb.ToString());
+                for (int c = 0; c < header.Length; c++)
+                    sheet.Column(c + 1).Width = Math.Min(60, 2 + Math.Max((header[c] ?? "").Length, rows.Take(300).Select(r => c < r.Length ? Convert.ToString(r[c], CultureInfo.CurrentCulture).Length : 0).DefaultIfEmpty().Max()));
+                book.SaveAs(path);
             }
         }
 
-        /// <summary>Writes the rows as a simple multi-page PDF (Helvetica text, fixed column widths).</summary>
-        public static void WritePdf(string path, string title, List<string[]> lines, bool landscape)
-        {
-            float pw = landscape ? 792 : 612, ph = landscape ? 612 : 792, margin = 36, lh = 11, size = 8;
-            int perPage = (int)((ph - 2 * margin - 30) / lh);
-            int cols = lines.Count > 0 ? lines[0].Length : 0;
-            var widths = new float[cols];
-            foreach (var l in lines.Take(500)) for (int i = 0; i < cols && i < l.Length; i++) widths[i] = Math.Max(widths[i], ((l[i] ?? "").Length + 2) * size * 0.5f);
-            float sum = widths.Sum();
-            if (sum > pw - 2 * margin) for (int i = 0; i < cols; i++) widths[i] *= (pw - 2 * margin) / sum;
-            var body = lines.Skip(1).ToList();
-            var pages = new List<string>();
-            for (int start = 0; start == 0 || start < body.Count; start += perPage)
-            {
-                var sb = new StringBuilder();
-                float y = ph - margin;
-                void Text(float x, float yy, string s, bool bold)
-                {
-                    var esc = new string((s ?? "").Select(ch => ch < 32 || ch > 255 ? '?' : ch).ToArray()).Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
-                    sb.Append("BT /").Append(bold ? "F2" : "F1").Append(' ').Append(size.ToString(CultureInfo.InvariantCulture)).Append(" Tf ")
-                      .Append(x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(yy.ToString("0.##", CultureInfo.InvariantCulture)).Append(" Td (").Append(esc).Append(") Tj ET\n");
-                }
-                void Line(string[] cells, bool bold)
-                {
-                    float x = margin;
-                    for (int i = 0; i < cols && i < cells.Length; i++)
-                    {
-                        var s = cells[i] ?? string.Empty;
-                        int max = (int)(widths[i] / (size * 0.5f));
-                        if (s.Length > max && max > 1) s = s.Substring(0, max - 1);
-                        Text(x, y, s, bold);
-                        x += widths[i];
-                    }
-                    y -= lh;
-                }
-                if (!string.IsNullOrEmpty(title)) { Text(margin, y, title, true); y -= lh * 1.5f; }
-                if (lines.Count > 0) Line(lines[0], true);
-                foreach (var l in body.Skip(start).Take(perPage)) Line(l, false);
-                Text(pw - margin - 60, margin / 2, "Page " + (pages.Count + 1), false);
-                pages.Add(sb.ToString());
-            }
-            var objs = new List<string>();
-            int pagesObj = 2, font1 = 3, font2 = 4, first = 5;
-            objs.Add("<< /Type /Catalog /Pages 2 0 R >>");
-            objs.Add("<< /Type /Pages /Kids [" + string.Join(" ", pages.Select((p, i) => (first + i * 2) + " 0 R")) + "] /Count " + pages.Count + " >>");
-            objs.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>");
-            objs.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica-Bold /Encoding /WinAnsiEncoding >>");
-            for (int i = 0; i < pages.Count; i++)
-            {
-                objs.Add("<< /Type /Page /Parent " + pagesObj + " 0 R /MediaBox [0 0 " + pw + " " + ph + "] /Resources << /Font << /F1 " + font1 + " 0 R /F2 " + font2 + " 0 R >> >> /Contents " + (first + i * 2 + 1) + " 0 R >>");
-                objs.Add("<< /Length " + Encoding.GetEncoding(1252).GetByteCount(pages[i]) + " >>\nstream\n" + pages[i] + "endstream");
-            }
-            using (var fs = new FileStream(path, FileMode.Create))
-            {
-                var enc = Encoding.GetEncoding(1252);
-                var offsets = new List<long>();
-                void W(string s) { var b = enc.GetBytes(s); fs.Write(b, 0, b.Length); }
-                W("%PDF-1.4\n");
-                for (int i = 0; i < objs.Count; i++) { offsets.Add(fs.Position); W((i + 1) + " 0 obj\n" + objs[i] + "\nendobj\n"); }
-                long xref = fs.Position;
-                W("xref\n0 " + (objs.Count + 1) + "\n0000000000 65535 f \n");
-                foreach (var o in offsets) W(o.ToString("0000000000") + " 00000 n \n");
-                W("trailer\n<< /Size " + (objs.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            }
-        }
+        /// <summary>The rows as PDF pages under a title (the preview's layout).</summary>
+        public static void WritePdf(string path, string title, List<string[]> lines, bool landscape) { Document(title, lines, landscape).ExportToPdf(path); }
 
-        /// <summary>Shows (or prints) text rows through a PrintPreviewDialog.</summary>
+        /// <summary>Shows (or prints) text rows through the preview form.</summary>
         public static void Preview(string title, List<string[]> lines, bool landscape, bool printDirect)
         {
-            var ps = new PrintingSystem { Title = title, Landscape = landscape };
-            ps.PageHeaderFooter.Header.Content.AddRange(new[] { string.Empty, title, string.Empty });
-            ps.SetLines(lines);
+            var ps = Document(title, lines, landscape);
             if (printDirect) ps.PrintDlg(); else ps.PreviewRibbonFormEx.ShowDialog();
+        }
+
+        private static PrintingSystem Document(string title, List<string[]> lines, bool landscape)
+        {
+            var ps = new PrintingSystem { Title = title, Landscape = landscape };
+            if (!string.IsNullOrEmpty(title)) ps.PageHeaderFooter.Header.Content.AddRange(new[] { string.Empty, title, string.Empty });
+            ps.SetLines(lines);
+            return ps;
         }
     }
 }

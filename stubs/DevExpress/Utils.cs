@@ -121,6 +121,27 @@ namespace DevExpress.Utils
     {
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
+
+        private readonly System.Windows.Forms.ToolTip _tip = new System.Windows.Forms.ToolTip();
+        private string _shown;
+
+        /// <summary>Shows the hint at a screen point, over the active window.</summary>
+        public void ShowHint(string toolTip, Point cursorPosition)
+        {
+            var form = Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
+            if (form == null || toolTip == _shown) return;
+            _shown = toolTip;
+            var p = form.PointToClient(cursorPosition);
+            _tip.Show(toolTip, form, p.X + 12, p.Y + 18);
+        }
+
+        public void HideHint()
+        {
+            if (_shown == null) return;
+            _shown = null;
+            var form = Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
+            if (form != null) _tip.Hide(form);
+        }
     }
 
 }

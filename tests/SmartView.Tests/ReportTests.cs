@@ -1,0 +1,116 @@
+using System;
+using System.Data;
+using System.Linq;
+using DevExpress.XtraTreeList.Nodes;
+using Xunit;
+
+namespace SmartView.Tests
+{
+    /// <summary>
+    /// The management reports and aged trial balances, opened from the list tree on the sample data.
+    /// </summary>
+    [Collection("Program")]
+    public class ReportTests
+    {
+        private readonly ProgramFixture _program;
+
+        public ReportTests(ProgramFixture program)
+        {
+            _program = program;
+        }
+
+        private TreeListNode ReportNode(string text)
+        {
+            return _program.Form.ManagementReportTree.GetNodeList().First(n => n.GetDisplayText(0) == text);
+        }
+
+        private decimal ReportValue(TreeListNode node, string caption)
+        {
+            return Convert.ToDecimal(node.GetValue(_program.Form.ManagementReportTree.Columns.First(c => c.Caption == caption)));
+        }
+
+        private DataRow TrialBalanceRow(string key)
+        {
+            var table = (DataTable)_program.Form.SmartViewGrid.DataSource;
+            return table.Rows.Cast<DataRow>().Single(r => r[0].ToString().Trim() == key);
+        }
+
+        [Fact]
+        public void BalanceSheetTotalsBalance()
+        {
+            _program.Open("Financial", "Balance Sheet");
+
+            var assets = ReportValue(ReportNode("Assets"), "Closing Balance");
+            var liabilities = ReportValue(ReportNode("Liabilities"), "Closing Balance");
+            Assert.Equal(181470m, assets);
+            Assert.Equal(172870m, liabilities);
+            Assert.Equal(assets - liabilities, ReportValue(ReportNode("Equity"), "Closing Balance"));
+        }
+
+        [Fact]
+        public void ProfitAndLossPerPeriodAndAgainstTheBudget()
+        {
+            _program.Open("Financial", "Profit and Loss");
+            var form = _program.Form;
+
+            Assert.Equal(128300m, ReportValue(ReportNode("Sales"), "Balance"));
+            Assert.Equal(21000m, ReportValue(ReportNode("Sales"), "January Net Change"));
+            var netIncome = form.ManagementReportTree.Nodes.Sum(n => ReportValue(n, "Balance") * (n.GetDisplayText(0) == "Sales" ? 1 : -1));
+            Assert.Equal(8600m, netIncome);
+
+            form.comboBudget.SelectedIndex = form.comboBudget.Properties.Items.Cast<object>().ToList().FindIndex(b => (b as DataAccess.Budget)?.BudgetId == "BUDGET 2026");
+            var rent = ReportNode("Rent Expense").Nodes[0];
+            Assert.NotEqual(0m, ReportValue(rent, "Budget"));
+            Assert.Equal(ReportValue(rent, "Budget") - ReportValue(rent, "Balance"), ReportValue(rent, "Variance"));
+
+            form.comboBudget.SelectedIndex = 0;
+            form.cbProfitAndLossDateRangeOption.Checked = true;
+            form.comboPeriodType.EditValue = "quarter";
+            Assert.Equal(39000m, ReportValue(ReportNode("Sales - Products"), "Quarter 1 Net Change"));
+            Assert.Equal(128300m, ReportValue(ReportNode("Sales"), "Balance"));
+            form.cbProfitAndLossDateRangeOption.Checked = false;
+        }
+
+        [Fact]
+        public void AgingBucketsOfACustomerAndAVendorOnADate()
+        {
+            _program.Open("Sales", "Receivables Aged Trial Balance");
+            _program.Form.dateAgingDate.EditValue = new DateTime(2026, 12, 14);
+            var customer = TrialBalanceRow("BAKERSEM0001");
+            Assert.Equal(2150m, Convert.ToDecimal(customer["Balance"]));
+            Assert.Equal(2150m, Convert.ToDecimal(customer[5]));
+            var table = (DataTable)_program.Form.SmartViewGrid.DataSource;
+            Assert.Equal(15700m, table.Rows.Cast<DataRow>().Sum(r => Convert.ToDecimal(r["Balance"])));
+            Assert.Contains(table.ChildRelations[0].ChildTable.Rows.Cast<DataRow>(), r => r[0].ToString().Trim() == "BAKERSEM0001");
+
+            _program.Open("Purchasing", "Payables Aged Trial Balance");
+            _program.Form.dateAgingDate.EditValue = new DateTime(2026, 12, 14);
+            table = (DataTable)_program.Form.SmartViewGrid.DataSource;
+            // The vendors' aging buckets follow their id, name and class.
+            Assert.Equal(7170m, table.Rows.Cast<DataRow>().Sum(r => r.ItemArray.Skip(4).Sum(v => Convert.ToDecimal(v))));
+            Assert.Equal(1250m, TrialBalanceRow("SHORTTER0001").ItemArray.Skip(4).Sum(v => Convert.ToDecimal(v)));
+        }
+
+        [Fact]
+        public void AccountTransactionsOfAReportRowAndBack()
+        {
+            _program.Open("Financial", "Balance Sheet");
+            var form = _program.Form;
+            var filter = form.DataObject.GetAccountTransactionsFilterSql("000-1100-00", new DateTime(2026, 1, 1), new DateTime(2026, 12, 31));
+            Assert.Contains("svGLTrx.TRXDATE between '20260101' and '20261231'", filter);
+            Assert.Contains("ACTNUMST = '000-1100-00'", filter);
+
+            var account = form.ManagementReportTree.GetNodeList().First(n => Convert.ToString(n.GetValue(1)).Trim() != string.Empty);
+            form.ManagementReportTree.FocusedNode = account;
+            form.accountTransactionsToolStripMenuItem_Click(form.accountTransactionsToolStripMenuItem, EventArgs.Empty);
+            _program.Pump();
+            Assert.True(form.SmartViewGrid.Visible);
+            var numbers = _program.Column("Account Number").Distinct().ToList();
+            Assert.Single(numbers);
+
+            form.buttonGoBack_ItemClick(form.buttonGoBack, null);
+            Assert.True(form.ManagementReportTree.Visible);
+            Assert.Equal(181470m, ReportValue(ReportNode("Assets"), "Closing Balance"));
+        }
+    }
+}
