@@ -168,6 +168,8 @@ namespace SmartView
             buttonAddFavorite.Enabled = listType == Enums.ListType.SmartList;
             splitContainerControl3.PanelVisibility = listType == Enums.ListType.SmartList ? SplitPanelVisibility.Panel2 : SplitPanelVisibility.Both;
             tableLayoutPanel1.RowStyles[1].Height = listType == Enums.ListType.RmTrialBalance || listType == Enums.ListType.PmTrialBalance ? 150 : 0;
+            if (listType != Enums.ListType.SmartList)
+                tableLayoutPanel1.RowStyles[2].Height = 0;
             buttonGoBack.Enabled = _goBackSmartList != -1;
             ShowReportOptions(listType);
         }

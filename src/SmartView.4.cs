@@ -82,6 +82,8 @@ namespace SmartView
                         break;
                 }
 
+                if (IsTreeReport(listType))
+                    statusRecords.Caption = string.Empty;
                 ManagementReportTree.Visible = IsTreeReport(listType);
                 SmartViewGrid.Visible = !IsTreeReport(listType);
                 DisplayRibbonForList(listType);

@@ -622,7 +622,7 @@ namespace SmartView
             this.splitContainerControl3.Panel1.Controls.Add(this.groupControl4);
             this.splitContainerControl3.Panel2.Controls.Add(this.groupControl3);
             this.splitContainerControl3.PanelVisibility = DevExpress.XtraEditors.SplitPanelVisibility.Panel2;
-            this.splitContainerControl3.SplitterPosition = 150;
+            this.splitContainerControl3.SplitterPosition = 185;
             this.splitContainerControl3.Name = "splitContainerControl3";
             // 
             // the lists, columns and status panels
