@@ -451,7 +451,9 @@ namespace DevExpress.XtraTreeList
                 _table.CellBorderStyle = OptionsView.ShowHorzLines ? (OptionsView.ShowVertLines ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.SingleHorizontal)
                     : (OptionsView.ShowVertLines ? DataGridViewCellBorderStyle.SingleVertical : DataGridViewCellBorderStyle.None);
                 _table.DefaultCellStyle.Font = Appearance.Row.HasFontOrNull() ?? Font;
-                _table.RowTemplate.Height = Math.Max(RowHeight > 0 ? RowHeight : 18, _table.DefaultCellStyle.Font.Height + 4);
+                // Mono's DataGridView draws no text in a cell shorter than font height + 5 (+ 6 for the top row when the
+                // column headers are hidden, which gets an extra border line): keep rows at least that tall.
+                _table.RowTemplate.Height = Math.Max(RowHeight > 0 ? RowHeight : 18, _table.DefaultCellStyle.Font.Height + 6);
                 _table.ReadOnly = true;
                 _filterBox.Visible = OptionsView.ShowAutoFilterRow;
                 _table.RowCount = _display.Count;

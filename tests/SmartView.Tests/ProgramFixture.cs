@@ -40,6 +40,31 @@ namespace SmartView.Tests
             Form.Close();
         }
 
+        /// <summary>
+        /// Signs sa in again on the fixture's window, after a test that signed in as someone else.
+        /// </summary>
+        public void SignInAsSa()
+        {
+            SmartView.StaticVar = Form;
+            new LoginForm().SignIn(Login.txtServer.Text, "sa", Password);
+            Form.DataObject.Debug = true;
+        }
+
+        /// <summary>
+        /// Sets a key of the settings file the program reads, and reads the settings again.
+        /// </summary>
+        public static void SetSetting(string key, string value)
+        {
+            var configuration = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+            configuration.AppSettings.Settings[key].Value = value;
+            configuration.Save(System.Configuration.ConfigurationSaveMode.Modified);
+            System.Configuration.ConfigurationManager.RefreshSection("appSettings");
+            // Mono's RefreshSection keeps its loaded settings: its cached configuration is dropped.
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+            var system = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", flags)?.GetValue(null);
+            system?.GetType().GetField("cfg", flags)?.SetValue(system, null);
+        }
+
         public TreeListNode FindNode(string text, TreeListNode parent = null)
         {
             var nodes = parent == null ? Form.SmartListTreeList.Nodes : parent.Nodes;
@@ -102,7 +127,10 @@ namespace SmartView.Tests
             {
                 foreach (var box in Application.OpenForms.Cast<Form>().Where(f => !known.Contains(f) && f.Modal).ToList())
                 {
-                    shown.Add(box.Text + ": " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
+                    // Mono draws a message box's text itself: it is read from the form's string fields.
+                    var texts = box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(box));
+                    shown.Add(box.Text + ": " + string.Join(" ", texts));
                     box.Close();
                 }
             };

@@ -1,0 +1,147 @@
+using System.Linq;
+using System.Windows.Forms;
+using SmartView.Dialogs;
+using Xunit;
+
+namespace SmartView.Tests
+{
+    /// <summary>
+    /// Signing in (saved password, other logins, the licence check), the connection, and the company.
+    /// </summary>
+    [Collection("Program")]
+    public class SessionTests
+    {
+        private const string OtherUser = "LESSONUSER1";
+        private const string OtherPassword = "lesson-StandIn1";
+
+        private readonly ProgramFixture _program;
+
+        public SessionTests(ProgramFixture program)
+        {
+            _program = program;
+        }
+
+        private static DataAccess Connect(string user, string password)
+        {
+            var dataObject = new DataAccess();
+            dataObject.Initialise("127.0.0.1,1433", user, password);
+            return dataObject;
+        }
+
+        [Fact]
+        public void ConnectionNeedsTheLoginsPassword()
+        {
+            Assert.True(Connect("sa", ProgramFixture.Password).IsSqlConnectionValid(false));
+            Assert.False(Connect("sa", "wrong").IsSqlConnectionValid(false));
+        }
+
+        [Fact]
+        public void SettingsComeFromTheSampleData()
+        {
+            var dataObject = _program.Form.DataObject;
+            Assert.Equal("TWO", dataObject.DatabaseName);
+            Assert.Equal(-1, dataObject.CurrentCompanyNumber);
+            Assert.Equal(1, dataObject.GetNumberOfCompanies());
+            Assert.Equal("-", dataObject.GetAccountSeparator());
+            Assert.Contains("{0:$#,##0.00}", dataObject.CurrencyThousandsFormats);
+        }
+
+        [Fact]
+        public void OtherUsersMeetTheLicenceCheck()
+        {
+            try
+            {
+                bool signedIn = true;
+                var messages = ProgramFixture.CloseMessageBoxes(() => signedIn = new LoginForm().SignIn("127.0.0.1,1433", OtherUser, OtherPassword));
+                Assert.False(signedIn);
+                Assert.Contains(messages, m => m.Contains("is not registered"));
+            }
+            finally
+            {
+                _program.SignInAsSa();
+            }
+        }
+
+        [Fact]
+        public void SavedPasswordSignsInAtTheStart()
+        {
+            ProgramFixture.SetSetting("Password", ProgramFixture.Password);
+            var form = new SmartView();
+            try
+            {
+                var loginForms = Application.OpenForms.OfType<LoginForm>().Count();
+                form.Show();
+                Assert.Equal(loginForms, Application.OpenForms.OfType<LoginForm>().Count());
+                Assert.Equal("Fabrikam, Inc.", form.txtCompany.Caption);
+                Assert.True(form.SmartListTreeList.Nodes.Count > 0);
+            }
+            finally
+            {
+                ProgramFixture.SetSetting("Password", string.Empty);
+                form.Close();
+                SmartView.StaticVar = _program.Form;
+            }
+        }
+
+        [Fact]
+        public void SavedPlainPasswordIsChangedToItsEncryptedForm()
+        {
+            ProgramFixture.SetSetting("User", OtherUser);
+            ProgramFixture.SetSetting("Password", OtherPassword);
+            var form = new SmartView();
+            try
+            {
+                var messages = ProgramFixture.CloseMessageBoxes(() => form.Show());
+                // The login now takes the encrypted password, and the licence check still refuses.
+                Assert.True(Connect(OtherUser, DataAccess.Encrypt(OtherPassword)).IsSqlConnectionValid(false));
+                Assert.Contains(messages, m => m.Contains("is not registered"));
+                Assert.Equal(0, form.SmartListTreeList.Nodes.Count);
+            }
+            finally
+            {
+                Connect(OtherUser, DataAccess.Encrypt(OtherPassword)).ChangeUserPasswordInSQL(OtherUser, OtherPassword, DataAccess.Encrypt(OtherPassword));
+                ProgramFixture.SetSetting("User", "sa");
+                ProgramFixture.SetSetting("Password", string.Empty);
+                form.Close();
+                _program.SignInAsSa();
+            }
+        }
+
+        /// <summary>
+        /// The other user has two companies; the test starts behind the licence check, from the
+        /// steps that follow it.
+        /// </summary>
+        [Fact]
+        public void ChoosingTheCompanyReloadsTheLists()
+        {
+            var form = _program.Form;
+            try
+            {
+                var dataObject = form.DataObject;
+                dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
+                Assert.True(dataObject.LoadDefaultCompany());
+                form.Login();
+                dataObject.LoadConnectors();
+                form.LoadSmartLists();
+                Assert.Equal("TWO", dataObject.DatabaseName);
+                Assert.Equal(2, dataObject.GetNumberOfCompanies());
+
+                var dialog = new SelectCompanyDialog();
+                dialog.DisplayCompanies();
+                Assert.Equal(2, dialog.CompanyTree.Nodes.Count);
+                dialog.CompanyTree.FocusedNode = dialog.CompanyTree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(1) == "THREE");
+                dialog.SelectCompany();
+
+                Assert.Equal("THREE", dataObject.DatabaseName);
+                Assert.Equal("Contoso Ltd.", form.txtCompany.Caption);
+                Assert.NotNull(_program.FindNode("Customers", _program.FindNode("Sales")));
+                _program.Open("Sales", "Customers");
+                Assert.Equal("3 CUSTOMERS", form.statusRecords.Caption);
+            }
+            finally
+            {
+                _program.SignInAsSa();
+            }
+        }
+    }
+}
