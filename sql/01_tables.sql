@@ -33,7 +33,7 @@ GO
 CREATE TABLE SV21000 (SmartList_ID char(15), Favorite_Number int, PRODID smallint, Favorite_Type smallint, Times_Run int, CREATDDT datetime,
     MODIFDT datetime, MDFUSRID char(15), CRUSRID char(15))
 -- Custom export formats
-CREATE TABLE SV50200 (SV_Export_Format_ID char(15), SV_Export_Format_Descrip char(31), SV_Export_Format_Delimit char(5),
+CREATE TABLE SV50200 (SV_Export_Format_ID char(15), SV_Export_Format_Descrip char(31), SV_Export_Format_Delimit varchar(5),
     SV_Export_Format_Quotes smallint, SV_Export_Formating smallint)
 GO
 

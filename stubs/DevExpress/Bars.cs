@@ -263,6 +263,7 @@ namespace DevExpress.XtraBars
             get { return _edit; }
             set { _edit = value; UpdateViews(); }
         }
+        private static readonly Font StripFont = new ToolStripButton().Font;
         public int Width { get; set; } = 100;
         public int EditWidth { get { return Width; } set { Width = value; } }
         public event EventHandler EditValueChanged;
@@ -292,6 +293,7 @@ namespace DevExpress.XtraBars
                 editor = be;
             }
             else editor = new Label { Text = Caption, AutoSize = true };
+            if (editor is CheckEdit) editor.Font = StripFont; // sized in the strip's font from the start (Mono keeps the first size)
             var host = new ToolStripControlHost(editor) { AutoSize = false };
             return host;
         }
@@ -302,8 +304,8 @@ namespace DevExpress.XtraBars
             view.Visible = link.Visible && IsShown;
             view.ToolTipText = string.IsNullOrEmpty(Hint) ? Caption : Hint;
             var host = (ToolStripControlHost)view;
-            int w = _edit is RepositoryItemCheckEdit ? Math.Max(Width, TextRenderer.MeasureText(Caption, Control.DefaultFont).Width + 24) : Width;
-            host.Size = new Size(w, Math.Max(22, host.Control.PreferredSize.Height));
+            int w = _edit is RepositoryItemCheckEdit ? Math.Max(Width, TextRenderer.MeasureText(Caption, StripFont).Width + 28) : Width;
+            host.Size = host.Control.Size = new Size(w, Math.Max(22, host.Control.PreferredSize.Height));
             if (host.Control is CheckEdit ce && string.IsNullOrEmpty(ce.Properties.Caption)) ce.Text = Caption;
         }
     }
@@ -448,6 +450,7 @@ namespace DevExpress.XtraBars.Ribbon
             {
                 if (_rebuilding) return;
                 var page = _tabs.SelectedTab?.Tag as RibbonPage;
+                if (_tabs.SelectedTab?.Controls.Count > 0 && _tabs.SelectedTab.Controls[0] is FlowLayoutPanel flow) FitHeight(flow);
                 if (page != null && page != _selectedPage) { _selectedPage = page; SelectedPageChanged?.Invoke(this, EventArgs.Empty); }
             };
         }
@@ -522,7 +525,8 @@ namespace DevExpress.XtraBars.Ribbon
                 {
                     if (!page.Visible) continue;
                     var tab = new TabPage(page.Text) { Tag = page, Name = page.Name ?? string.Empty };
-                    var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true, Padding = new Padding(0) };
+                    var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = true, AutoScroll = true, Padding = new Padding(0) };
+                    flow.Layout += (s, e) => FitHeight(flow);
                     foreach (RibbonPageGroup group in page.Groups)
                     {
                         if (!group.Visible) continue;
@@ -539,6 +543,15 @@ namespace DevExpress.XtraBars.Ribbon
                 ResumeLayout(true);
             }
             _selectedPage = _tabs.SelectedTab?.Tag as RibbonPage;
+        }
+
+        /// <summary>Groups wrap onto further rows; the ribbon grows or shrinks to show all rows of the page.</summary>
+        private void FitHeight(FlowLayoutPanel flow)
+        {
+            if (!IsHandleCreated || flow.Parent != _tabs.SelectedTab || flow.Controls.Count == 0) return;
+            int bottom = flow.Controls.Cast<Control>().Max(c => c.Bottom + c.Margin.Bottom) - flow.AutoScrollPosition.Y;
+            int want = Height - flow.ClientSize.Height + bottom + 2;
+            if (want != Height && Math.Abs(want - Height) > 2) BeginInvoke(new Action(() => Height = want));
         }
 
         private Control BuildGroup(RibbonPageGroup group)
@@ -560,7 +573,7 @@ namespace DevExpress.XtraBars.Ribbon
             panel.Controls.Add(strip);
             panel.Controls.Add(caption);
             var size = strip.GetPreferredSize(Size.Empty);
-            panel.Size = new Size(Math.Max(size.Width, TextRenderer.MeasureText(group.Text ?? string.Empty, Font).Width + 8), 84);
+            panel.Size = new Size(Math.Max(size.Width, TextRenderer.MeasureText(group.Text ?? string.Empty, Font).Width + 8), size.Height + caption.Height + 2);
             return panel;
         }
 

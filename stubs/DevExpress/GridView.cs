@@ -495,7 +495,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             EnsureData();
             var table = GridControl?.Table;
             if (table == null || !GridControl.IsHandleCreated || table.SelectedRows.Count == 0)
-                return FocusedRowHandle >= 0 && FocusedRowHandle < _rows.Count ? new[] { FocusedRowHandle } : new int[0];
+                return !OptionsSelection.MultiSelect && FocusedRowHandle >= 0 && FocusedRowHandle < _rows.Count ? new[] { FocusedRowHandle } : new int[0];
             return table.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).Where(i => i < _display.Count)
                 .Select(i => _display[i]).Where(e => e.Kind == RowKind.Data).Select(e => e.Handle).OrderBy(h => h).ToArray();
         }

@@ -87,5 +87,20 @@ namespace SmartView.Tests
             form.gridView1.ActiveFilterString = string.Empty;
             _program.Pump();
         }
+
+        [Fact]
+        public void BuilderMultiCompanyAndExtenderListsOpen()
+        {
+            _program.Open("SmartList Builder", "Customer Balances");
+            Assert.StartsWith("5 ", _program.Form.statusRecords.Caption);
+
+            // Debug mode shows each list query: the multi-company list joins both companies.
+            _program.Open("SmartList Builder", "Customers - All Companies");
+            Assert.StartsWith("8 ", _program.Form.statusRecords.Caption);
+            Assert.Contains("union all", _program.LastSql, System.StringComparison.OrdinalIgnoreCase);
+
+            _program.Open("Extender", "Service Contracts");
+            Assert.StartsWith("3 ", _program.Form.statusRecords.Caption);
+        }
     }
 }

@@ -116,22 +116,35 @@ namespace SmartView.Tests
         }
 
         /// <summary>
-        /// Runs an action, closing the message boxes it shows and returning their captions and texts.
+        /// Runs an action, answering the message boxes it shows and returning their captions and texts.
         /// </summary>
-        public static List<string> CloseMessageBoxes(Action action)
+        public static List<string> CloseMessageBoxes(Action action, DialogResult answer = DialogResult.Cancel)
         {
             var shown = new List<string>();
+            WhileModal(action, box =>
+            {
+                // Mono draws a message box's text itself: it is read from the form's string fields.
+                var texts = box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(box));
+                shown.Add(box.Text + ": " + string.Join(" ", texts));
+                box.DialogResult = answer;
+            });
+            return shown;
+        }
+
+        /// <summary>
+        /// Runs an action; each modal window it opens is handed to respond, which must close it.
+        /// </summary>
+        public static void WhileModal(Action action, Action<Form> respond)
+        {
             var known = Application.OpenForms.Cast<Form>().ToList();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => !known.Contains(f) && f.Modal).ToList())
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => !known.Contains(f) && f.Modal && f.Visible).ToList())
                 {
-                    // Mono draws a message box's text itself: it is read from the form's string fields.
-                    var texts = box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                        .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(box));
-                    shown.Add(box.Text + ": " + string.Join(" ", texts));
-                    box.Close();
+                    known.Add(box);
+                    respond(box);
                 }
             };
             timer.Start();
@@ -143,7 +156,6 @@ namespace SmartView.Tests
             {
                 timer.Stop();
             }
-            return shown;
         }
     }
 

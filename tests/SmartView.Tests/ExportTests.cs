@@ -1,0 +1,78 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace SmartView.Tests
+{
+    /// <summary>
+    /// Exports of the grid as shown: xlsx, csv, PDF and the custom export format.
+    /// </summary>
+    [Collection("Program")]
+    public class ExportTests
+    {
+        private readonly ProgramFixture _program;
+
+        public ExportTests(ProgramFixture program)
+        {
+            _program = program;
+        }
+
+        private static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), "smartview-export-test" + extension);
+        }
+
+        [Fact]
+        public void WorkbookAndCsvHoldTheShownRows()
+        {
+            _program.Open("Financial", "Accounts");
+            var form = _program.Form;
+            var xlsx = TempFile(".xlsx");
+            form.gridView1.ExportToXlsx(xlsx);
+            using (var workbook = new ClosedXML.Excel.XLWorkbook(xlsx))
+            {
+                var sheet = workbook.Worksheets.First();
+                Assert.Equal("Account Number", sheet.Cell(1, 1).GetString());
+                Assert.Equal(23, sheet.LastRowUsed().RowNumber());
+            }
+
+            var csv = TempFile(".csv");
+            form.gridView1.ExportToCsv(csv);
+            var lines = File.ReadAllLines(csv);
+            Assert.Equal(23, lines.Length);
+            Assert.StartsWith("Account Number,Account Description", lines[0]);
+        }
+
+        [Fact]
+        public void PdfHasPagesInBothOrientations()
+        {
+            _program.Open("Financial", "Account Transactions");
+            var form = _program.Form;
+            var portrait = TempFile("-portrait.pdf");
+            var landscape = TempFile("-landscape.pdf");
+            form.ExportToPdf(portrait, false);
+            form.ExportToPdf(landscape, true);
+            using (var document = PdfSharp.Pdf.IO.PdfReader.Open(portrait, PdfSharp.Pdf.IO.PdfDocumentOpenMode.ReadOnly))
+            {
+                Assert.True(document.PageCount > 1);
+                Assert.True(document.Pages[0].Height > document.Pages[0].Width);
+            }
+            using (var document = PdfSharp.Pdf.IO.PdfReader.Open(landscape, PdfSharp.Pdf.IO.PdfDocumentOpenMode.ReadOnly))
+            {
+                Assert.True(document.Pages[0].Width > document.Pages[0].Height);
+            }
+        }
+
+        [Fact]
+        public void CustomFormatUsesItsDelimiterAndQuotes()
+        {
+            _program.Open("Sales", "Customers");
+            var file = TempFile(".txt");
+            _program.Form.ExportToCustomFormat(file, "SEMICOLON");
+            var lines = File.ReadAllLines(file);
+            Assert.Equal(6, lines.Length);
+            Assert.Equal("Customer Number;Customer Name;Customer Class;Phone 1;Customer Balance", lines[0].TrimStart('\uFEFF'));
+            Assert.Contains(lines, line => line.StartsWith("AARONFIT0001;Aaron Fitz Electrical;"));
+        }
+    }
+}
