@@ -505,7 +505,7 @@ namespace SmartView
                 short tableNumber = _columns[index].TableNumber;
                 int fieldNumber = _columns[index].FieldNumber;
                 string columnName = _columns[index].ColumnName;
-                short sortNumber = _columns[index].SortColumn;
+                short sortNumber = (short)si.SortNumber;
                 short sortOrder = (short)StaticVar.gridView1.Columns[columnName].SortOrder;
                 // Reads the first summary item only, so every column needs at least one summary
                 // entry.

@@ -210,8 +210,12 @@ namespace SmartView
                 // Make sure the treelist is visible
                 FieldTreeList.Visible = true;
 
-                // Clear the filter editor
+                // Clear the filter editor; the cleared filter is not a filter change to query, and
+                // the picked list starts without the previous list's filter and sort
+                _disableFilters = true;
                 gridView1.ActiveFilter.Clear();
+                _currentFilter = string.Empty;
+                _tempSortOrder = ColumnSortOrder.None;
 
                 // Set the grid to be empty
                 SmartViewGrid.DataSource = null;

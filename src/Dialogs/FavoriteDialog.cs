@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
@@ -90,7 +91,11 @@ public class FavoriteDialog : XtraForm
 		dataObject.SaveFavoriteColumns(FavoriteNumber);
 		for (int i = 0; i < smartView.gridView1.GroupCount; i++)
 		{
-			dataObject.SaveGroup(FavoriteNumber, (short)(i + 1), (short)smartView.gridView1.GroupedColumns[i].AbsoluteIndex, 0);
+			// A group keeps the grid position its column takes when the favourite is opened: the
+			// position of its sort item, after the key columns.
+			var columnIndex = dataObject.GetIndexFromSortedColumnName(smartView.gridView1.GroupedColumns[i].FieldName);
+			var position = Enumerable.Range(0, dataObject.GetSortItemCount()).First(p => dataObject.GetSortItemColumnIndex(p) == columnIndex);
+			dataObject.SaveGroup(FavoriteNumber, (short)(i + 1), (short)(smartView.NumberOfKeys + position), 0);
 		}
 
 		foreach (TreeListNode node in treeUsers.GetAllCheckedNodes())

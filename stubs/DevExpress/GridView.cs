@@ -140,7 +140,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class ColumnViewOptionsFind
     {
-        public bool AlwaysVisible { get; set; }
+        internal Action<bool> Changed;
+        private bool _alwaysVisible;
+        public bool AlwaysVisible { get { return _alwaysVisible; } set { if (_alwaysVisible == value) return; _alwaysVisible = value; Changed?.Invoke(value); } }
     }
 
     public class ColumnViewOptionsFilter
@@ -250,6 +252,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             SortInfo = new GridColumnSortInfoCollection(this);
             GroupSummary = new GridGroupSummaryItemCollection(this);
             OptionsView.Changed = OnLayoutChanged;
+            OptionsFind.Changed = shown => { if (!shown && _findText.Length > 0) ApplyFindFilter(string.Empty); OnLayoutChanged(); };
             Appearance.Row.Changed += (s, e) => OnLayoutChanged();
             Appearance.HeaderPanel.Changed += (s, e) => OnLayoutChanged();
         }

@@ -271,8 +271,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var grid = GridControl;
             if (grid == null || grid.MainView != this) return;
-            EnsureData();
             var t = grid.Table;
+            // A relayout keeps the selected data rows selected (the table loses its selection when its rows are reset).
+            var keep = t.SelectedRows.Count > 1 ? new HashSet<DataRow>(t.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)
+                .Where(i => i < _display.Count && _display[i].Kind == RowKind.Data && _display[i].Handle < _rows.Count).Select(i => _rows[_display[i].Handle])) : null;
+            EnsureData();
             _rendering = true;
             try
             {
@@ -322,6 +325,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             finally { _rendering = false; }
             SyncFocusToTable();
+            if (keep != null && keep.Count > 0)
+            {
+                _rendering = true;
+                try { for (int i = 0; i < _display.Count && i < t.RowCount; i++) if (_display[i].Kind == RowKind.Data && keep.Contains(_rows[_display[i].Handle])) t.Rows[i].Selected = true; }
+                finally { _rendering = false; }
+                SelectionChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>One text box per visible column; Enter (or each change when ImmediateUpdateAutoFilter) sets the column's criteria.</summary>

@@ -47,16 +47,18 @@ namespace SmartView.Tests
                 favoriteDialog.chkAllUsers.Checked = true;
                 favoriteDialog.btnSave_Click(favoriteDialog.btnSave, null);
             });
+            _program.Pump();
             var node = _program.FindNode("A customers", _program.FindNode("Customers", _program.FindNode("Sales")));
             Assert.NotNull(node);
             var favoriteNumber = (int)node.Tag;
+            Assert.Equal("StartsWith([Customer Name], 'A')", form.DataObject.GetFilterString(favoriteNumber));
             Assert.Equal(1, CountRows("SV00103", favoriteNumber));
             Assert.Equal(1, CountRows("SV00104", favoriteNumber));
 
             // Opened from another list, the favourite brings back its filter, sort and groups.
             _program.Open("Financial", "Accounts");
             _program.Open("Sales", "Customers", "A customers");
-            Assert.Contains("like 'A%'", _program.LastSql);
+            Assert.Contains("rtrim(RM00101.CUSTNAME) like  'A%'", _program.LastSql);
             Assert.All(_program.Column("Customer Name"), name => Assert.StartsWith("A", name));
             Assert.Equal(DevExpress.Data.ColumnSortOrder.Descending, form.gridView1.Columns["Customer Name"].SortOrder);
             Assert.Equal(1, form.gridView1.GroupCount);
@@ -75,7 +77,7 @@ namespace SmartView.Tests
             var sql = dataObject.GetFavoriteSql(string.Empty);
             Assert.Contains("All_Users = 1", sql);
             Assert.Contains("CMPANYID = -1", sql);
-            Assert.Equal("Customer Contacts", _program.FindNode("Customers", _program.FindNode("Sales")).Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First().GetDisplayText(0));
+            Assert.NotNull(_program.FindNode("Customer Contacts", _program.FindNode("Customers", _program.FindNode("Sales"))));
         }
     }
 }

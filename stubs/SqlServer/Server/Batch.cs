@@ -219,9 +219,9 @@ sealed class Session : IDisposable
     // ---- running a batch ----
     enum Flow { Next, Return, Break, Continue }
 
-    public void Execute(string sql, IResultSink sink)
+    public void Execute(string sql, IResultSink sink, Dictionary<string, Var> vars = null)
     {
-        _vars = new Dictionary<string, Var>();
+        _vars = vars ?? new Dictionary<string, Var>();
         _last = null;
         if (Log) Console.WriteLine($"[{_spid}] {Database}> {sql.Trim()}");
         try
@@ -232,6 +232,37 @@ sealed class Session : IDisposable
         catch (SqlError e) { Report(e, sink); }
         catch (PostgresException e) { Report(MapError(e), sink); }
         catch (NpgsqlException e) { Report(new SqlError(50000, 16, e.Message), sink); }
+    }
+
+    /// <summary>sp_executesql: binds the @params declarations ("@a int, @b nvarchar(10) output") to the
+    /// passed values (by name, else by position) as declared variables and runs @stmt; returns the variables.</summary>
+    public Dictionary<string, Var> ExecuteSql(string stmt, string decl, List<(string Name, object Value)> args, IResultSink sink)
+    {
+        var vars = new Dictionary<string, Var>();
+        try
+        {
+            _vars = vars;
+            var t = Lexer.Tokenize(decl ?? "");
+            int n = 0;
+            foreach (var (a, b) in Translator.SplitCommas(t, 0, t.Count))
+            {
+                int i = a + 1;
+                if (t[i].Is("as")) i++;
+                string name = t[a].T.ToLowerInvariant();
+                var v = vars[name] = new Var { Type = Translator.ParseType(t, ref i, false) };
+                int k = args.FindIndex(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+                if (k < 0 && n < args.Count && string.IsNullOrEmpty(args[n].Name)) k = n;
+                n++;
+                if (k >= 0) v.Value = args[k].Value;
+                else if (i < b && t[i].IsOp("=")) v.Value = Eval(t, i + 1, b, v.Type);
+                else if (!(i < b && (t[i].Is("output") || t[i].Is("out"))))
+                    throw new SqlError(8178, 16, $"The parameterized query '({decl})' expects the parameter '{t[a].T}', which was not supplied.");
+            }
+        }
+        catch (SqlError e) { Report(e, sink); return vars; }
+        catch (PostgresException e) { Report(MapError(e), sink); return vars; }
+        Execute(stmt, sink, vars);
+        return vars;
     }
 
     void Report(SqlError e, IResultSink sink)

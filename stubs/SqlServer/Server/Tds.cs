@@ -1,6 +1,8 @@
 // Part of the stand-in for SQL Server: the TDS 7.x wire protocol (PRELOGIN without encryption,
 // LOGIN7, SQL batches, attention, reset-connection) and the token stream written back
-// (LOGINACK, ENVCHANGE, ERROR/INFO, COLMETADATA, ROW, DONE).
+// (LOGINACK, ENVCHANGE, ERROR/INFO, COLMETADATA, ROW, DONE); RPC requests for sp_executesql and
+// sp_prepexec/sp_execute (how SqlClient sends parameterized commands), answered with DONEINPROC,
+// RETURNSTATUS, RETURNVALUE for output parameters and DONEPROC.
 using System.Buffers.Binary;
 using System.Data.SqlTypes;
 using System.Net.Sockets;
@@ -43,10 +45,10 @@ sealed class TdsConnection : IResultSink
                     case PktLogin7: if (!Login(data)) return; break;
                     case PktBatch: Batch(data, (status & 0x18) != 0); break;
                     case PktAttention: Done(0xFD, 0x20, 0, 0); Flush(); break;
-                    case PktRpc:
+                    case PktRpc: Rpc(data, (status & 0x18) != 0); break;
                     case PktTransMgr:
                         if ((status & 0x18) != 0) _session?.Reset();
-                        Error(new SqlError(40000, 16, type == PktRpc ? "RPC requests are not supported by the stand-in." : "Transactions are not supported by the stand-in."));
+                        Error(new SqlError(40000, 16, "Transactions are not supported by the stand-in."));
                         Done(0xFD, 0x02, 0, 0); Flush(); break;
                     default: return;
                 }
@@ -190,8 +192,170 @@ sealed class TdsConnection : IResultSink
         Flush();
     }
 
+    // ---- RPC: sp_executesql, sp_prepare/sp_prepexec/sp_execute/sp_unprepare ----
+    static readonly Encoding Ansi = CodePagesEncodingProvider.Instance.GetEncoding(1252);
+    readonly Dictionary<int, (string stmt, string decl)> _prepared = new();
+
+    sealed class Reader(byte[] d, int pos)
+    {
+        public bool More => pos < d.Length;
+        public byte Peek => d[pos];
+        public byte[] Bytes(int n) { pos += n; return d.AsSpan(pos - n, n).ToArray(); }
+        public byte U8() => d[pos++];
+        public int U16() => BinaryPrimitives.ReadUInt16LittleEndian(Bytes(2));
+        public uint U32() => BinaryPrimitives.ReadUInt32LittleEndian(Bytes(4));
+        public ulong U64() => BinaryPrimitives.ReadUInt64LittleEndian(Bytes(8));
+        public string Str(int chars) => Encoding.Unicode.GetString(Bytes(chars * 2));
+        public void End() => pos = d.Length;
+    }
+
+    void Rpc(byte[] d, bool reset)
+    {
+        if (_session == null) return;
+        uint headers = d.Length >= 4 ? BinaryPrimitives.ReadUInt32LittleEndian(d) : 0;
+        var r = new Reader(d, headers >= 4 && headers <= d.Length && headers < 4096 ? (int)headers : 0);
+        if (reset) { _session.Reset(); B(0xE3); U16(3); B(18); B(0); B(0); }
+        while (r.More)
+        {
+            _anyError = false;
+            _pending = null;
+            _doneToken = 0xFF;
+            try
+            {
+                int len = r.U16();
+                string proc = len == 0xFFFF ? r.U16().ToString() : r.Str(len);
+                r.U16(); // option flags
+                if (_session.Log) Console.WriteLine($"[{_spid}] rpc {proc}");
+                var args = new List<(string Name, object Value, bool Out)>();
+                while (r.More && r.Peek is not (0xFF or 0x80 or 0xFE)) args.Add(Param(r));
+                if (r.More && r.U8() == 0xFE) throw new SqlError(50000, 16, "RPC NoExec is not supported by the stand-in.");
+                string S(int i) => i < args.Count ? args[i].Value as string : null;
+                int handle = 0, first;
+                string stmt, decl;
+                switch (proc.Split('.')[^1].Trim('[', ']').ToLowerInvariant())
+                {
+                    case "10" or "sp_executesql": (stmt, decl, first) = (S(0), S(1), 2); break;
+                    case "11" or "sp_prepare" or "13" or "sp_prepexec":
+                        handle = _prepared.Count == 0 ? 1 : _prepared.Keys.Max() + 1;
+                        _prepared[handle] = (S(2), S(1));
+                        (stmt, decl, first) = (proc is "11" or "sp_prepare" ? null : S(2), S(1), 3);
+                        break;
+                    case "12" or "sp_execute":
+                        if (args.Count == 0 || !_prepared.TryGetValue(Convert.ToInt32(args[0].Value), out var pr)) throw new SqlError(8179, 16, "Could not find prepared statement with handle.");
+                        (stmt, decl, first) = (pr.stmt, pr.decl, 1);
+                        break;
+                    case "15" or "sp_unprepare":
+                        if (args.Count > 0) _prepared.Remove(Convert.ToInt32(args[0].Value));
+                        (stmt, decl, first) = (null, null, 0);
+                        break;
+                    default: throw new SqlError(2812, 16, $"Could not find stored procedure '{proc}'.");
+                }
+                var vals = args.Skip(first).ToList();
+                var vars = stmt == null ? new() : _session.ExecuteSql(stmt, decl, vals.Select(a => (a.Name, a.Value)).ToList(), this);
+                if (_pending is { } p) Done(p.token, p.status, p.cmd, p.count); // last DONEINPROC keeps DONE_MORE
+                _pending = null;
+                B(0x79); U32(_anyError ? unchecked((uint)-6) : 0); // RETURNSTATUS
+                if (handle != 0) ReturnValue(0, args[0].Name, new Column { Type = ColType.Int, Size = 4 }, handle);
+                for (int i = 0; i < vals.Count; i++)
+                    if (vals[i].Out && vars.TryGetValue(vals[i].Name.ToLowerInvariant(), out var v)) ReturnValue(first + i, vals[i].Name, ColumnFor(v.Type), v.Value);
+            }
+            catch (SqlError e) { OnError(e); r.End(); }
+            catch (Exception e) when (e is ArgumentException or IndexOutOfRangeException or InvalidCastException or FormatException or OverflowException)
+            { OnError(new SqlError(8009, 16, "The incoming RPC request could not be read by the stand-in: " + e.Message)); r.End(); }
+            _pending = null;
+            Done(0xFE, (ushort)((r.More ? 1 : 0) | (_anyError ? 2 : 0)), 0xE0, 0);
+        }
+        _doneToken = 0xFD;
+        Flush();
+    }
+
+    void ReturnValue(int ordinal, string name, Column c, object value)
+    {
+        B(0xAC); U16(ordinal); BVarChar(name); B(1); U32(0); U16(0x0001);
+        TypeInfo(c);
+        WriteValue(c, value);
+    }
+
+    static Column ColumnFor(SqlType ty) => ty.Pg switch
+    {
+        "int" or "smallint" or "bigint" => new Column { Type = ColType.Int, Size = (byte)ty.Len },
+        "boolean" => new Column { Type = ColType.Bit },
+        "real" or "double precision" => new Column { Type = ColType.Float },
+        "bytea" => new Column { Type = ColType.VarBinary, Size = (byte)(ty.Len < 0 ? 0 : 1) },
+        _ when ty.Pg.StartsWith("numeric") => new Column { Type = ColType.Decimal, Scale = (byte)ty.Scale },
+        _ when ty.Pg.StartsWith("timestamp") => new Column { Type = ColType.DateTime },
+        _ => new Column { Type = ColType.NVarChar, Size = (byte)(ty.Len < 0 ? 0 : 1) },
+    };
+
+    /// <summary>One RPC parameter: name, status (by-ref = output), TYPE_INFO and value, decoded to a .NET value (null for NULL).</summary>
+    static (string Name, object Value, bool Out) Param(Reader r)
+    {
+        string name = r.Str(r.U8());
+        bool output = (r.U8() & 1) != 0;
+        byte t = r.U8(), prec = 0, scale = 0;
+        int kind; // > 0: fixed length; -1/-2/-4: byte/ushort/long length prefix; -8: PLP
+        switch (t)
+        {
+            case 0x1F: return (name, null, output);
+            case 0x30 or 0x32: kind = 1; break;
+            case 0x34: kind = 2; break;
+            case 0x38 or 0x3B or 0x7A or 0x3A: kind = 4; break;
+            case 0x7F or 0x3E or 0x3C or 0x3D: kind = 8; break;
+            case 0x24 or 0x26 or 0x68 or 0x6D or 0x6E or 0x6F or 0x25 or 0x2D or 0x27 or 0x2F: r.U8(); kind = -1; break;
+            case 0x6A or 0x6C: r.U8(); prec = r.U8(); scale = r.U8(); kind = -1; break;
+            case 0x28: kind = -1; break;
+            case 0x29 or 0x2A or 0x2B: scale = r.U8(); kind = -1; break;
+            case 0xA5 or 0xAD: kind = r.U16() == 0xFFFF ? -8 : -2; break;
+            case 0xA7 or 0xAF or 0xE7 or 0xEF: kind = r.U16() == 0xFFFF ? -8 : -2; r.Bytes(5); break;
+            case 0x22 or 0x62: r.U32(); kind = -4; break;
+            case 0x23 or 0x63: r.U32(); r.Bytes(5); kind = -4; break;
+            case 0xF1: if (r.U8() != 0) { r.Str(r.U8()); r.Str(r.U8()); r.Str(r.U16()); } kind = -8; break;
+            default: throw new SqlError(8016, 16, $"The incoming RPC parameter {name} has a data type (0x{t:X2}) not supported by the stand-in.");
+        }
+        byte[] v;
+        if (kind > 0) v = r.Bytes(kind);
+        else if (kind == -1) { int n = r.U8(); v = n == 0 ? null : r.Bytes(n); }
+        else if (kind == -2) { int n = r.U16(); v = n == 0xFFFF ? null : r.Bytes(n); }
+        else if (kind == -4) { uint n = r.U32(); v = n == uint.MaxValue || (t == 0x62 && n == 0) ? null : r.Bytes((int)n); }
+        else if (r.U64() == ulong.MaxValue) v = null;
+        else { var ms = new MemoryStream(); for (uint n; (n = r.U32()) != 0;) ms.Write(r.Bytes((int)n)); v = ms.ToArray(); }
+        return (name, v == null ? null : Decode(t, prec, scale, v), output);
+    }
+
+    static object Decode(byte t, byte prec, byte scale, byte[] v)
+    {
+        ulong U(int a, int n) { ulong x = 0; for (int i = a + n - 1; i >= a; i--) x = x << 8 | v[i]; return x; }
+        long S(int n) => n == 1 ? v[0] : (long)U(0, n) << (64 - 8 * n) >> (64 - 8 * n);
+        var day0 = new DateTime(1900, 1, 1);
+        switch (t)
+        {
+            case 0x30 or 0x34 or 0x38 or 0x7F or 0x26: return S(v.Length);
+            case 0x32 or 0x68: return v[0] != 0;
+            case 0x3B or 0x3E or 0x6D: return v.Length == 4 ? BitConverter.ToSingle(v) : BitConverter.ToDouble(v);
+            case 0x3C or 0x7A or 0x6E: return (v.Length == 4 ? S(4) : (long)(U(0, 4) << 32 | U(4, 4))) / 10000m;
+            case 0x3A or 0x3D or 0x6F:
+                return v.Length == 4 ? day0.AddDays(U(0, 2)).AddMinutes(U(2, 2)) : day0.AddDays((int)U(0, 4)).AddMilliseconds(Math.Round(U(4, 4) * 10 / 3.0));
+            case 0x6A or 0x6C:
+                var sd = new SqlDecimal(prec, scale, v[0] == 1, Enumerable.Range(0, 4).Select(i => (int)U(1 + 4 * i, Math.Clamp(v.Length - 1 - 4 * i, 0, 4))).ToArray());
+                try { return sd.Value; } catch (OverflowException) { return sd.ToString(); }
+            case 0x28: return DateTime.MinValue.AddDays(U(0, 3));
+            case 0x29 or 0x2A or 0x2B:
+                int tl = v.Length - (t == 0x29 ? 0 : t == 0x2A ? 3 : 5);
+                var time = TimeSpan.FromTicks((long)U(0, tl) * (long)Math.Pow(10, 7 - Math.Min(scale, (byte)7)));
+                if (t == 0x29) return time.ToString("c");
+                var dt = DateTime.MinValue.AddDays(U(tl, 3)) + time;
+                return t == 0x2B ? dt.AddMinutes((short)U(tl + 3, 2)) : dt;
+            case 0x24: return new Guid(v).ToString();
+            case 0xE7 or 0xEF or 0x63 or 0xF1: return Encoding.Unicode.GetString(v);
+            case 0xA7 or 0xAF or 0x23 or 0x27 or 0x2F: return Ansi.GetString(v);
+            case 0x62: int pl = v[1]; return Decode(v[0], pl > 0 ? v[2] : (byte)0, pl > 1 ? v[3] : pl > 0 ? v[2] : (byte)0, v[(2 + pl)..]);
+            default: return v; // binary, varbinary, image
+        }
+    }
+
     // Each statement's DONE is held back so that the last one can be sent as final.
     (ushort token, ushort status, ushort cmd, ulong count)? _pending;
+    byte _doneToken = 0xFD; // DONEINPROC (0xFF) inside an RPC
 
     void FinishBatch()
     {
@@ -203,7 +367,7 @@ sealed class TdsConnection : IResultSink
     void QueueDone(ushort status, ushort cmd, ulong count)
     {
         if (_pending is { } p) Done(p.token, p.status, p.cmd, p.count);
-        _pending = (0xFD, (ushort)(status | 1 | (_anyError ? 2 : 0)), cmd, count);
+        _pending = (_doneToken, (ushort)(status | 1 | (_anyError ? 2 : 0)), cmd, count);
     }
 
     void Done(ushort token, ushort status, ushort cmd, ulong count) { B(token); U16(status); U16(cmd); U64(count); }
@@ -247,16 +411,7 @@ sealed class TdsConnection : IResultSink
         foreach (var c in rs.Columns)
         {
             U32(0); U16(0x0009); // user type, flags: nullable | updateable-unknown
-            switch (c.Type)
-            {
-                case ColType.Int: B(0x26); B(c.Size); break;
-                case ColType.Bit: B(0x68); B(1); break;
-                case ColType.Decimal: B(0x6A); B(17); B(38); B(c.Scale); break;
-                case ColType.Float: B(0x6D); B(8); break;
-                case ColType.DateTime: B(0x6F); B(8); break;
-                case ColType.NVarChar: B(0xE7); U16(c.Size == 0 ? 0xFFFF : 8000); Bytes(Collation); break;
-                case ColType.VarBinary: B(0xA5); U16(c.Size == 0 ? 0xFFFF : 8000); break;
-            }
+            TypeInfo(c);
             BVarChar(c.Name);
         }
         foreach (var row in rs.Rows)
@@ -265,6 +420,20 @@ sealed class TdsConnection : IResultSink
             for (int i = 0; i < row.Length; i++) WriteValue(rs.Columns[i], row[i]);
         }
         QueueDone(0x10, 0xC1, (ulong)rs.Rows.Count);
+    }
+
+    void TypeInfo(Column c)
+    {
+        switch (c.Type)
+        {
+            case ColType.Int: B(0x26); B(c.Size); break;
+            case ColType.Bit: B(0x68); B(1); break;
+            case ColType.Decimal: B(0x6A); B(17); B(38); B(c.Scale); break;
+            case ColType.Float: B(0x6D); B(8); break;
+            case ColType.DateTime: B(0x6F); B(8); break;
+            case ColType.NVarChar: B(0xE7); U16(c.Size == 0 ? 0xFFFF : 8000); Bytes(Collation); break;
+            case ColType.VarBinary: B(0xA5); U16(c.Size == 0 ? 0xFFFF : 8000); break;
+        }
     }
 
     void WriteValue(Column c, object v)
@@ -283,7 +452,7 @@ sealed class TdsConnection : IResultSink
                 break;
             case ColType.Decimal:
                 if (isNull) { B(0); break; }
-                var sd = SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal)v), 38, c.Scale);
+                var sd = SqlDecimal.ConvertToPrecScale(new SqlDecimal(Convert.ToDecimal(v, System.Globalization.CultureInfo.InvariantCulture)), 38, c.Scale);
                 B(17); B(sd.IsPositive ? 1 : 0);
                 foreach (int part in sd.Data) U32((uint)part);
                 break;

@@ -464,7 +464,35 @@ sealed class Translator
             }
         }
         if (s[0].Is("truncate")) return "truncate " + Emit(s, 1, s.Count);
+        if (s[0].Is("select")) UnionOrderBySourceColumns(s);
         return Emit(s, 0, s.Count);
+    }
+
+    /// <summary>
+    /// After a UNION, T-SQL's ORDER BY may name the source column of an aliased item of the first
+    /// query (`select X as Y ... union ... order by X`); PostgreSQL knows only the output names.
+    /// </summary>
+    static void UnionOrderBySourceColumns(List<Tok> s)
+    {
+        int d = 0, union = -1, order = -1;
+        for (int i = 0; i < s.Count; i++)
+        {
+            if (s[i].IsOp("(")) d++; else if (s[i].IsOp(")")) d--;
+            else if (d == 0 && union < 0 && s[i].Is("union")) union = i;
+            else if (d == 0 && union >= 0 && s[i].Is("order") && i + 1 < s.Count && s[i + 1].Is("by")) order = i + 2;
+        }
+        if (order < 0) return;
+        // source column -> alias, from the first query's items written `[t.]column as alias`
+        var aliases = new Dictionary<string, Tok>(StringComparer.OrdinalIgnoreCase);
+        d = 0;
+        for (int i = 1; i < union && !(d == 0 && s[i].Is("from")); i++)
+        {
+            if (s[i].IsOp("(")) d++; else if (s[i].IsOp(")")) d--;
+            else if (d == 0 && s[i].Is("as") && i + 1 < union && s[i - 1].IsName) aliases.TryAdd(s[i - 1].T, s[i + 1]);
+        }
+        for (int i = order; i < s.Count; i++)
+            if (s[i].IsName && !(i > 0 && s[i - 1].IsOp(".")) && !(i + 1 < s.Count && s[i + 1].IsOp(".")) && aliases.TryGetValue(s[i].T, out var alias))
+                s[i] = new Tok(TK.QIdent, alias.T);
     }
 
     /// <summary>Name of a created/dropped object: (schema, name).</summary>
