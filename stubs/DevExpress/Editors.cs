@@ -601,6 +601,8 @@ namespace DevExpress.XtraEditors
         /// <summary>The criteria text being edited.</summary>
         public string FilterString { get { return _box.Text; } set { _box.Text = value ?? string.Empty; } }
         public void SetFields(IEnumerable<string> names) { _fields.Items.Clear(); foreach (var n in names) _fields.Items.Add(n); }
+        /// <summary>Visual modes list the fields (double-click inserts one); the text mode shows the criteria text only.</summary>
+        internal void ShowFields(bool show) { _fields.Visible = show; }
     }
 }
 

@@ -403,6 +403,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             using (var builder = new FilterBuilder())
             {
                 builder.FilterControl.SetFields(Columns.List.Where(c => c.OptionsFilter.AllowFilter).Select(c => c.FieldName));
+                builder.FilterControl.ShowFields(OptionsFilter.DefaultFilterEditorView != DevExpress.XtraEditors.FilterEditorViewMode.Text);
                 builder.FilterString = ActiveFilterString;
                 builder.Apply += (s, e) => ActiveFilterString = builder.FilterString;
                 var args = new FilterControlEventArgs(builder.FilterControl, builder);

@@ -457,6 +457,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool byText = col.FilterMode == ColumnFilterMode.DisplayText;
             var values = source.Select(r => GetValue(r, col)).Select(v => byText ? (object)DisplayText(col, v, -1) : v)
                 .Distinct().OrderBy(v => v, ValueComparer.Instance).ToList();
+            var mode = col.OptionsFilter.FilterPopupMode;
+            if (!byText && (mode == FilterPopupMode.Date || mode == FilterPopupMode.DateSmart || mode == FilterPopupMode.DateAlt)
+                && values.Count > 0 && values.All(v => v == null || v is DBNull || v is DateTime))
+            {
+                ShowDateFilter(col, values.OfType<DateTime>().ToList());
+                return;
+            }
             var current = ActiveFilter.CriteriaOf(col);
             using (var form = new Form { Text = "Filter: " + col.Caption, Size = new Size(300, 400), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false, MaximizeBox = false })
             {
@@ -481,6 +488,26 @@ namespace DevExpress.XtraGrid.Views.Grid
                 string text2 = parts.Count == 1 ? prop + " = " + parts[0] : parts.Count > 1 ? prop + " In (" + string.Join(", ", parts) + ")" : null;
                 if (chosen.Any(v => v == null || v is DBNull)) text2 = text2 == null ? "IsNull(" + prop + ")" : "(" + text2 + " Or IsNull(" + prop + "))";
                 ActiveFilter.SetColumnCriteria(col, CriteriaOperator.Parse(text2));
+            }
+        }
+
+        /// <summary>Date popup mode: a calendar whose selected day range becomes the column's criteria.</summary>
+        private void ShowDateFilter(GridColumn col, List<DateTime> dates)
+        {
+            using (var form = new Form { Text = "Filter: " + col.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false, MaximizeBox = false, FormBorderStyle = FormBorderStyle.FixedDialog })
+            {
+                var cal = new MonthCalendar { MaxSelectionCount = 3660, Dock = DockStyle.Top };
+                if (dates.Count > 0) cal.SetSelectionRange(dates.Min().Date, dates.Max().Date);
+                var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                panel.Controls.Add(cancel); panel.Controls.Add(ok);
+                form.Controls.Add(panel); form.Controls.Add(cal);
+                form.AcceptButton = ok; form.CancelButton = cancel;
+                if (form.ShowDialog(GridControl?.FindForm()) != DialogResult.OK) return;
+                var prop = "[" + col.FieldName + "]";
+                ActiveFilter.SetColumnCriteria(col, CriteriaOperator.Parse(prop + " >= " + CriteriaText.Literal(cal.SelectionStart.Date)
+                    + " And " + prop + " < " + CriteriaText.Literal(cal.SelectionEnd.Date.AddDays(1))));
             }
         }
 

@@ -143,5 +143,41 @@ namespace SmartView.Tests
                 _program.SignInAsSa();
             }
         }
+
+        [Fact]
+        public void ThemeSettingChoosesTheSkin()
+        {
+            var form = _program.Form;
+            try
+            {
+                ProgramFixture.SetSetting("Theme", "Christmas");
+                form.SetTheme();
+                Assert.Equal("Xmas 2008 Blue", form.defaultLookAndFeel1.LookAndFeel.SkinName);
+                ProgramFixture.SetSetting("Theme", "Metropolis");
+                form.SetTheme();
+                Assert.Equal("Metropolis", form.defaultLookAndFeel1.LookAndFeel.SkinName);
+            }
+            finally
+            {
+                ProgramFixture.SetSetting("Theme", "Default");
+                form.SetTheme();
+            }
+            Assert.Equal("Office 2013", form.defaultLookAndFeel1.LookAndFeel.SkinName);
+        }
+
+        [Fact]
+        public void LogInAndAboutOpenTheirWindows()
+        {
+            var form = _program.Form;
+            var loginForms = Application.OpenForms.OfType<LoginForm>().Count();
+            form.buttonLogIn_ItemClick(form.buttonLogIn, null);
+            var login = Application.OpenForms.OfType<LoginForm>().Last();
+            Assert.Equal(loginForms + 1, Application.OpenForms.OfType<LoginForm>().Count());
+            Assert.Equal("sa", login.txtUser.Text);
+            login.Close();
+
+            var messages = ProgramFixture.CloseMessageBoxes(() => form.buttonAbout_ItemClick(form.buttonAbout, null));
+            Assert.Contains(messages, m => m.Contains("SmartView") && m.Contains("Version"));
+        }
     }
 }
