@@ -845,7 +845,7 @@ namespace SmartView
         /// </summary>
         public void AddCustomExportFormat(string formatName, string formatId)
         {
-            var item = new BarButtonItem { Caption = formatName, Tag = formatId };
+            var item = new BarButtonItem { Caption = formatName, Tag = formatId, Enabled = buttonExportToCSV.Enabled };
             item.ItemClick += CustomExportFormat_ItemClick;
             ribbonControl1.Items.Add(item);
             pageExport.ItemLinks.Add(item);

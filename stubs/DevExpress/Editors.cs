@@ -589,8 +589,8 @@ namespace DevExpress.XtraEditors
     /// <summary>The filter text editor shown inside the filter builder dialog.</summary>
     public class FilterControl : Control
     {
-        private readonly TextBox _box = new TextBox { Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical };
-        private readonly ListBox _fields = new ListBox { Dock = DockStyle.Left, Width = 180 };
+        private readonly TextBox _box = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical };
+        private readonly ListBox _fields = new ListBox { Width = 180, IntegralHeight = false, BackColor = SystemColors.Window };
         public FilterControl()
         {
             Controls.Add(_box);
@@ -602,7 +602,17 @@ namespace DevExpress.XtraEditors
         public string FilterString { get { return _box.Text; } set { _box.Text = value ?? string.Empty; } }
         public void SetFields(IEnumerable<string> names) { _fields.Items.Clear(); foreach (var n in names) _fields.Items.Add(n); }
         /// <summary>Visual modes list the fields (double-click inserts one); the text mode shows the criteria text only.</summary>
-        internal void ShowFields(bool show) { _fields.Visible = show; }
+        private bool _showFields = true;
+        internal void ShowFields(bool show) { _fields.Visible = _showFields = show; PerformLayout(); }
+
+        /// <summary>Fields on the left, the text filling the rest (laid out here: Mono leaves docked children at their first size).</summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            int x = _showFields ? _fields.Width + 4 : 0;
+            _fields.SetBounds(0, 0, _fields.Width, ClientSize.Height);
+            _box.SetBounds(x, 0, Math.Max(0, ClientSize.Width - x), ClientSize.Height);
+        }
     }
 }
 

@@ -491,23 +491,23 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Date popup mode: a calendar whose selected day range becomes the column's criteria.</summary>
+        /// <summary>Date popup mode: a From / To day range that becomes the column's criteria.</summary>
         private void ShowDateFilter(GridColumn col, List<DateTime> dates)
         {
-            using (var form = new Form { Text = "Filter: " + col.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false, MaximizeBox = false, FormBorderStyle = FormBorderStyle.FixedDialog })
+            using (var form = new Form { Text = "Filter: " + col.Caption, ClientSize = new Size(260, 100), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false, MaximizeBox = false, FormBorderStyle = FormBorderStyle.FixedDialog })
             {
-                var cal = new MonthCalendar { MaxSelectionCount = 3660, Dock = DockStyle.Top };
-                if (dates.Count > 0) cal.SetSelectionRange(dates.Min().Date, dates.Max().Date);
-                var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
-                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-                panel.Controls.Add(cancel); panel.Controls.Add(ok);
-                form.Controls.Add(panel); form.Controls.Add(cal);
+                var from = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(60, 8), Width = 190 };
+                var to = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(60, 36), Width = 190 };
+                if (dates.Count > 0) { from.Value = dates.Min().Date; to.Value = dates.Max().Date; }
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(94, 68) };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(175, 68) };
+                form.Controls.AddRange(new Control[] { new Label { Text = "From", Location = new Point(8, 11), AutoSize = true }, from,
+                    new Label { Text = "To", Location = new Point(8, 39), AutoSize = true }, to, ok, cancel });
                 form.AcceptButton = ok; form.CancelButton = cancel;
                 if (form.ShowDialog(GridControl?.FindForm()) != DialogResult.OK) return;
                 var prop = "[" + col.FieldName + "]";
-                ActiveFilter.SetColumnCriteria(col, CriteriaOperator.Parse(prop + " >= " + CriteriaText.Literal(cal.SelectionStart.Date)
-                    + " And " + prop + " < " + CriteriaText.Literal(cal.SelectionEnd.Date.AddDays(1))));
+                ActiveFilter.SetColumnCriteria(col, CriteriaOperator.Parse(prop + " >= " + CriteriaText.Literal(from.Value.Date)
+                    + " And " + prop + " < " + CriteriaText.Literal(to.Value.Date.AddDays(1))));
             }
         }
 

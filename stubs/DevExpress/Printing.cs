@@ -95,6 +95,8 @@ namespace DevExpress.XtraPrinting.Preview
             Controls.Add(RibbonControl);
             Ribbon = RibbonControl;
             Shown += (s, e) => p.ShowPages(ps.RenderPages());
+            KeyPreview = true;
+            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
         }
 
         private void Group(RibbonPage page, string name, params (string caption, Action action)[] items)
