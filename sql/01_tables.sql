@@ -1,7 +1,7 @@
 -- 01_tables.sql
--- The program's own database objects: its tables in the accounting system's system database (DYNAMICS).
+-- The program's own database objects: its tables in the accounting system's system database (SYSTEMDB).
 -- Flags and ids are integers (smallint/int), never bit: the program parses them with short.Parse/int.Parse.
-USE DYNAMICS
+USE SYSTEMDB
 GO
 
 -- Favourites (saved views of a list) and their columns, restrictions, groups, companies, users, filter fields and locks

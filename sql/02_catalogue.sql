@@ -4,7 +4,7 @@
 -- (DynamicsGpConnector.GetDynamicsTableSql); FIELDTYPE is one of Constants.FieldType* (2 long integer, 3 date,
 -- 4 currency, 5 string, 6 yes/no, 7 list, 8 account index, 9 account number segments, 10 phone,
 -- 13 account category, 14 percentage, 15 quantity); List_ID points to SV90200 for list fields.
-USE DYNAMICS
+USE SYSTEMDB
 GO
 
 INSERT INTO SV90000 (SmartList_ID, SmartList_Name, PRODID, Series_Number, SmartList_Number, SmartList_Enabled, SmartViewDefault_Records) VALUES

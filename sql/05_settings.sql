@@ -1,7 +1,7 @@
 -- 05_settings.sql
--- The program's own database objects: settings rows in the system database (DYNAMICS): one custom export
+-- The program's own database objects: settings rows in the system database (SYSTEMDB): one custom export
 -- format, the program's user LESSONUSER1 with its company access, and one shared favourite.
-USE DYNAMICS
+USE SYSTEMDB
 GO
 
 -- Custom export format (delimiter, quote values 1/0, keep display formatting 1/0)

@@ -160,7 +160,7 @@ namespace SmartView
     public enum SecurityType
     {
       /// <summary>
-      /// Explicit values; zero is the SmartView user's own security.
+      /// Explicit values; zero is the program user's own security.
       /// </summary>
       User = 0,
       LinkedUser = 1,

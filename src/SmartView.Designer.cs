@@ -356,7 +356,7 @@ namespace SmartView
             this.pageZoom.Text = "Zoom";
             this.pageZoom.ItemLinks.Add(this.buttonZoom);
             this.pageZoom.ItemLinks.Add(this.buttonZoom100);
-            this.pageAbout.Text = "SmartView";
+            this.pageAbout.Text = "About";
             this.pageAbout.ItemLinks.Add(this.buttonLogIn);
             this.pageAbout.ItemLinks.Add(this.buttonAbout);
             // 
@@ -770,7 +770,7 @@ namespace SmartView
             this.Ribbon = this.ribbonControl1;
             this.StatusBar = this.ribbonStatusBar1;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "SmartView";
+            this.Text = SmartViewProductName;
             this.Load += new System.EventHandler(this.formSmartView_Load);
             ((System.ComponentModel.ISupportInitialize)(this.ribbonControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.SmartViewGrid)).EndInit();

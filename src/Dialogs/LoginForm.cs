@@ -49,7 +49,7 @@ public class LoginForm : XtraForm
 
 	/// <summary>
 	/// The same steps as the main window's saved-password start: connection, installation,
-	/// registration (not for sa), SmartView user, default company, then the lists.
+	/// registration (not for sa), the program's user, default company, then the lists.
 	/// </summary>
 	public bool SignIn(string serverName, string networkId, string password)
 	{
@@ -74,7 +74,7 @@ public class LoginForm : XtraForm
 
 		if (networkId != SystemAdmin && !dataObject.IsSmartViewUser(networkId))
 		{
-			MessageBox.Show(string.Format("{0} is not a SmartView user.", networkId));
+			MessageBox.Show(string.Format("{0} is not a user of this program.", networkId));
 			return false;
 		}
 

@@ -17,6 +17,6 @@ public class WaitForm : DevExpress.XtraWaitForm.WaitForm
 		ShowInTaskbar = false;
 		StartPosition = FormStartPosition.CenterScreen;
 		TopMost = true;
-		Text = "SmartView";
+		Text = "Loading";
 	}
 }

@@ -301,7 +301,7 @@ sealed class Session : IDisposable
             case "@@rowcount": return _rowCount.ToString();
             case "@@error": case "@@trancount": case "@@nestlevel": return "0";
             case "@@spid": return _spid.ToString();
-            case "@@version": return "'Microsoft SQL Server 2019 - 15.0 (stand-in on PostgreSQL)'";
+            case "@@version": return "'SQL Server stand-in 15.0 on PostgreSQL'";
             case "@@servername": case "@@servicename": return "'STANDIN'";
             case "@@identity": return "lastval()";
         }

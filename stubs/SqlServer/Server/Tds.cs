@@ -160,7 +160,7 @@ sealed class TdsConnection : IResultSink
         B(0xE3); U16(3 + Collation.Length); B(7); B(Collation.Length); Bytes(Collation); B(0);
         EnvChange(2, "us_english", "");
         // LOGINACK: interface SQL_TSQL, TDS 7.4, program name and version
-        const string prog = "Microsoft SQL Server";
+        const string prog = "SQL Server stand-in";
         B(0xAD); U16(1 + 4 + 1 + prog.Length * 2 + 4); B(1); B(0x74); B(0x00); B(0x00); B(0x04); BVarChar(prog); B(16); B(0); B(0x07); B(0xD0);
         _packetSize = requested is >= 512 and <= 32767 ? requested : 4096;
         EnvChange(4, _packetSize.ToString(), "4096");

@@ -1,9 +1,9 @@
 -- 01_system.sql
--- Sample data for the stand-in of the accounting system's databases: the system database DYNAMICS
+-- Sample data for the stand-in of the accounting system's databases: the system database SYSTEMDB
 -- (companies, users, security, product versions, currency setup, Smart List Builder lists).
-CREATE DATABASE DYNAMICS
+CREATE DATABASE SYSTEMDB
 GO
-USE DYNAMICS
+USE SYSTEMDB
 GO
 
 -- Companies: CMPANYID -1 is the company the sa login opens (TWO); company 2 is a second, smaller company (THREE)
