@@ -845,6 +845,9 @@ namespace SmartView
         /// </summary>
         public void AddCustomExportFormat(string formatName, string formatId)
         {
+            // Signing in again offers the formats again: each is added once.
+            foreach (BarItemLink link in pageExport.ItemLinks)
+                if (Equals(link.Item.Tag, formatId)) return;
             var item = new BarButtonItem { Caption = formatName, Tag = formatId, Enabled = buttonExportToCSV.Enabled };
             item.ItemClick += CustomExportFormat_ItemClick;
             ribbonControl1.Items.Add(item);

@@ -342,6 +342,7 @@ namespace SmartView
             this.pageCalc.ItemLinks.Add(this.buttonAddCalc);
             this.pageSmartListBuilder.Text = "Smart List Builder";
             this.pageSmartListBuilder.ItemLinks.Add(this.buttonRefreshSmartLists);
+            this.pageSmartListBuilder.Visible = false;
             this.pageView.Text = "Show";
             this.pageView.ItemLinks.Add(this.checkViewLists);
             this.pageView.ItemLinks.Add(this.checkViewColumns);

@@ -53,7 +53,8 @@ public class LoginForm : XtraForm
 	/// </summary>
 	public bool SignIn(string serverName, string networkId, string password)
 	{
-		var dataObject = StaticVar.DataObject;
+		// The checks run on a session of their own: a refused sign-in leaves the window's session as it was.
+		var dataObject = new DataAccess();
 		// The encrypted form of the password is tried first, then the typed text.
 		dataObject.Initialise(serverName, networkId, DataAccess.Encrypt(password));
 		if (!dataObject.IsSqlConnectionValid(false))
@@ -87,6 +88,7 @@ public class LoginForm : XtraForm
 		ConfigSettings.WriteSetting("Server", serverName);
 		ConfigSettings.WriteSetting("User", networkId);
 
+		StaticVar.DataObject = dataObject;
 		StaticVar.ShowWaitForm();
 		StaticVar.Login();
 		dataObject.LoadConnectors();

@@ -511,20 +511,24 @@ namespace DevExpress.XtraBars.Ribbon
             Rebuild();
         }
 
-        /// <summary>Recreates the tabs and strips from the pages, groups and links.</summary>
+        /// <summary>Refills the tabs' strips from the pages, groups and links. Tabs are kept, added and removed one by one,
+        /// never cleared: Mono's TabControl paints a removed selected tab and fails.</summary>
         public void Rebuild()
         {
             var selected = SelectedPage;
+            var visible = Pages.Cast<RibbonPage>().Where(p => p.Visible).ToList();
             _rebuilding = true;
             SuspendLayout();
             try
             {
-                foreach (TabPage t in _tabs.TabPages) t.Dispose();
-                _tabs.TabPages.Clear();
-                foreach (RibbonPage page in Pages)
+                for (var i = 0; i < visible.Count; i++)
                 {
-                    if (!page.Visible) continue;
-                    var tab = new TabPage(page.Text) { Tag = page, Name = page.Name ?? string.Empty };
+                    var page = visible[i];
+                    var tab = _tabs.TabPages.Cast<TabPage>().FirstOrDefault(t => t.Tag == page);
+                    if (tab == null) _tabs.TabPages.Insert(i, tab = new TabPage { Tag = page });
+                    tab.Text = page.Text;
+                    tab.Name = page.Name ?? string.Empty;
+                    foreach (var old in tab.Controls.Cast<Control>().ToList()) old.Dispose();
                     var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = true, AutoScroll = true, Padding = new Padding(0) };
                     flow.Layout += (s, e) => FitHeight(flow);
                     foreach (RibbonPageGroup group in page.Groups)
@@ -533,8 +537,13 @@ namespace DevExpress.XtraBars.Ribbon
                         flow.Controls.Add(BuildGroup(group));
                     }
                     tab.Controls.Add(flow);
-                    _tabs.TabPages.Add(tab);
                     if (page == selected) _tabs.SelectedTab = tab;
+                }
+                foreach (var hidden in _tabs.TabPages.Cast<TabPage>().Where(t => !visible.Contains(t.Tag)).ToList())
+                {
+                    if (_tabs.SelectedTab == hidden && _tabs.TabPages.Count > 1) _tabs.SelectedIndex = _tabs.TabPages.IndexOf(hidden) == 0 ? 1 : 0;
+                    _tabs.TabPages.Remove(hidden);
+                    hidden.Dispose();
                 }
             }
             finally
@@ -719,8 +728,10 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
 
-        /// <summary>Keeps the designer's ClientSize: font scaling (Mono's default font is wider than 6x13) would widen the window past the screen.</summary>
+        /// <summary>Keeps the designer's sizes, the form's and its controls' alike: font scaling (Mono's default font is wider
+        /// than 6x13) would widen the window past the screen, and scaling only the controls would push them past its edges.</summary>
         protected override void ScaleControl(SizeF factor, BoundsSpecified specified) { base.ScaleControl(new SizeF(1f, 1f), specified); }
+        protected override bool ScaleChildren => false;
 
         protected override void OnControlAdded(ControlEventArgs e)
         {

@@ -156,7 +156,8 @@ namespace DevExpress.XtraTreeList
             };
             _table.KeyDown += OnTableKeyDown;
             _table.Click += (s, e) => OnClick(e);
-            _table.DoubleClick += (s, e) => OnDoubleClick(e);
+            // Raised after the grid's own double-click handling: a handler may close the form.
+            _table.DoubleClick += (s, e) => BeginInvoke(new Action(() => OnDoubleClick(e)));
             _table.MouseDown += (s, e) => OnMouseDown(Translate(e));
             _table.MouseUp += (s, e) => OnMouseUp(Translate(e));
             _table.MouseMove += (s, e) => OnMouseMove(Translate(e));

@@ -55,6 +55,8 @@ namespace SmartView.Tests
                 var messages = ProgramFixture.CloseMessageBoxes(() => signedIn = new LoginForm().SignIn("127.0.0.1,1433", OtherUser, OtherPassword));
                 Assert.False(signedIn);
                 Assert.Contains(messages, m => m.Contains("is not registered"));
+                // The refused sign-in leaves the window's session as it was.
+                Assert.Equal("sa", _program.Form.DataObject.GetUserId());
             }
             finally
             {
