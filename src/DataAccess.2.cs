@@ -344,14 +344,15 @@ namespace SmartView {
         }
 
         /// <summary>
-        /// Currency, percent and quantity map to Decimal, and date and time map to DateTime. Any
-        /// other code, including 4, is shown as a String column.
+        /// Currency, percent, quantity and real map to Decimal, and date and time map to DateTime. Any
+        /// other code is shown as a String column.
         /// </summary>
         public UnboundColumnType GetUnboundColumnTypeFromCalcType(short calcType) {
             switch (calcType) {
                 case 0:		//Currency
                 case 2:		//Percent
                 case 3:		//Quantity
+                case 4:		//Real
                     return UnboundColumnType.Decimal;
                 case 1:		//Date
                 case 5:		//Time
@@ -363,7 +364,7 @@ namespace SmartView {
 
         /// <summary>
         /// decimalPlaces indexes the format arrays directly, so it must lie within their bounds or
-        /// an exception is thrown. Codes 4 and above 5 get no format.
+        /// an exception is thrown. Codes above 5 get no format.
         /// </summary>
         public string GetCalculatedFieldFormat(short calcType, short decimalPlaces) {
             switch (calcType) {
@@ -374,6 +375,7 @@ namespace SmartView {
                 case 2:		//Percent
                     return PercentThousandsFormats[decimalPlaces];
                 case 3:		//Quantity
+                case 4:		//Real
                     return QuantityFormats[decimalPlaces];
                 case 5:		//Time
                     return "T";

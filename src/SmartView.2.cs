@@ -98,8 +98,7 @@ namespace SmartView
                 if (splashScreenManager1.IsSplashFormVisible)
                     splashScreenManager1.CloseWaitForm();
 
-                // This is reset only on success. If an exception is caught below, filters stay
-                // disabled.
+                // Filters are turned back on here, or by ClearData when an exception is caught below.
                 _disableFilters = false;
             }
             catch (OutOfMemoryException)
@@ -141,7 +140,7 @@ namespace SmartView
         }
 
         /// <summary>
-        /// Drops partly loaded data after a failed load.
+        /// Drops partly loaded data after a failed load; a changed filter queries the list again.
         /// </summary>
         public void ClearData()
         {
@@ -149,6 +148,7 @@ namespace SmartView
             gridView1.Columns.Clear();
             statusRecords.Caption = string.Empty;
             statusTimer.Caption = string.Empty;
+            _disableFilters = false;
         }
 
         public void DisplayRibbonForList(Enums.ListType listType)
@@ -168,8 +168,7 @@ namespace SmartView
             buttonAddFavorite.Enabled = listType == Enums.ListType.SmartList;
             splitContainerControl3.PanelVisibility = listType == Enums.ListType.SmartList ? SplitPanelVisibility.Panel2 : SplitPanelVisibility.Both;
             tableLayoutPanel1.RowStyles[1].Height = listType == Enums.ListType.RmTrialBalance || listType == Enums.ListType.PmTrialBalance ? 150 : 0;
-            if (listType != Enums.ListType.SmartList)
-                tableLayoutPanel1.RowStyles[2].Height = 0;
+            ArrangePanels();
             buttonGoBack.Enabled = _goBackSmartList != -1;
             ShowReportOptions(listType);
         }
@@ -189,11 +188,15 @@ namespace SmartView
             // Display the status panel if the smartlist has a status
             if (DataObject.HasStatus(smartlistIndex))
             {
-                // Row 2 of the layout is opened to 80 pixels to show the status tree. It is never
-                // collapsed here when a list has no status.
-                tableLayoutPanel1.RowStyles[2].Height = 80;
+                // Row 2 of the layout shows the status tree while the Status box is ticked. A list
+                // without statuses clears the tree, which closes the row.
                 DataObject.LoadStatusTree(smartlistIndex, treeStatus);
             }
+            else
+            {
+                treeStatus.Nodes.Clear();
+            }
+            ArrangePanels();
             
             tableLayoutPanel1.Refresh();
         }
@@ -670,16 +673,18 @@ namespace SmartView
 
         public void SaveTempSorting()
         {
-            // If there are no sorted columns, just ignore
-            if (gridView1.SortedColumns.Count > 0)
+            // The user's sort column is kept by name: grouped columns are sorted too and come first,
+            // and the next query may put the columns in another order. If there are none, just ignore
+            GridColumn sortColumn = gridView1.SortedColumns.Cast<GridColumn>().FirstOrDefault(column => column.GroupIndex == -1);
+            if (sortColumn != null)
             {
-                _tempSortOrder = gridView1.SortedColumns[0].SortOrder;
-                _tempSortColumn = gridView1.SortedColumns[0].AbsoluteIndex;
+                _tempSortOrder = sortColumn.SortOrder;
+                _tempSortColumn = sortColumn.FieldName;
             }
             else
             {
                 _tempSortOrder = ColumnSortOrder.None;
-                _tempSortColumn = 0;
+                _tempSortColumn = string.Empty;
             }
         }
 

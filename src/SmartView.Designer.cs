@@ -704,7 +704,7 @@ namespace SmartView
             this.checkViewFindPanel.EditValueChanged += new System.EventHandler(this.checkViewFindPanel_EditValueChanged);
             this.checkViewLists.EditValueChanged += new System.EventHandler(this.checkViewPanels_EditValueChanged);
             this.checkViewColumns.EditValueChanged += new System.EventHandler(this.checkViewPanels_EditValueChanged);
-            this.checkViewStatus.EditValueChanged += new System.EventHandler(this.checkViewStatus_EditValueChanged);
+            this.checkViewStatus.EditValueChanged += new System.EventHandler(this.checkViewPanels_EditValueChanged);
             this.buttonCopy.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.buttonCopy_ItemClick);
             this.copyToolStripMenuItem1.Click += new System.EventHandler(this.buttonCopy_ItemClick);
             this.copyValueToolStripMenuItem.Click += new System.EventHandler(this.copyValueToolStripMenuItem_Click);

@@ -206,7 +206,7 @@ namespace SmartView
         private TreeListNode _clickNode;
         private string _gotoFilter;
         private ColumnSortOrder _tempSortOrder;
-        private int _tempSortColumn;
+        private string _tempSortColumn;
 
         private string _viewName = "SmartView";
         private string _itemName = "records";
@@ -595,7 +595,11 @@ namespace SmartView
                 RefreshReport();
                 return;
             }
-            SaveTempSettings(_currentSmartList, saveColumns);
+            // After a failed load the grid holds no columns: the layout saved before it is kept.
+            if (gridView1.Columns.Count > 0)
+                SaveTempSettings(_currentSmartList, saveColumns);
+            else
+                _currentFilter = gridView1.ActiveFilterString;
             splashScreenManager1.ShowWaitForm();
             DisplayList(_currentSmartList, 0, string.Empty);
         }
@@ -1030,18 +1034,25 @@ namespace SmartView
             gridView1.OptionsFind.AlwaysVisible = Convert.ToBoolean(checkViewFindPanel.EditValue);
         }
 
-        ///<summary>Shows or hides the lists and columns panels; the left side closes when both are hidden</summary>
         public void checkViewPanels_EditValueChanged(object sender, EventArgs e)
+        {
+            ArrangePanels();
+        }
+
+        ///<summary>Shows the ticked lists, columns and status panels (status only for a list with statuses); the shown panels take the room</summary>
+        public void ArrangePanels()
         {
             var lists = Convert.ToBoolean(checkViewLists.EditValue);
             var columns = Convert.ToBoolean(checkViewColumns.EditValue);
-            splitContainerControl2.PanelVisibility = lists && columns ? SplitPanelVisibility.Both : lists ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Panel2;
-            splitContainerControl1.PanelVisibility = lists || columns ? SplitPanelVisibility.Both : SplitPanelVisibility.Panel2;
-        }
-
-        public void checkViewStatus_EditValueChanged(object sender, EventArgs e)
-        {
-            groupStatus.Visible = Convert.ToBoolean(checkViewStatus.EditValue);
+            var status = Convert.ToBoolean(checkViewStatus.EditValue) && treeStatus.Nodes.Count > 0;
+            var details = tableLayoutPanel1.RowStyles[1].Height > 0;
+            groupColumns.Visible = columns;
+            groupStatus.Visible = status;
+            tableLayoutPanel1.RowStyles[0] = columns ? new RowStyle(SizeType.Percent, 100) : new RowStyle(SizeType.Absolute, 0);
+            tableLayoutPanel1.RowStyles[2] = !status ? new RowStyle(SizeType.Absolute, 0) : columns || details ? new RowStyle(SizeType.Absolute, 80) : new RowStyle(SizeType.Percent, 100);
+            var lower = columns || status || details;
+            splitContainerControl2.PanelVisibility = lists && lower ? SplitPanelVisibility.Both : lists ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Panel2;
+            splitContainerControl1.PanelVisibility = lists || lower ? SplitPanelVisibility.Both : SplitPanelVisibility.Panel2;
         }
 
         public void buttonCopy_ItemClick(object sender, EventArgs e)

@@ -417,7 +417,7 @@ namespace DevExpress.XtraGrid.Columns
             }
         }
 
-        /// <summary>Grouping level (-1 when not grouped); assigning GroupCount appends a level.</summary>
+        /// <summary>Grouping level (-1 when not grouped); assigning GroupCount appends a level. Raises EndGrouping, from code too.</summary>
         public int GroupIndex
         {
             get { return View == null ? -1 : View.GroupList.IndexOf(this); }
@@ -433,6 +433,7 @@ namespace DevExpress.XtraGrid.Columns
                 }
                 else if (_sortOrder != ColumnSortOrder.None && !View.SortList.Contains(this)) View.SortList.Add(this);
                 View.OnDataChanged();
+                View.RaiseEndGrouping();
             }
         }
 

@@ -330,8 +330,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             GroupList.Clear();
             OnDataChanged();
-            EndGrouping?.Invoke(this, EventArgs.Empty);
+            RaiseEndGrouping();
         }
+
+        internal void RaiseEndGrouping() { EndGrouping?.Invoke(this, EventArgs.Empty); }
 
         public void ClearSorting()
         {

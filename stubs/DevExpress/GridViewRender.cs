@@ -436,8 +436,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             Add("Clear Sorting", col._sortOrder != ColumnSortOrder.None, () => { col.SortOrder = ColumnSortOrder.None; EndSorting?.Invoke(this, EventArgs.Empty); });
             menu.Items.Add(new ToolStripSeparator());
             Add("Group By This Column", OptionsCustomization.AllowGroup && col.OptionsColumn.AllowGroup && col.GroupIndex < 0,
-                () => { col.GroupIndex = GroupCount; EndGrouping?.Invoke(this, EventArgs.Empty); });
-            Add("Ungroup", col.GroupIndex >= 0, () => { col.GroupIndex = -1; EndGrouping?.Invoke(this, EventArgs.Empty); });
+                () => col.GroupIndex = GroupCount);
+            Add("Ungroup", col.GroupIndex >= 0, () => col.GroupIndex = -1);
             menu.Items.Add(new ToolStripSeparator());
             Add("Filter...", col.OptionsFilter.AllowFilter && OptionsCustomization.AllowFilter, () => ShowColumnFilter(col));
             Add("Clear Filter", !ReferenceEquals(ActiveFilter.CriteriaOf(col), null), () => ActiveFilter.SetColumnCriteria(col, null));

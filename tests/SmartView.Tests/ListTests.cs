@@ -69,6 +69,26 @@ namespace SmartView.Tests
             form.treeStatus.Nodes[2].CheckState = CheckState.Checked;
             form.treeStatus_AfterCheckNode(form.treeStatus, new NodeEventArgs(form.treeStatus.Nodes[2]));
             _program.Pump();
+
+            // A list without statuses closes the panel.
+            _program.Open("Financial", "Accounts");
+            Assert.False(form.groupStatus.Visible);
+            Assert.Equal(0, form.tableLayoutPanel1.RowStyles[2].Height);
+        }
+
+        [Fact]
+        public void RefreshOfAGroupedListKeepsItsSortAndGroups()
+        {
+            _program.Open("Financial", "Account Transactions");
+            var form = _program.Form;
+            form.gridView1.Columns["Debit Amount"].SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
+            form.gridView1.Columns["Document Status"].GroupIndex = 0;
+            form.buttonRefresh_ItemClick(form.buttonRefresh, null);
+            _program.Pump();
+            Assert.Equal(DevExpress.Data.ColumnSortOrder.Descending, form.gridView1.Columns["Debit Amount"].SortOrder);
+            Assert.Equal("Document Status", form.gridView1.GroupedColumns[0].FieldName);
+            Assert.True(form.pageGroups.Visible);
+            form.buttonClearGroups_ItemClick(form.buttonClearGroups, null);
         }
 
         [Fact]

@@ -32,6 +32,15 @@ namespace SmartView.Tests
             form.buttonClearFilters_ItemClick(form.buttonClearFilters, null);
             _program.Pump();
             Assert.Equal(22, _program.Column("Account Description").Count);
+
+            // A filter the server refuses empties the grid; clearing it and Refresh bring the list back.
+            form.gridView1.ActiveFilterString = "[Account Description] >";
+            Assert.Throws<Exception>(() => _program.Pump());
+            form.buttonClearFilters_ItemClick(form.buttonClearFilters, null);
+            _program.Pump();
+            form.buttonRefresh_ItemClick(form.buttonRefresh, null);
+            _program.Pump();
+            Assert.Equal(22, _program.Column("Account Description").Count);
         }
 
         [Fact]
@@ -68,6 +77,15 @@ namespace SmartView.Tests
             _program.Pump();
             Assert.NotNull(form.gridView1.Columns["Net"]);
 
+            // A real number is a number column with the chosen decimals.
+            dialog = new CalculatedFieldDialog();
+            dialog.txtName.Text = "Half";
+            dialog.txtExpression.Text = "[Debit Amount] / 2";
+            dialog.cbType.SelectedIndex = 4;
+            dialog.btnAdd_Click(dialog.btnAdd, EventArgs.Empty);
+            Assert.Equal(DevExpress.Data.UnboundColumnType.Decimal, form.gridView1.Columns["Half"].UnboundType);
+            Assert.Equal(form.DataObject.QuantityFormats[2], form.gridView1.Columns["Half"].DisplayFormat.FormatString);
+
             // Another list drops it.
             _program.Open("Financial", "Accounts");
             Assert.Null(form.gridView1.Columns["Net"]);
@@ -101,6 +119,18 @@ namespace SmartView.Tests
             Assert.Equal(DevExpress.XtraEditors.SplitPanelVisibility.Panel2, form.splitContainerControl2.PanelVisibility);
             form.checkViewLists.EditValue = true;
             Assert.Equal(DevExpress.XtraEditors.SplitPanelVisibility.Both, form.splitContainerControl2.PanelVisibility);
+
+            // Each box shows or hides its own panel.
+            _program.Open("Financial", "Account Transactions");
+            form.checkViewColumns.EditValue = false;
+            Assert.False(form.groupColumns.Visible);
+            Assert.True(form.groupStatus.Visible);
+            form.checkViewColumns.EditValue = true;
+            form.checkViewStatus.EditValue = false;
+            Assert.False(form.groupStatus.Visible);
+            Assert.Equal(0, form.tableLayoutPanel1.RowStyles[2].Height);
+            form.checkViewStatus.EditValue = true;
+            Assert.True(form.groupStatus.Visible);
         }
     }
 }
