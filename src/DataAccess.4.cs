@@ -744,6 +744,9 @@ namespace SmartView
             foreach (var companyNumber in companyNumbers)
             {
                 var company = GetCompany(companyNumber);
+                // Each company's SQL uses that company's account segments, loaded when first needed.
+                if (company.NumberOfSegments == 0)
+                    LoadAccountSegmentsForCompany(company);
                 if (counter != 1)
                 {
                     sql += " union all ";

@@ -581,21 +581,26 @@ namespace SmartView
                     }
                 }
 
+                var groupParent = currentCategory;
+                var groupChanged = false;
                 foreach (var s in groupByLevels)
                 {
                     // A group node is only created when the description changes from the previous
-                    // row, so rows must also be ordered by segment within a category.
-                    if (segments[s] != previousSegments[s])
+                    // row, or when a level above it changed, so rows must also be ordered by
+                    // segment within a category.
+                    if (groupChanged || segments[s] != previousSegments[s])
                     {
-                        // Every group node hangs directly under the category, not under the
-                        // previous group level.
-                        currentSegment[s] = profitAndLossTree.AppendNode(new object[] { segments[s] }, currentCategory);
+                        // Each group node hangs under the previous group level's node, the first
+                        // level under the category.
+                        currentSegment[s] = profitAndLossTree.AppendNode(new object[] { segments[s] }, groupParent);
 
                         // Set the tag for the node
                         currentSegment[s].Tag = segments[s];
 
                         previousSegments[s] = segments[s];
+                        groupChanged = true;
                     }
+                    groupParent = currentSegment[s];
                 }
 
                 // Without a budget each period has two values (net change and balance) and one

@@ -429,12 +429,19 @@ namespace SmartView
         #region Notes
 
         /// <summary>
-        /// The account a report row stands for: its account number, or the name of a total row.
+        /// The account a report row stands for: its account number, or the path of a total or category row.
         /// </summary>
         public string GetReportRowAccount(TreeListNode node)
         {
             var account = Convert.ToString(node.GetValue(1));
-            return string.IsNullOrWhiteSpace(account) ? Convert.ToString(node.GetValue(0)) : account.Trim();
+            if (!string.IsNullOrWhiteSpace(account))
+                return account.Trim();
+
+            // A total or category row is named by the captions down to it, so its note stays on that one row.
+            var path = Convert.ToString(node.GetValue(0));
+            for (var parent = node.ParentNode; parent != null; parent = parent.ParentNode)
+                path = Convert.ToString(parent.GetValue(0)) + " > " + path;
+            return path;
         }
 
         public void ManagementReportTree_MouseDown(object sender, MouseEventArgs e)
@@ -524,17 +531,24 @@ namespace SmartView
         /// </summary>
         public void accountTransactionsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var node = _reportHitInfo != null && _reportHitInfo.Node != null ? _reportHitInfo.Node : ManagementReportTree.FocusedNode;
-            var accountNumber = node == null ? string.Empty : Convert.ToString(node.GetValue(1)).Trim();
-            int smartlistIndex = DataObject.GetSmartListIndexFromId(AccountTransactionsListId);
-            if (string.IsNullOrEmpty(accountNumber) || smartlistIndex == -1)
-                return;
+            try
+            {
+                var node = _reportHitInfo != null && _reportHitInfo.Node != null ? _reportHitInfo.Node : ManagementReportTree.FocusedNode;
+                var accountNumber = node == null ? string.Empty : Convert.ToString(node.GetValue(1)).Trim();
+                int smartlistIndex = DataObject.GetSmartListIndexFromId(AccountTransactionsListId);
+                if (string.IsNullOrEmpty(accountNumber) || smartlistIndex == -1)
+                    return;
 
-            DateTime startDate, endDate;
-            GetReportDates(out startDate, out endDate);
-            _gotoFilter = DataObject.GetAccountTransactionsFilterSql(accountNumber, startDate, endDate);
-            _goBackSmartList = _currentSmartList;
-            DisplaySmartList(smartlistIndex, 0);
+                DateTime startDate, endDate;
+                GetReportDates(out startDate, out endDate);
+                _gotoFilter = DataObject.GetAccountTransactionsFilterSql(accountNumber, startDate, endDate);
+                _goBackSmartList = _currentSmartList;
+                DisplaySmartList(smartlistIndex, 0);
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         /// <summary>
@@ -545,12 +559,19 @@ namespace SmartView
             if (_goBackSmartList == -1)
                 return;
 
-            var smartlistIndex = _goBackSmartList;
-            _goBackSmartList = -1;
-            SmartViewGrid.DataSource = null;
-            gridView1.Columns.Clear();
-            statusRecords.Caption = string.Empty;
-            DisplayReport(smartlistIndex, false);
+            try
+            {
+                var smartlistIndex = _goBackSmartList;
+                _goBackSmartList = -1;
+                SmartViewGrid.DataSource = null;
+                gridView1.Columns.Clear();
+                statusRecords.Caption = string.Empty;
+                DisplayReport(smartlistIndex, false);
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         #endregion

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
@@ -794,12 +795,19 @@ namespace SmartView
         ///<summary>A click on the company in the status bar offers the user's companies</summary>
         public void txtCompany_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (DataObject == null || DataObject.GetNumberOfCompanies() == 0)
-                return;
+            try
+            {
+                if (DataObject == null || DataObject.GetNumberOfCompanies() == 0)
+                    return;
 
-            var selectCompanyDialog = new SelectCompanyDialog();
-            selectCompanyDialog.DisplayCompanies();
-            selectCompanyDialog.Show();
+                var selectCompanyDialog = new SelectCompanyDialog();
+                selectCompanyDialog.DisplayCompanies();
+                selectCompanyDialog.Show();
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         public void buttonAbout_ItemClick(object sender, ItemClickEventArgs e)
@@ -820,12 +828,19 @@ namespace SmartView
             if (_currentSmartList == -1)
                 return;
 
-            var favoriteDialog = new FavoriteDialog(0, _currentSmartList, string.Empty);
-            if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
+            try
             {
-                var smartlistNode = DataObject.FindSmartList(SmartListTreeList, _currentSmartList);
-                DataObject.AddFavoriteNode(SmartListTreeList, smartlistNode, favoriteDialog.txtName.Text.Trim(), favoriteDialog.FavoriteNumber);
-                smartlistNode.Expanded = true;
+                var favoriteDialog = new FavoriteDialog(0, _currentSmartList, string.Empty);
+                if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    var smartlistNode = DataObject.FindSmartList(SmartListTreeList, _currentSmartList);
+                    DataObject.AddFavoriteNode(SmartListTreeList, smartlistNode, favoriteDialog.txtName.Text.Trim(), favoriteDialog.FavoriteNumber);
+                    smartlistNode.Expanded = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
             }
         }
 
@@ -835,16 +850,23 @@ namespace SmartView
             if (node == null)
                 return;
 
-            var favoriteNumber = Convert.ToInt32(node.Tag);
-            if (DataObject.IsFavoriteLocked(favoriteNumber))
+            try
             {
-                MessageBox.Show("This favorite is locked and cannot be changed.");
-                return;
-            }
+                var favoriteNumber = Convert.ToInt32(node.Tag);
+                if (DataObject.IsFavoriteLocked(favoriteNumber))
+                {
+                    MessageBox.Show("This favorite is locked and cannot be changed.");
+                    return;
+                }
 
-            var favoriteDialog = new FavoriteDialog(favoriteNumber, Convert.ToInt32(node.ParentNode.Tag), node.GetDisplayText(FavoriteName));
-            if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
-                node.SetValue(FavoriteName, favoriteDialog.txtName.Text.Trim());
+                var favoriteDialog = new FavoriteDialog(favoriteNumber, Convert.ToInt32(node.ParentNode.Tag), node.GetDisplayText(FavoriteName));
+                if (favoriteDialog.ShowDialog(this) == DialogResult.OK)
+                    node.SetValue(FavoriteName, favoriteDialog.txtName.Text.Trim());
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         public void buttonDeleteFavorite_ItemClick(object sender, EventArgs e)
@@ -856,18 +878,32 @@ namespace SmartView
             if (MessageBox.Show(string.Format("Delete the favorite {0}?", node.GetDisplayText(FavoriteName)), SmartViewProductName, MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
 
-            DataObject.DeleteFavorite(Convert.ToInt32(node.Tag));
-            node.ParentNode.Nodes.Remove(node);
-            EnableFavoriteButtons(false);
+            try
+            {
+                DataObject.DeleteFavorite(Convert.ToInt32(node.Tag));
+                node.ParentNode.Nodes.Remove(node);
+                EnableFavoriteButtons(false);
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         ///<summary>Asks for a file name, then writes the grid to it</summary>
         private void ExportGrid(string filter, Action<string> export)
         {
-            using (var saveFileDialog = new SaveFileDialog { Filter = filter, FileName = _viewName })
+            try
             {
-                if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
-                    export(saveFileDialog.FileName);
+                using (var saveFileDialog = new SaveFileDialog { Filter = filter, FileName = _viewName })
+                {
+                    if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+                        export(saveFileDialog.FileName);
+                }
+            }
+            catch (Exception e)
+            {
+                DataObject.DisplayError(e);
             }
         }
 
@@ -896,7 +932,11 @@ namespace SmartView
         {
             var link = new PrintableComponentLink(new PrintingSystem()) { Component = SmartViewGrid, Landscape = landscape };
             var pageHeaderFooter = link.PageHeaderFooter as PageHeaderFooter;
-            var heading = SmartListTreeList.FocusedNode != null ? SmartListTreeList.FocusedNode.GetDisplayText(FavoriteName) : _viewName;
+            // The heading names the list shown in the grid, and its favourite: "List - Favourite".
+            var listNode = DataObject.FindSmartList(SmartListTreeList, _currentSmartList);
+            var favoriteNode = listNode?.Nodes.Cast<TreeListNode>().FirstOrDefault(node => Convert.ToInt32(node.Tag) == _currentFavoriteNumber);
+            var heading = listNode == null ? _viewName : favoriteNode == null ? listNode.GetDisplayText(FavoriteName)
+                : $"{listNode.GetDisplayText(FavoriteName)} - {favoriteNode.GetDisplayText(FavoriteName)}";
             if (pageHeaderFooter != null) CreateHeaderFooter(pageHeaderFooter, heading, AddLogoToPrintDocument(link));
             link.CreateDocument();
             return link;
@@ -907,17 +947,17 @@ namespace SmartView
             CreateGridPrintLink(landscape).ExportToPdf(fileName);
         }
 
-        ///<summary>Writes the grid as delimited text with the custom export format's delimiter, quotes and formatting</summary>
+        ///<summary>Writes the grid as delimited text with the custom export format's delimiter, quotes around text values and formatting</summary>
         public void ExportToCustomFormat(string fileName, string formatId)
         {
             DataObject.GetCustomExportSettings(formatId, out var delimiter, out var useQuotes, out var useFormatting);
-            var options = new CsvExportOptions
-            {
-                Separator = delimiter,
-                QuoteStringsWithSeparators = useQuotes,
-                TextExportMode = useFormatting ? TextExportMode.Text : TextExportMode.Value
-            };
-            gridView1.ExportToCsv(fileName, options);
+            var columns = gridView1.GroupedColumns.Cast<GridColumn>().Concat(gridView1.VisibleColumns.Cast<GridColumn>()).ToList();
+            string Text(string value, bool quoted) => useQuotes && quoted ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+            var lines = new System.Collections.Generic.List<string> { string.Join(delimiter, columns.Select(column => Text(column.Caption, true))) };
+            for (var rowHandle = 0; rowHandle < gridView1.DataRowCount; rowHandle++)
+                lines.Add(string.Join(delimiter, columns.Select(column => Text(useFormatting ? gridView1.GetRowCellDisplayText(rowHandle, column)
+                    : Convert.ToString(gridView1.GetRowCellValue(rowHandle, column)), column.ColumnType == typeof(string)))));
+            System.IO.File.WriteAllLines(fileName, lines);
         }
 
         public void CustomExportFormat_ItemClick(object sender, ItemClickEventArgs e)
@@ -928,18 +968,32 @@ namespace SmartView
         ///<summary>Prints the report shown, or the grid</summary>
         public void buttonPrint_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (ManagementReportTree.Visible)
-                PrintManagementReport(false);
-            else
-                CreateGridPrintLink(true).PrintDlg();
+            try
+            {
+                if (ManagementReportTree.Visible)
+                    PrintManagementReport(false);
+                else
+                    CreateGridPrintLink(true).PrintDlg();
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         public void buttonPrintPreview_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (ManagementReportTree.Visible)
-                PrintManagementReport(true);
-            else
-                CreateGridPrintLink(true).ShowRibbonPreview(defaultLookAndFeel1.LookAndFeel);
+            try
+            {
+                if (ManagementReportTree.Visible)
+                    PrintManagementReport(true);
+                else
+                    CreateGridPrintLink(true).ShowRibbonPreview(defaultLookAndFeel1.LookAndFeel);
+            }
+            catch (Exception ex)
+            {
+                DataObject.DisplayError(ex);
+            }
         }
 
         ///<summary>A changed filter queries the list again on the server, unless the grid is being filled</summary>

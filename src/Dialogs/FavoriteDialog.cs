@@ -68,9 +68,16 @@ public class FavoriteDialog : XtraForm
 		if (string.IsNullOrWhiteSpace(txtName.Text))
 			return;
 
-		SaveFavorite();
-		DialogResult = DialogResult.OK;
-		Close();
+		try
+		{
+			SaveFavorite();
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+		catch (Exception ex)
+		{
+			StaticVar.DataObject.DisplayError(ex);
+		}
 	}
 
 	/// <summary>
@@ -128,7 +135,7 @@ public class FavoriteDialog : XtraForm
 
 	public void InitializeComponent()
 	{
-		txtName = new TextBox { Location = new Point(110, 12), Size = new Size(336, 20), Name = "txtName" };
+		txtName = new TextBox { Location = new Point(110, 12), Size = new Size(336, 20), Name = "txtName", MaxLength = 81 };
 		txtDescription = new TextBox { Location = new Point(110, 40), Size = new Size(336, 40), Multiline = true, Name = "txtDescription" };
 		spinMaxRecords = new NumericUpDown { Location = new Point(110, 88), Size = new Size(100, 20), Minimum = 0, Maximum = 1000000, Name = "spinMaxRecords" };
 		chkAllUsers = new CheckBox { Location = new Point(12, 116), AutoSize = true, Text = "All users", Name = "chkAllUsers" };

@@ -417,6 +417,11 @@ namespace DevExpress.XtraTreeList
                 _table.RowCount = 0;
                 if (!Equals(_table.Tag, key))
                 {
+                    // Scrolled back to the first column first: Mono's DataGridView paints from its first shown column
+                    // (first_col_index, which only its scroll bar moves) and fails when fewer columns follow.
+                    _table.HorizontalScrollingOffset = 0;
+                    foreach (var bar in _table.Controls.OfType<HScrollBar>()) bar.Value = 0;
+                    typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(_table, 0);
                     _table.Columns.Clear();
                     _checkCol = _imageCol = -1;
                     if (OptionsView.ShowCheckBoxes)

@@ -61,6 +61,11 @@ namespace SmartView.Tests
             {
                 Assert.True(document.Pages[0].Width > document.Pages[0].Height);
             }
+
+            // The heading names the list shown, whichever node of the list tree has the focus.
+            form.SmartListTreeList.FocusedNode = _program.FindNode("Purchasing");
+            var header = ((DevExpress.XtraPrinting.PageHeaderFooter)form.CreateGridPrintLink(true).PageHeaderFooter).Header.Content;
+            Assert.Equal("Account Transactions", header[1]);
         }
 
         [Fact]
@@ -71,8 +76,9 @@ namespace SmartView.Tests
             _program.Form.ExportToCustomFormat(file, "SEMICOLON");
             var lines = File.ReadAllLines(file);
             Assert.Equal(6, lines.Length);
-            Assert.Equal("Customer Number;Customer Name;Customer Class;Phone 1;Customer Balance", lines[0].TrimStart('\uFEFF'));
-            Assert.Contains(lines, line => line.StartsWith("AARONFIT0001;Aaron Fitz Electrical;"));
+            // The format quotes text values; numbers stay unformatted and unquoted.
+            Assert.Equal("\"Customer Number\";\"Customer Name\";\"Customer Class\";\"Phone 1\";\"Customer Balance\"", lines[0]);
+            Assert.Contains("\"AARONFIT0001\";\"Aaron Fitz Electrical\";\"USA-ILMO-T1\";\"(312) 555-0101 Ext. 0000\";2300.00000", lines);
         }
     }
 }

@@ -71,6 +71,24 @@ namespace SmartView.Tests
         }
 
         [Fact]
+        public void AFavoriteTheDatabaseRefusesShowsTheErrorAndTheDialogStays()
+        {
+            _program.Open("Sales", "Customers");
+            var form = _program.Form;
+            ProgramFixture.WhileModal(() => form.buttonAddFavorite_ItemClick(form.buttonAddFavorite, null), dialog =>
+            {
+                var favoriteDialog = (FavoriteDialog)dialog;
+                Assert.Equal(81, favoriteDialog.txtName.MaxLength);
+                favoriteDialog.txtName.Text = new string('x', 90);
+                favoriteDialog.btnSave_Click(favoriteDialog.btnSave, null);
+                Assert.True(favoriteDialog.Visible);
+                favoriteDialog.btnCancel_Click(favoriteDialog.btnCancel, null);
+            });
+            Assert.Throws<System.Exception>(() => _program.Pump());
+            Assert.Null(_program.FindNode(new string('x', 90), _program.FindNode("Customers", _program.FindNode("Sales"))));
+        }
+
+        [Fact]
         public void SaLoadsOnlyFavoritesSharedWithAllUsers()
         {
             var dataObject = _program.Form.DataObject;

@@ -72,6 +72,32 @@ namespace SmartView.Tests
         }
 
         [Fact]
+        public void ProfitAndLossByTwoLevelsNestsThemAndNotesStayOnTheirRow()
+        {
+            _program.Open("Financial", "Profit and Loss");
+            var form = _program.Form;
+            var levels = form.CompaniesTree.Nodes.Cast<TreeListNode>().ToList();
+            levels[0].Checked = true;
+            levels[2].Checked = true;
+            form.CompaniesTree_AfterCheckNode(form.CompaniesTree, new DevExpress.XtraTreeList.NodeEventArgs(levels[2]));
+
+            // Category, division, department, then the accounts; each level totals its rows.
+            var salaries = ReportNode("Salaries Expense");
+            var corporate = salaries.Nodes.Cast<TreeListNode>().Single(n => n.GetDisplayText(0) == "Corporate");
+            var administration = corporate.Nodes[0];
+            Assert.Equal("Administration", administration.GetDisplayText(0));
+            Assert.Equal("Salaries - Administration", administration.Nodes[0].GetDisplayText(0));
+            Assert.Equal(ReportValue(salaries, "Balance"), salaries.Nodes.Cast<TreeListNode>().Sum(n => ReportValue(n, "Balance")));
+            Assert.Equal(ReportValue(administration.Nodes[0], "Balance"), ReportValue(corporate, "Balance"));
+
+            // Two rows with the same caption keep their notes apart.
+            var salesDivisions = form.ManagementReportTree.GetNodeList().Where(n => n.GetDisplayText(0) == "Sales Division").ToList();
+            form.DataObject.AddNote("Checked", "Balance", form.GetReportRowAccount(salesDivisions[0]));
+            Assert.True(form.DataObject.NoteExists("Balance", form.GetReportRowAccount(salesDivisions[0])));
+            Assert.False(form.DataObject.NoteExists("Balance", form.GetReportRowAccount(salesDivisions[1])));
+        }
+
+        [Fact]
         public void AgingBucketsOfACustomerAndAVendorOnADate()
         {
             _program.Open("Sales", "Receivables Aged Trial Balance");

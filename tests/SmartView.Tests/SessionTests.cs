@@ -121,12 +121,24 @@ namespace SmartView.Tests
             {
                 var dataObject = form.DataObject;
                 dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
+                dataObject.Debug = true;
                 Assert.True(dataObject.LoadDefaultCompany());
                 form.Login();
                 dataObject.LoadConnectors();
                 form.LoadSmartLists();
                 Assert.Equal("TWO", dataObject.DatabaseName);
                 Assert.Equal(2, dataObject.GetNumberOfCompanies());
+
+                // The balance sheet of both companies adds the other company's accounts.
+                _program.Open("Financial", "Balance Sheet");
+                var assets = form.ManagementReportTree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(0) == "Assets");
+                Assert.Equal("181,470.00", assets.GetDisplayText(6).Trim('$'));
+                foreach (DevExpress.XtraTreeList.Nodes.TreeListNode company in form.CompaniesTree.Nodes)
+                    company.Checked = true;
+                form.CompaniesTree_AfterCheckNode(form.CompaniesTree, null);
+                _program.Pump();
+                assets = form.ManagementReportTree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(0) == "Assets");
+                Assert.Equal("237,120.00", assets.GetDisplayText(6).Trim('$'));
 
                 var dialog = new SelectCompanyDialog();
                 dialog.DisplayCompanies();
