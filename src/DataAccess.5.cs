@@ -271,9 +271,9 @@ namespace SmartView
                 {
                     if (int.Parse(posColumn.Tag.ToString()) == 3) childNode.SetValue(posColumn, calcBalance);
                     if (int.Parse(posColumn.Tag.ToString()) == 26) childNode.SetValue(posColumn, calcBloc);
-                    // Variance is budget minus balance, as RefreshProfitAndLoss computes it, and
-                    // variance % is that divided by budget. For example, balance 150 and budget 200
-                    // give 50 and 0.25. A zero budget gives 0.
+                    // Variance is budget minus balance, and variance % is that divided by budget.
+                    // For example, balance 150 and budget 200 give 50 and 0.25. A zero budget
+                    // gives 0.
                     if (int.Parse(posColumn.Tag.ToString()) == 27) childNode.SetValue(posColumn, calcBloc - calcBalance);
                     if (int.Parse(posColumn.Tag.ToString()) == 28) 
                     {
@@ -837,7 +837,7 @@ namespace SmartView
                 }
             }
 
-            // The year total uses tag 3, as in the fiscal year layout.
+            // The year total uses tag 3 and shows while that column is ticked.
             AddTreeListColumn(profitAndLossTree, "Balance", UnboundColumnType.Decimal, columnVisible[3], 3);
 
 

@@ -160,7 +160,7 @@ namespace SmartView
     public enum SecurityType
     {
       /// <summary>
-      /// Explicit values; zero is the program user's own security.
+      /// Explicit values of External_Security_Type; zero, the default, is user security.
       /// </summary>
       User = 0,
       LinkedUser = 1,

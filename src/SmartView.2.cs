@@ -213,8 +213,7 @@ namespace SmartView
                 // Make sure the treelist is visible
                 FieldTreeList.Visible = true;
 
-                // Clear the filter editor; the cleared filter is not a filter change to query, and
-                // the picked list starts without the previous list's filter and sort
+                // Clear the filter editor without a query, and the previous list's filter and sort
                 _disableFilters = true;
                 gridView1.ActiveFilter.Clear();
                 _currentFilter = string.Empty;
@@ -230,8 +229,7 @@ namespace SmartView
                 SmartViewGrid.Refresh();
                 statusTimer.Caption = string.Empty;
 
-                // Picking a list, the same list again or one of its favourites always loads the
-                // fields and the data.
+                // A list loads its fields and its data; reports are built from their options.
                 if (DataObject.GetListType(smartlistIndex) == Enums.ListType.SmartList)
                 {
                     // Calculated fields belong to the list they were added to.
@@ -673,8 +671,7 @@ namespace SmartView
 
         public void SaveTempSorting()
         {
-            // The user's sort column is kept by name: grouped columns are sorted too and come first,
-            // and the next query may put the columns in another order. If there are none, just ignore
+            // The first sorted column that is not grouped is kept, by name. If there are none, just ignore
             GridColumn sortColumn = gridView1.SortedColumns.Cast<GridColumn>().FirstOrDefault(column => column.GroupIndex == -1);
             if (sortColumn != null)
             {

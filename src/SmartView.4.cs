@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DevExpress.XtraBars;
-using DevExpress.Data;
 using System.Data;
 using System.Windows.Forms;
-using DevExpress.XtraGrid.Columns;
 using System.Data.SqlClient;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
@@ -563,9 +561,7 @@ namespace SmartView
             {
                 var smartlistIndex = _goBackSmartList;
                 _goBackSmartList = -1;
-                SmartViewGrid.DataSource = null;
-                gridView1.Columns.Clear();
-                statusRecords.Caption = string.Empty;
+                ClearData();
                 DisplayReport(smartlistIndex, false);
             }
             catch (Exception ex)

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraBars and DevExpress.XtraBars.Ribbon (RibbonForm, RibbonControl, pages, groups,
 // bar items, status bar): a ribbon shown as a TabControl of pages whose groups are ToolStrips, and a status
-// strip at the bottom. Items raise ItemClick / CheckedChanged / EditValueChanged; Caption, Enabled, Visibility,
+// strip at the bottom. Items raise ItemClick / EditValueChanged; Caption, Enabled, Visibility,
 // glyphs and fonts take effect on the strips.
 using System;
 using System.Collections;
@@ -17,24 +17,13 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always = 0, Never = 1, OnlyInCustomizing = 2, OnlyInRuntime = 3, OnlyInRibbon = 4 }
-    public enum BarButtonStyle { Default, DropDown, Check, CheckDropDown }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
+        public ItemClickEventArgs(BarItem item) { Item = item; }
         public BarItem Item { get; }
-        public BarItemLink Link { get; }
-    }
-
-    public class BarItemImageOptions
-    {
-        internal BarItem Owner;
-        public Image Image { get { return Owner.Glyph; } set { Owner.Glyph = value; } }
-        public Image LargeImage { get { return Owner.LargeGlyph; } set { Owner.LargeGlyph = value; } }
-        public int ImageIndex { get { return Owner.ImageIndex; } set { Owner.ImageIndex = value; } }
-        public int LargeImageIndex { get { return Owner.LargeImageIndex; } set { Owner.LargeImageIndex = value; } }
     }
 
     /// <summary>Base of all bar items. Each link of the item on a page group or status bar gets its own strip item.</summary>
@@ -43,39 +32,30 @@ namespace DevExpress.XtraBars
         private string _caption = string.Empty;
         private bool _enabled = true;
         private BarItemVisibility _visibility = BarItemVisibility.Always;
-        private Image _glyph, _largeGlyph;
-        private int _imageIndex = -1, _largeImageIndex = -1;
+        private Image _largeGlyph;
         internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
         protected BarItem()
         {
             Appearance.Changed += (s, e) => UpdateViews();
-            ImageOptions = new BarItemImageOptions { Owner = this };
         }
 
         public RibbonControl Ribbon { get; internal set; }
         public string Name { get; set; }
         public int Id { get; set; }
         public object Tag { get; set; }
-        public string Hint { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public BarItemImageOptions ImageOptions { get; }
         public string Caption { get { return _caption; } set { _caption = value ?? string.Empty; UpdateViews(); } }
         public bool Enabled { get { return _enabled; } set { _enabled = value; UpdateViews(); } }
         public BarItemVisibility Visibility { get { return _visibility; } set { _visibility = value; UpdateViews(); } }
-        public Image Glyph { get { return _glyph; } set { _glyph = value; UpdateViews(); } }
         public Image LargeGlyph { get { return _largeGlyph; } set { _largeGlyph = value; UpdateViews(); } }
-        public int ImageIndex { get { return _imageIndex; } set { _imageIndex = value; UpdateViews(); } }
-        public int LargeImageIndex { get { return _largeImageIndex; } set { _largeImageIndex = value; UpdateViews(); } }
 
         public event ItemClickEventHandler ItemClick;
 
-        public virtual void PerformClick() { OnClick(Links.FirstOrDefault()); }
-
-        internal virtual void OnClick(BarItemLink link)
+        internal virtual void OnClick()
         {
             if (!Enabled) return;
-            var e = new ItemClickEventArgs(this, link);
+            var e = new ItemClickEventArgs(this);
             ItemClick?.Invoke((object)Ribbon ?? this, e);
             Ribbon?.RaiseItemClick(e);
         }
@@ -84,10 +64,7 @@ namespace DevExpress.XtraBars
 
         internal Image DisplayImage(bool large)
         {
-            var ribbon = Ribbon;
-            Image img = large ? (_largeGlyph ?? ImageSource.Get(ribbon?.LargeImages, _largeImageIndex)) : null;
-            img = img ?? _glyph ?? ImageSource.Get(ribbon?.Images, _imageIndex);
-            if (!large && img == null) img = _largeGlyph;
+            var img = _largeGlyph;
             if (img != null && !large && img.Height > 20) img = new Bitmap(img, new Size(16, 16));
             return img;
         }
@@ -96,14 +73,14 @@ namespace DevExpress.XtraBars
         internal virtual ToolStripItem CreateView(BarItemLink link, bool large)
         {
             var b = new ToolStripButton();
-            b.Click += (s, e) => OnClick(link);
+            b.Click += (s, e) => OnClick();
             return b;
         }
 
         internal virtual void ApplyView(BarItemLink link, ToolStripItem view)
         {
-            view.Text = link.Caption ?? Caption;
-            view.ToolTipText = string.IsNullOrEmpty(Hint) ? view.Text : Hint;
+            view.Text = Caption;
+            view.ToolTipText = view.Text;
             view.Enabled = link.EffectiveEnabled;
             view.Visible = link.Visible && IsShown;
             if (Appearance.HasFont) view.Font = Appearance.Font;
@@ -123,40 +100,13 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarButtonItem : BarItem
-    {
-        private bool _down;
-        public BarButtonItem() { }
-        public BarButtonStyle ButtonStyle { get; set; }
-        public Control DropDownControl { get; set; }
-        public int GroupIndex { get; set; }
-        public bool Down
-        {
-            get { return _down; }
-            set { _down = value; UpdateViews(); }
-        }
+    public class BarButtonItem : BarItem { }
 
-        internal override void OnClick(BarItemLink link)
-        {
-            if (!Enabled) return;
-            if (ButtonStyle == BarButtonStyle.Check) Down = !Down;
-            base.OnClick(link);
-        }
-
-        internal override void ApplyView(BarItemLink link, ToolStripItem view)
-        {
-            base.ApplyView(link, view);
-            if (view is ToolStripButton b) b.Checked = ButtonStyle == BarButtonStyle.Check && _down;
-        }
-    }
-
-    /// <summary>A toggle item: a click flips Checked (radio behaviour within a GroupIndex) and raises CheckedChanged.</summary>
+    /// <summary>A toggle item: a click flips Checked.</summary>
     public class BarCheckItem : BarItem
     {
         private bool _checked;
         public BarCheckItem() { }
-        public int GroupIndex { get; set; }
-        public event ItemClickEventHandler CheckedChanged;
 
         public bool Checked
         {
@@ -165,21 +115,15 @@ namespace DevExpress.XtraBars
             {
                 if (_checked == value) return;
                 _checked = value;
-                if (value && GroupIndex != 0 && Ribbon != null)
-                    foreach (var other in Ribbon.Items.OfType<BarCheckItem>())
-                        if (other != this && other.GroupIndex == GroupIndex && other.Checked) other.Checked = false;
                 UpdateViews();
-                CheckedChanged?.Invoke((object)Ribbon ?? this, new ItemClickEventArgs(this, Links.FirstOrDefault()));
             }
         }
 
-        public bool BindableChecked { get { return Checked; } set { Checked = value; } }
-
-        internal override void OnClick(BarItemLink link)
+        internal override void OnClick()
         {
             if (!Enabled) return;
-            if (GroupIndex == 0 || !_checked) Checked = !_checked;
-            base.OnClick(link);
+            Checked = !_checked;
+            base.OnClick();
         }
 
         internal override void ApplyView(BarItemLink link, ToolStripItem view)
@@ -200,7 +144,6 @@ namespace DevExpress.XtraBars
         }
         private BarItemLinkCollection SubLinks { get; }
         public BarItemLinkCollection ItemLinks => SubLinks;
-        public BarItemLink AddItem(BarItem item) => SubLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (var i in items) SubLinks.Add(i); }
 
         internal override ToolStripItem CreateView(BarItemLink link, bool large) => new ToolStripDropDownButton();
@@ -213,18 +156,13 @@ namespace DevExpress.XtraBars
             foreach (var sub in SubLinks.Cast<BarItemLink>())
             {
                 sub.Large = false;
-                var v = sub.Item is BarSubItem ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripMenuItem();
-                if (!(sub.Item is BarSubItem)) v.Click += (s, e) => sub.Item.OnClick(sub);
+                var v = new ToolStripMenuItem();
+                if (!(sub.Item is BarSubItem)) v.Click += (s, e) => sub.Item.OnClick();
                 sub.View = v;
                 sub.Item.ApplyView(sub, v);
                 if (sub.BeginGroup && dd.DropDownItems.Count > 0) dd.DropDownItems.Add(new ToolStripSeparator());
                 dd.DropDownItems.Add(v);
             }
-        }
-
-        internal override void UpdateViews()
-        {
-            base.UpdateViews();
         }
     }
 
@@ -232,12 +170,10 @@ namespace DevExpress.XtraBars
     /// <summary>Text shown in a strip (status bar captions).</summary>
     public class BarStaticItem : BarItem
     {
-        public bool AutoSize { get; set; } = true;
-        public int Width { get; set; }
         internal override ToolStripItem CreateView(BarItemLink link, bool large)
         {
             var l = new ToolStripLabel();
-            l.Click += (s, e) => OnClick(link);
+            l.Click += (s, e) => OnClick();
             return l;
         }
 
@@ -247,7 +183,6 @@ namespace DevExpress.XtraBars
             var img = DisplayImage(false);
             view.Image = img;
             view.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
-            if (!AutoSize && Width > 0) { view.AutoSize = false; view.Width = Width; }
         }
     }
 
@@ -284,9 +219,9 @@ namespace DevExpress.XtraBars
         internal override ToolStripItem CreateView(BarItemLink link, bool large)
         {
             Control editor;
-            if (_edit != null)
+            var be = _edit?.CreateInplaceEditor();
+            if (be != null)
             {
-                var be = _edit.CreateInplaceEditor();
                 be.EditValue = _editValue;
                 if (be is CheckEdit ce && string.IsNullOrEmpty(ce.Properties.Caption)) ce.Text = Caption;
                 be.EditValueChanged += (s, e) => EditValue = be.EditValue;
@@ -302,7 +237,7 @@ namespace DevExpress.XtraBars
         {
             view.Enabled = link.EffectiveEnabled;
             view.Visible = link.Visible && IsShown;
-            view.ToolTipText = string.IsNullOrEmpty(Hint) ? Caption : Hint;
+            view.ToolTipText = Caption;
             var host = (ToolStripControlHost)view;
             int w = _edit is RepositoryItemCheckEdit ? Math.Max(Width, TextRenderer.MeasureText(Caption, StripFont).Width + 28) : Width;
             host.Size = host.Control.Size = new Size(w, Math.Max(22, host.Control.PreferredSize.Height));
@@ -319,13 +254,6 @@ namespace DevExpress.XtraBars
         }
         private BarItemLinkCollection GroupLinks { get; }
         public BarItemLinkCollection ItemLinks => GroupLinks;
-        public void AddItem(BarItem item) => GroupLinks.Add(item);
-        public void AddItems(BarItem[] items) { foreach (var i in items) GroupLinks.Add(i); }
-
-        internal override void UpdateViews()
-        {
-            foreach (BarItemLink l in GroupLinks) l.Item.UpdateViews();
-        }
     }
 
 
@@ -338,12 +266,9 @@ namespace DevExpress.XtraBars
         internal BarItem ParentItem { get; }
         internal ToolStripItem View { get; set; }
         internal bool Large { get; set; }
-        public string Caption { get; set; }
         public bool BeginGroup { get; set; }
         public bool Visible { get { return _visible; } set { _visible = value; if (View != null) Item.ApplyView(this, View); } }
-        public bool Enabled => EffectiveEnabled;
         internal bool EffectiveEnabled => Item.Enabled && (ParentItem == null || ParentItem.Enabled);
-        public void Focus() { }
     }
 
     public class BarItemLinkCollection : IEnumerable
@@ -363,24 +288,6 @@ namespace DevExpress.XtraBars
             _changed?.Invoke();
             return link;
         }
-        public BarItemLink Add(BarItem item, string keyTip) => Add(item, false);
-        public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
-        public void Remove(BarItem item)
-        {
-            foreach (var l in _links.Where(l => l.Item == item).ToList()) Remove(l);
-        }
-        public void Remove(BarItemLink link)
-        {
-            _links.Remove(link);
-            link.Item.Links.Remove(link);
-            _changed?.Invoke();
-        }
-        public void Clear()
-        {
-            foreach (var l in _links) l.Item.Links.Remove(l);
-            _links.Clear();
-            _changed?.Invoke();
-        }
         public IEnumerator GetEnumerator() => _links.GetEnumerator();
     }
 
@@ -390,9 +297,6 @@ namespace DevExpress.XtraBars
         private readonly List<BarItem> _items = new List<BarItem>();
         private readonly RibbonControl _ribbon;
         internal BarItems(RibbonControl ribbon) { _ribbon = ribbon; }
-        public int Count => _items.Count;
-        public BarItem this[int index] => _items[index];
-        public BarItem this[string name] => _items.FirstOrDefault(i => i.Name == name);
         public int Add(BarItem item)
         {
             if (!_items.Contains(item)) _items.Add(item);
@@ -400,8 +304,6 @@ namespace DevExpress.XtraBars
             return _items.IndexOf(item);
         }
         public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
-        public void Remove(BarItem item) { _items.Remove(item); }
-        public bool Contains(BarItem item) => _items.Contains(item);
         public IEnumerator<BarItem> GetEnumerator() => _items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
     }
@@ -409,7 +311,6 @@ namespace DevExpress.XtraBars
 
     public class DefaultBarAndDockingController : Component
     {
-        public DefaultBarAndDockingController() { }
         public DefaultBarAndDockingController(IContainer container) { container?.Add(this); }
     }
 
@@ -427,7 +328,6 @@ namespace DevExpress.XtraBars.Ribbon
     public class RibbonQuickAccessToolbar
     {
         public bool ShowCustomizeItem { get; set; } = true;
-        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection(null);
     }
 
     /// <summary>The ribbon: a TabControl with one tab per visible page; each visible group is a captioned ToolStrip.</summary>
@@ -451,7 +351,7 @@ namespace DevExpress.XtraBars.Ribbon
                 if (_rebuilding) return;
                 var page = _tabs.SelectedTab?.Tag as RibbonPage;
                 if (_tabs.SelectedTab?.Controls.Count > 0 && _tabs.SelectedTab.Controls[0] is FlowLayoutPanel flow) FitHeight(flow);
-                if (page != null && page != _selectedPage) { _selectedPage = page; SelectedPageChanged?.Invoke(this, EventArgs.Empty); }
+                if (page != null) _selectedPage = page;
             };
         }
 
@@ -468,12 +368,7 @@ namespace DevExpress.XtraBars.Ribbon
         public bool ShowToolbarCustomizeItem { get; set; }
         public ShowPageHeadersMode ShowPageHeadersMode { get; set; }
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }
-        public object Images { get; set; }
-        public object LargeImages { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
-        public DefaultBarAndDockingController Controller { get; set; }
-        public event EventHandler SelectedPageChanged;
         public event ItemClickEventHandler ItemClick;
 
         public RibbonPage SelectedPage
@@ -484,7 +379,6 @@ namespace DevExpress.XtraBars.Ribbon
                 if (value == _selectedPage) return;
                 _selectedPage = value;
                 foreach (TabPage t in _tabs.TabPages) if (t.Tag == value) _tabs.SelectedTab = t;
-                SelectedPageChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -591,11 +485,6 @@ namespace DevExpress.XtraBars.Ribbon
             foreach (BarItemLink link in links)
             {
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
-                if (link.Item is BarButtonGroup g)
-                {
-                    AddLinks(target, g.ItemLinks, false);
-                    continue;
-                }
                 link.Large = large && !(link.Item is BarEditItem);
                 var view = link.Item.CreateView(link, link.Large);
                 link.View = view;
@@ -610,13 +499,8 @@ namespace DevExpress.XtraBars.Ribbon
         private readonly List<RibbonPage> _pages = new List<RibbonPage>();
         private readonly RibbonControl _ribbon;
         internal RibbonPageCollection(RibbonControl ribbon) { _ribbon = ribbon; }
-        public int Count => _pages.Count;
-        public RibbonPage this[int index] => _pages[index];
-        public RibbonPage this[string text] => _pages.FirstOrDefault(p => p.Name == text) ?? _pages.FirstOrDefault(p => p.Text == text);
         public void Add(RibbonPage page) { page.Ribbon = _ribbon; _pages.Add(page); _ribbon.RequestRebuild(); }
         public void AddRange(RibbonPage[] pages) { foreach (var p in pages) Add(p); }
-        public void Insert(int index, RibbonPage page) { page.Ribbon = _ribbon; _pages.Insert(index, page); _ribbon.RequestRebuild(); }
-        public void Remove(RibbonPage page) { _pages.Remove(page); _ribbon.RequestRebuild(); }
         public bool Contains(RibbonPage page) => _pages.Contains(page);
         public IEnumerator GetEnumerator() => _pages.GetEnumerator();
     }
@@ -630,8 +514,6 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControl Ribbon { get; internal set; }
         public RibbonPageGroupCollection Groups { get; }
         public string Name { get; set; }
-        public object Tag { get; set; }
-        public int ImageIndex { get; set; } = -1;
         public string Text { get { return _text; } set { _text = value; Ribbon?.RequestRebuild(); } }
         public bool Visible { get { return _visible; } set { _visible = value; Ribbon?.RequestRebuild(); } }
     }
@@ -641,14 +523,10 @@ namespace DevExpress.XtraBars.Ribbon
         private readonly List<RibbonPageGroup> _groups = new List<RibbonPageGroup>();
         private readonly RibbonPage _page;
         internal RibbonPageGroupCollection(RibbonPage page) { _page = page; }
-        public int Count => _groups.Count;
-        public RibbonPageGroup this[int index] => _groups[index];
         /// <summary>Looks a group up by Name, then by Text.</summary>
         public RibbonPageGroup this[string name] => _groups.FirstOrDefault(g => g.Name == name) ?? _groups.FirstOrDefault(g => g.Text == name);
         public void Add(RibbonPageGroup group) { group.Page = _page; _groups.Add(group); _page.Ribbon?.RequestRebuild(); }
         public void AddRange(RibbonPageGroup[] groups) { foreach (var g in groups) Add(g); }
-        public void Remove(RibbonPageGroup group) { _groups.Remove(group); _page.Ribbon?.RequestRebuild(); }
-        public bool Contains(RibbonPageGroup group) => _groups.Contains(group);
         public IEnumerator GetEnumerator() => _groups.GetEnumerator();
     }
 
@@ -661,9 +539,6 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPage Page { get; internal set; }
         public BarItemLinkCollection ItemLinks { get; }
         public string Name { get; set; }
-        public object Tag { get; set; }
-        public bool ShowCaptionButton { get; set; } = true;
-        public int ImageIndex { get; set; } = -1;
         public string Text { get { return _text; } set { _text = value; Page?.Ribbon?.RequestRebuild(); } }
         public bool Visible { get { return _visible; } set { if (_visible == value) return; _visible = value; Page?.Ribbon?.RequestRebuild(); } }
     }
@@ -702,10 +577,7 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
-    public class BackstageViewTabItem : BarItem
-    {
-        public bool Selected { get; set; }
-    }
+    public class BackstageViewTabItem : BarItem { }
 
 
     public class RibbonForm : DevExpress.XtraEditors.XtraForm

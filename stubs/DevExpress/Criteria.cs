@@ -61,8 +61,6 @@ namespace DevExpress.Data.Filtering
                 case short sh: return sh.ToString(System.Globalization.CultureInfo.InvariantCulture) + "s";
                 case long l: return l.ToString(System.Globalization.CultureInfo.InvariantCulture) + "L";
                 case double db: return db.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
-                case float f: return f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "f";
-                case Guid g: return "{" + g + "}";
                 case IFormattable fm: return fm.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
                 default: return "'" + value.ToString().Replace("'", "''") + "'";
             }
@@ -75,10 +73,10 @@ namespace DevExpress.Data.Filtering
     public abstract partial class CriteriaOperator
     {
         /// <summary>Parses criteria text ("[Col] = 'x' And Contains([Name], 'a')"); null for empty text.</summary>
-        public static CriteriaOperator Parse(string criteria, params object[] parameters)
+        public static CriteriaOperator Parse(string criteria)
         {
             if (string.IsNullOrWhiteSpace(criteria)) return null;
-            try { return new CriteriaParser(criteria, parameters).ParseAll(); }
+            try { return new CriteriaParser(criteria).ParseAll(); }
             catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is OverflowException)
             {
                 // Text this parser does not understand is kept as written and does not filter rows.
@@ -91,12 +89,6 @@ namespace DevExpress.Data.Filtering
         {
             var list = operands.Where(o => !ReferenceEquals(o, null)).ToList();
             return list.Count == 0 ? null : list.Count == 1 ? list[0] : new GroupOperator(GroupOperatorType.And, list);
-        }
-
-        public static CriteriaOperator Or(IEnumerable<CriteriaOperator> operands)
-        {
-            var list = operands.Where(o => !ReferenceEquals(o, null)).ToList();
-            return list.Count == 0 ? null : list.Count == 1 ? list[0] : new GroupOperator(GroupOperatorType.Or, list);
         }
 
         internal virtual IEnumerable<CriteriaOperator> AndOperands() { yield return this; }
@@ -139,13 +131,6 @@ namespace DevExpress.Data.Filtering
         public override string ToString() => CriteriaText.Literal(Value);
     }
 
-    /// <summary>A "?" parameter (printed as "?").</summary>
-    public sealed class OperandParameter : OperandValue
-    {
-        public OperandParameter(object value) : base(value) { }
-        public override string ToString() => "?";
-    }
-
     public sealed class GroupOperator : CriteriaOperator
     {
         public GroupOperator(GroupOperatorType type, IEnumerable<CriteriaOperator> operands) { OperatorType = type; Operands = operands.ToList(); }
@@ -167,7 +152,6 @@ namespace DevExpress.Data.Filtering
     public sealed class BinaryOperator : CriteriaOperator
     {
         public BinaryOperator(CriteriaOperator left, CriteriaOperator right, BinaryOperatorType type) { LeftOperand = left; RightOperand = right; OperatorType = type; }
-        public BinaryOperator(string property, object value) : this(new OperandProperty(property), new OperandValue(value), BinaryOperatorType.Equal) { }
         public CriteriaOperator LeftOperand { get; }
         public CriteriaOperator RightOperand { get; }
         public BinaryOperatorType OperatorType { get; }
@@ -441,10 +425,9 @@ namespace DevExpress.Data.Filtering
     internal sealed class CriteriaParser
     {
         private readonly string _s;
-        private readonly object[] _params;
-        private int _pos, _paramIndex;
+        private int _pos;
 
-        public CriteriaParser(string text, object[] parameters) { _s = text; _params = parameters ?? new object[0]; }
+        public CriteriaParser(string text) { _s = text; }
 
         public CriteriaOperator ParseAll()
         {
@@ -613,14 +596,6 @@ namespace DevExpress.Data.Filtering
                 _pos = end + 1;
                 return new OperandValue(DateTime.Parse(text, CultureInfo.InvariantCulture));
             }
-            if (c == '?') { _pos++; return new OperandParameter(_paramIndex < _params.Length ? _params[_paramIndex++] : null); }
-            if (c == '{')
-            {
-                int end = _s.IndexOf('}', _pos);
-                var g = Guid.Parse(_s.Substring(_pos + 1, end - _pos - 1));
-                _pos = end + 1;
-                return new OperandValue(g);
-            }
             if (char.IsDigit(c) || c == '-' || c == '.') return ParseNumber();
             if (char.IsLetter(c) || c == '_')
             {
@@ -659,15 +634,11 @@ namespace DevExpress.Data.Filtering
             var text = _s.Substring(start, _pos - start);
             char suffix = _pos < _s.Length && char.IsLetter(_s[_pos]) ? char.ToLowerInvariant(_s[_pos]) : '\0';
             if (suffix != '\0') _pos++;
-            if (suffix == 'u' && _pos < _s.Length && char.IsLetter(_s[_pos])) _pos++;
             switch (suffix)
             {
                 case 'm': return new OperandValue(decimal.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture));
                 case 's': return new OperandValue(short.Parse(text, CultureInfo.InvariantCulture));
                 case 'l': return new OperandValue(long.Parse(text, CultureInfo.InvariantCulture));
-                case 'f': return new OperandValue(float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture));
-                case 'b': return new OperandValue(byte.Parse(text, CultureInfo.InvariantCulture));
-                case 'd': return new OperandValue(double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture));
             }
             if (text.Contains(".") || text.Contains("e") || text.Contains("E")) return new OperandValue(double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture));
             if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i)) return new OperandValue(i);

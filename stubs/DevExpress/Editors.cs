@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors (+ .Repository, .Controls, .Filtering): editors built on the
-// matching System.Windows.Forms controls (CheckBox, ComboBox, TrackBar, DateTimePicker, NumericUpDown, TextBox),
+// matching System.Windows.Forms controls (CheckBox, ComboBox, TrackBar, DateTimePicker),
 // repository items that create in-place editors for bar items, captioned group/split containers, XtraForm,
 // and the filter editor dialog.
 using System;
@@ -19,28 +19,15 @@ namespace DevExpress.XtraEditors.Controls
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     /// <summary>Items of a combo box (any objects, shown with ToString()).</summary>
-    public class ComboBoxItemCollection : IList
+    public class ComboBoxItemCollection : IEnumerable
     {
         private readonly List<object> _items = new List<object>();
         internal event EventHandler Changed;
         private void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public int Add(object item) { _items.Add(item); OnChanged(); return _items.Count - 1; }
-        public void AddRange(object[] items) { _items.AddRange(items); OnChanged(); }
         public void Clear() { _items.Clear(); OnChanged(); }
-        public bool Contains(object value) => _items.Contains(value);
-        public int IndexOf(object value) => _items.IndexOf(value);
-        public void Insert(int index, object value) { _items.Insert(index, value); OnChanged(); }
-        public void Remove(object value) { _items.Remove(value); OnChanged(); }
-        public void RemoveAt(int index) { _items.RemoveAt(index); OnChanged(); }
-        public void BeginUpdate() { }
-        public void EndUpdate() { OnChanged(); }
-        public object this[int index] { get { return _items[index]; } set { _items[index] = value; OnChanged(); } }
+        public object this[int index] => _items[index];
         public int Count => _items.Count;
-        public bool IsReadOnly => false;
-        public bool IsFixedSize => false;
-        public object SyncRoot => this;
-        public bool IsSynchronized => false;
-        public void CopyTo(Array array, int index) { ((ICollection)_items).CopyTo(array, index); }
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 }
@@ -50,19 +37,13 @@ namespace DevExpress.XtraEditors.Repository
     /// <summary>Editor settings; creates the in-place editor used by bar edit items.</summary>
     public class RepositoryItem : Component, ISupportInitialize
     {
-        private bool _readOnly;
-        public string Name { get; set; }
-        public bool AutoHeight { get; set; } = true;
-        public BorderStyles BorderStyle { get; set; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
-        public object Tag { get; set; }
-        public bool ReadOnly { get { return _readOnly; } set { _readOnly = value; OnPropertiesChanged(); } }
         public event EventHandler EditValueChanged;
         internal event EventHandler PropertiesChanged;
         protected void OnPropertiesChanged() => PropertiesChanged?.Invoke(this, EventArgs.Empty);
         internal void RaiseEditValueChanged(object editor) => EditValueChanged?.Invoke(editor, EventArgs.Empty);
-        internal virtual BaseEdit CreateInplaceEditor() => new TextEdit(this);
+        /// <summary>The editor a bar edit item shows; none for items without one of their own.</summary>
+        internal virtual BaseEdit CreateInplaceEditor() => null;
         public void BeginInit() { }
         public void EndInit() { }
         public virtual string GetDisplayText(object value) => DisplayFormat.GetDisplayText(value);
@@ -70,7 +51,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        internal override BaseEdit CreateInplaceEditor() => new TextEdit(this);
     }
 
 
@@ -78,8 +58,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         private string _caption = string.Empty;
         public string Caption { get { return _caption; } set { _caption = value ?? string.Empty; OnPropertiesChanged(); } }
-        public bool AllowGrayed { get; set; }
-        public object CheckStyle { get; set; }
         internal override BaseEdit CreateInplaceEditor() => new CheckEdit(this);
     }
 
@@ -88,8 +66,6 @@ namespace DevExpress.XtraEditors.Repository
         private TextEditStyles _style;
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
         public TextEditStyles TextEditStyle { get { return _style; } set { _style = value; OnPropertiesChanged(); } }
-        public event EventHandler SelectedIndexChanged;
-        internal void RaiseSelectedIndexChanged(object editor) => SelectedIndexChanged?.Invoke(editor, EventArgs.Empty);
         internal override BaseEdit CreateInplaceEditor() => new ComboBoxEdit(this);
     }
 
@@ -98,10 +74,6 @@ namespace DevExpress.XtraEditors.Repository
         private int _min, _max = 10;
         public int Minimum { get { return _min; } set { _min = value; OnPropertiesChanged(); } }
         public int Maximum { get { return _max; } set { _max = value; OnPropertiesChanged(); } }
-        public int SmallChange { get; set; } = 1;
-        public int LargeChange { get; set; } = 5;
-        public int TickFrequency { get; set; } = 1;
-        public TickStyle TickStyle { get; set; } = TickStyle.None;
         internal override BaseEdit CreateInplaceEditor() => new TrackBarControl(this);
     }
 
@@ -112,22 +84,14 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemLookUpEdit : RepositoryItem
     {
-        public object DataSource { get; set; }
-        public string DisplayMember { get; set; }
-        public string ValueMember { get; set; }
     }
 
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItem
     {
-        public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-        public object DataSource { get; set; }
-        public string DisplayMember { get; set; }
-        public string ValueMember { get; set; }
     }
 
     public class RepositoryItemHyperLinkEdit : RepositoryItem
     {
-        public string Caption { get; set; }
     }
 
     public class RepositoryItemPopupContainerEdit : RepositoryItem
@@ -137,7 +101,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemTimeEdit : RepositoryItemTextEdit
     {
         public RepositoryItemTimeEdit() { DisplayFormat.FormatType = FormatType.DateTime; DisplayFormat.FormatString = "T"; }
-        public string EditMask { get; set; } = "T";
     }
 
     public class RepositoryItemDateEdit : RepositoryItemTextEdit
@@ -145,23 +108,11 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit CreateInplaceEditor() => new DateEdit(this);
     }
 
-    public class RepositoryItemSpinEdit : RepositoryItemTextEdit
-    {
-        public decimal MinValue { get; set; }
-        public decimal MaxValue { get; set; } = 100;
-        internal override BaseEdit CreateInplaceEditor() => new SpinEdit(this);
-    }
 
-
-    public class RepositoryItemCollection : IEnumerable
+    public class RepositoryItemCollection
     {
         private readonly List<RepositoryItem> _items = new List<RepositoryItem>();
         public int Add(RepositoryItem item) { if (!_items.Contains(item)) _items.Add(item); return _items.IndexOf(item); }
-        public void AddRange(RepositoryItem[] items) { foreach (var i in items) Add(i); }
-        public int Count => _items.Count;
-        public RepositoryItem this[int index] => _items[index];
-        public void Clear() => _items.Clear();
-        public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 
 }
@@ -172,9 +123,6 @@ namespace DevExpress.XtraEditors
 
     public class XtraForm : Form
     {
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-
         /// <summary>Filter popup modes of grid and tree columns (see DevExpress.XtraGrid.Columns.FilterPopupMode).</summary>
         public enum FilterPopupMode { Default = 0, List = 1, CheckedList = 2, Date = 3, DateSmart = 4, DateAlt = 5, Custom = 6, Excel = 7 }
     }
@@ -198,9 +146,6 @@ namespace DevExpress.XtraEditors
         internal RepositoryItem PropertiesCore => _properties;
         protected abstract Control Inner { get; }
         public event EventHandler EditValueChanged;
-        public BorderStyles BorderStyle { get; set; }
-        public AppearanceObject Appearance => _properties.Appearance;
-        public bool ReadOnly { get { return _properties.ReadOnly; } set { _properties.ReadOnly = value; } }
 
         public virtual object EditValue
         {
@@ -228,7 +173,7 @@ namespace DevExpress.XtraEditors
         }
 
         protected abstract void ApplyValue(object value);
-        protected virtual void OnPropertiesChanged() { if (Inner != null) Inner.Enabled = !_properties.ReadOnly; }
+        protected virtual void OnPropertiesChanged() { }
 
         protected virtual void OnEditValueChanged()
         {
@@ -251,24 +196,6 @@ namespace DevExpress.XtraEditors
         public void EndInit() { }
     }
 
-    public class TextEdit : BaseEdit
-    {
-        private readonly TextBox _box = new TextBox();
-        public TextEdit() : this(new RepositoryItemTextEdit()) { }
-        internal TextEdit(RepositoryItem properties) : base(properties)
-        {
-            AddInner(_box);
-            _box.TextChanged += (s, e) => SetValueFromInner(_box.Text);
-            _box.ReadOnly = properties.ReadOnly;
-        }
-        protected override Control Inner => _box;
-        public RepositoryItemTextEdit Properties => PropertiesCore as RepositoryItemTextEdit;
-        public override string Text { get { return _box?.Text ?? string.Empty; } set { if (_box != null) _box.Text = value; } }
-        protected override void ApplyValue(object value) { _box.Text = PropertiesCore.GetDisplayText(value); }
-        protected override void OnPropertiesChanged() { _box.ReadOnly = PropertiesCore.ReadOnly; }
-    }
-
-
     public class CheckEdit : BaseEdit
     {
         private readonly CheckBox _box = new CheckBox { AutoSize = false };
@@ -277,20 +204,12 @@ namespace DevExpress.XtraEditors
         {
             AddInner(_box);
             _box.Text = properties.Caption;
-            _box.ThreeState = properties.AllowGrayed;
             _box.CheckStateChanged += (s, e) => SetValueFromInner(_box.CheckState == CheckState.Indeterminate ? null : (object)_box.Checked);
             base.EditValue = false;
         }
         protected override Control Inner => _box;
         public RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)PropertiesCore;
-        public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
         public bool Checked { get { return EditValue is bool b && b; } set { EditValue = value; } }
-        public CheckState CheckState
-        {
-            get { return EditValue == null ? CheckState.Indeterminate : Checked ? CheckState.Checked : CheckState.Unchecked; }
-            set { EditValue = value == CheckState.Indeterminate ? null : (object)(value == CheckState.Checked); }
-        }
         public override string Text
         {
             get { return PropertiesCore == null ? string.Empty : Properties.Caption; }
@@ -299,12 +218,6 @@ namespace DevExpress.XtraEditors
         protected override void ApplyValue(object value)
         {
             _box.CheckState = value == null ? CheckState.Indeterminate : (value is bool b && b) ? CheckState.Checked : CheckState.Unchecked;
-        }
-        protected override void OnEditValueChanged()
-        {
-            base.OnEditValueChanged();
-            CheckedChanged?.Invoke(this, EventArgs.Empty);
-            CheckStateChanged?.Invoke(this, EventArgs.Empty);
         }
         protected override void OnPropertiesChanged() { base.OnPropertiesChanged(); _box.Text = Properties.Caption; }
         public override Size GetPreferredSize(Size proposedSize)
@@ -327,8 +240,6 @@ namespace DevExpress.XtraEditors
             {
                 if (_filling) return;
                 SetValueFromInner(_box.SelectedItem);
-                SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-                properties.RaiseSelectedIndexChanged(this);
             };
             _box.TextChanged += (s, e) => { if (!_filling && _box.DropDownStyle == ComboBoxStyle.DropDown && _box.SelectedIndex < 0) SetValueFromInner(_box.Text); };
             OnPropertiesChanged();
@@ -336,7 +247,6 @@ namespace DevExpress.XtraEditors
         }
         protected override Control Inner => _box;
         public RepositoryItemComboBox Properties => (RepositoryItemComboBox)PropertiesCore;
-        public event EventHandler SelectedIndexChanged;
         public object SelectedItem
         {
             get { return _box.SelectedItem; }
@@ -373,7 +283,6 @@ namespace DevExpress.XtraEditors
                 if (idx < 0 && _box.DropDownStyle == ComboBoxStyle.DropDown) _box.Text = value?.ToString() ?? string.Empty;
             }
             finally { _filling = was; }
-            if (!was) { SelectedIndexChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseSelectedIndexChanged(this); }
         }
 
         protected override void OnPropertiesChanged()
@@ -396,7 +305,6 @@ namespace DevExpress.XtraEditors
         }
         protected override Control Inner => _bar;
         public RepositoryItemTrackBar Properties => (RepositoryItemTrackBar)PropertiesCore;
-        public event EventHandler ValueChanged;
         public int Value
         {
             get { return EditValue == null ? 0 : Convert.ToInt32(EditValue); }
@@ -408,7 +316,6 @@ namespace DevExpress.XtraEditors
             int v = value == null ? 0 : Convert.ToInt32(value);
             _bar.Value = Math.Max(_bar.Minimum, Math.Min(_bar.Maximum, v));
         }
-        protected override void OnEditValueChanged() { base.OnEditValueChanged(); ValueChanged?.Invoke(this, EventArgs.Empty); }
         private bool _applying;
 
         protected override void OnPropertiesChanged()
@@ -423,18 +330,13 @@ namespace DevExpress.XtraEditors
         {
             _bar.Minimum = Math.Min(p.Minimum, p.Maximum);
             _bar.Maximum = Math.Max(p.Minimum, p.Maximum);
-            _bar.SmallChange = p.SmallChange;
-            _bar.LargeChange = p.LargeChange;
-            _bar.TickFrequency = Math.Max(1, p.TickFrequency);
         }
         public override Size GetPreferredSize(Size proposedSize) => new Size(Width, 24);
     }
 
     public class ZoomTrackBarControl : TrackBarControl
     {
-        public ZoomTrackBarControl() : this(new RepositoryItemZoomTrackBar()) { }
         internal ZoomTrackBarControl(RepositoryItemZoomTrackBar properties) : base(properties) { }
-        public new RepositoryItemZoomTrackBar Properties => (RepositoryItemZoomTrackBar)PropertiesCore;
     }
 
     public class DateEdit : BaseEdit
@@ -459,62 +361,25 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class SpinEdit : BaseEdit
-    {
-        private readonly NumericUpDown _box = new NumericUpDown { Maximum = decimal.MaxValue, Minimum = decimal.MinValue };
-        public SpinEdit() : this(new RepositoryItemSpinEdit()) { }
-        internal SpinEdit(RepositoryItemSpinEdit properties) : base(properties)
-        {
-            AddInner(_box);
-            base.EditValue = 0m;
-            _box.ValueChanged += (s, e) => SetValueFromInner(_box.Value);
-        }
-        protected override Control Inner => _box;
-        public RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)PropertiesCore;
-        public decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
-        protected override void ApplyValue(object value) { _box.Value = value == null ? 0m : Convert.ToDecimal(value); }
-    }
-
-    public class SimpleButton : Button
-    {
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public SimpleButtonImageOptions ImageOptions { get; }
-        public SimpleButton() { ImageOptions = new SimpleButtonImageOptions(this); }
-    }
-
-    public class SimpleButtonImageOptions
-    {
-        private readonly ButtonBase _b;
-        internal SimpleButtonImageOptions(ButtonBase b) { _b = b; }
-        public Image Image { get { return _b.Image; } set { _b.Image = value; } }
-    }
+    public class SimpleButton : Button { }
 
     public class LabelControl : Label
     {
         public LabelControl() { AutoSize = true; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public LabelAutoSizeMode AutoSizeMode { get; set; }
     }
-
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
 
     /// <summary>A container with a caption (a GroupBox).</summary>
     public class GroupControl : GroupBox, ISupportInitialize
     {
-        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
-        public bool ShowCaption { get; set; } = true;
         public void BeginInit() { }
         public void EndInit() { }
     }
 
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     public class SplitGroupPanel : Panel, ISupportInitialize
     {
-        public bool ShowCaption { get; set; }
-        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -525,9 +390,7 @@ namespace DevExpress.XtraEditors
         private readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill };
         private bool _horizontal = true;
         private int _position = 100;
-        private SplitFixedPanel _fixedPanel = SplitFixedPanel.Panel1;
         private SplitPanelVisibility _visibility;
-        private bool _collapsed;
 
         public SplitContainerControl()
         {
@@ -535,13 +398,7 @@ namespace DevExpress.XtraEditors
             Panel2 = new SplitGroupPanel { Dock = DockStyle.Fill };
             _split.Panel1.Controls.Add(Panel1);
             _split.Panel2.Controls.Add(Panel2);
-            _split.SplitterMoved += (s, e) =>
-            {
-                _position = _fixedPanel == SplitFixedPanel.Panel2
-                    ? (_horizontal ? _split.Width : _split.Height) - _split.SplitterDistance - _split.SplitterWidth
-                    : _split.SplitterDistance;
-                SplitterPositionChanged?.Invoke(this, EventArgs.Empty);
-            };
+            _split.SplitterMoved += (s, e) => _position = _split.SplitterDistance;
             Controls.Add(_split);
             Size = new Size(400, 300);
             ApplyLayout();
@@ -549,16 +406,9 @@ namespace DevExpress.XtraEditors
 
         public SplitGroupPanel Panel1 { get; }
         public SplitGroupPanel Panel2 { get; }
-        public event EventHandler SplitterPositionChanged;
         public bool Horizontal { get { return _horizontal; } set { _horizontal = value; ApplyLayout(); } }
         public int SplitterPosition { get { return _position; } set { _position = value; ApplyLayout(); } }
-        public SplitFixedPanel FixedPanel { get { return _fixedPanel; } set { _fixedPanel = value; ApplyLayout(); } }
         public SplitPanelVisibility PanelVisibility { get { return _visibility; } set { _visibility = value; ApplyLayout(); } }
-        public bool Collapsed { get { return _collapsed; } set { _collapsed = value; ApplyLayout(); } }
-        public SplitCollapsePanel CollapsePanel { get; set; }
-        public bool IsSplitterFixed { get { return _split.IsSplitterFixed; } set { _split.IsSplitterFixed = value; } }
-        public bool ShowCaption { get; set; }
-        public new Padding Padding { get { return base.Padding; } set { base.Padding = value; } }
 
         protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); ApplyLayout(); }
         public void BeginInit() { }
@@ -567,13 +417,13 @@ namespace DevExpress.XtraEditors
         private void ApplyLayout()
         {
             _split.Orientation = _horizontal ? Orientation.Vertical : Orientation.Horizontal;
-            _split.FixedPanel = _fixedPanel == SplitFixedPanel.Panel2 ? System.Windows.Forms.FixedPanel.Panel2 : _fixedPanel == SplitFixedPanel.Panel1 ? System.Windows.Forms.FixedPanel.Panel1 : System.Windows.Forms.FixedPanel.None;
-            bool hide1 = _visibility == SplitPanelVisibility.Panel2 || (_collapsed && CollapsePanel != SplitCollapsePanel.Panel2);
-            bool hide2 = _visibility == SplitPanelVisibility.Panel1 || (_collapsed && CollapsePanel == SplitCollapsePanel.Panel2);
+            _split.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            bool hide1 = _visibility == SplitPanelVisibility.Panel2;
+            bool hide2 = _visibility == SplitPanelVisibility.Panel1;
             _split.Panel1Collapsed = hide1 && !hide2;
             _split.Panel2Collapsed = hide2 && !hide1;
             int total = _horizontal ? _split.Width : _split.Height;
-            int d = _fixedPanel == SplitFixedPanel.Panel2 ? total - _position - _split.SplitterWidth : _position;
+            int d = _position;
             try
             {
                 if (total > _split.Panel1MinSize + _split.Panel2MinSize + _split.SplitterWidth)
@@ -583,8 +433,6 @@ namespace DevExpress.XtraEditors
             catch (ArgumentException) { }
         }
     }
-
-    public enum SplitCollapsePanel { None, Panel1, Panel2 }
 
     /// <summary>The filter text editor shown inside the filter builder dialog.</summary>
     public class FilterControl : Control

@@ -25,7 +25,6 @@ namespace DevExpress.XtraGrid
 
     public class GridColumnSummaryItem : DevExpress.XtraGrid.GridSummaryItem
     {
-        public GridColumnSummaryItem() { }
         public GridColumnSummaryItem(SummaryItemType type, string fieldName, string displayFormat)
         {
             SummaryType = type; FieldName = fieldName; DisplayFormat = displayFormat;
@@ -43,8 +42,6 @@ namespace DevExpress.XtraGrid
         public SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
         public string FieldName { get; set; } = string.Empty;
         public string DisplayFormat { get; set; } = string.Empty;
-        public object Tag { get; set; }
-        public object SummaryValue { get; internal set; }
 
         internal object Compute(IEnumerable<object> values)
         {
@@ -113,7 +110,6 @@ namespace DevExpress.XtraGrid
         public BaseView this[int index] => _views[index];
         public void Add(BaseView view) { if (_views.Contains(view)) return; _views.Add(view); view.GridControl = _grid; if (_grid.MainView == null) _grid.MainView = view; }
         public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
-        public void Remove(BaseView view) => _views.Remove(view);
         public IEnumerator GetEnumerator() => _views.GetEnumerator();
     }
 
@@ -177,10 +173,6 @@ namespace DevExpress.XtraGrid
         public ViewRepositoryCollection Views => ViewCollection;
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public bool IsPrintingAvailable => true;
-        public string DataMember { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
-        public GridView DefaultView => _mainView as GridView;
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
 
         public BaseView MainView
@@ -199,8 +191,7 @@ namespace DevExpress.XtraGrid
             set
             {
                 _dataSource = value;
-                if (_mainView == null) MainView = new GridView(this);
-                _mainView.OnDataSourceChanged();
+                _mainView?.OnDataSourceChanged();
             }
         }
 
@@ -212,9 +203,6 @@ namespace DevExpress.XtraGrid
                 {
                     case DataTable t: return t.DefaultView;
                     case DataView v: return v;
-                    case DataSet s:
-                        var table = string.IsNullOrEmpty(DataMember) ? (s.Tables.Count > 0 ? s.Tables[0] : null) : s.Tables[DataMember];
-                        return table?.DefaultView;
                     default: return null;
                 }
             }
@@ -222,8 +210,6 @@ namespace DevExpress.XtraGrid
 
         public void BeginInit() { }
         public void EndInit() { (_mainView as GridView)?.Attach(); }
-        public void BeginUpdate() { }
-        public void EndUpdate() { _mainView?.RefreshData(); }
         public override void Refresh() { (_mainView as GridView)?.RefreshData(); base.Refresh(); }
     }
 }
@@ -236,24 +222,15 @@ namespace DevExpress.XtraGrid.Columns
     /// </summary>
     public static class FilterPopupMode
     {
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Default = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Default;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode List = DevExpress.XtraEditors.XtraForm.FilterPopupMode.List;
         public const DevExpress.XtraEditors.XtraForm.FilterPopupMode CheckedList = DevExpress.XtraEditors.XtraForm.FilterPopupMode.CheckedList;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Date = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Date;
         public const DevExpress.XtraEditors.XtraForm.FilterPopupMode DateSmart = DevExpress.XtraEditors.XtraForm.FilterPopupMode.DateSmart;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode DateAlt = DevExpress.XtraEditors.XtraForm.FilterPopupMode.DateAlt;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Custom = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Custom;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Excel = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Excel;
     }
-
-    public enum FixedStyle { None, Left, Right }
 
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowSort { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
-        public bool ReadOnly { get; set; }
     }
 
     public class OptionsColumnFilter
@@ -288,8 +265,6 @@ namespace DevExpress.XtraGrid.Columns
             return item;
         }
         public void Add(GridColumnSummaryItem item) { _items.Add(item); _column.View?.OnLayoutChanged(); }
-        public void AddRange(GridColumnSummaryItem[] items) { foreach (var i in items) Add(i); }
-        public void Remove(GridColumnSummaryItem item) { _items.Remove(item); _column.View?.OnLayoutChanged(); }
         public void Clear() { _items.Clear(); _column.View?.OnLayoutChanged(); }
         internal GridColumnSummaryItem First => _items.Count > 0 ? _items[0] : null;
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
@@ -317,7 +292,6 @@ namespace DevExpress.XtraGrid.Columns
         public string Caption { get { return string.IsNullOrEmpty(_caption) ? _fieldName : _caption; } set { _caption = value; View?.OnLayoutChanged(); } }
         public int Width { get { return _width; } set { _width = value; View?.OnLayoutChanged(); } }
         public int MinWidth { get; set; } = 20;
-        public FixedStyle Fixed { get; set; }
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
@@ -437,13 +411,8 @@ namespace DevExpress.XtraGrid.Columns
             }
         }
 
-        public ColumnFilterInfo FilterInfo
-        {
-            get { return View == null ? ColumnFilterInfo.Empty : new ColumnFilterInfo(View.ActiveFilter.CriteriaOf(this)); }
-            set { View?.ActiveFilter.SetColumnCriteria(this, value?.FilterCriteria); }
-        }
+        public ColumnFilterInfo FilterInfo => View == null ? ColumnFilterInfo.Empty : new ColumnFilterInfo(View.ActiveFilter.CriteriaOf(this));
 
-        public void BestFit() { View?.BestFitColumn(this); }
         public override string ToString() => Caption;
     }
 
@@ -465,9 +434,6 @@ namespace DevExpress.XtraGrid.Columns
             Add(c);
             return c;
         }
-        public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
-        public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
-        public GridColumn Add() { var c = new GridColumn(); Add(c); return c; }
         public void Add(GridColumn column)
         {
             if (_columns.Contains(column)) return;
@@ -477,7 +443,6 @@ namespace DevExpress.XtraGrid.Columns
             if (visible) column._order = _columns.Where(c => c != column).Select(c => c._order).DefaultIfEmpty(0).Max() + 1;
             _view.OnLayoutChanged();
         }
-        public void AddRange(GridColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Remove(GridColumn column)
         {
             if (!_columns.Remove(column)) return;
@@ -501,19 +466,11 @@ namespace DevExpress.XtraGrid.Columns
         public int Count => _list.Count;
         public GridColumn this[int index] => _list[index];
         public int IndexOf(GridColumn column) => _list.IndexOf(column);
-        public bool Contains(GridColumn column) => _list.Contains(column);
         public IEnumerator GetEnumerator() => _list.GetEnumerator();
     }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, RowCell, Column, GroupRow, Footer, RowIndicator, EmptyRow }
-
-    public class GridHitInfo
-    {
-        public int RowHandle { get; internal set; } = int.MinValue;
-        public GridColumn Column { get; internal set; }
-        public GridHitTest HitTest { get; internal set; }
-    }
+    public class GridHitInfo { }
 }

@@ -21,11 +21,10 @@ namespace DevExpress.XtraGrid
         public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
     }
 
-    public class GridLevelNodeCollection : IEnumerable
+    public class GridLevelNodeCollection
     {
         private readonly List<GridLevelNode> _nodes = new List<GridLevelNode>();
         public int Count => _nodes.Count;
-        public GridLevelNode this[int index] => _nodes[index];
         public GridLevelNode this[string relationName] => _nodes.FirstOrDefault(n => n.RelationName == relationName);
         public GridLevelNode Add(string relationName, BaseView template)
         {
@@ -34,7 +33,6 @@ namespace DevExpress.XtraGrid
             return node;
         }
         public void Clear() => _nodes.Clear();
-        public IEnumerator GetEnumerator() => _nodes.GetEnumerator();
     }
 
     /// <summary>The root of the grid's levels.</summary>

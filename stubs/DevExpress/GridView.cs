@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraGrid.Views (BaseView, ColumnView, GridView and their options): the row model
+// Stand-in for DevExpress.XtraGrid.Views (BaseView, GridView and their options): the row model
 // (filter by criteria, sort, group, summaries) and its presentation in the GridControl's DataGridView.
 using System;
 using System.Collections;
@@ -24,7 +24,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 namespace DevExpress.XtraGrid.Views.Base
 {
     public delegate void FilterControlEventHandler(object sender, FilterControlEventArgs e);
-    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
     public class FilterControlEventArgs : EventArgs
     {
@@ -34,20 +33,13 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowFilterEditor { get; set; } = true;
     }
 
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prev, int focused) { PrevFocusedRowHandle = prev; FocusedRowHandle = focused; }
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
-    }
-
 
     /// <summary>The view's filter: per-column criteria plus criteria not tied to one column.</summary>
     public class ViewFilter : IEnumerable
     {
         private readonly GridView _view;
         private readonly List<KeyValuePair<string, CriteriaOperator>> _columns = new List<KeyValuePair<string, CriteriaOperator>>();
-        internal ViewFilter(ColumnView view) { _view = (GridView)view; }
+        internal ViewFilter(GridView view) { _view = view; }
 
         /// <summary>Number of column filters.</summary>
         public int Count => _columns.Count;
@@ -99,18 +91,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class GridColumnSortInfoCollection
     {
-        private readonly ColumnView _view;
-        internal GridColumnSortInfoCollection(ColumnView view) { _view = view; }
-        public int GroupCount => ((GridView)_view).GroupList.Count;
-        public int Count => ((GridView)_view).SortedColumns.Count;
-        public void Clear() { ((GridView)_view).ClearSorting(); }
+        private readonly GridView _view;
+        internal GridColumnSortInfoCollection(GridView view) { _view = view; }
+        public int GroupCount => _view.GroupList.Count;
     }
 
     public abstract class BaseView : Component, ISupportInitialize
     {
         private GridControl _grid;
         public string Name { get; set; }
-        public object Tag { get; set; }
         public GridControl GridControl { get { return _grid; } set { _grid = value; OnGridControlSet(); } }
         public virtual void PopulateColumns() { }
         public virtual void RefreshData() { }
@@ -120,15 +109,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndInit() { }
         public virtual void BeginUpdate() { }
         public virtual void EndUpdate() { }
-        public virtual void LayoutChanged() { }
     }
-
-    public abstract class ColumnView : BaseView { }
 
     public class ColumnViewOptionsBehavior
     {
         public bool Editable { get; set; } = true;
-        public bool ReadOnly { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
     }
 
@@ -147,7 +132,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class ColumnViewOptionsFilter
     {
-        public bool AllowFilterEditor { get; set; } = true;
         public DevExpress.XtraEditors.FilterEditorViewMode DefaultFilterEditorView { get; set; }
     }
 
@@ -158,53 +142,27 @@ namespace DevExpress.XtraGrid.Views.Grid
     using DevExpress.XtraGrid.Views.Base;
 
     public enum GroupFooterShowMode { Hidden, VisibleIfExpanded, VisibleAlways }
-    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
 
     public class GridOptionsView
     {
         internal Action Changed;
-        private bool _showGroupPanel = true, _showFooter, _showAutoFilterRow, _showIndicator = true, _columnAutoWidth = true, _showColumnHeaders = true;
+        private bool _showGroupPanel = true, _showFooter, _showAutoFilterRow;
         private GroupFooterShowMode _groupFooterShowMode = GroupFooterShowMode.VisibleIfExpanded;
         public bool ShowGroupPanel { get { return _showGroupPanel; } set { _showGroupPanel = value; Changed?.Invoke(); } }
         public bool ShowFooter { get { return _showFooter; } set { _showFooter = value; Changed?.Invoke(); } }
         public bool ShowAutoFilterRow { get { return _showAutoFilterRow; } set { _showAutoFilterRow = value; Changed?.Invoke(); } }
-        public bool ShowIndicator { get { return _showIndicator; } set { _showIndicator = value; Changed?.Invoke(); } }
-        public bool ColumnAutoWidth { get { return _columnAutoWidth; } set { _columnAutoWidth = value; Changed?.Invoke(); } }
-        public bool ShowColumnHeaders { get { return _showColumnHeaders; } set { _showColumnHeaders = value; Changed?.Invoke(); } }
         public GroupFooterShowMode GroupFooterShowMode { get { return _groupFooterShowMode; } set { _groupFooterShowMode = value; Changed?.Invoke(); } }
-        public bool ShowGroupedColumns { get; set; }
-        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
     }
 
-    public class GridOptionsBehavior : ColumnViewOptionsBehavior
-    {
-        public bool AutoSelectAllInEditor { get; set; } = true;
-    }
+    public class GridOptionsBehavior : ColumnViewOptionsBehavior { }
 
     public class GridOptionsSelection : ColumnViewOptionsSelection { }
-
-    public class GridOptionsCustomization
-    {
-        public bool AllowSort { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
-        public bool AllowFilter { get; set; } = true;
-    }
-
-    public class GridOptionsMenu
-    {
-        public bool EnableColumnMenu { get; set; } = true;
-    }
 
 
     public class GridViewAppearances
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject FooterPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupRow { get; } = new AppearanceObject();
-        public AppearanceObject GroupFooter { get; } = new AppearanceObject();
-        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject GroupPanel { get; } = new AppearanceObject();
     }
 
     public class GridGroupSummaryItemCollection : IEnumerable
@@ -213,7 +171,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         private readonly GridView _view;
         internal GridGroupSummaryItemCollection(GridView view) { _view = view; }
         public int Count => _items.Count;
-        public GridGroupSummaryItem this[int index] => _items[index];
         public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInGroupColumnFooter, string displayFormat)
         {
             var item = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showInGroupColumnFooter, DisplayFormat = displayFormat ?? string.Empty };
@@ -221,15 +178,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             _view.OnLayoutChanged();
             return item;
         }
-        public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInGroupColumnFooter) => Add(type, fieldName, showInGroupColumnFooter, string.Empty);
-        public void Add(GridGroupSummaryItem item) { _items.Add(item); _view.OnLayoutChanged(); }
-        public void Remove(GridGroupSummaryItem item) { _items.Remove(item); _view.OnLayoutChanged(); }
         public void Clear() { _items.Clear(); _view.OnLayoutChanged(); }
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 
     /// <summary>The grid view: columns over the rows of the grid's data source.</summary>
-    public partial class GridView : ColumnView
+    public partial class GridView : BaseView
     {
         public const int InvalidRowHandle = int.MinValue;
 
@@ -243,7 +197,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int _updateCount, _focusedRowHandle = InvalidRowHandle;
         private bool _collapseAll;
         private string _findText = string.Empty;
-        private bool _activeFilterEnabled = true;
 
         public GridView()
         {
@@ -257,8 +210,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             Appearance.HeaderPanel.Changed += (s, e) => OnLayoutChanged();
         }
 
-        public GridView(GridControl grid) : this() { GridControl = grid; }
-
         public GridColumnCollection Columns { get; }
         public ViewFilter ActiveFilter { get; }
         public GridColumnSortInfoCollection SortInfo { get; }
@@ -268,30 +219,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
         public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
         public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
-        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
-        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
-        public string ViewCaption { get; set; }
-        public int RowHeight { get; set; }
 
         public event FilterControlEventHandler FilterEditorCreated;
-        public event FocusedRowChangedEventHandler FocusedRowChanged;
         public event EventHandler ColumnFilterChanged;
-        public event EventHandler EndSorting;
-        public event EventHandler StartSorting;
         public event EventHandler EndGrouping;
         public event EventHandler SelectionChanged;
-        public event EventHandler Click;
-        public event EventHandler DoubleClick;
-        public event MouseEventHandler MouseDown;
-        public event MouseEventHandler MouseUp;
-        public event KeyEventHandler KeyDown;
-        public event EventHandler ColumnWidthChanged;
 
         #region columns, sorting, grouping
 
         internal List<GridColumn> ShownColumns =>
-            Columns.List.Where(c => c._visible && (OptionsView.ShowGroupedColumns || !GroupList.Contains(c))).OrderBy(c => c._order).ToList();
+            Columns.List.Where(c => c._visible && !GroupList.Contains(c)).OrderBy(c => c._order).ToList();
 
         /// <summary>The shown columns in display order.</summary>
         public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(ShownColumns);
@@ -335,14 +273,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void RaiseEndGrouping() { EndGrouping?.Invoke(this, EventArgs.Empty); }
 
-        public void ClearSorting()
-        {
-            foreach (var c in SortList.ToList()) c._sortOrder = ColumnSortOrder.None;
-            SortList.Clear();
-            OnDataChanged();
-            EndSorting?.Invoke(this, EventArgs.Empty);
-        }
-
         public void ClearColumnsFilter() { ActiveFilter.Clear(); }
         public void ClearSelection() { GridControl?.Table.ClearSelection(); }
         public void SelectAll() { GridControl?.Table.SelectAll(); }
@@ -377,14 +307,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return CriteriaOperator.ToString(ActiveFilter.Criteria); }
             set { ActiveFilter.Set(CriteriaOperator.Parse(value), true); }
         }
-
-        public CriteriaOperator ActiveFilterCriteria
-        {
-            get { return ActiveFilter.Criteria; }
-            set { ActiveFilter.Set(value, true); }
-        }
-
-        public bool ActiveFilterEnabled { get { return _activeFilterEnabled; } set { _activeFilterEnabled = value; OnDataChanged(); } }
 
         public void ApplyFindFilter(string text)
         {
@@ -421,8 +343,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public override void BeginUpdate() { _updateCount++; }
         public override void EndUpdate() { if (_updateCount > 0) _updateCount--; if (_updateCount == 0) OnDataChanged(); }
-        public void BeginSort() { BeginUpdate(); }
-        public void EndSort() { EndUpdate(); EndSorting?.Invoke(this, EventArgs.Empty); }
 
         internal override void OnDataSourceChanged()
         {
@@ -434,7 +354,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public override void RefreshData() { _unboundCache.Clear(); OnDataChanged(); }
-        public override void LayoutChanged() { OnLayoutChanged(); }
 
         internal void OnDataChanged()
         {
@@ -454,8 +373,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         /// <summary>Rows after filtering (data rows only).</summary>
         public int DataRowCount { get { EnsureData(); return _rows.Count; } }
-        /// <summary>Rows shown, group rows included.</summary>
-        public int RowCount { get { EnsureData(); return _display.Count; } }
 
         public int FocusedRowHandle
         {
@@ -463,10 +380,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             set
             {
                 EnsureData();
-                var prev = FocusedRowHandle;
                 _focusedRowHandle = value;
                 SyncFocusToTable();
-                if (prev != value) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, value));
             }
         }
 
@@ -476,14 +391,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             return rowHandle >= 0 && rowHandle < _rows.Count ? _rows[rowHandle] : null;
         }
 
-        public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
-        public object GetRow(int rowHandle) { var r = GetDataRow(rowHandle); return r == null ? null : r.Table.DefaultView.Cast<DataRowView>().FirstOrDefault(v => v.Row == r); }
-        public bool IsGroupRow(int rowHandle) => rowHandle < 0 && rowHandle != InvalidRowHandle;
-
         public object GetRowCellValue(int rowHandle, GridColumn column) { var r = GetDataRow(rowHandle); return r == null || column == null ? null : GetValue(r, column); }
         public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName]);
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
-        public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
             var r = GetDataRow(rowHandle);
@@ -492,7 +401,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public string GetFocusedDisplayText() => FocusedColumn == null ? string.Empty : GetRowCellDisplayText(FocusedRowHandle, FocusedColumn);
         public void BeginSelection() { }
         public void EndSelection() { }
-        public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
 
         public int SelectedRowsCount => GetSelectedRows().Length;
 
@@ -596,7 +504,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _dataDirty = false;
             var view = GridControl?.DataView;
             IEnumerable<DataRow> rows = view == null ? Enumerable.Empty<DataRow>() : view.Cast<DataRowView>().Select(r => r.Row).ToList();
-            var criteria = _activeFilterEnabled ? ActiveFilter.Criteria : null;
+            var criteria = ActiveFilter.Criteria;
             if (!ReferenceEquals(criteria, null))
                 rows = rows.Where(r => FilterMatch(criteria, r)).ToList();
             if (!string.IsNullOrWhiteSpace(_findText))

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraGrid.Views.Grid.GridView (presentation part): group rows, group footers,
 // column footer summaries, header-click sorting, column menus and checked-list column filters on a DataGridView;
-// export to CSV/text/HTML/XLSX/PDF and printing.
+// export to CSV/text/HTML/XLSX and printing.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -77,7 +77,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        public bool GetRowExpanded(int rowHandle) { EnsureData(); var e = _display.FirstOrDefault(d => d.Handle == rowHandle && d.Kind == RowKind.Group); return e != null && !_collapsed.Contains(e.Key); }
         public void SetRowExpanded(int rowHandle, bool expanded)
         {
             EnsureData();
@@ -96,8 +95,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 if (item.SummaryType == SummaryItemType.None) continue;
                 var field = FindColumn(string.IsNullOrEmpty(item.FieldName) ? column.FieldName : item.FieldName) ?? column;
-                item.SummaryValue = item.Compute(_rows.Select(r => GetValue(r, field)));
-                parts.Add(item.FormatValue(item.SummaryValue));
+                parts.Add(item.FormatValue(item.Compute(_rows.Select(r => GetValue(r, field)))));
             }
             return string.Join(" ", parts);
         }
@@ -159,13 +157,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (_rendering || t.CurrentCell == null) return;
                 int idx = t.CurrentCell.RowIndex;
                 if (idx < 0 || idx >= _display.Count) return;
-                var handle = _display[idx].Handle;
-                if (handle != _focusedRowHandle)
-                {
-                    var prev = _focusedRowHandle;
-                    _focusedRowHandle = handle;
-                    FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, handle));
-                }
+                _focusedRowHandle = _display[idx].Handle;
             };
             t.SelectionChanged += (s, e) => { if (!_rendering) SelectionChanged?.Invoke(this, EventArgs.Empty); };
             t.ColumnHeaderMouseClick += OnHeaderClick;
@@ -175,7 +167,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.Column.Tag is GridColumn c) c.Width = e.Column.Width;
                 SyncFooter();
                 if (grid.AutoFilterRow.Visible) LayoutAutoFilterRow();
-                ColumnWidthChanged?.Invoke(this, EventArgs.Empty);
             };
             t.ColumnDisplayIndexChanged += (s, e) =>
             {
@@ -189,11 +180,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.Footer.HorizontalScrollingOffset = t.HorizontalScrollingOffset;
                 if (grid.AutoFilterRow.Visible) LayoutAutoFilterRow();
             };
-            t.Click += (s, e) => Click?.Invoke(this, e);
-            t.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) DoubleClick?.Invoke(this, EventArgs.Empty); };
-            t.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
-            t.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
-            t.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
             grid.FindBox.TextChanged += (s, e) => ApplyFindFilter(grid.FindBox.Text);
             grid.HandleCreated += (s, e) => OnLayoutChanged();
             if (grid.IsHandleCreated) OnLayoutChanged();
@@ -295,11 +281,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                     dc.HeaderText = c.Caption;
                     dc.ToolTipText = c.Caption;
                     dc.MinimumWidth = Math.Max(2, c.MinWidth);
-                    dc.AutoSizeMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
+                    dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
                     // DataGridView limits the sum of fill weights to 65535.
-                    if (OptionsView.ColumnAutoWidth) dc.FillWeight = Math.Max(1f, c.Width * Math.Min(1f, 60000f / Math.Max(1, cols.Sum(x => Math.Max(1, x.Width)))));
-                    else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
-                    dc.Frozen = c.Fixed == FixedStyle.Left;
+                    dc.FillWeight = Math.Max(1f, c.Width * Math.Min(1f, 60000f / Math.Max(1, cols.Sum(x => Math.Max(1, x.Width)))));
                     dc.HeaderCell.SortGlyphDirection = c._sortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending
                         : c._sortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     var filtered = !ReferenceEquals(ActiveFilter.CriteriaOf(c), null);
@@ -308,8 +292,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 t.DefaultCellStyle.Font = Appearance.Row.Font;
                 t.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
                 t.RowTemplate.Height = Math.Max(18, Appearance.Row.Font.Height + 6);
-                t.RowHeadersVisible = OptionsView.ShowIndicator;
-                t.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
                 t.MultiSelect = OptionsSelection.MultiSelect;
                 t.RowCount = _display.Count;
                 t.Invalidate();
@@ -320,7 +302,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.AutoFilterRow.Visible = OptionsView.ShowAutoFilterRow;
                 if (OptionsView.ShowAutoFilterRow) LayoutAutoFilterRow();
                 grid.FilterPanel.Text = ActiveFilterString;
-                grid.FilterPanel.Visible = OptionsView.ShowFilterPanelMode == ShowFilterPanelMode.ShowAlways || OptionsView.ShowFilterPanelMode == ShowFilterPanelMode.Default && grid.FilterPanel.Text.Length > 0;
+                grid.FilterPanel.Visible = grid.FilterPanel.Text.Length > 0;
                 RenderFooter(cols);
             }
             finally { _rendering = false; }
@@ -389,9 +371,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             f.Rows.Clear();
             if (!f.Visible) return;
             foreach (var c in cols) f.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable });
-            f.RowHeadersVisible = OptionsView.ShowIndicator;
             f.Rows.Add(cols.Select(c => (object)GetFooterText(c)).ToArray());
-            f.DefaultCellStyle.Font = Appearance.FooterPanel.Options.UseFont ? Appearance.FooterPanel.Font : Appearance.Row.Font;
+            f.DefaultCellStyle.Font = Appearance.Row.Font;
             f.DefaultCellStyle.SelectionBackColor = f.DefaultCellStyle.BackColor = SystemColors.Control;
             f.DefaultCellStyle.SelectionForeColor = f.DefaultCellStyle.ForeColor = SystemColors.ControlText;
             f.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
@@ -416,32 +397,30 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (col == null) return;
             if (e.Button == MouseButtons.Left)
             {
-                if (!OptionsCustomization.AllowSort || !col.OptionsColumn.AllowSort) return;
-                StartSorting?.Invoke(this, EventArgs.Empty);
+                if (!col.OptionsColumn.AllowSort) return;
                 var next = col._sortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
                 if ((Control.ModifierKeys & Keys.Shift) == 0)
                     foreach (var other in SortList.ToList()) if (other != col) { other._sortOrder = ColumnSortOrder.None; SortList.Remove(other); }
                 col.SortOrder = next;
-                EndSorting?.Invoke(this, EventArgs.Empty);
             }
-            else if (e.Button == MouseButtons.Right && OptionsMenu.EnableColumnMenu) ShowColumnMenu(col);
+            else if (e.Button == MouseButtons.Right) ShowColumnMenu(col);
         }
 
         private void ShowColumnMenu(GridColumn col)
         {
             var menu = new ContextMenuStrip();
             void Add(string text, bool enabled, Action action) { var i = menu.Items.Add(text); i.Enabled = enabled; i.Click += (s, e) => action(); }
-            Add("Sort Ascending", col.OptionsColumn.AllowSort, () => { col.SortOrder = ColumnSortOrder.Ascending; EndSorting?.Invoke(this, EventArgs.Empty); });
-            Add("Sort Descending", col.OptionsColumn.AllowSort, () => { col.SortOrder = ColumnSortOrder.Descending; EndSorting?.Invoke(this, EventArgs.Empty); });
-            Add("Clear Sorting", col._sortOrder != ColumnSortOrder.None, () => { col.SortOrder = ColumnSortOrder.None; EndSorting?.Invoke(this, EventArgs.Empty); });
+            Add("Sort Ascending", col.OptionsColumn.AllowSort, () => col.SortOrder = ColumnSortOrder.Ascending);
+            Add("Sort Descending", col.OptionsColumn.AllowSort, () => col.SortOrder = ColumnSortOrder.Descending);
+            Add("Clear Sorting", col._sortOrder != ColumnSortOrder.None, () => col.SortOrder = ColumnSortOrder.None);
             menu.Items.Add(new ToolStripSeparator());
-            Add("Group By This Column", OptionsCustomization.AllowGroup && col.OptionsColumn.AllowGroup && col.GroupIndex < 0,
+            Add("Group By This Column", col.OptionsColumn.AllowGroup && col.GroupIndex < 0,
                 () => col.GroupIndex = GroupCount);
             Add("Ungroup", col.GroupIndex >= 0, () => col.GroupIndex = -1);
             menu.Items.Add(new ToolStripSeparator());
-            Add("Filter...", col.OptionsFilter.AllowFilter && OptionsCustomization.AllowFilter, () => ShowColumnFilter(col));
+            Add("Filter...", col.OptionsFilter.AllowFilter, () => ShowColumnFilter(col));
             Add("Clear Filter", !ReferenceEquals(ActiveFilter.CriteriaOf(col), null), () => ActiveFilter.SetColumnCriteria(col, null));
-            Add("Filter Editor...", OptionsFilter.AllowFilterEditor, () => ShowFilterEditor(col));
+            Add("Filter Editor...", true, () => ShowFilterEditor(col));
             menu.Items.Add(new ToolStripSeparator());
             Add("Best Fit", true, () => { BestFitColumn(col); OnLayoutChanged(); });
             Add("Best Fit (all columns)", true, BestFitColumns);
@@ -458,7 +437,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var values = source.Select(r => GetValue(r, col)).Select(v => byText ? (object)DisplayText(col, v, -1) : v)
                 .Distinct().OrderBy(v => v, ValueComparer.Instance).ToList();
             var mode = col.OptionsFilter.FilterPopupMode;
-            if (!byText && (mode == FilterPopupMode.Date || mode == FilterPopupMode.DateSmart || mode == FilterPopupMode.DateAlt)
+            if (!byText && mode == FilterPopupMode.DateSmart
                 && values.Count > 0 && values.All(v => v == null || v is DBNull || v is DateTime))
             {
                 ShowDateFilter(col, values.OfType<DateTime>().ToList());
@@ -560,24 +539,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             return _rows.Select(r => c2.Select(c => GetValue(r, c)).ToArray()).ToList();
         }
 
-        public void ExportToCsv(string path) { ExportToCsv(path, null); }
-
-        /// <summary>CSV with the options' separator, quoting and value/text mode.</summary>
-        public void ExportToCsv(string path, DevExpress.XtraPrinting.CsvExportOptions options)
+        /// <summary>CSV of the rows as shown, quoting values that hold a comma, a quote or a line break.</summary>
+        public void ExportToCsv(string path)
         {
-            var sep = string.IsNullOrEmpty(options?.Separator) ? "," : options.Separator;
-            bool text = options == null || options.TextExportMode == DevExpress.XtraPrinting.TextExportMode.Text;
-            var lines = new List<string[]>();
-            if (text) lines = ExportLines(false, out _);
-            else
-            {
-                var values = ExportValues(out var cols);
-                lines.Add(cols.Select(c => c.Caption).ToArray());
-                lines.AddRange(values.Select(r => r.Select(v => Convert.ToString(v, CultureInfo.CurrentCulture)).ToArray()));
-            }
-            bool quote = options == null || options.QuoteStringsWithSeparators;
-            using (var w = new StreamWriter(path, false, options?.Encoding ?? new UTF8Encoding(true)))
-                foreach (var l in lines) w.WriteLine(string.Join(sep, l.Select(v => quote ? Quote(v ?? string.Empty, sep) : v ?? string.Empty)));
+            using (var w = new StreamWriter(path, false, new UTF8Encoding(true)))
+                foreach (var l in ExportLines(false, out _)) w.WriteLine(string.Join(",", l.Select(v => Quote(v ?? string.Empty, ","))));
         }
 
         private static string Quote(string v, string sep) =>
@@ -588,29 +554,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var values = ExportValues(out var cols);
             DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, cols.Select(c => c.Caption).ToArray(), values, null);
-        }
-
-        /// <summary>The grid as printed (group rows, footer, page numbers), through PDFsharp.</summary>
-        public void ExportToPdf(string path, bool landscape = false)
-        {
-            new DevExpress.XtraPrinting.PrintableComponentLink { Component = GridControl, Landscape = landscape }.ExportToPdf(path);
-        }
-
-        public GridHitInfo CalcHitInfo(Point pt)
-        {
-            var info = new GridHitInfo();
-            var t = GridControl?.Table;
-            if (t == null) return info;
-            var h = t.HitTest(pt.X, pt.Y);
-            if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.HitTest = GridHitTest.Column; info.Column = t.Columns[h.ColumnIndex].Tag as GridColumn; }
-            else if (h.RowIndex >= 0 && h.RowIndex < _display.Count)
-            {
-                var e = _display[h.RowIndex];
-                info.RowHandle = e.Handle;
-                info.HitTest = e.Kind == RowKind.Group ? GridHitTest.GroupRow : GridHitTest.RowCell;
-                if (h.ColumnIndex >= 0) info.Column = t.Columns[h.ColumnIndex].Tag as GridColumn;
-            }
-            return info;
         }
 
         #endregion

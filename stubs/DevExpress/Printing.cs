@@ -11,7 +11,6 @@ using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
@@ -37,7 +36,6 @@ namespace DevExpress.XtraPrinting.Control
         private float _zoom = 0.8f;
         public PrintControl() { Controls.Add(_pages); }
         public bool ShowPageMargins { get; set; } = true;
-        public PrintingSystem PrintingSystem { get; set; }
         public float Zoom { get { return _zoom; } set { _zoom = Math.Max(0.1f, Math.Min(4f, value)); Layout2(); } }
         internal int PageIndex { get; private set; }
 
@@ -73,7 +71,7 @@ namespace DevExpress.XtraPrinting.Preview
             Text = "Print Preview";
             Size = new Size(1000, 750);
             StartPosition = FormStartPosition.CenterScreen;
-            PrintControl = new PrintControl { Dock = DockStyle.Fill, PrintingSystem = ps };
+            PrintControl = new PrintControl { Dock = DockStyle.Fill };
             RibbonControl = new RibbonControl();
             var page = new RibbonPage("Print Preview") { Name = "PrintPreview" };
             RibbonControl.Pages.Add(page);
@@ -125,30 +123,15 @@ namespace DevExpress.XtraPrinting.Preview
 
         public PrintControl PrintControl { get; }
         public RibbonControl RibbonControl { get; }
-        public PrintingSystem PrintingSystem => _ps;
     }
 }
 
 namespace DevExpress.XtraPrinting
 {
 
-    public enum TextExportMode { Value, Text }
-
-    public class CsvExportOptions
-    {
-        public CsvExportOptions() { }
-        public CsvExportOptions(string separator, Encoding encoding) { Separator = separator; Encoding = encoding; }
-        public string Separator { get; set; } = ",";
-        public Encoding Encoding { get; set; }
-        public bool QuoteStringsWithSeparators { get; set; } = true;
-        public TextExportMode TextExportMode { get; set; } = TextExportMode.Text;
-    }
-
     public class Document
     {
         public int AutoFitToPagesWidth { get; set; }
-        public string Name { get; set; }
-        public int PageCount { get; internal set; }
     }
 
     /// <summary>Three parts (left, centre, right) of a page header or footer; "[Page # of Pages #]", "[Date Printed]" etc. are filled in.</summary>
@@ -192,7 +175,6 @@ namespace DevExpress.XtraPrinting
         public PrintableComponentLink Link { get; internal set; }
         public int PageCount => Math.Max(1, Pages().Count);
         internal List<Image> Images { get; set; } = new List<Image>();
-        public string Title { get; set; }
 
         public PrintPreviewRibbonFormEx PreviewRibbonFormEx
         {
@@ -206,7 +188,6 @@ namespace DevExpress.XtraPrinting
         internal void SetLines(List<string[]> lines)
         {
             _lines = lines ?? new List<string[]>();
-            Document.PageCount = PageCount;
         }
 
         internal List<string[]> Lines => _lines;
@@ -340,7 +321,6 @@ namespace DevExpress.XtraPrinting
             });
         }
         public void Print() { WithPrinter(() => { PrintDocument.DefaultPageSettings.Landscape = Landscape; PrintDocument.Print(); }); }
-        public void Print(string printerName) { PrintDocument.PrinterSettings.PrinterName = printerName; Print(); }
         internal void PageSetup()
         {
             WithPrinter(() =>
@@ -355,7 +335,7 @@ namespace DevExpress.XtraPrinting
             SimpleExport.UseDejaVuFonts();
             using (var doc = new PdfSharp.Pdf.PdfDocument())
             {
-                doc.Info.Title = Title ?? Document.Name ?? string.Empty;
+                doc.Info.Title = string.Empty;
                 for (int i = 0; i < PageCount; i++)
                 {
                     var page = doc.AddPage();
@@ -379,13 +359,10 @@ namespace DevExpress.XtraPrinting
     {
         public PrintableComponentLink() { }
         public PrintableComponentLink(PrintingSystem ps) { PrintingSystem = ps; }
-        public PrintableComponentLink(IContainer container) { container?.Add(this); }
         public object Component { get; set; }
         public bool Landscape { get; set; }
         public PrintingSystem PrintingSystem { get; set; }
         public object PageHeaderFooter { get; set; } = new PageHeaderFooter();
-        public Margins Margins { get; set; } = new Margins(50, 50, 50, 50);
-        public System.Drawing.Printing.PaperKind PaperKind { get; set; } = System.Drawing.Printing.PaperKind.Letter;
         /// <summary>Images that page header/footer text can name as "[Image n]".</summary>
         public List<Image> Images { get; } = new List<Image>();
 
@@ -396,7 +373,6 @@ namespace DevExpress.XtraPrinting
             PrintingSystem = ps;
             ps.Link = this;
             ps.Landscape = Landscape;
-            ps.Margins = Margins;
             if (PageHeaderFooter is PageHeaderFooter phf) ps.PageHeaderFooter = phf;
             ps.Images = Images;
             List<string[]> lines;
@@ -411,17 +387,8 @@ namespace DevExpress.XtraPrinting
             if (PrintingSystem == null) CreateDocument();
             PrintingSystem.PreviewRibbonFormEx.Show();
         }
-        public void ShowRibbonPreviewDialog(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel)
-        {
-            if (PrintingSystem == null) CreateDocument();
-            PrintingSystem.PreviewRibbonFormEx.ShowDialog();
-        }
-        public void ShowPreview() => ShowRibbonPreview(null);
         public void PrintDlg() { if (PrintingSystem == null) CreateDocument(); PrintingSystem.PrintDlg(); }
-        public void Print() { if (PrintingSystem == null) CreateDocument(); PrintingSystem.Print(); }
-        public void Print(string printerName) { if (PrintingSystem == null) CreateDocument(); PrintingSystem.Print(printerName); }
         public void ExportToPdf(string path) { if (PrintingSystem == null) CreateDocument(); PrintingSystem.ExportToPdf(path); }
-        public void ExportToXlsx(string path) { if (PrintingSystem == null) CreateDocument(); PrintingSystem.ExportToXlsx(path); }
     }
 
     /// <summary>Where a page is drawn: text, lines and images in layout units (1/100 inch).</summary>
@@ -474,7 +441,7 @@ namespace DevExpress.XtraPrinting
         }
     }
 
-    /// <summary>Writers for the text rows of a tree or grid: xlsx through ClosedXML, PDF through PDFsharp, and a print preview.</summary>
+    /// <summary>Writers for the text rows of a tree or grid: xlsx through ClosedXML, and the fonts PDFsharp draws with.</summary>
     public static class SimpleExport
     {
         /// <summary>PDFsharp's fonts: DejaVu Sans (regular, bold) from the system's font folder.</summary>
@@ -512,24 +479,6 @@ namespace DevExpress.XtraPrinting
                     sheet.Column(c + 1).Width = Math.Min(60, 2 + Math.Max((header[c] ?? "").Length, rows.Take(300).Select(r => c < r.Length ? Convert.ToString(r[c], CultureInfo.CurrentCulture).Length : 0).DefaultIfEmpty().Max()));
                 book.SaveAs(path);
             }
-        }
-
-        /// <summary>The rows as PDF pages under a title (the preview's layout).</summary>
-        public static void WritePdf(string path, string title, List<string[]> lines, bool landscape) { Document(title, lines, landscape).ExportToPdf(path); }
-
-        /// <summary>Shows (or prints) text rows through the preview form.</summary>
-        public static void Preview(string title, List<string[]> lines, bool landscape, bool printDirect)
-        {
-            var ps = Document(title, lines, landscape);
-            if (printDirect) ps.PrintDlg(); else ps.PreviewRibbonFormEx.ShowDialog();
-        }
-
-        private static PrintingSystem Document(string title, List<string[]> lines, bool landscape)
-        {
-            var ps = new PrintingSystem { Title = title, Landscape = landscape };
-            if (!string.IsNullOrEmpty(title)) ps.PageHeaderFooter.Header.Content.AddRange(new[] { string.Empty, title, string.Empty });
-            ps.SetLines(lines);
-            return ps;
         }
     }
 }

@@ -19,13 +19,7 @@ namespace DevExpress.XtraTreeList.Data
     /// <summary>Names the values of DevExpress.Data.UnboundColumnType, which TreeListColumn.UnboundType uses.</summary>
     public static class UnboundColumnType
     {
-        public const DevExpress.Data.UnboundColumnType Bound = DevExpress.Data.UnboundColumnType.Bound;
-        public const DevExpress.Data.UnboundColumnType Integer = DevExpress.Data.UnboundColumnType.Integer;
         public const DevExpress.Data.UnboundColumnType Decimal = DevExpress.Data.UnboundColumnType.Decimal;
-        public const DevExpress.Data.UnboundColumnType DateTime = DevExpress.Data.UnboundColumnType.DateTime;
-        public const DevExpress.Data.UnboundColumnType String = DevExpress.Data.UnboundColumnType.String;
-        public const DevExpress.Data.UnboundColumnType Boolean = DevExpress.Data.UnboundColumnType.Boolean;
-        public const DevExpress.Data.UnboundColumnType Object = DevExpress.Data.UnboundColumnType.Object;
     }
 }
 
@@ -37,7 +31,7 @@ namespace DevExpress.XtraTreeList.Nodes
         internal object[] Values;
         private CheckState _checkState;
         private bool _expanded, _visible = true;
-        private int _imageIndex = -1, _stateImageIndex = -1, _selectImageIndex = -1;
+        private int _imageIndex = -1, _stateImageIndex = -1;
 
         internal TreeListNode(TreeList tree, TreeListNode parent, object[] values)
         {
@@ -54,10 +48,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public int Id { get; internal set; }
         public bool HasChildren => Nodes.Count > 0;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
-        public TreeListNode PrevNode { get { var s = Siblings; int i = s.IndexOf(this); return i > 0 ? s[i - 1] : null; } }
-        public TreeListNode NextNode { get { var s = Siblings; int i = s.IndexOf(this); return i >= 0 && i < s.Count - 1 ? s[i + 1] : null; } }
-        private TreeListNodes Siblings => ParentNode?.Nodes ?? TreeList.Nodes;
-        public bool Selected { get { return TreeList?.FocusedNode == this; } set { if (value) TreeList.FocusedNode = this; } }
 
         public CheckState CheckState
         {
@@ -74,7 +64,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Expanded { get { return _expanded; } set { if (_expanded == value) return; _expanded = value; TreeList?.StructureChanged(); } }
         public bool Visible { get { return _visible; } set { if (_visible == value) return; _visible = value; TreeList?.StructureChanged(); } }
         public int ImageIndex { get { return _imageIndex; } set { _imageIndex = value; TreeList?.Invalidated(this); } }
-        public int SelectImageIndex { get { return _selectImageIndex; } set { _selectImageIndex = value; TreeList?.Invalidated(this); } }
         public int StateImageIndex { get { return _stateImageIndex; } set { _stateImageIndex = value; TreeList?.Invalidated(this); } }
 
         public object this[object columnIdOrField]
@@ -86,7 +75,6 @@ namespace DevExpress.XtraTreeList.Nodes
         /// <summary>The stored value for the column at this absolute index (null when unset).</summary>
         public object GetValue(int columnIndex) => columnIndex >= 0 && columnIndex < Values.Length ? Values[columnIndex] : null;
         public object GetValue(TreeListColumn column) => column == null ? null : GetValue(column.AbsoluteIndex);
-        public object GetValue(string fieldName) => GetValue(TreeList?.Columns[fieldName]);
 
         public void SetValue(int columnIndex, object value)
         {
@@ -96,7 +84,6 @@ namespace DevExpress.XtraTreeList.Nodes
             TreeList?.Invalidated(this);
         }
         public void SetValue(TreeListColumn column, object value) { if (column != null) SetValue(column.AbsoluteIndex, value); }
-        public void SetValue(string fieldName, object value) => SetValue(TreeList?.Columns[fieldName], value);
 
         public string GetDisplayText(int columnIndex)
         {
@@ -105,11 +92,7 @@ namespace DevExpress.XtraTreeList.Nodes
             return column == null ? (value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture)) : column.DisplayText(value);
         }
         public string GetDisplayText(TreeListColumn column) => column == null ? string.Empty : GetDisplayText(column.AbsoluteIndex);
-        public string GetDisplayText(string fieldName) => GetDisplayText(TreeList?.Columns[fieldName]);
 
-        public void ExpandAll() { _expanded = true; foreach (TreeListNode n in Nodes) n.ExpandAll(); TreeList?.StructureChanged(); }
-        public void CollapseAll() { _expanded = false; foreach (TreeListNode n in Nodes) n.CollapseAll(); TreeList?.StructureChanged(); }
-        public bool IsVisible => _visible && (ParentNode == null || (ParentNode.Expanded && ParentNode.IsVisible));
         public bool HasAsParent(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public override string ToString() => GetDisplayText(0);
     }
@@ -146,7 +129,6 @@ namespace DevExpress.XtraTreeList.Nodes
             _tree.NodeRemoved(node);
         }
 
-        public void RemoveAt(int index) { if (index >= 0 && index < _nodes.Count) Remove(_nodes[index]); }
         public void Clear()
         {
             if (_nodes.Count == 0) return;
@@ -154,7 +136,6 @@ namespace DevExpress.XtraTreeList.Nodes
             _nodes.Clear();
             foreach (var n in all) _tree.NodeRemoved(n);
         }
-        public int IndexOf(TreeListNode node) => _nodes.IndexOf(node);
         internal void Sort(Comparison<TreeListNode> comparison)
         {
             var sorted = _nodes.OrderBy(n => n, Comparer<TreeListNode>.Create(comparison)).ToList();
@@ -173,15 +154,12 @@ namespace DevExpress.XtraTreeList.Columns
 
     public class OptionsColumn
     {
-        public bool AllowEdit { get; set; } = true;
         public bool AllowSort { get; set; } = true;
-        public bool ReadOnly { get; set; }
     }
 
     public class TreeListOptionsColumnFilter
     {
         public bool AllowFilter { get; set; } = true;
-        public bool AllowAutoFilter { get; set; } = true;
         public DevExpress.XtraEditors.XtraForm.FilterPopupMode FilterPopupMode { get; set; }
     }
 
@@ -209,7 +187,6 @@ namespace DevExpress.XtraTreeList.Columns
         public UnboundColumnType UnboundType { get; set; } = UnboundColumnType.Bound;
         public SummaryItemType RowFooterSummary { get; set; } = SummaryItemType.None;
         public SummaryItemType SummaryFooter { get; set; } = SummaryItemType.None;
-        public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public int AbsoluteIndex => TreeList == null ? -1 : TreeList.Columns.IndexOf(this);
 
         public bool Visible
@@ -263,7 +240,6 @@ namespace DevExpress.XtraTreeList.Columns
             return Convert.ToString(value, CultureInfo.CurrentCulture);
         }
 
-        public void BestFit() { TreeList?.BestFitColumn(this); }
         internal void SortOrderCore(SortOrder order) { _sortOrder = order; }
         internal void WidthCore(int width) { _width = width; }
         public override string ToString() => Caption;
@@ -280,7 +256,6 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListColumn this[string fieldName] =>
             _columns.FirstOrDefault(c => c.FieldName == fieldName) ?? _columns.FirstOrDefault(c => c.Name == fieldName)
             ?? _columns.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
-        public TreeListColumn ColumnByFieldName(string fieldName) => _columns.FirstOrDefault(c => c.FieldName == fieldName);
         public int IndexOf(TreeListColumn column) => _columns.IndexOf(column);
         public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
         public void Add(TreeListColumn column)
@@ -291,10 +266,7 @@ namespace DevExpress.XtraTreeList.Columns
             if (column.Visible) column._order = column._order > 0 ? column._order : _columns.Count;
             _tree.LayoutChanged();
         }
-        public TreeListColumn AddField(string fieldName) { var c = Add(); c.FieldName = fieldName; return c; }
-        public TreeListColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
         public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
-        public void Remove(TreeListColumn column) { _columns.Remove(column); _tree.LayoutChanged(); }
         public void Clear() { _columns.Clear(); _tree.LayoutChanged(); }
         public IEnumerator<TreeListColumn> GetEnumerator() => _columns.ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -23,14 +23,8 @@ namespace DevExpress.XtraTreeList
     /// <summary>Names the filter popup modes (the enum is DevExpress.XtraEditors.XtraForm.FilterPopupMode, shared with the grid).</summary>
     public static class FilterPopupMode
     {
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Default = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Default;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode List = DevExpress.XtraEditors.XtraForm.FilterPopupMode.List;
         public const DevExpress.XtraEditors.XtraForm.FilterPopupMode CheckedList = DevExpress.XtraEditors.XtraForm.FilterPopupMode.CheckedList;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Date = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Date;
-        public const DevExpress.XtraEditors.XtraForm.FilterPopupMode Excel = DevExpress.XtraEditors.XtraForm.FilterPopupMode.Excel;
     }
-
-    public enum HitInfoType { None, Cell, Column, Button, StateImage, SelectImage, Check, Row, RowIndicator, Empty, ColumnEdge, AutoFilterRow }
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
@@ -43,8 +37,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
     }
 
 
@@ -54,13 +47,11 @@ namespace DevExpress.XtraTreeList
     {
         public TreeListNode Node { get; internal set; }
         public TreeListColumn Column { get; internal set; }
-        public HitInfoType HitInfoType { get; internal set; }
     }
 
     public class TreeListOptionsBehavior
     {
         public bool Editable { get; set; } = true;
-        public bool AllowRecursiveNodeChecking { get; set; }
         public bool AutoSelectAllInEditor { get; set; } = true;
         public bool CloseEditorOnLostFocus { get; set; } = true;
         public bool ExpandNodeOnDrag { get; set; } = true;
@@ -69,8 +60,6 @@ namespace DevExpress.XtraTreeList
         public bool MoveOnEdit { get; set; } = true;
         public bool ShowToolTips { get; set; } = true;
         public bool SmartMouseHover { get; set; } = true;
-        public bool AllowExpandOnDblClick { get; set; } = true;
-        public bool ReadOnly { get; set; }
     }
 
     public class TreeListOptionsView
@@ -87,14 +76,6 @@ namespace DevExpress.XtraTreeList
         public bool ShowHorzLines { get; set; } = true;
         public bool ShowVertLines { get; set; } = true;
         public bool ShowRowFooterSummary { get; set; }
-        public bool ShowSummaryFooter { get; set; }
-        public bool ShowButtons { get; set; } = true;
-        public bool ShowFilterPanelMode { get; set; }
-    }
-
-    public class TreeListOptionsSelection
-    {
-        public bool MultiSelect { get; set; }
     }
 
 
@@ -102,10 +83,6 @@ namespace DevExpress.XtraTreeList
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject FooterPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupFooter { get; } = new AppearanceObject();
-        public AppearanceObject Empty { get; } = new AppearanceObject();
     }
 
     /// <summary>The tree list control (unbound mode).</summary>
@@ -142,7 +119,7 @@ namespace DevExpress.XtraTreeList
             _table.CellMouseClick += OnCellMouseClick;
             _table.CellMouseDoubleClick += (s, e) =>
             {
-                if (e.RowIndex >= 0 && e.RowIndex < _display.Count && e.ColumnIndex != _checkCol && OptionsBehavior.AllowExpandOnDblClick)
+                if (e.RowIndex >= 0 && e.RowIndex < _display.Count && e.ColumnIndex != _checkCol)
                 {
                     var n = _display[e.RowIndex];
                     if (n.HasChildren) ToggleExpanded(n);
@@ -175,18 +152,11 @@ namespace DevExpress.XtraTreeList
         public TreeListColumnCollection Columns { get; }
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
-        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public object StateImageList { get; set; }
-        public object SelectImageList { get; set; }
-        public object DataSource { get; set; }
-        public int RowHeight { get; set; }
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event NodeEventHandler AfterCheckNode;
-        public event EventHandler SelectionChanged;
 
         #region nodes
 
@@ -218,14 +188,6 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
-        public TreeListNode FindNodeByFieldValue(string fieldName, object value)
-        {
-            var col = Columns[fieldName];
-            return col == null ? null : AllNodes().FirstOrDefault(n => Equals(n.GetValue(col), value));
-        }
-
-        public void DeleteNode(TreeListNode node) { (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
-
         internal IEnumerable<TreeListNode> AllNodes()
         {
             var stack = new Stack<TreeListNode>(Nodes.Reverse());
@@ -241,45 +203,21 @@ namespace DevExpress.XtraTreeList
         public List<TreeListNode> GetAllCheckedNodes() => AllNodes().Where(n => n.Checked).ToList();
         public List<TreeListNode> GetNodeList() => AllNodes().ToList();
 
-        public void CheckAll() { BeginUpdate(); foreach (var n in AllNodes()) n.CheckState = CheckState.Checked; EndUpdate(); }
-        public void UncheckAll() { BeginUpdate(); foreach (var n in AllNodes()) n.CheckState = CheckState.Unchecked; EndUpdate(); }
-
-        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
-        {
-            node.CheckState = state;
-            if (recursive) { foreach (var c in node.Nodes) SetNodeCheckState(c, state, true); UpdateParentCheck(node.ParentNode); }
-        }
-
-        private void UpdateParentCheck(TreeListNode parent)
-        {
-            for (var p = parent; p != null; p = p.ParentNode)
-            {
-                var states = p.Nodes.Select(n => n.CheckState).Distinct().ToList();
-                p.CheckState = states.Count == 1 ? states[0] : CheckState.Indeterminate;
-            }
-        }
-
         public TreeListNode FocusedNode
         {
             get { return _focused; }
             set
             {
                 if (value == _focused) return;
-                var old = _focused;
                 _focused = value;
                 if (value != null) for (var p = value.ParentNode; p != null; p = p.ParentNode) if (!p.Expanded) p.Expanded = true;
                 SyncFocus();
-                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
-                SelectionChanged?.Invoke(this, EventArgs.Empty);
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(value));
             }
         }
 
-        public TreeListColumn FocusedColumn { get; set; }
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
-        public TreeListNode Selection => _focused;
-        public void MakeNodeVisible(TreeListNode node) { for (var p = node?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true; }
         public void ExpandAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = true; EndUpdate(); }
-        public void CollapseAll() { BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = false; EndUpdate(); }
 
         internal void NodeRemoved(TreeListNode node)
         {
@@ -294,9 +232,7 @@ namespace DevExpress.XtraTreeList
 
         private void ToggleCheck(TreeListNode node)
         {
-            var state = node.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
-            if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(node, state, true);
-            else node.CheckState = state;
+            node.CheckState = node.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
             AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
 
@@ -322,8 +258,6 @@ namespace DevExpress.XtraTreeList
             Nodes.Sort((a, b) => sign * ValueComparer.Instance.Compare(a.GetValue(col), b.GetValue(col)));
         }
 
-        public void ClearSorting() { foreach (var c in Columns) c.SortOrderCore(SortOrder.None); }
-
         /// <summary>Clears the auto-filter row text.</summary>
         public void ClearColumnsFilter()
         {
@@ -331,8 +265,6 @@ namespace DevExpress.XtraTreeList
             if (_filterBox.Text.Length > 0) _filterBox.Text = string.Empty;
             StructureChanged();
         }
-
-        public void ApplyFindFilter(string text) { _filterBox.Text = text ?? string.Empty; }
 
         private bool MatchesFilter(TreeListNode node)
         {
@@ -412,7 +344,7 @@ namespace DevExpress.XtraTreeList
             try
             {
                 var cols = VisibleColumns;
-                bool images = StateImageList != null || SelectImageList != null;
+                bool images = StateImageList != null;
                 var key = (OptionsView.ShowCheckBoxes ? "c" : "") + (images ? "i" : "") + string.Join(",", cols.Select(c => c.GetHashCode()));
                 _table.RowCount = 0;
                 if (!Equals(_table.Tag, key))
@@ -459,7 +391,7 @@ namespace DevExpress.XtraTreeList
                 _table.DefaultCellStyle.Font = Appearance.Row.HasFontOrNull() ?? Font;
                 // Mono's DataGridView draws no text in a cell shorter than font height + 5 (+ 6 for the top row when the
                 // column headers are hidden, which gets an extra border line): keep rows at least that tall.
-                _table.RowTemplate.Height = Math.Max(RowHeight > 0 ? RowHeight : 18, _table.DefaultCellStyle.Font.Height + 6);
+                _table.RowTemplate.Height = Math.Max(18, _table.DefaultCellStyle.Font.Height + 6);
                 _table.ReadOnly = true;
                 _filterBox.Visible = OptionsView.ShowAutoFilterRow;
                 _table.RowCount = _display.Count;
@@ -495,8 +427,7 @@ namespace DevExpress.XtraTreeList
             if (e.ColumnIndex == _checkCol) { e.Value = node.CheckState; return; }
             if (e.ColumnIndex == _imageCol)
             {
-                int idx = node.StateImageIndex;
-                e.Value = ImageSource.Get(StateImageList, idx) ?? ImageSource.Get(SelectImageList, node == _focused && node.SelectImageIndex >= 0 ? node.SelectImageIndex : node.ImageIndex);
+                e.Value = ImageSource.Get(StateImageList, node.StateImageIndex);
                 return;
             }
             if (!(_table.Columns[e.ColumnIndex].Tag is TreeListColumn col)) return;
@@ -504,7 +435,7 @@ namespace DevExpress.XtraTreeList
             if (e.ColumnIndex == _treeCol)
             {
                 int indent = OptionsView.ShowRoot ? node.Level + 1 : node.Level;
-                var glyph = node.HasChildren && OptionsView.ShowButtons ? (node.Expanded ? "[-] " : "[+] ") : (indent > 0 ? "    " : string.Empty);
+                var glyph = node.HasChildren ? (node.Expanded ? "[-] " : "[+] ") : (indent > 0 ? "    " : string.Empty);
                 text = new string(' ', Math.Max(0, indent - 1) * 4) + glyph + text;
             }
             e.Value = text;
@@ -515,7 +446,7 @@ namespace DevExpress.XtraTreeList
             if (e.RowIndex < 0 || e.RowIndex >= _display.Count) return;
             var node = _display[e.RowIndex];
             if (node == _focused && Appearance.FocusedRow.Options.UseFont) e.CellStyle.Font = Appearance.FocusedRow.Font;
-            if (e.ColumnIndex == _treeCol && node.HasChildren && e.CellStyle.Font != null && OptionsView.ShowButtons && node.Level == 0 && Columns.Count > 1)
+            if (e.ColumnIndex == _treeCol && node.HasChildren && e.CellStyle.Font != null && node.Level == 0 && Columns.Count > 1)
                 e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Bold);
         }
 
@@ -556,17 +487,12 @@ namespace DevExpress.XtraTreeList
             var info = new TreeListHitInfo();
             var p = _table.PointToClient(PointToScreen(pt));
             var h = _table.HitTest(p.X, p.Y);
-            if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.HitInfoType = HitInfoType.Column; info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn; return info; }
-            if (h.RowIndex < 0 || h.RowIndex >= _display.Count) { info.HitInfoType = HitInfoType.Empty; return info; }
+            if (h.Type == DataGridViewHitTestType.ColumnHeader) { info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn; return info; }
+            if (h.RowIndex < 0 || h.RowIndex >= _display.Count) return info;
             info.Node = _display[h.RowIndex];
-            info.HitInfoType = h.ColumnIndex == _checkCol ? HitInfoType.Check : h.ColumnIndex == _imageCol ? HitInfoType.StateImage
-                : h.Type == DataGridViewHitTestType.RowHeader ? HitInfoType.RowIndicator : HitInfoType.Cell;
             if (h.ColumnIndex >= 0) info.Column = _table.Columns[h.ColumnIndex].Tag as TreeListColumn;
             return info;
         }
-
-        public TreeListNode GetNodeAt(Point pt) => CalcHitInfo(pt).Node;
-        public TreeListNode GetNodeAt(int x, int y) => GetNodeAt(new Point(x, y));
 
         #endregion
 
@@ -586,23 +512,6 @@ namespace DevExpress.XtraTreeList
             }
             return lines;
         }
-
-        public void ExportToCsv(string path)
-        {
-            using (var w = new System.IO.StreamWriter(path, false, new System.Text.UTF8Encoding(true)))
-                foreach (var l in ExportLines()) w.WriteLine(string.Join(",", l.Select(v => v.Contains(",") || v.Contains("\"") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v)));
-        }
-
-        public void ExportToXlsx(string path)
-        {
-            var lines = ExportLines();
-            DevExpress.XtraPrinting.SimpleExport.WriteXlsx(path, lines[0], lines.Skip(1).Select(l => l.Cast<object>().ToArray()).ToList(), null);
-        }
-
-        public void ExportToPdf(string path) { DevExpress.XtraPrinting.SimpleExport.WritePdf(path, string.Empty, ExportLines(), false); }
-        public void ShowPrintPreview() { DevExpress.XtraPrinting.SimpleExport.Preview(string.Empty, ExportLines(), false, false); }
-        public void Print() { DevExpress.XtraPrinting.SimpleExport.Preview(string.Empty, ExportLines(), false, true); }
-        public bool IsPrintingAvailable => true;
 
         #endregion
     }

@@ -63,19 +63,16 @@ namespace DevExpress.Utils
             get { return _font ?? Control.DefaultFont; }
             set { _font = value; Options.UseFont = value != null; Changed?.Invoke(this, EventArgs.Empty); }
         }
-        public Color ForeColor { get; set; } = Color.Empty;
-        public Color BackColor { get; set; } = Color.Empty;
         public AppearanceOptions Options { get; } = new AppearanceOptions();
         internal bool HasFont => _font != null;
     }
 
-    /// <summary>An image list; usable as a tree's StateImageList/SelectImageList.</summary>
+    /// <summary>An image list; usable as a tree's StateImageList.</summary>
     public class ImageCollection : Component, ISupportInitialize
     {
         private readonly ImageList _list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
         public ImageCollection() { Images = new Images(this); }
         public ImageCollection(IContainer container) : this() { container?.Add(this); }
-        public Size ImageSize { get { return _list.ImageSize; } set { _list.ImageSize = value; } }
         public Images Images { get; }
         public ImageList ImageList => _list;
         internal List<Image> Items { get; } = new List<Image>();
@@ -88,31 +85,23 @@ namespace DevExpress.Utils
         private readonly ImageCollection _owner;
         internal Images(ImageCollection owner) { _owner = owner; }
         public int Count => _owner.Items.Count;
-        public Image this[int index]
-        {
-            get { return index >= 0 && index < _owner.Items.Count ? _owner.Items[index] : null; }
-            set { _owner.Items[index] = value; _owner.ImageList.Images[index] = value; }
-        }
+        public Image this[int index] => index >= 0 && index < _owner.Items.Count ? _owner.Items[index] : null;
         public int Add(Image image)
         {
             _owner.Items.Add(image);
             if (image != null) _owner.ImageList.Images.Add(image);
             return _owner.Items.Count - 1;
         }
-        public void Add(Image image, string name) { Add(image); }
-        public void AddRange(Image[] images) { foreach (var i in images) Add(i); }
-        public void Clear() { _owner.Items.Clear(); _owner.ImageList.Images.Clear(); }
         public IEnumerator GetEnumerator() => _owner.Items.GetEnumerator();
     }
 
-    /// <summary>Image source helper: an ImageList or an ImageCollection.</summary>
+    /// <summary>Image source helper: an ImageCollection.</summary>
     internal static class ImageSource
     {
         public static Image Get(object images, int index)
         {
             if (index < 0 || images == null) return null;
             if (images is ImageCollection ic) return ic.Images[index];
-            if (images is ImageList il && index < il.Images.Count) return il.Images[index];
             return null;
         }
     }
@@ -185,12 +174,8 @@ namespace DevExpress.Xpo.DB
 
 namespace DevExpress.XtraWaitForm
 {
-    /// <summary>Base class of a wait form: caption and description labels.</summary>
-    public class WaitForm : Form
-    {
-        public virtual void SetCaption(string caption) { Text = caption; }
-        public virtual void SetDescription(string description) { }
-    }
+    /// <summary>Base class of a wait form.</summary>
+    public class WaitForm : Form { }
 
 
 }
@@ -204,17 +189,13 @@ namespace DevExpress.XtraSplashScreen
         private readonly Type _waitFormType;
         private Form _form;
 
-        public SplashScreenManager() { }
         public SplashScreenManager(Form parentForm, Type waitFormType, bool useFadeIn, bool useFadeOut)
         {
             _parent = parentForm;
             _waitFormType = waitFormType;
         }
-        public SplashScreenManager(Form parentForm, Type waitFormType, bool useFadeIn, bool useFadeOut, bool throwExceptionIfAlreadyOpened)
-            : this(parentForm, waitFormType, useFadeIn, useFadeOut) { }
 
         public bool IsSplashFormVisible => _form != null && !_form.IsDisposed && _form.Visible;
-        internal Form WaitForm => _form;
 
         public void ShowWaitForm()
         {
@@ -244,9 +225,6 @@ namespace DevExpress.XtraSplashScreen
             _form = null;
             if (!f.IsDisposed) { f.Close(); f.Dispose(); }
         }
-
-        public void SetWaitFormCaption(string caption) { (_form as DevExpress.XtraWaitForm.WaitForm)?.SetCaption(caption); }
-        public void SetWaitFormDescription(string description) { (_form as DevExpress.XtraWaitForm.WaitForm)?.SetDescription(description); }
     }
 }
 

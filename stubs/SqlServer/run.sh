@@ -3,7 +3,6 @@
 # (stubs/SqlServer/data/*.sql) and the program's own objects (sql/*.sql), and serves TDS on loopback.
 #   run.sh start   start (idempotent: reloads the scripts, restarts the server)
 #   run.sh stop    stop the server (and PostgreSQL if this script started it)
-#   run.sh load    reload the scripts only
 set -euo pipefail
 HERE="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 ROOT="$(cd "$HERE/../.." && pwd)"
@@ -70,7 +69,5 @@ case "${1:-}" in
     stop_server
     if [ -f "$STATE/started-postgres" ]; then as_root pg_ctlcluster 15 main stop || true; rm -f "$STATE/started-postgres"; fi
     echo "SQL Server stand-in stopped" ;;
-  load)
-    start_postgres; build; load ;;
-  *) echo "usage: $0 start|stop|load" >&2; exit 2 ;;
+  *) echo "usage: $0 start|stop" >&2; exit 2 ;;
 esac

@@ -34,14 +34,12 @@ sealed class IfStmt : Stmt { public List<Tok> Cond; public Stmt Then, Else; }
 sealed class WhileStmt : Stmt { public List<Tok> Cond; public Stmt Body; }
 sealed class BlockStmt : Stmt { public List<Stmt> Body = new(); }
 sealed class ReturnStmt : Stmt { public List<Tok> Expr; }
-sealed class JumpStmt : Stmt { public bool Break; }
 
 static class Parser
 {
     static readonly HashSet<string> Starters = new(StringComparer.OrdinalIgnoreCase)
     {
-        "select", "insert", "update", "delete", "declare", "set", "if", "while", "begin", "return", "use", "create", "drop", "alter",
-        "print", "exec", "execute", "truncate", "grant", "deny", "revoke", "commit", "rollback", "break", "continue", "raiserror", "save"
+        "select", "insert", "update", "delete", "declare", "set", "if", "while", "begin", "return", "use", "create", "alter"
     };
 
     public static List<Stmt> Parse(List<Tok> t)
@@ -60,7 +58,7 @@ static class Parser
     public static Stmt Statement(List<Tok> t, ref int i)
     {
         var k = t[i];
-        if (k.Is("begin") && !(i + 1 < t.Count && (t[i + 1].Is("tran") || t[i + 1].Is("transaction") || t[i + 1].Is("distributed"))))
+        if (k.Is("begin"))
         {
             i++;
             var block = new BlockStmt();
@@ -85,7 +83,6 @@ static class Parser
             return s;
         }
         if (k.Is("return")) { i++; return new ReturnStmt { Expr = Until(t, ref i, true) }; }
-        if (k.Is("break") || k.Is("continue")) { i++; return new JumpStmt { Break = k.Is("break") }; }
         return new SimpleStmt { T = Until(t, ref i, false) };
     }
 
@@ -94,7 +91,7 @@ static class Parser
     {
         var res = new List<Tok>();
         string kind = cond ? "" : t[i].Lower;
-        bool rest = kind is "create" or "alter" && i + 1 < t.Count && (t[i + 1].Is("view") || t[i + 1].Is("function") || t[i + 1].Is("procedure") || t[i + 1].Is("proc") || t[i + 1].Is("trigger") || t[i + 1].Is("or"));
+        bool rest = kind == "create" && i + 1 < t.Count && (t[i + 1].Is("view") || t[i + 1].Is("function"));
         bool sawSelect = false, sawSet = false, sawValues = false;
         int depth = 0, cases = 0;
         if (!cond) res.Add(t[i++]);
@@ -116,8 +113,7 @@ static class Parser
                     var prev = res.Count > 0 ? res[^1] : null;
                     bool cont = k.Is("select") && prev != null && (prev.Is("union") || prev.Is("all") || prev.Is("except") || prev.Is("intersect") || prev.IsOp("("))
                         || k.Is("select") && kind == "insert" && !sawSelect && !sawValues
-                        || k.Is("set") && kind == "update" && !sawSet
-                        || k.Is("set") && kind == "alter"; // alter database ... set
+                        || k.Is("set") && kind == "update" && !sawSet;
                     if (k.Is("select")) sawSelect = true;
                     if (k.Is("set")) sawSet = true;
                     if (!cont && (res.Count > 0 || !cond)) break;
@@ -136,15 +132,10 @@ sealed class Var { public SqlType Type; public object Value; }
 sealed class Session : IDisposable
 {
     static readonly ConcurrentDictionary<string, string> GlobalNames = new();
-    static int _spids = 50;
 
     public string Login, Database, LoginDatabase, App;
-    public bool Log;
     readonly NpgsqlConnection _pg;
-    readonly int _spid = Interlocked.Increment(ref _spids);
     Dictionary<string, Var> _vars = new();
-    bool _noCount;
-    long _rowCount;
 
     Session(NpgsqlConnection pg) { _pg = pg; }
 
@@ -161,7 +152,7 @@ sealed class Session : IDisposable
     {
         var pg = new NpgsqlConnection(settings.Postgres);
         pg.Open();
-        var s = new Session(pg) { App = app, Log = settings.Log };
+        var s = new Session(pg) { App = app };
         try
         {
             if (GlobalNames.IsEmpty) LoadNames(pg);
@@ -195,7 +186,6 @@ sealed class Session : IDisposable
 
     public void Reset()
     {
-        _noCount = false;
         if (Database != LoginDatabase) UseDb(LoginDatabase, null);
     }
 
@@ -217,13 +207,12 @@ sealed class Session : IDisposable
     }
 
     // ---- running a batch ----
-    enum Flow { Next, Return, Break, Continue }
+    enum Flow { Next, Return }
 
     public void Execute(string sql, IResultSink sink, Dictionary<string, Var> vars = null)
     {
         _vars = vars ?? new Dictionary<string, Var>();
         _last = null;
-        if (Log) Console.WriteLine($"[{_spid}] {Database}> {sql.Trim()}");
         try
         {
             foreach (var st in Parser.Parse(Lexer.Tokenize(sql)))
@@ -267,7 +256,6 @@ sealed class Session : IDisposable
 
     void Report(SqlError e, IResultSink sink)
     {
-        if (Log) Console.WriteLine($"[{_spid}] error {e.Number}: {e.Message}");
         sink.OnError(e);
     }
 
@@ -292,19 +280,10 @@ sealed class Session : IDisposable
     }
 
     Translator _last;
-    Translator NewTranslator(bool outer = true) => _last = new Translator { Db = Database, DbName = DatabaseDisplay, Login = Login, Variable = VarSql, NameUnnamed = outer };
+    Translator NewTranslator(bool outer = true) => _last = new Translator { Db = Database, Login = Login, Variable = VarSql, NameUnnamed = outer };
 
     string VarSql(string name)
     {
-        switch (name)
-        {
-            case "@@rowcount": return _rowCount.ToString();
-            case "@@error": case "@@trancount": case "@@nestlevel": return "0";
-            case "@@spid": return _spid.ToString();
-            case "@@version": return "'SQL Server stand-in 15.0 on PostgreSQL'";
-            case "@@servername": case "@@servicename": return "'STANDIN'";
-            case "@@identity": return "lastval()";
-        }
         if (!_vars.TryGetValue(name, out var v)) return null;
         string pg = v.Type.Pg;
         return v.Value switch
@@ -335,11 +314,9 @@ sealed class Session : IDisposable
                     if (guard > 1_000_000) throw new SqlError(50000, 16, "WHILE loop ran away.");
                     var f = Run(w.Body, sink);
                     if (f == Flow.Return) return f;
-                    if (f == Flow.Break) break;
                 }
                 return Flow.Next;
             case ReturnStmt: return Flow.Return;
-            case JumpStmt j: return j.Break ? Flow.Break : Flow.Continue;
             case SimpleStmt s: Simple(s.T, sink); return Flow.Next;
         }
         return Flow.Next;
@@ -353,7 +330,6 @@ sealed class Session : IDisposable
 
     object Scalar(string sql)
     {
-        if (Log) Console.WriteLine($"[{_spid}]   pg: {sql}");
         using var cmd = new NpgsqlCommand(sql, _pg);
         var v = cmd.ExecuteScalar();
         return v is DBNull ? null : v;
@@ -361,7 +337,6 @@ sealed class Session : IDisposable
 
     int NonQuery(string sql)
     {
-        if (Log) Console.WriteLine($"[{_spid}]   pg: {sql}");
         using var cmd = new NpgsqlCommand(sql, _pg);
         return cmd.ExecuteNonQuery();
     }
@@ -381,22 +356,19 @@ sealed class Session : IDisposable
                         var rs = Query(sql, tr.Names);
                         if (rs.Rows.Count > 0)
                             for (int i = 0; i < tr.AssignVars.Count; i++) Assign(tr.AssignVars[i], rs.Rows[^1][i]);
-                        _rowCount = rs.Rows.Count;
-                        sink.OnDone(_noCount ? null : rs.Rows.Count);
+                        sink.OnDone(rs.Rows.Count);
                     }
                     else
                     {
                         var rs = Query(sql, tr.Names);
-                        _rowCount = rs.Rows.Count;
                         sink.OnResultSet(rs);
                     }
                     return;
                 }
-            case "insert": case "update": case "delete": case "truncate":
+            case "insert": case "update": case "delete":
                 {
                     int n = NonQuery(NewTranslator(false).Dml(t));
-                    _rowCount = Math.Max(n, 0);
-                    sink.OnDone(_noCount || w == "truncate" ? null : _rowCount);
+                    sink.OnDone(Math.Max(n, 0));
                     return;
                 }
             case "declare":
@@ -405,7 +377,6 @@ sealed class Session : IDisposable
                     if (t[a].K != TK.Var) throw new SqlError(102, 15, $"Incorrect syntax near '{t[a].T}'.");
                     int i = a + 1;
                     if (t[i].Is("as")) i++;
-                    if (t[i].Is("table") || t[i].Is("cursor")) throw new SqlError(50000, 16, "Table variables and cursors are not supported by the stand-in.");
                     var v = new Var { Type = Translator.ParseType(t, ref i, false) };
                     _vars[t[a].T.ToLowerInvariant()] = v;
                     if (i < b && t[i].IsOp("=")) v.Value = Eval(t, i + 1, b, v.Type);
@@ -420,37 +391,13 @@ sealed class Session : IDisposable
                     if (!t[2].IsOp("=")) throw new SqlError(102, 15, $"Incorrect syntax near '{t[2].T}'.");
                     v.Value = Eval(t, 3, t.Count, v.Type);
                 }
-                else if (t.Count > 2 && t[1].Is("nocount")) _noCount = t[2].Is("on");
-                sink.OnDone(null); // other SET options (transaction isolation level, ansi_nulls, ...) have no effect here
+                sink.OnDone(null); // SET options (transaction isolation level, ...) have no effect here
                 return;
             case "use":
                 UseDb(t[1].T, sink);
                 sink.OnDone(null);
                 return;
-            case "print":
-                sink.OnInfo(Convert.ToString(Scalar("select " + NewTranslator(false).Emit(t, 1, t.Count)), CultureInfo.InvariantCulture));
-                return;
-            case "raiserror":
-                {
-                    var args = Translator.SplitCommas(t, 2, Translator.Match(t, 1));
-                    var msg = Convert.ToString(Scalar("select " + NewTranslator(false).Emit(t, args[0].a, args[0].b)));
-                    int sev = args.Count > 1 ? Convert.ToInt32(Scalar("select " + NewTranslator(false).Emit(t, args[1].a, args[1].b))) : 16;
-                    var e = new SqlError(50000, sev, msg);
-                    if (sev > 10) throw e;
-                    sink.OnInfo(msg);
-                    return;
-                }
-            case "begin": case "commit": case "rollback": case "save": case "grant": case "deny": case "revoke":
-                sink.OnDone(null);
-                return;
-            case "exec": case "execute":
-                {
-                    string proc = t[1].T;
-                    if (proc.StartsWith("sp_add", StringComparison.OrdinalIgnoreCase) || proc.StartsWith("sp_change", StringComparison.OrdinalIgnoreCase) || proc.Equals("sp_configure", StringComparison.OrdinalIgnoreCase))
-                    { sink.OnDone(null); return; }
-                    throw new SqlError(2812, 16, $"Could not find stored procedure '{proc}'.");
-                }
-            case "create": case "alter": case "drop":
+            case "create": case "alter":
                 Ddl(t, sink);
                 return;
         }
@@ -487,28 +434,12 @@ sealed class Session : IDisposable
     {
         string verb = t[0].Lower, what = t[1].Lower;
         int i = 2;
-        if (what == "or" && t[2].Is("alter")) { verb = "alter"; what = t[3].Lower; i = 4; }
-        if (what is "unique" or "clustered" or "nonclustered") what = "index";
         switch (verb + " " + what)
         {
             case "create database":
                 NonQuery($"create schema if not exists {Translator.QuoteId(t[2].T)}");
                 SaveName(t[2].T);
                 break;
-            case "drop database":
-                {
-                    if (t[2].Is("if")) i = 4;
-                    NonQuery($"drop schema if exists {Translator.QuoteId(t[i].T)} cascade");
-                    break;
-                }
-            case "create login":
-                {
-                    string pw = LiteralArg(t, "password") ?? "", db = LiteralArg(t, "default_database") ?? "master";
-                    using var cmd = new NpgsqlCommand("insert into tsql_sys.logins values (@n, @p, @d) on conflict (name) do update set password = excluded.password, default_db = excluded.default_db", _pg);
-                    cmd.Parameters.AddWithValue("n", t[2].T); cmd.Parameters.AddWithValue("p", pw); cmd.Parameters.AddWithValue("d", db.ToLowerInvariant());
-                    cmd.ExecuteNonQuery();
-                    break;
-                }
             case "alter login":
                 {
                     string pw = LiteralArg(t, "password"), old = LiteralArg(t, "old_password");
@@ -519,9 +450,6 @@ sealed class Session : IDisposable
                         throw new SqlError(15151, 16, old != null ? $"Cannot alter the login '{t[2].T}', because the old password is not correct or the login does not exist." : $"Cannot alter the login '{t[2].T}', because it does not exist or you do not have permission.");
                     break;
                 }
-            case "drop login":
-                using (var cmd = new NpgsqlCommand("delete from tsql_sys.logins where lower(name) operator(pg_catalog.=) lower(@n)", _pg)) { cmd.Parameters.AddWithValue("n", t[2].T); cmd.ExecuteNonQuery(); }
-                break;
             case "create table":
                 {
                     var tr = NewTranslator(false);
@@ -538,27 +466,7 @@ sealed class Session : IDisposable
                     }
                     break;
                 }
-            case "alter table":
-                {
-                    var tr = NewTranslator(false);
-                    var (db, name) = tr.ObjectRef(t, ref i);
-                    string target = $"{Translator.QuoteId(db)}.{Translator.QuoteId(name)}";
-                    if (t[i].Is("add"))
-                    {
-                        var defs = new List<string>();
-                        foreach (var (a, b) in Translator.SplitCommas(t, t[i + 1].Is("column") ? i + 2 : i + 1, t.Count))
-                        {
-                            int j = a + 1;
-                            var ty = Translator.ParseType(t, ref j, false);
-                            SaveName(t[a].T);
-                            defs.Add($"add column {Translator.QuoteId(t[a].T)} {ty.Pg} {(j < b ? tr.Emit(t, j, b) : "")}");
-                        }
-                        NonQuery($"alter table {target} {string.Join(", ", defs)}");
-                    }
-                    else NonQuery($"alter table {target} {tr.Emit(t, i, t.Count)}");
-                    break;
-                }
-            case "create view": case "alter view":
+            case "create view":
                 {
                     var tr = NewTranslator(false);
                     var (db, name) = tr.ObjectRef(t, ref i);
@@ -566,35 +474,19 @@ sealed class Session : IDisposable
                     if (t[i].IsOp("(")) { int c = Translator.Match(t, i); cols = "(" + tr.Emit(t, i + 1, c) + ")"; i = c + 1; }
                     while (!t[i].Is("as")) i++;
                     string target = $"{Translator.QuoteId(db)}.{Translator.QuoteId(name)}";
-                    if (verb == "alter") NonQuery($"drop view if exists {target}");
                     string sql = $"create view {target} {cols} as {tr.Dml(t.GetRange(i + 1, t.Count - i - 1))}";
                     NonQuery(sql);
                     SaveName(name);
                     foreach (var n in tr.Names.Values) SaveName(n, false);
                     break;
                 }
-            case "create function": case "alter function":
+            case "create function":
                 {
                     var (sql, name) = CompileFunction(t, i);
                     NonQuery(sql);
                     SaveName(name);
                     break;
                 }
-            case "drop table": case "drop view": case "drop function": case "drop procedure": case "drop proc":
-                {
-                    bool ifExists = t[2].Is("if");
-                    if (ifExists) i = 4;
-                    var tr = NewTranslator(false);
-                    var (db, name) = tr.ObjectRef(t, ref i);
-                    string kind = what == "proc" ? "procedure" : what;
-                    try { NonQuery($"drop {kind} {(ifExists ? "if exists " : "")}{Translator.QuoteId(db)}.{Translator.QuoteId(name)} cascade"); }
-                    catch (PostgresException e) when (e.SqlState is "42P01" or "42883" or "42809")
-                    { throw new SqlError(3701, 11, $"Cannot drop the {what} '{name}', because it does not exist or you do not have permission."); }
-                    break;
-                }
-            case "create index": case "drop index": case "create user": case "drop user": case "create role": case "create schema": case "alter database":
-            case "create statistics": case "alter authorization":
-                break; // no effect on results here
             default:
                 throw new SqlError(156, 15, $"Incorrect syntax near the keyword '{t[1].T}' (not supported by the stand-in).");
         }
@@ -608,13 +500,13 @@ sealed class Session : IDisposable
         var (db, name) = tr.ObjectRef(t, ref i);
         int close = Translator.Match(t, i);
         var pars = new List<string>();
-        foreach (var (a, b) in Translator.SplitCommas(t, i + 1, close))
+        foreach (var (a, _) in Translator.SplitCommas(t, i + 1, close))
         {
             int j = a + 1;
             if (t[j].Is("as")) j++;
             var ty = Translator.ParseType(t, ref j, false);
             string pg = ty.Pg == "smallint" ? "int" : ty.Pg;
-            pars.Add($"\"{t[a].T.ToLowerInvariant()}\" {pg}" + (j < b && t[j].IsOp("=") ? " default " + tr.Emit(t, j + 1, b) : ""));
+            pars.Add($"\"{t[a].T.ToLowerInvariant()}\" {pg}");
         }
         i = close + 1;
         if (!t[i].Is("returns")) throw new SqlError(50000, 16, "Only scalar functions are supported by the stand-in.");
@@ -637,10 +529,7 @@ sealed class Session : IDisposable
         switch (st)
         {
             case BlockStmt b: return string.Join("\n", b.Body.Select(s => Plpgsql(s, tr, decls)));
-            case IfStmt s: return $"if {E(s.Cond, 0, s.Cond.Count)} then\n{Plpgsql(s.Then, tr, decls)}\n" + (s.Else != null ? $"else\n{Plpgsql(s.Else, tr, decls)}\n" : "") + "end if;";
-            case WhileStmt w: return $"while {E(w.Cond, 0, w.Cond.Count)} loop\n{Plpgsql(w.Body, tr, decls)}\nend loop;";
             case ReturnStmt r: return r.Expr.Count == 0 ? "return null;" : $"return ({E(r.Expr, 0, r.Expr.Count)});";
-            case JumpStmt j: return j.Break ? "exit;" : "continue;";
             case SimpleStmt s:
                 var t = s.T;
                 if (t[0].Is("declare"))
@@ -657,7 +546,6 @@ sealed class Session : IDisposable
                     return sb.ToString();
                 }
                 if (t[0].Is("set") && t[1].K == TK.Var) return $"\"{t[1].T.ToLowerInvariant()}\" := ({E(t, 3, t.Count)});";
-                if (t[0].Is("set")) return "";
                 if (t[0].Is("select"))
                 {
                     tr.AssignVars = new List<string>();
@@ -674,7 +562,6 @@ sealed class Session : IDisposable
     // ---- result sets ----
     ResultSet Query(string sql, Dictionary<string, string> names)
     {
-        if (Log) Console.WriteLine($"[{_spid}]   pg: {sql}");
         var rs = new ResultSet();
         using var cmd = new NpgsqlCommand(sql, _pg);
         using var r = cmd.ExecuteReader();

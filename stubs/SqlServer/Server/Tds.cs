@@ -225,7 +225,6 @@ sealed class TdsConnection : IResultSink
                 int len = r.U16();
                 string proc = len == 0xFFFF ? r.U16().ToString() : r.Str(len);
                 r.U16(); // option flags
-                if (_session.Log) Console.WriteLine($"[{_spid}] rpc {proc}");
                 var args = new List<(string Name, object Value, bool Out)>();
                 while (r.More && r.Peek is not (0xFF or 0x80 or 0xFE)) args.Add(Param(r));
                 if (r.More && r.U8() == 0xFE) throw new SqlError(50000, 16, "RPC NoExec is not supported by the stand-in.");

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace SqlServerStandIn;
 
-enum TK { Word, QIdent, Str, Num, Var, Op, Hex }
+enum TK { Word, QIdent, Str, Num, Var, Op }
 
 sealed class Tok
 {
@@ -48,12 +48,6 @@ static class Lexer
             if (c == '\'') { list.Add(new Tok(TK.Str, Quoted(s, ref i, '\'', '\''))); continue; }
             if (c == '[') { list.Add(new Tok(TK.QIdent, Quoted(s, ref i, '[', ']'))); continue; }
             if (c == '"') { list.Add(new Tok(TK.QIdent, Quoted(s, ref i, '"', '"'))); continue; }
-            if (c == '0' && i + 1 < n && (s[i + 1] == 'x' || s[i + 1] == 'X'))
-            {
-                int st = i; i += 2;
-                while (i < n && Uri.IsHexDigit(s[i])) i++;
-                list.Add(new Tok(TK.Hex, s.Substring(st + 2, i - st - 2))); continue;
-            }
             if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
             {
                 int st = i;
@@ -69,7 +63,7 @@ static class Lexer
                 list.Add(new Tok(c == '@' ? TK.Var : TK.Word, s[st..i])); continue;
             }
             string two = i + 1 < n ? s.Substring(i, 2) : "";
-            if (two is "<=" or ">=" or "<>" or "!=" or "!<" or "!>") { list.Add(new Tok(TK.Op, two)); i += 2; continue; }
+            if (two is "<=" or ">=" or "<>" or "!=") { list.Add(new Tok(TK.Op, two)); i += 2; continue; }
             list.Add(new Tok(TK.Op, c.ToString())); i++;
         }
         return list;
@@ -95,7 +89,7 @@ static class Lexer
 /// <summary>A T-SQL type as declared, and its PostgreSQL counterpart.</summary>
 sealed record SqlType(string Name, string Pg, int Len, int Prec, int Scale)
 {
-    public bool IsString => Pg.StartsWith("char") || Pg.StartsWith("varchar") || Pg == "text";
+    public bool IsString => Pg.StartsWith("char") || Pg.StartsWith("varchar");
 }
 
 sealed class Translator
@@ -127,20 +121,16 @@ sealed class Translator
     static readonly Dictionary<string, string> Functions = new(StringComparer.OrdinalIgnoreCase)
     {
         ["isnull"] = "coalesce", ["len"] = "tsql.len", ["charindex"] = "tsql.charindex", ["str"] = "tsql.str", ["getdate"] = "tsql.getdate",
-        ["space"] = "tsql.space", ["replicate"] = "tsql.replicate", ["year"] = "tsql.year", ["month"] = "tsql.month", ["day"] = "tsql.day",
-        ["newid"] = "gen_random_uuid", ["char"] = "chr", ["nchar"] = "chr", ["ceiling"] = "ceil", ["datalength"] = "octet_length",
-        ["fn_varbintohexstr"] = "tsql.fn_varbintohexstr", ["patindex"] = "tsql.patindex", ["getutcdate"] = "tsql.getdate", ["sysdatetime"] = "tsql.getdate",
+        ["fn_varbintohexstr"] = "tsql.fn_varbintohexstr",
     };
-    static readonly HashSet<string> DateFunctions = new(StringComparer.OrdinalIgnoreCase) { "datediff", "datepart", "datename", "dateadd" };
+    static readonly HashSet<string> DateFunctions = new(StringComparer.OrdinalIgnoreCase) { "datediff", "datepart", "datename" };
     static readonly Dictionary<string, string> SysViews = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["sysobjects"] = "sysobjects", ["syscolumns"] = "syscolumns", ["sys.objects"] = "objects", ["sys.columns"] = "columns", ["sys.tables"] = "tables",
-        ["sys.views"] = "views", ["sys.databases"] = "databases", ["sys.sysobjects"] = "sysobjects", ["information_schema.columns"] = "is_columns",
-        ["information_schema.tables"] = "is_tables", ["sys.all_columns"] = "columns", ["sys.all_objects"] = "objects",
+        ["sysobjects"] = "sysobjects", ["sys.columns"] = "columns", ["sys.tables"] = "tables", ["information_schema.columns"] = "is_columns",
     };
 
     public string Db = "master";                     // current database (schema)
-    public string Login = "sa", DbName;
+    public string Login = "sa";
     public Func<string, string> Variable;            // @name -> SQL text
     public List<string> AssignVars;                  // collects @v of "select @v = expr"
     public readonly Dictionary<string, string> Names = new(); // lower -> as written
@@ -189,9 +179,7 @@ sealed class Translator
     public static SqlType ParseType(List<Tok> t, ref int i, bool inCast)
     {
         string name = t[i].T.ToLowerInvariant();
-        if (name == "dbo" && i + 2 < t.Count && t[i + 1].IsOp(".")) { i += 2; name = t[i].T.ToLowerInvariant(); }
         i++;
-        if (name == "double" && i < t.Count && t[i].Is("precision")) { i++; name = "float"; }
         string a1 = null, a2 = null;
         if (i < t.Count && t[i].IsOp("("))
         {
@@ -199,29 +187,19 @@ sealed class Translator
             if (t[i].IsOp(",")) { a2 = t[i + 1].T; i += 2; }
             i++; // ')'
         }
-        int n = a1 == null || a1 == "max" ? (inCast ? 30 : 1) : int.Parse(a1);
+        int n = a1 == null ? (inCast ? 30 : 1) : int.Parse(a1);
         switch (name)
         {
-            case "char": case "nchar": case "character": return new(name, $"char({n})", n, 0, 0);
-            case "varchar": case "nvarchar": return a1 == "max" ? new(name, "text", -1, 0, 0) : new(name, $"varchar({n})", n, 0, 0);
-            case "sysname": return new(name, "varchar(128)", 128, 0, 0);
-            case "text": case "ntext": case "xml": case "sql_variant": return new(name, "text", -1, 0, 0);
-            case "int": case "integer": return new("int", "int", 4, 10, 0);
+            case "char": return new(name, $"char({n})", n, 0, 0);
+            case "varchar": return new(name, $"varchar({n})", n, 0, 0);
+            case "int": return new("int", "int", 4, 10, 0);
             case "smallint": return new(name, "smallint", 2, 5, 0);
             case "tinyint": return new(name, "smallint", 1, 3, 0);
-            case "bigint": return new(name, "bigint", 8, 19, 0);
-            case "bit": return new(name, "boolean", 1, 1, 0);
             case "decimal": case "numeric":
                 int p = a1 == null ? 18 : int.Parse(a1), s = a2 == null ? 0 : int.Parse(a2);
                 return new(name, $"numeric({p},{s})", 17, p, s);
-            case "money": return new(name, "numeric(19,4)", 8, 19, 4);
-            case "smallmoney": return new(name, "numeric(10,4)", 4, 10, 4);
-            case "float": return a1 != null && a1 != "max" && int.Parse(a1) <= 24 ? new("real", "real", 4, 24, 0) : new(name, "double precision", 8, 53, 0);
-            case "real": return new(name, "real", 4, 24, 0);
-            case "datetime": case "smalldatetime": case "datetime2": case "date": case "datetimeoffset": return new(name, "timestamp(3)", 8, 23, 3);
-            case "time": return new(name, "time", 5, 16, 7);
-            case "binary": case "varbinary": case "image": case "timestamp": case "rowversion": return new(name, "bytea", a1 == "max" || name == "image" ? -1 : n, 0, 0);
-            case "uniqueidentifier": return new(name, "uuid", 16, 0, 0);
+            case "datetime": return new(name, "timestamp(3)", 8, 23, 3);
+            case "varbinary": return new(name, "bytea", n, 0, 0);
             default: throw new SqlError(2715, 16, $"Column, parameter, or variable: Cannot find data type {name}.");
         }
     }
@@ -281,9 +259,7 @@ sealed class Translator
                             if (i + 1 < b && t[i + 1].Is("top"))
                             {
                                 i += 2;
-                                if (t[i].IsOp("(")) { int c = Match(t, i); s.Limit = Emit(t, i + 1, c); i = c; } else s.Limit = Emit(t, i, i + 1);
-                                if (i + 1 < b && t[i + 1].Is("percent")) i++;
-                                if (i + 2 < b && t[i + 1].Is("with") && t[i + 2].Is("ties")) i += 2;
+                                s.Limit = Emit(t, i, i + 1);
                             }
                             s.InList = true; StartItem(s, t, ref i, b); continue;
                         case "with":
@@ -320,9 +296,7 @@ sealed class Translator
                 switch (k.K)
                 {
                     case TK.Num: sb.Add(k.T); continue;
-                    case TK.Hex: sb.Add($"'\\x{k.T}'::bytea"); continue;
                     case TK.Var:
-                        if (k.T.StartsWith("@@")) { sb.Add(Variable?.Invoke(k.T.ToLowerInvariant()) ?? throw new SqlError(137, 15, $"Must declare the scalar variable \"{k.T}\".")); continue; }
                         sb.Add(Variable?.Invoke(k.T.ToLowerInvariant()) ?? throw new SqlError(137, 15, $"Must declare the scalar variable \"{k.T}\"."));
                         continue;
                     case TK.Str:
@@ -331,7 +305,7 @@ sealed class Translator
                         { NoteAlias(k.T); sb.Add("as " + QuoteId(k.T)); continue; }
                         sb.Add(Lit(k.T)); continue;
                     case TK.Op:
-                        sb.Add(k.T switch { "!<" => ">=", "!>" => "<=", "^" => "#", _ => k.T });
+                        sb.Add(k.T);
                         continue;
                 }
                 // a (multi-part) name: object, column or function
@@ -408,9 +382,7 @@ sealed class Translator
         if (parts.Count == 1 && DateFunctions.Contains(lname))
             result = $"tsql.{lname}({Lit(t[open + 1].T.Trim('"', '\''))}{(close > open + 2 ? ", " + Args(open + 3) : "")})";
         else if (parts.Count == 1 && lname == "object_id") result = $"tsql.object_id({Lit(Db)}, {Args(open + 1)})";
-        else if (parts.Count == 1 && lname == "db_name" && close == open + 1) result = Lit(DbName ?? Db);
-        else if (parts.Count == 1 && lname is "suser_name" or "suser_sname" && close == open + 1) result = Lit(Login);
-        else if (parts.Count == 1 && lname == "user_name") result = "'dbo'";
+        else if (parts.Count == 1 && lname == "suser_name" && close == open + 1) result = Lit(Login);
         else if (parts.Count == 1) result = (Functions.TryGetValue(lname, out var f) ? f : QuoteId(name)) + "(" + Args(open + 1) + ")";
         else
         {
@@ -435,8 +407,7 @@ sealed class Translator
         string key = (schema is null or "" || schema.Equals("dbo", StringComparison.OrdinalIgnoreCase) ? "" : schema.ToLowerInvariant() + ".") + obj.ToLowerInvariant();
         if (SysViews.TryGetValue(key, out var view) && (parts.Count == 3 || parts.Count == 2 && schema.Length > 0 && !schema.Equals("dbo", StringComparison.OrdinalIgnoreCase) || parts.Count == 1))
         {
-            string where = view == "databases" ? "" : $" where db = {Lit((db ?? Db).ToLowerInvariant())}";
-            return $"(select * from tsql_sys.{view}{where})" + (aliasFollows ? "" : " " + QuoteId(obj));
+            return $"(select * from tsql_sys.{view} where db = {Lit((db ?? Db).ToLowerInvariant())})" + (aliasFollows ? "" : " " + QuoteId(obj));
         }
         if (parts.Count == 3) return QuoteId(db) + "." + (obj == "*" ? "*" : QuoteId(obj));
         if (parts.Count == 2 && schema.Equals("dbo", StringComparison.OrdinalIgnoreCase)) return QuoteId(obj);
@@ -444,26 +415,11 @@ sealed class Translator
     }
 
     // ---------------- statements ----------------
-    /// <summary>Translate a SELECT/INSERT/UPDATE/DELETE/TRUNCATE statement.</summary>
+    /// <summary>Translate a SELECT/INSERT/UPDATE/DELETE statement.</summary>
     public string Dml(List<Tok> t)
     {
         var s = new List<Tok>(t);
         if (s[0].Is("insert") && !s[1].Is("into")) s.Insert(1, new Tok(TK.Word, "into"));
-        if (s[0].Is("delete") && !s[1].Is("from")) s.Insert(1, new Tok(TK.Word, "from"));
-        if (s[0].Is("update"))
-        {
-            // SET targets may be qualified in T-SQL (t.col = ...): PostgreSQL wants the bare column
-            int d = 0; bool inSet = false;
-            for (int i = 1; i < s.Count; i++)
-            {
-                if (s[i].IsOp("(")) d++; else if (s[i].IsOp(")")) d--;
-                if (d != 0) continue;
-                if (s[i].Is("set")) inSet = true;
-                else if (s[i].Is("where") || s[i].Is("from")) inSet = false;
-                if (inSet && (s[i].Is("set") || s[i].IsOp(",")) && i + 4 < s.Count && s[i + 2].IsOp(".") && s[i + 4].IsOp("=")) s.RemoveRange(i + 1, 2);
-            }
-        }
-        if (s[0].Is("truncate")) return "truncate " + Emit(s, 1, s.Count);
         if (s[0].Is("select")) UnionOrderBySourceColumns(s);
         return Emit(s, 0, s.Count);
     }
@@ -520,21 +476,6 @@ sealed class Translator
         foreach (var (a, b) in SplitCommas(t, i + 1, close))
         {
             int j = a;
-            if (t[j].Is("constraint")) j += 2;
-            if (t[j].Is("primary") || t[j].Is("unique") || t[j].Is("check") || t[j].Is("foreign"))
-            {
-                var parts = new List<string>();
-                for (; j < b; j++)
-                {
-                    if (t[j].Is("clustered") || t[j].Is("nonclustered") || t[j].Is("asc") || t[j].Is("desc")) continue;
-                    if (t[j].Is("on") && j + 1 < b) { j++; continue; }
-                    if (t[j].Is("with") && j + 1 < b && t[j + 1].IsOp("(")) { j = Match(t, j + 1); continue; }
-                    if (t[j].IsOp("(")) { int c = Match(t, j); parts.Add("(" + Emit(t, j + 1, c) + ")"); j = c; continue; }
-                    parts.Add(t[j].Lower);
-                }
-                if (t[a].Is("constraint") || t[a].Is("primary") || t[a].Is("unique")) defs.Add(string.Join(" ", parts));
-                continue;
-            }
             string col = t[j].T; j++;
             Note(col);
             var ty = ParseType(t, ref j, false);
@@ -542,17 +483,6 @@ sealed class Translator
             var def = new List<string> { QuoteId(col), ty.Pg };
             for (; j < b; j++)
             {
-                if (t[j].Is("constraint")) { j++; continue; }
-                if (t[j].Is("clustered") || t[j].Is("nonclustered") || t[j].Is("rowguidcol")) continue;
-                if (t[j].Is("collate")) { j++; continue; }
-                if (t[j].Is("identity")) { def.Add("generated by default as identity"); if (j + 1 < b && t[j + 1].IsOp("(")) j = Match(t, j + 1); continue; }
-                if (t[j].Is("default"))
-                {
-                    int st = ++j;
-                    if (t[j].IsOp("-") || t[j].IsOp("+")) j++;
-                    if (t[j].IsOp("(")) j = Match(t, j); else while (j + 1 < b && (t[j + 1].IsOp("(") || t[j + 1].IsOp("."))) j = t[j + 1].IsOp("(") ? Match(t, j + 1) : j + 2;
-                    def.Add("default " + Emit(t, st, j + 1)); continue;
-                }
                 def.Add(t[j].IsOp("(") ? "(" : t[j].IsOp(")") ? ")" : t[j].K == TK.Word ? t[j].Lower : Emit(t, j, j + 1));
             }
             defs.Add(string.Join(" ", def));

@@ -41,17 +41,6 @@ create function tsql.ts_sub_days(a timestamp, n numeric) returns timestamp langu
 create operator tsql.+ (leftarg = timestamp, rightarg = numeric, function = tsql.ts_add_days);
 create operator tsql.- (leftarg = timestamp, rightarg = numeric, function = tsql.ts_sub_days);
 
--- bit columns (boolean) compared with and assigned from integers
-create function tsql.bool_eq_int(a bool, b int) returns bool language sql immutable strict as $$ select a operator(pg_catalog.=) (b operator(pg_catalog.<>) 0) $$;
-create function tsql.int_eq_bool(a int, b bool) returns bool language sql immutable strict as $$ select b operator(pg_catalog.=) (a operator(pg_catalog.<>) 0) $$;
-create function tsql.bool_ne_int(a bool, b int) returns bool language sql immutable strict as $$ select not tsql.bool_eq_int(a, b) $$;
-create function tsql.int_ne_bool(a int, b bool) returns bool language sql immutable strict as $$ select not tsql.int_eq_bool(a, b) $$;
-create operator tsql.= (leftarg = bool, rightarg = int, function = tsql.bool_eq_int);
-create operator tsql.= (leftarg = int, rightarg = bool, function = tsql.int_eq_bool);
-create operator tsql.<> (leftarg = bool, rightarg = int, function = tsql.bool_ne_int);
-create operator tsql.<> (leftarg = int, rightarg = bool, function = tsql.int_ne_bool);
-update pg_catalog.pg_cast set castcontext = 'a' where castsource = 'integer'::regtype and casttarget = 'boolean'::regtype;
-
 -- string functions
 create function tsql.len(s text) returns int language sql immutable strict as $$ select pg_catalog.length(pg_catalog.rtrim(s)) $$;
 create function tsql.len(b bytea) returns int language sql immutable strict as $$ select pg_catalog.octet_length(b) $$;
@@ -61,35 +50,15 @@ $$ select case when st <= 1 then pg_catalog.strpos(pg_catalog.lower(s) collate "
 create function tsql.str(x float8, l int default 10, d int default 0) returns varchar language sql immutable strict as
 $$ select case when pg_catalog.length(v) > l then pg_catalog.repeat('*', l) else pg_catalog.lpad(v, l) end
    from (select pg_catalog.btrim(pg_catalog.to_char(pg_catalog.round(x::numeric, d), 'FM99999999999999999990' || case when d > 0 then '.' || pg_catalog.repeat('0', d) else '' end)) as v) q $$;
-create function tsql.space(n int) returns varchar language sql immutable strict as $$ select pg_catalog.repeat(' ', n) $$;
-create function tsql.replicate(s text, n int) returns varchar language sql immutable strict as $$ select pg_catalog.repeat(s, n) $$;
 create function tsql.fn_varbintohexstr(b bytea) returns varchar language sql immutable strict as $$ select '0x' || pg_catalog.encode(b, 'hex') $$;
-create function tsql.patindex(p text, s text) returns int language sql immutable strict as
-$$ select coalesce((select pg_catalog.min(i) from pg_catalog.generate_series(1, pg_catalog.length(s)) i where pg_catalog.lower(pg_catalog.substr(s, i)) collate "C" like pg_catalog.lower(pg_catalog.ltrim(p, '%')) collate "C"), 0) $$;
 
--- conversion to strings (CONVERT/CAST to char types), with SQL Server's date styles
+-- conversion to strings (CONVERT/CAST to char types), with SQL Server's date style 120
 create function tsql.tostr(s text) returns text language sql immutable as $$ select s $$;
 create function tsql.tostr(n numeric) returns text language sql immutable as $$ select n::text $$;
 create function tsql.tostr(n bigint) returns text language sql immutable as $$ select n::text $$;
 create function tsql.tostr(n int) returns text language sql immutable as $$ select n::text $$;
-create function tsql.tostr(n float8) returns text language sql immutable as $$ select n::text $$;
-create function tsql.tostr(b bool) returns text language sql immutable as $$ select case when b then '1' when not b then '0' end $$;
-create function tsql.tostr(b bytea) returns text language sql immutable as $$ select pg_catalog.convert_from(b, 'UTF8') $$;
-create function tsql.tostr(d timestamp, style int default 0) returns text language sql immutable as
-$$ select case coalesce(style, 0)
-  when 1 then pg_catalog.to_char(d, 'MM/DD/YY') when 101 then pg_catalog.to_char(d, 'MM/DD/YYYY')
-  when 2 then pg_catalog.to_char(d, 'YY.MM.DD') when 102 then pg_catalog.to_char(d, 'YYYY.MM.DD')
-  when 3 then pg_catalog.to_char(d, 'DD/MM/YY') when 103 then pg_catalog.to_char(d, 'DD/MM/YYYY')
-  when 4 then pg_catalog.to_char(d, 'DD.MM.YY') when 104 then pg_catalog.to_char(d, 'DD.MM.YYYY')
-  when 10 then pg_catalog.to_char(d, 'MM-DD-YY') when 110 then pg_catalog.to_char(d, 'MM-DD-YYYY')
-  when 11 then pg_catalog.to_char(d, 'YY/MM/DD') when 111 then pg_catalog.to_char(d, 'YYYY/MM/DD')
-  when 12 then pg_catalog.to_char(d, 'YYMMDD') when 112 then pg_catalog.to_char(d, 'YYYYMMDD')
-  when 8 then pg_catalog.to_char(d, 'HH24:MI:SS') when 108 then pg_catalog.to_char(d, 'HH24:MI:SS')
-  when 20 then pg_catalog.to_char(d, 'YYYY-MM-DD HH24:MI:SS') when 120 then pg_catalog.to_char(d, 'YYYY-MM-DD HH24:MI:SS')
-  when 21 then pg_catalog.to_char(d, 'YYYY-MM-DD HH24:MI:SS.MS') when 121 then pg_catalog.to_char(d, 'YYYY-MM-DD HH24:MI:SS.MS')
-  when 126 then pg_catalog.to_char(d, 'YYYY-MM-DD"T"HH24:MI:SS.MS')
-  else pg_catalog.to_char(d, 'Mon ') || pg_catalog.lpad(pg_catalog.to_char(d, 'FMDD'), 2) || pg_catalog.to_char(d, ' YYYY ')
-       || pg_catalog.lpad(pg_catalog.to_char(d, 'FMHH12:MI'), 5) || pg_catalog.to_char(d, 'AM') end $$;
+create function tsql.tostr(d timestamp, style int) returns text language sql immutable as
+$$ select case style when 120 then pg_catalog.to_char(d, 'YYYY-MM-DD HH24:MI:SS') end $$;
 
 -- dates
 create function tsql.getdate() returns timestamp language sql stable as $$ select localtimestamp(3) $$;
@@ -118,16 +87,6 @@ $$ select case tsql.unit(u)
   when 'minute' then pg_catalog.floor(pg_catalog.date_part('epoch', pg_catalog.date_trunc('minute', b) - pg_catalog.date_trunc('minute', a)) / 60)
   when 'second' then pg_catalog.floor(pg_catalog.date_part('epoch', pg_catalog.date_trunc('second', b) - pg_catalog.date_trunc('second', a)))
   else pg_catalog.floor(pg_catalog.date_part('epoch', b - a) * 1000) end::int $$;
-create function tsql.dateadd(u text, n float8, d timestamp) returns timestamp language sql immutable strict as
-$$ select d + pg_catalog.make_interval(0, 0, 0, 0, 0, 0, 0) + case tsql.unit(u)
-  when 'year' then pg_catalog.make_interval(years => n::int) when 'quarter' then pg_catalog.make_interval(months => 3 * n::int)
-  when 'month' then pg_catalog.make_interval(months => n::int) when 'week' then pg_catalog.make_interval(weeks => n::int)
-  when 'hour' then pg_catalog.make_interval(hours => n::int) when 'minute' then pg_catalog.make_interval(mins => n::int)
-  when 'second' then pg_catalog.make_interval(secs => n) when 'millisecond' then pg_catalog.make_interval(secs => n / 1000)
-  else pg_catalog.make_interval(days => n::int) end $$;
-create function tsql.year(d timestamp) returns int language sql immutable strict as $$ select pg_catalog.date_part('year', d)::int $$;
-create function tsql.month(d timestamp) returns int language sql immutable strict as $$ select pg_catalog.date_part('month', d)::int $$;
-create function tsql.day(d timestamp) returns int language sql immutable strict as $$ select pg_catalog.date_part('day', d)::int $$;
 
 -- catalogue: original-case names, object ids
 create function tsql.oname(n name) returns varchar language sql stable as $$ select coalesce((select m.name from tsql_sys.names m where m.lname operator(pg_catalog.=) n::text), n::text) $$;
@@ -159,7 +118,6 @@ create view tsql_sys.objects as
          (case type when 'U ' then 'USER_TABLE' when 'V ' then 'VIEW' else 'SQL_SCALAR_FUNCTION' end)::varchar(60) as type_desc, crdate as create_date, crdate as modify_date
   from tsql_sys.sysobjects;
 create view tsql_sys.tables as select * from tsql_sys.objects where type = 'U ';
-create view tsql_sys.views as select * from tsql_sys.objects where type = 'V ';
 create view tsql_sys.columns as
   select n.nspname::text as db, c.oid::bigint::int as object_id, tsql.oname(a.attname) as name, a.attnum::int as column_id,
          tsql.sqltype(n.nspname, c.relname, a.attname, a.atttypid, a.atttypmod) as type_name,
@@ -167,7 +125,6 @@ create view tsql_sys.columns as
          (not a.attnotnull) as is_nullable
   from pg_catalog.pg_attribute a join pg_catalog.pg_class c on c.oid = a.attrelid join pg_catalog.pg_namespace n on n.oid = c.relnamespace
   where a.attnum > 0 and not a.attisdropped and c.relkind in ('r', 'v') and tsql.is_user_schema(n.nspname);
-create view tsql_sys.syscolumns as select db, name, object_id as id, column_id as colid, max_length as length from tsql_sys.columns;
 create view tsql_sys.is_columns as
   select c.table_schema::text as db, tsql.oname(c.table_schema::name) as table_catalog, 'dbo'::varchar(128) as table_schema,
          tsql.oname(c.table_name::name) as table_name, tsql.oname(c.column_name::name) as column_name, c.ordinal_position::int as ordinal_position,
@@ -175,11 +132,5 @@ create view tsql_sys.is_columns as
          tsql.sqltype(c.table_schema::name, c.table_name::name, c.column_name::name, (select a.atttypid from pg_catalog.pg_attribute a where a.attrelid = (pg_catalog.quote_ident(c.table_schema) || '.' || pg_catalog.quote_ident(c.table_name))::regclass and a.attname = c.column_name::name), 0) as data_type,
          c.character_maximum_length::int as character_maximum_length, c.numeric_precision::smallint as numeric_precision, c.numeric_scale::int as numeric_scale
   from information_schema.columns c where tsql.is_user_schema(c.table_schema::name);
-create view tsql_sys.is_tables as
-  select t.table_schema::text as db, tsql.oname(t.table_schema::name) as table_catalog, 'dbo'::varchar(128) as table_schema,
-         tsql.oname(t.table_name::name) as table_name, (case t.table_type when 'VIEW' then 'VIEW' else 'BASE TABLE' end)::varchar(10) as table_type
-  from information_schema.tables t where tsql.is_user_schema(t.table_schema::name);
-create view tsql_sys.databases as
-  select tsql.oname(n.nspname) as name, n.oid::bigint::int as database_id from pg_catalog.pg_namespace n where tsql.is_user_schema(n.nspname);
 create function tsql.tostr(s text, style int) returns text language sql immutable as $$ select s $$;
 create function tsql.tostr(n numeric, style int) returns text language sql immutable as $$ select n::text $$;
