@@ -141,10 +141,11 @@ namespace SmartView
 
         /// <summary>
         /// Drops partly loaded data after a failed load; a changed filter queries the list again.
+        /// The emptied table stays bound, so RefreshList can rebuild the columns the filter names.
         /// </summary>
         public void ClearData()
         {
-            SmartViewGrid.DataSource = null;
+            (SmartViewGrid.DataSource as DataTable)?.Clear();
             gridView1.Columns.Clear();
             statusRecords.Caption = string.Empty;
             statusTimer.Caption = string.Empty;

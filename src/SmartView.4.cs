@@ -562,6 +562,7 @@ namespace SmartView
                 var smartlistIndex = _goBackSmartList;
                 _goBackSmartList = -1;
                 ClearData();
+                DisplayStatusPanel(smartlistIndex);
                 DisplayReport(smartlistIndex, false);
             }
             catch (Exception ex)

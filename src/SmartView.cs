@@ -596,11 +596,15 @@ namespace SmartView
                 RefreshReport();
                 return;
             }
-            // After a failed load the grid holds no columns: the layout saved before it is kept.
+            // After a failed load the grid holds no columns: the layout saved before it is kept,
+            // and the columns come back from the emptied table for GetFilterClause to read.
             if (gridView1.Columns.Count > 0)
                 SaveTempSettings(_currentSmartList, saveColumns);
             else
+            {
                 _currentFilter = gridView1.ActiveFilterString;
+                gridView1.PopulateColumns();
+            }
             splashScreenManager1.ShowWaitForm();
             DisplayList(_currentSmartList, 0, string.Empty);
         }
@@ -781,7 +785,14 @@ namespace SmartView
 
         public void buttonRefreshSmartLists_ItemClick(object sender, ItemClickEventArgs e)
         {
+            // The rebuilt tree leaves no node focused: the shown list's node gets the focus back
+            // without opening the list again, as report printing heads its pages from it.
+            var focused = SmartListTreeList.FocusedNode;
             LoadSmartLists();
+            SmartListTreeList.FocusedNodeChanged -= SmartListTreeList_FocusedNodeChanged;
+            SmartListTreeList.FocusedNode = focused == null ? null : SmartListTreeList.GetNodeList().FirstOrDefault(n => n.Level == focused.Level
+                && n.GetDisplayText(0) == focused.GetDisplayText(0) && n.ParentNode?.GetDisplayText(0) == focused.ParentNode?.GetDisplayText(0));
+            SmartListTreeList.FocusedNodeChanged += SmartListTreeList_FocusedNodeChanged;
         }
 
         public void buttonLogIn_ItemClick(object sender, ItemClickEventArgs e)
@@ -956,7 +967,7 @@ namespace SmartView
             var lines = new System.Collections.Generic.List<string> { string.Join(delimiter, columns.Select(column => Text(column.Caption, true))) };
             for (var rowHandle = 0; rowHandle < gridView1.DataRowCount; rowHandle++)
                 lines.Add(string.Join(delimiter, columns.Select(column => Text(useFormatting ? gridView1.GetRowCellDisplayText(rowHandle, column)
-                    : Convert.ToString(gridView1.GetRowCellValue(rowHandle, column)), column.ColumnType == typeof(string)))));
+                    : Convert.ToString(gridView1.GetRowCellValue(rowHandle, column)), useFormatting || column.ColumnType == typeof(string)))));
             System.IO.File.WriteAllLines(fileName, lines);
         }
 
@@ -1103,6 +1114,7 @@ namespace SmartView
             groupColumns.Visible = columns;
             groupStatus.Visible = status;
             tableLayoutPanel1.RowStyles[0] = columns ? new RowStyle(SizeType.Percent, 100) : new RowStyle(SizeType.Absolute, 0);
+            tableLayoutPanel1.RowStyles[1] = !details ? new RowStyle(SizeType.Absolute, 0) : columns ? new RowStyle(SizeType.Absolute, 150) : new RowStyle(SizeType.Percent, 100);
             tableLayoutPanel1.RowStyles[2] = !status ? new RowStyle(SizeType.Absolute, 0) : columns || details ? new RowStyle(SizeType.Absolute, 80) : new RowStyle(SizeType.Percent, 100);
             var lower = columns || status || details;
             splitContainerControl2.PanelVisibility = lists && lower ? SplitPanelVisibility.Both : lists ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Panel2;

@@ -68,6 +68,17 @@ namespace SmartView.Tests
             Assert.Equal("Account Transactions", header[1]);
         }
 
+        private static void Format(string sql)
+        {
+            using (var connection = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=SYSTEMDB;User ID=sa;Password=" + ProgramFixture.Password))
+            using (var command = new System.Data.SqlClient.SqlCommand(sql, connection))
+            {
+                command.Parameters.Add("@id", System.Data.SqlDbType.VarChar).Value = "COMMA";
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
         [Fact]
         public void CustomFormatUsesItsDelimiterAndQuotes()
         {
@@ -79,6 +90,18 @@ namespace SmartView.Tests
             // The format quotes text values; numbers stay unformatted and unquoted.
             Assert.Equal("\"Customer Number\";\"Customer Name\";\"Customer Class\";\"Phone 1\";\"Customer Balance\"", lines[0]);
             Assert.Contains("\"AARONFIT0001\";\"Aaron Fitz Electrical\";\"USA-ILMO-T1\";\"(312) 555-0101 Ext. 0000\";2300.00000", lines);
+
+            // A quoted format with formatting quotes the formatted numbers too.
+            Format("insert into SV50200 values (@id, 'Comma, formatted', ',', 1, 1)");
+            try
+            {
+                _program.Form.ExportToCustomFormat(file, "COMMA");
+                Assert.Contains("\"AARONFIT0001\",\"Aaron Fitz Electrical\",\"USA-ILMO-T1\",\"(312) 555-0101 Ext. 0000\",\"$2,300.00\"", File.ReadAllLines(file));
+            }
+            finally
+            {
+                Format("delete from SV50200 where SV_Export_Format_ID = @id");
+            }
         }
     }
 }

@@ -45,6 +45,14 @@ namespace SmartView.Tests
             Assert.Equal(181470m, assets);
             Assert.Equal(172870m, liabilities);
             Assert.Equal(assets - liabilities, ReportValue(ReportNode("Equity"), "Closing Balance"));
+
+            // After Refresh Lists the report still previews, headed by its own node.
+            var form = _program.Form;
+            form.buttonRefreshSmartLists_ItemClick(form.buttonRefreshSmartLists, null);
+            Assert.Equal("Balance Sheet", form.SmartListTreeList.FocusedNode.GetDisplayText(0));
+            form.buttonPrintPreview_ItemClick(form.buttonPrintPreview, null);
+            _program.Pump();
+            System.Windows.Forms.Application.OpenForms.OfType<DevExpress.XtraPrinting.Preview.PrintPreviewRibbonFormEx>().Single().Close();
         }
 
         [Fact]
@@ -133,9 +141,11 @@ namespace SmartView.Tests
             Assert.True(form.SmartViewGrid.Visible);
             var numbers = _program.Column("Account Number").Distinct().ToList();
             Assert.Single(numbers);
+            Assert.True(form.groupStatus.Visible);
 
             form.buttonGoBack_ItemClick(form.buttonGoBack, null);
             Assert.True(form.ManagementReportTree.Visible);
+            Assert.False(form.groupStatus.Visible);
             Assert.Equal(181470m, ReportValue(ReportNode("Assets"), "Closing Balance"));
         }
     }

@@ -33,9 +33,16 @@ namespace SmartView.Tests
             _program.Pump();
             Assert.Equal(22, _program.Column("Account Description").Count);
 
-            // A filter the server refuses empties the grid; clearing it and Refresh bring the list back.
+            // A filter the server refuses empties the grid; Refresh sends it again, and the next
+            // filter goes to the server too; clearing it and Refresh bring the list back.
             form.gridView1.ActiveFilterString = "[Account Description] >";
             Assert.Throws<Exception>(() => _program.Pump());
+            form.buttonRefresh_ItemClick(form.buttonRefresh, null);
+            Assert.Contains("Incorrect syntax", Assert.Throws<Exception>(() => _program.Pump()).Message);
+            form.gridView1.ActiveFilterString = "Contains([Account Description], 'Cash')";
+            _program.Pump();
+            Assert.Contains("like '%Cash%'", _program.LastSql);
+            Assert.Equal(2, _program.Column("Account Description").Count);
             form.buttonClearFilters_ItemClick(form.buttonClearFilters, null);
             _program.Pump();
             form.buttonRefresh_ItemClick(form.buttonRefresh, null);
@@ -131,6 +138,12 @@ namespace SmartView.Tests
             Assert.Equal(0, form.tableLayoutPanel1.RowStyles[2].Height);
             form.checkViewStatus.EditValue = true;
             Assert.True(form.groupStatus.Visible);
+
+            // On a trial balance the detail columns take the room the columns leave.
+            _program.Open("Purchasing", "Payables Aged Trial Balance");
+            form.checkViewColumns.EditValue = false;
+            Assert.Equal(SizeType.Percent, form.tableLayoutPanel1.RowStyles[1].SizeType);
+            form.checkViewColumns.EditValue = true;
         }
     }
 }
