@@ -70,7 +70,7 @@ namespace SmartView.Tests
 
         private static void Format(string sql)
         {
-            using (var connection = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=SYSTEMDB;User ID=sa;Password=" + ProgramFixture.Password))
+            using (var connection = ProgramFixture.SystemDatabase())
             using (var command = new System.Data.SqlClient.SqlCommand(sql, connection))
             {
                 command.Parameters.Add("@id", System.Data.SqlDbType.VarChar).Value = "COMMA";

@@ -21,7 +21,7 @@ namespace SmartView.Tests
 
         private static int CountRows(string table, int favoriteNumber)
         {
-            using (var connection = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=SYSTEMDB;User ID=sa;Password=" + ProgramFixture.Password))
+            using (var connection = ProgramFixture.SystemDatabase())
             using (var command = new SqlCommand($"select count(*) from {table} where Favorite_Number = @favorite", connection))
             {
                 command.Parameters.AddWithValue("@favorite", favoriteNumber);

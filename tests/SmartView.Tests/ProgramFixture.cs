@@ -35,6 +35,14 @@ namespace SmartView.Tests
             Form.DataObject.Debug = true;
         }
 
+        /// <summary>
+        /// A connection to the system database as sa, for tests that read or set its rows.
+        /// </summary>
+        public static System.Data.SqlClient.SqlConnection SystemDatabase()
+        {
+            return new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=SYSTEMDB;User ID=sa;Password=" + Password);
+        }
+
         public void Dispose()
         {
             Form.Close();
