@@ -163,33 +163,38 @@ namespace SmartView
                 }
                 else
                 {
-                    // BeginUpdate and EndUpdate bracket the bulk load; if a loader throws,
-                    // EndUpdate is not reached before the catch.
+                    // BeginUpdate and EndUpdate bracket the bulk load, and the tree is updated
+                    // again even when a loader throws.
                     treeFieldList.BeginUpdate();
-                    // The column SQL is computed here but not passed on to any of the loaders
-                    // below.
-                    var columnSql = GetColumnSql(smartlistIndex, favoriteNumber);
-                    switch (_smartLists[smartlistIndex].Connector)
+                    try
                     {
-                        case Enums.ConnectorType.DynamicsGp:
-                            LoadDynamicsFields(treeFieldList, favoriteNumber, smartlistIndex);
+                        // The column SQL is computed here but not passed on to any of the loaders
+                        // below.
+                        var columnSql = GetColumnSql(smartlistIndex, favoriteNumber);
+                        switch (_smartLists[smartlistIndex].Connector)
+                        {
+                            case Enums.ConnectorType.DynamicsGp:
+                                LoadDynamicsFields(treeFieldList, favoriteNumber, smartlistIndex);
 
-                            // Extender window fields are added only when product 3107 is installed
-                            // and the list belongs to product 0.
-                            if (IsProductInstalled(3107) && _smartLists[smartlistIndex].ProductId == 0)
-                            {
-                                LoadExtenderWindowFields(treeFieldList, smartlistIndex, favoriteNumber);
-                            }
-                            break;
-                        case Enums.ConnectorType.SmartListBuilder:
-                            LoadSmartListBuilderFields(treeFieldList, smartlistIndex, favoriteNumber);
-                            break;
-                        case Enums.ConnectorType.Extender:
-                            LoadExtenderFields(treeFieldList, smartlistIndex, favoriteNumber);
-                            break;
+                                // Extender window fields are added only when product 3107 is installed
+                                // and the list belongs to product 0.
+                                if (IsProductInstalled(3107) && _smartLists[smartlistIndex].ProductId == 0)
+                                {
+                                    LoadExtenderWindowFields(treeFieldList, smartlistIndex, favoriteNumber);
+                                }
+                                break;
+                            case Enums.ConnectorType.SmartListBuilder:
+                                LoadSmartListBuilderFields(treeFieldList, smartlistIndex, favoriteNumber);
+                                break;
+                            case Enums.ConnectorType.Extender:
+                                LoadExtenderFields(treeFieldList, smartlistIndex, favoriteNumber);
+                                break;
+                        }
                     }
-
-                    treeFieldList.EndUpdate();
+                    finally
+                    {
+                        treeFieldList.EndUpdate();
+                    }
                 }
             }
             catch (Exception e)
@@ -355,10 +360,10 @@ namespace SmartView
                 database = sqlDatabaseName;
             }
 
-            // The column name is recovered by stripping the alias, brackets and dots from the
-            // expression; the result is only a plain column name when fieldName has the form
-            // "T{n}.[name]".
-            var column = fieldName.Replace(tableAlias, "").Replace("[", "").Replace("]", "").Replace(".", "");
+            // The column name is recovered by stripping the alias with its dot, brackets and dots
+            // from the expression; the result is only a plain column name when fieldName has the
+            // form "T{n}.[name]".
+            var column = fieldName.Replace(tableAlias + ".", "").Replace("[", "").Replace("]", "").Replace(".", "");
             var fieldType = GetSqlFieldType(database, tableName, column);
             // Columns of SQL type text are returned unwrapped, because rtrim is only applied to
             // the other string types.

@@ -336,6 +336,8 @@ namespace SmartView
 
                 foreach (var period in Year.VisiblePeriods)
                 {
+                    // The month or period entry with this number; quarter entries are skipped.
+                    var periodBalance = Totals.PeriodBalances.First(balance => balance.PeriodNumber == period && balance.PeriodType != Enums.ProfitAndLossPeriodType.Quarter);
                     foreach (var column in Year.Data.Columns)
                     {
                         if (column.FieldType == Enums.ProfitAndLossFieldType.PeriodValue && column.Visible)
@@ -345,31 +347,28 @@ namespace SmartView
                             switch (column.Name)
                             {
                                 case "Balance":
-                                    // Period balances are read by list position (period - 1), not
-                                    // by PeriodNumber, so the values found depend on the order in
-                                    // which entries were added to PeriodBalances.
-                                    node[c] = Totals.PeriodBalances[period - 1].BalanceAmount;
+                                    node[c] = periodBalance.BalanceAmount;
                                     break;
                                 case "NetChange":
-                                    node[c] = Totals.PeriodBalances[period - 1].NetChange;
+                                    node[c] = periodBalance.NetChange;
                                     break;
                                 case "BudgetBalance":
-                                    node[c] = Totals.PeriodBalances[period - 1].BudgetBalance;
+                                    node[c] = periodBalance.BudgetBalance;
                                     break;
                                 case "BudgetNetChange":
-                                    node[c] = Totals.PeriodBalances[period - 1].BudgetNetChange;
+                                    node[c] = periodBalance.BudgetNetChange;
                                     break;
                                 case "VarianceBalance":
-                                    node[c] = Totals.PeriodBalances[period - 1].VarianceBalance;
+                                    node[c] = periodBalance.VarianceBalance;
                                     break;
                                 case "VarianceBalancePercentage":
-                                    node[c] = Totals.PeriodBalances[period - 1].VarianceBalancePercentage;
+                                    node[c] = periodBalance.VarianceBalancePercentage;
                                     break;
                                 case "VarianceNetChange":
-                                    node[c] = Totals.PeriodBalances[period - 1].VarianceNetChange;
+                                    node[c] = periodBalance.VarianceNetChange;
                                     break;
                                 case "VarianceNetChangePercentage":
-                                    node[c] = Totals.PeriodBalances[period - 1].VarianceNetChangePercentage;
+                                    node[c] = periodBalance.VarianceNetChangePercentage;
                                     break;
                             }
                             c++;
@@ -456,9 +455,8 @@ namespace SmartView
                 Totals.Balance = 0;
                 Totals.BudgetAmount = 0;
 
-                // A category with no child categories returns here with cleared totals, and its
-                // own Rows are not summed.
-                if (Categories.Count <= 0)
+                // An empty category returns here with cleared totals.
+                if (Categories.Count <= 0 && Rows.Count <= 0)
                     return;
 
                 foreach (var category in Categories)
@@ -468,14 +466,15 @@ namespace SmartView
                     category.UpdateTotals();
                     Totals.Balance += category.Totals.Balance;
                     Totals.BudgetAmount += category.Totals.BudgetAmount;
-                    // Every child period entry, whether month or quarter, is added into the first
-                    // slot of this category's PeriodBalances rather than its matching period.
+                    // Every child period entry, whether month or quarter, is added into the entry
+                    // of the same type and number.
                     foreach (var balance in category.Totals.PeriodBalances)
                     {
-                        Totals.PeriodBalances[0].BalanceAmount += balance.BalanceAmount;
-                        Totals.PeriodBalances[0].BudgetBalance += balance.BudgetBalance;
-                        Totals.PeriodBalances[0].NetChange += balance.NetChange;
-                        Totals.PeriodBalances[0].BudgetNetChange += balance.BudgetNetChange;
+                        var total = Totals.PeriodBalance(balance);
+                        total.BalanceAmount += balance.BalanceAmount;
+                        total.BudgetBalance += balance.BudgetBalance;
+                        total.NetChange += balance.NetChange;
+                        total.BudgetNetChange += balance.BudgetNetChange;
                     }
                 }
 
@@ -485,10 +484,11 @@ namespace SmartView
                     Totals.BudgetAmount += row.BudgetAmount;
                     foreach (var balance in row.PeriodBalances)
                     {
-                        Totals.PeriodBalances[0].BalanceAmount += balance.BalanceAmount;
-                        Totals.PeriodBalances[0].BudgetBalance += balance.BudgetBalance;
-                        Totals.PeriodBalances[0].NetChange += balance.NetChange;
-                        Totals.PeriodBalances[0].BudgetNetChange += balance.BudgetNetChange;
+                        var total = Totals.PeriodBalance(balance);
+                        total.BalanceAmount += balance.BalanceAmount;
+                        total.BudgetBalance += balance.BudgetBalance;
+                        total.NetChange += balance.NetChange;
+                        total.BudgetNetChange += balance.BudgetNetChange;
                     }
                 }
                 
@@ -544,6 +544,8 @@ namespace SmartView
 
                     foreach (var period in Year.VisiblePeriods)
                     {
+                        // Read by period number, as the category node does.
+                        var periodBalance = PeriodBalances.First(balance => balance.PeriodNumber == period && balance.PeriodType != Enums.ProfitAndLossPeriodType.Quarter);
                         foreach (var column in Year.Data.Columns)
                         {
                             if (column.FieldType == Enums.ProfitAndLossFieldType.PeriodValue && column.Visible)
@@ -551,31 +553,28 @@ namespace SmartView
                                 switch (column.Name)
                                 {
                                     case "Balance":
-                                        // Read by list position (period - 1), the same as the
-                                        // category node, so the cells follow the order in which
-                                        // AddPeriodBalance was called rather than PeriodNumber.
-                                        node[c] = PeriodBalances[period - 1].BalanceAmount;
+                                        node[c] = periodBalance.BalanceAmount;
                                         break;
                                     case "NetChange":
-                                        node[c] = PeriodBalances[period - 1].NetChange;
+                                        node[c] = periodBalance.NetChange;
                                         break;
                                     case "BudgetBalance":
-                                        node[c] = PeriodBalances[period - 1].BudgetBalance;
+                                        node[c] = periodBalance.BudgetBalance;
                                         break;
                                     case "BudgetNetChange":
-                                        node[c] = PeriodBalances[period - 1].BudgetNetChange;
+                                        node[c] = periodBalance.BudgetNetChange;
                                         break;
                                     case "VarianceBalance":
-                                        node[c] = PeriodBalances[period - 1].VarianceBalance;
+                                        node[c] = periodBalance.VarianceBalance;
                                         break;
                                     case "VarianceBalancePercentage":
-                                        node[c] = PeriodBalances[period - 1].VarianceBalancePercentage;
+                                        node[c] = periodBalance.VarianceBalancePercentage;
                                         break;
                                     case "VarianceNetChange":
-                                        node[c] = PeriodBalances[period - 1].VarianceNetChange;
+                                        node[c] = periodBalance.VarianceNetChange;
                                         break;
                                     case "VarianceNetChangePercentage":
-                                        node[c] = PeriodBalances[period - 1].VarianceNetChangePercentage;
+                                        node[c] = periodBalance.VarianceNetChangePercentage;
                                         break;
                                 }
                                 c++;
@@ -640,16 +639,17 @@ namespace SmartView
                 decimal quarterlyBudgetBalance = 0;
 
                 // The quarter is recomputed from whichever of its months already exist, so adding
-                // months one at a time leaves a running partial sum until the third month arrives.
+                // months one at a time leaves a running partial sum of net changes until the third
+                // month arrives, and the balances are those of the latest month.
                 // The amount arguments are not used for this; only stored month entries count.
                 for (var month = start; month <= end; month++)
                 {
                     if (PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month) != null)
                     {
                         quarterlyNetChange += PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).NetChange;
-                        quarterlyBalance += PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).BalanceAmount;
+                        quarterlyBalance = PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).BalanceAmount;
                         quarterlyBudgetNetChange += PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).BudgetNetChange;
-                        quarterlyBudgetBalance += PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).BudgetBalance;
+                        quarterlyBudgetBalance = PeriodBalance(Enums.ProfitAndLossPeriodType.Month, month).BudgetBalance;
                     }
                 }
 
@@ -682,6 +682,17 @@ namespace SmartView
             public ProfitAndLossPeriodBalance PeriodBalance(Enums.ProfitAndLossPeriodType periodType, short periodNumber)
             {
                 return PeriodBalances.FirstOrDefault(balance => balance.PeriodType == periodType && balance.PeriodNumber == periodNumber);
+            }
+
+            /// <summary>
+            /// This row's entry of the same type and number as balance, added at zero when missing.
+            /// </summary>
+            public ProfitAndLossPeriodBalance PeriodBalance(ProfitAndLossPeriodBalance balance)
+            {
+                var total = PeriodBalance(balance.PeriodType, balance.PeriodNumber);
+                if (total == null)
+                    PeriodBalances.Add(total = new ProfitAndLossPeriodBalance(balance.PeriodType, balance.PeriodNumber, 0, 0));
+                return total;
             }
         }
 

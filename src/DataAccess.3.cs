@@ -139,6 +139,9 @@ namespace SmartView
                 {
                     int fieldType;
                     var start = individualParts[i].IndexOf('[');
+                    // A part split off inside a text value, such as 'Smith and Sons', names no field.
+                    if (start < 0)
+                        continue;
                     var length = (individualParts[i].IndexOf(']') + 1) - start;
 
                     var displayName = individualParts[i].Substring(start, length).Trim();
@@ -306,8 +309,9 @@ namespace SmartView
                 case (int)Enums.SmartViewFieldTypes.TimeField:
                 case (int)Enums.SmartViewFieldTypes.MathField:
                 case (int)Enums.SmartViewFieldTypes.GP80000:
-                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)s", "$1");
-                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)m", "$1");
+                    // Type suffixes follow numbers outside quoted text (an even number of quotes follows).
+                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)s(?=(?:[^']*'[^']*')*[^']*$)", "$1");
+                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)m(?=(?:[^']*'[^']*')*[^']*$)", "$1");
                     break;
                 case (int)Enums.SmartViewFieldTypes.DateField:
                     newFilterPart = newFilterPart.Replace("#", "'");
@@ -324,7 +328,7 @@ namespace SmartView
             newFilterPart = ReplaceBetweenFilterPart(newFilterPart, fieldType);
 
             newFilterPart = newFilterPart.Replace("like ?", "like ''");
-            newFilterPart = newFilterPart.Replace("?", GetBlankValue(fieldType));
+            newFilterPart = Regex.Replace(newFilterPart, @"\?(?=(?:[^']*'[^']*')*[^']*$)", GetBlankValue(fieldType));
 
             // Replace Contains, StartsWith and EndsWith part:
             newFilterPart = ReplaceLikeFilterPart(newFilterPart, "Contains");
@@ -353,7 +357,7 @@ namespace SmartView
             if (newFilterPart.Contains("IsNotNullOrEmpty"))
             {
                 newFilterPart = newFilterPart.Replace("IsNotNullOrEmpty(", "ISNULL(");
-                newFilterPart = newFilterPart.Contains("))") ? newFilterPart.Replace("))", "," + GetBlankValue(fieldType) + ") = " + GetBlankValue(fieldType) + ")") : newFilterPart.Replace(")", ",'') = ''");
+                newFilterPart = newFilterPart.Contains("))") ? newFilterPart.Replace("))", "," + GetBlankValue(fieldType) + ") <> " + GetBlankValue(fieldType) + ")") : newFilterPart.Replace(")", ",'') <> ''");
             }
             return newFilterPart;
         }
@@ -369,7 +373,7 @@ namespace SmartView
 
             newFilterPart = newFilterPart.Contains("))") ? newFilterPart.Replace("))", ")") : newFilterPart.Replace(")", string.Empty);
                 
-            newFilterPart = newFilterPart.Replace("?", GetBlankValue(fieldType));
+            newFilterPart = Regex.Replace(newFilterPart, @"\?(?=(?:[^']*'[^']*')*[^']*$)", GetBlankValue(fieldType));
 
             return newFilterPart;
         }
@@ -499,11 +503,11 @@ namespace SmartView
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalBeyondThisYear({displayName})", $"{displayName} >= {GetSqlDateValue(Enums.DateValueType.StartOfNextYear)}");
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalEarlierThisMonth({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfMonth)} and {GetSqlDateValue(Enums.DateValueType.Yesterday)}");
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalEarlierThisWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfWeek)} and {GetSqlDateValue(Enums.DateValueType.Yesterday)}");
-                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalEarlierThisYear({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfYear)} and {GetSqlDateValue(Enums.DateValueType.StartOfMonth)}");
-                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLastWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfLastWeek)} and {GetSqlDateValue(Enums.DateValueType.StartOfWeek)}");
-                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisMonth({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.EndOfNextWeek)} and {GetSqlDateValue(Enums.DateValueType.StartOfNextMonth)}");
-                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.DayAfterTomorrow)} and {GetSqlDateValue(Enums.DateValueType.StartOfNextWeek)}");
-                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisYear({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfNextMonth)} and {GetSqlDateValue(Enums.DateValueType.StartOfNextYear)}");
+                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalEarlierThisYear({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfYear)} and {GetSqlDateValue(Enums.DateValueType.EndOfLastMonth)}");
+                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLastWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfLastWeek)} and {GetSqlDateValue(Enums.DateValueType.EndOfLastWeek)}");
+                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisMonth({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfTwoWeeksAway)} and {GetSqlDateValue(Enums.DateValueType.EndOfMonth)}");
+                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.DayAfterTomorrow)} and {GetSqlDateValue(Enums.DateValueType.EndOfWeek)}");
+                newFilterPart = newFilterPart.Replace($"IsOutlookIntervalLaterThisYear({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfNextMonth)} and {GetSqlDateValue(Enums.DateValueType.EndOfYear)}");
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalNextWeek({displayName})", $"{displayName} between {GetSqlDateValue(Enums.DateValueType.StartOfNextWeek)} and {GetSqlDateValue(Enums.DateValueType.EndOfNextWeek)}");
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalPriorThisYear({displayName})", $"{displayName} < {GetSqlDateValue(Enums.DateValueType.StartOfYear)}");
                 newFilterPart = newFilterPart.Replace($"IsOutlookIntervalToday({displayName})", $"{displayName} = {GetSqlDateValue(Enums.DateValueType.Today)}");
@@ -583,8 +587,9 @@ namespace SmartView
                 case Enums.DateValueType.EndOfLastYear:
                     return SqlHelper.FormatDate(new DateTime(DateTime.Now.Year - 1, 12, 31));
                 case Enums.DateValueType.DayAfterTomorrow:
-                case Enums.DateValueType.StartOfTwoWeeksAway:
                     return SqlHelper.FormatDate(DateTime.Today.AddDays(2));
+                case Enums.DateValueType.StartOfTwoWeeksAway:
+                    return SqlHelper.FormatDate(DateTime.Today.AddDays(14 - Convert.ToInt16(DateTime.Today.DayOfWeek)));
                 default:
                     return SqlHelper.FormatDate(DateTime.Today);
             }
@@ -596,11 +601,17 @@ namespace SmartView
             {
                 _dataConnection.Open();
             }
-            using (var mySqlCommand = new SqlCommand(sqlScript, _dataConnection))
+            try
             {
-                mySqlCommand.ExecuteNonQuery();
+                using (var mySqlCommand = new SqlCommand(sqlScript, _dataConnection))
+                {
+                    mySqlCommand.ExecuteNonQuery();
+                }
             }
-            _dataConnection.Close();
+            finally
+            {
+                _dataConnection.Close();
+            }
         }
 
         public string GetSqlStringValue(string sqlScript, string fieldName, string defaultValue)

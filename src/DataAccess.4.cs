@@ -161,6 +161,8 @@ namespace SmartView
                 companyScript = companyScript.Replace("<<COMPANY_ID>>", SqlHelper.FormatString(companyId));
                 companyScript = companyScript.Replace("<<COMPANY_NAME>>", SqlHelper.FormatString(companyName));
                 companyScript = companyScript.Replace("<<COMPANY_DB>>", SqlHelper.AddBrackets(companyId));
+                companyScript = companyScript.Replace("system_user", SqlHelper.FormatString(_userId));
+                companyScript = companyScript.Replace("SYSTEM_USER", SqlHelper.FormatString(_userId));
                 if (isFirst)
                 {
                     isFirst = false;
@@ -389,7 +391,7 @@ namespace SmartView
                     }
                 case 5:
                     {
-                        var daysToAdd = 7 - ((int)DateTime.Today.DayOfWeek);
+                        var daysToAdd = 6 - ((int)DateTime.Today.DayOfWeek);
                         var saturday = DateTime.Today.AddDays(daysToAdd);
                         return SqlHelper.FormatDate(saturday);
                     }
@@ -484,7 +486,7 @@ namespace SmartView
                 case 3:
                     return GetRestrictionDateOptionValue(Convert.ToInt16(decimal.Parse(r["From_Amount"].ToString())), DateTime.Parse(r["STRTDATE"].ToString()));
                 case 12:
-                    return SqlHelper.FormatDate(DateTime.Parse(r["STRTTIME"].ToString()));
+                    return SqlHelper.FormatTime(DateTime.Parse(r["STRTTIME"].ToString()));
                 case 4:
                     return decimal.Parse(r["From_Amount"].ToString()).ToString(CultureInfo.InvariantCulture);
                 case 1:

@@ -404,16 +404,15 @@ namespace SmartView
                     break;
                 default:
                     sql += "where (All_Users = 1  or Favorite_Number in (";
-                    sql += "select Favorite_Number from {0}..SV00105 where (User_Type = 3 and SECURITYROLEID = {1}) or ";
-                    // For any other security type, the "or" just written is left with no term
-                    // after it.
+                    sql += "select Favorite_Number from {0}..SV00105 where (User_Type = 3 and SECURITYROLEID = {1})";
+                    // User security has no further term.
                     switch (UserSecurityType)
                     {
                         case Enums.SecurityType.LinkedUser:
-                            sql += "(User_Type = 2 and SECURITYROLEID = {2})";
+                            sql += " or (User_Type = 2 and SECURITYROLEID = {2})";
                             break;
                         case Enums.SecurityType.Role:
-                            sql += "(User_Type = 1 and SECURITYROLEID = {3})";
+                            sql += " or (User_Type = 1 and SECURITYROLEID = {3})";
                             break;
                     }
                     // Company filter: a favourite shows if it is for all companies or is linked to

@@ -375,11 +375,12 @@ namespace SmartView
                         physicalName = GetSmartListBuilderFieldPhysicalName(smartlistId, tableNumber, fieldNumber);
                     }
 
+                    var column = string.Format("T{0}.{1}", tableNumber, SqlHelper.AddBrackets(physicalName));
                     // Field type 3 is grouped on the same date expression used for display, for
-                    // example DATEPART(yy, col), so the grouping matches the displayed value.
+                    // example DATEPART(yy, T1.[col]), so the grouping matches the displayed value.
                     if (fieldType == 3)
                     {
-                        physicalName = GetDateDisplaySql(dateDisplayOption, physicalName);
+                        column = GetDateDisplaySql(dateDisplayOption, column);
                     }
 
                     if (firstField)
@@ -391,7 +392,7 @@ namespace SmartView
                         groupByClause += ", ";
                     }
 
-                    groupByClause += string.Format("T{0}.{1}", tableNumber, SqlHelper.AddBrackets(physicalName));
+                    groupByClause += column;
                 }
                 return groupByClause;
             }

@@ -84,7 +84,7 @@ namespace SmartView
 
             // Document Information
             _columns.Add(new Column((short)(13 + col), "Document Type", TrialBalance.GetReceivablesDocumentTypeSql("RMDTYPAL"),
-                (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
+                (short)Column.DatatypeValue.Char, "", true, true));
             // Document columns use 13 + col and up, so with 4 buckets (col = 5) Document Type is
             // 18 and Misc Amount is 26.
             _columns.Add(new Column((short)(14 + col), "Document Number", "rtrim(DOCNUMBR)", (short)Column.DatatypeValue.Char, "", true, true));

@@ -23,7 +23,7 @@ namespace SmartView
           // NotSupportedException.
           if (providerType == typeof(ConnectionProviderSql))
           {
-            return string.Format(@"datepart(""m"", {0})", operands[0]);
+            return string.Format(@"datename(dw, {0})", operands[0]);
           }
           throw new NotSupportedException("This provider is not supported: " + providerType.Name);
         }

@@ -22,7 +22,7 @@ namespace SmartView
       // Exact type match, so subclasses of ConnectionProviderSql also get NotSupportedException.
       if (providerType == typeof(ConnectionProviderSql))
       {
-        return string.Format(@"datepart(""m"", {0})", operands[0]);
+        return string.Format(@"datename(mm, {0})", operands[0]);
       }
       throw new NotSupportedException("This provider is not supported: " + providerType.Name);
     }

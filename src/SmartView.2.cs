@@ -385,14 +385,14 @@ namespace SmartView
                                 gridview.Columns[colName].OptionsFilter.FilterPopupMode = _dateFilterMode;
                                 break;
                             // Type 12 holds times. The column shows the "T" pattern (long time),
-                            // filters on display text, and edits with a time editor. A new editor
-                            // is added to the grid's repository on each call.
+                            // filters on display text, and edits with a time editor, the one the
+                            // grid's repository already holds after the first call.
                             case 12:
                                 gridview.Columns[colName].DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
                                 gridview.Columns[colName].DisplayFormat.FormatString = "T";
                                 gridview.Columns[colName].OptionsFilter.FilterPopupMode = DevExpress.XtraGrid.Columns.FilterPopupMode.CheckedList;
                                 gridview.Columns[colName].FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
-                                RepositoryItemTimeEdit timeEdit = new RepositoryItemTimeEdit();
+                                RepositoryItemTimeEdit timeEdit = SmartViewGrid.RepositoryItems.OfType<RepositoryItemTimeEdit>().FirstOrDefault() ?? new RepositoryItemTimeEdit();
                                 SmartViewGrid.RepositoryItems.Add(timeEdit);
                                 gridview.Columns[colName].ColumnEdit = timeEdit;
                                 break;

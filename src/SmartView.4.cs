@@ -134,8 +134,7 @@ namespace SmartView
             dateStartDate.EditValue = DataObject.GetFiscalYearStartDate(currentYear);
             dateEndDate.EditValue = DataObject.GetFiscalYearEndDate(currentYear);
             dateAgingDate.EditValue = DateTime.Today;
-            // Accounts without an opening balance drop out of the balance sheet unless zero
-            // balances are included, so they are included to start with.
+            // Zero balances are included to start with.
             checkIncludeZeroBalances.Checked = true;
             comboPeriodType.Properties.Items.Add("month");
             comboPeriodType.Properties.Items.Add("quarter");

@@ -278,9 +278,9 @@ namespace SmartView
             {
                 case 1: //Window
                     result = string.Empty;
-                    // The loop stops before 5, so window key slot 5 is never listed. A slot whose
-                    // prompt is blank is skipped, and each call runs one query.
-                    for (short key = 1; key < 5; key++)
+                    // Window key slots 1 to 5 are listed. A slot whose prompt is blank is skipped,
+                    // and each call runs one query.
+                    for (short key = 1; key <= 5; key++)
                     {
                         if (string.IsNullOrWhiteSpace(GetExtenderHeaderFieldName(extenderType, extenderId, key)))
                         {
@@ -867,7 +867,7 @@ namespace SmartView
                 aging++;
             }
             _columns.Add(new Column(4 + aging, "Control Number", "rtrim(VCHRNMBR)", 5, string.Empty, true, true));
-            _columns.Add(new Column(5 + aging, "Document Type", TrialBalance.GetPayablesDocumentTypeSql("DOCTYPE"), 4, CurrencyThousandsFormats[DefaultDecimals], true, true));
+            _columns.Add(new Column(5 + aging, "Document Type", TrialBalance.GetPayablesDocumentTypeSql("DOCTYPE"), 5, string.Empty, true, true));
             _columns.Add(new Column(6 + aging, "Document Number", "rtrim(DOCNUMBR)", 5, string.Empty, true, true));
             _columns.Add(new Column(7 + aging, "Document Date", "DOCDATE", 3, string.Empty, true, true));
             _columns.Add(new Column(8 + aging, "Due Date", "DUEDATE", 3, string.Empty, true, true));

@@ -10,7 +10,7 @@ namespace SmartView.Classes
         /// Returns a FROM source that the caller follows with " group by ACTINDX". Without unposted
         /// entries it is GL20000 plus a where clause. With them it is a derived table that also
         /// takes GL10001 rows joined to GL10000, and alias keeps those derived-table names distinct
-        /// when this is used several times in one query.
+        /// when this is used several times in one query. Either way the end date is excluded.
         /// </summary>
         public static string GetTransactionTableSql(DateTime startDate, DateTime endDate, bool includeUnposted, string alias)
         {
@@ -21,9 +21,9 @@ namespace SmartView.Classes
             else
             {
                 return string.Format(
-                    @"(select * from (select ACTINDX, CRDTAMNT, DEBITAMT from GL20000 where TRXDATE >= {0} and TRXDATE <= {1}) Posted{2} union all " +
+                    @"(select * from (select ACTINDX, CRDTAMNT, DEBITAMT from GL20000 where TRXDATE >= {0} and TRXDATE < {1}) Posted{2} union all " +
                     @"(select ACTINDX, CRDTAMNT, DEBITAMT from GL10001 inner join GL10000 on GL10001.JRNENTRY = GL10000.JRNENTRY " +
-                    @"where TRXDATE >= {0} and TRXDATE <= {1})) All{2} ",
+                    @"where TRXDATE >= {0} and TRXDATE < {1})) All{2} ",
                     SqlHelper.FormatDate(startDate),
                     SqlHelper.FormatDate(endDate),
                     alias
@@ -34,8 +34,8 @@ namespace SmartView.Classes
         /// <summary>
         /// Builds one group of Period and YTD columns per start date, plus Budget columns when
         /// budgetId is not empty. Start dates must be ascending: period N runs from start N to
-        /// start N+1, and the last period runs to endDate. For starts A, B, C, Period2 covers B to
-        /// C, Period3 covers C to endDate, and Period2YTD covers A to C.
+        /// start N+1 (that day excluded), and the last period runs to endDate (included). For starts
+        /// A, B, C, Period2 covers B to C, Period3 covers C to endDate, and Period2YTD covers A to C.
         /// </summary>
         public static string GetProfitAndLossSql(
             short numberOfSegments,
@@ -108,7 +108,7 @@ namespace SmartView.Classes
             }
 
             // Columns 1 to N-1 end at the next start date. Column N is joined separately below so
-            // it can end at endDate.
+            // it can take endDate in.
             for (int column = 1; column < numCols; column++)
             {
                 sql += @"left join (select ACTINDX, sum(CRDTAMNT) as Credits, sum(DEBITAMT) as Debits, sum(CRDTAMNT) - sum(DEBITAMT) as Balance from ";
@@ -117,11 +117,11 @@ namespace SmartView.Classes
             }
 
             sql += @"left join (select ACTINDX, sum(CRDTAMNT) as Credits, sum(DEBITAMT) as Debits, sum(CRDTAMNT) - sum(DEBITAMT) as Balance from ";
-            sql += GetTransactionTableSql(periodStartDate[numCols - 1], endDate, includeUnposted, string.Format("Trx{0}", numCols));
+            sql += GetTransactionTableSql(periodStartDate[numCols - 1], endDate.AddDays(1), includeUnposted, string.Format("Trx{0}", numCols));
             sql += string.Format(" group by ACTINDX) Period{0} on GL00100.ACTINDX = Period{0}.ACTINDX ", numCols);
 
             // YTD joins for columns 2 to N-1 run from the first start date to the next column's
-            // start. Column N's YTD runs to endDate.
+            // start. Column N's YTD runs to endDate, that day included.
             for (int column = 2; column < numCols; column++)
             {
                 sql += @"left join (select ACTINDX, sum(CRDTAMNT) as Credits, sum(DEBITAMT) as Debits, sum(CRDTAMNT) - sum(DEBITAMT) as Balance from ";
@@ -130,7 +130,7 @@ namespace SmartView.Classes
             }
 
             sql += @"left join (select ACTINDX, sum(CRDTAMNT) as Credits, sum(DEBITAMT) as Debits, sum(CRDTAMNT) - sum(DEBITAMT) as Balance from ";
-            sql += GetTransactionTableSql(periodStartDate[0], endDate, includeUnposted, string.Format("YTD{0}", numCols));
+            sql += GetTransactionTableSql(periodStartDate[0], endDate.AddDays(1), includeUnposted, string.Format("YTD{0}", numCols));
             sql += string.Format(" group by ACTINDX) Period{0}YTD on GL00100.ACTINDX = Period{0}YTD.ACTINDX ", numCols);
 
             if (budgetId != string.Empty)

@@ -67,10 +67,9 @@ namespace SmartView.Classes
 			
 			sqlText += "where ACCTTYPE = 1 and ACTIVE = 1 and PSTNGTYP = 0 ";
 
-			// If either side is NULL this comparison is unknown, so accounts with no opening
-			// balance or no period activity are dropped too.
+			// A missing opening balance or period activity counts as zero.
 			if (!includeZeroBalances)
-				sqlText += "and (Opening.Balance + Period.Diff) <> 0 ";
+				sqlText += "and (isnull(Opening.Balance, 0) + isnull(Period.Diff, 0)) <> 0 ";
 
 			if (!includeNoActivity)
 				sqlText += "and (abs(Period.TotalCredits) + abs(Period.TotalDebits)) <> 0 ";

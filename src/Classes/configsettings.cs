@@ -61,9 +61,9 @@ namespace SmartView.Classes
             if (myNode == null)
                 throw new InvalidOperationException("appSettings section not found in config file.");
 
-            // The key is put straight into XPath, so a quote in the key breaks the query. "//add"
-            // searches the whole document, not only appSettings.
-            XmlElement myElement = (XmlElement)myNode.SelectSingleNode(String.Format("//add[@key='{0}']", key));
+            // The key is put straight into XPath, so a quote in the key breaks the query. Only the
+            // add elements of appSettings are searched.
+            XmlElement myElement = (XmlElement)myNode.SelectSingleNode(String.Format("add[@key='{0}']", key));
             if (myElement != null)
                 myElement.SetAttribute("value", value);
             else
@@ -94,7 +94,7 @@ namespace SmartView.Classes
                 {
                     // If the key is missing, SelectSingleNode returns null and RemoveChild throws.
                     // That exception is caught below and reported as a missing key.
-                    myNode.RemoveChild(myNode.SelectSingleNode(String.Format("//add[@key='{0}']", key)));
+                    myNode.RemoveChild(myNode.SelectSingleNode(String.Format("add[@key='{0}']", key)));
                     myDocument.Save(GetConfigFilePath());
                 }
             }

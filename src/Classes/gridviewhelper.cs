@@ -12,8 +12,7 @@ namespace SmartView.Classes
         #region TotalExists
         public static Boolean TotalExists(GridView gridview)
         {
-            // The loop starts at 1, so a summary on the first column is never counted.
-            for (int columnCounter = 1; columnCounter < gridview.Columns.Count; columnCounter++)
+            for (int columnCounter = 0; columnCounter < gridview.Columns.Count; columnCounter++)
             {
                 if (gridview.Columns[columnCounter].Summary.Count > 0)
                     return true;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace SmartView.Classes
 {
@@ -34,15 +35,15 @@ namespace SmartView.Classes
 			switch (thousandsSymbol)
 			{ 
 				case 1:
-					return "# ##0";
+					return " ";
 				case 2:
-					return "#.##0";
+					return ".";
 				case 3:
-					return "#,##0";
+					return ",";
 				case 4:
-					return "#'##0";
+					return "'";
 				default:
-					return "#,##0";
+					return ",";
 			}
 		}
 
@@ -70,8 +71,14 @@ namespace SmartView.Classes
 								ref string[] quantityFormats, ref string[] quantityThousandsFormats, 
 								ref string[] percentFormats, ref string[] percentThousandsFormats)
 		{
-			string decimalSymbol = GetDecimalSymbol(decimalSymbolNumber);
-            string thousandsSeparatorSymbol = GetThousandsSymbol(thousandsSymbol);
+			// In a format "." stands for the decimal point and "," groups thousands; the symbols
+			// shown for them are the current culture's, set here from the settings.
+			var culture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
+			culture.NumberFormat.NumberDecimalSeparator = GetDecimalSymbol(decimalSymbolNumber);
+			culture.NumberFormat.NumberGroupSeparator = GetThousandsSymbol(thousandsSymbol);
+			CultureInfo.CurrentCulture = culture;
+			string decimalSymbol = ".";
+            string thousandsSeparatorSymbol = "#,##0";
             string creditSymbol = GetCreditSymbol(negativeSymbol);
 			string tempCurSymbol = currencySymbol;
 

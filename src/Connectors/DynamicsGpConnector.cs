@@ -437,11 +437,12 @@ namespace SmartView.Connectors
 				query += "select SECURITYID from {0}..SY10700 where DICTID = 1493 and SECRESTYPE = 1000 ";
 				switch (userSecurityType)
 				{
+						case Enums.SecurityType.User:
 						case Enums.SecurityType.LinkedUser:
 							query += "and SECURITYTASKID in (select SECURITYTASKID from {0}..SY10600 where SECURITYROLEID in ";
 							// A linked user gets access through every role assigned to it in the
-							// current company. This branch closes both subqueries and the outer
-							// "in" list.
+							// current company, and a user with user security through its own. This
+							// branch closes both subqueries and the outer "in" list.
 							query += "(select SECURITYROLEID from {0}..SY10500 where USERID = {1} and CMPANYID = {2})))";
 							break;
 						case Enums.SecurityType.Role:
@@ -452,10 +453,10 @@ namespace SmartView.Connectors
 				}
 			}
 			query += " order by PRODID, Series_Number";
-			// The placeholders are {0} the SmartView database, {1} the linked user, {2} the
+			// The placeholders are {0} the SmartView database, {1} the (linked) user, {2} the
 			// company number and {3} the role, each quoted by FormatString. Any literal brace
 			// added to the query text would break string.Format.
-			query = string.Format(query, smartViewDatabase, linkedUserId.FormatString(), currentCompanyNumber, securityRole.FormatString());
+			query = string.Format(query, smartViewDatabase, (userSecurityType == Enums.SecurityType.User ? userId : linkedUserId).FormatString(), currentCompanyNumber, securityRole.FormatString());
 			return query;
 		}
 
@@ -504,6 +505,7 @@ namespace SmartView.Connectors
 					case 19:
 					case 20:
 					case 21:
+					case 22:
 					case 27:
 					case 28:
 						return true;
@@ -534,6 +536,7 @@ namespace SmartView.Connectors
 					case 19:
 					case 20:
 					case 21:
+					case 22:
 						newStatusList.Add("Unposted");
 						newStatusList.Add("Posted");
 						break;

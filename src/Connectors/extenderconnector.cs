@@ -25,8 +25,8 @@ namespace SmartView.Connectors
 
             sqlText += " from EXT20210";
 
-            // The security filter is added only for other users. A security type other than
-            // LinkedUser or Role leaves the "in (" open, so the SQL is incomplete.
+            // The security filter is added only for other users. User security takes the roles of
+            // the user itself, as linked user security takes those of the linked user.
             if (!isPowerUser && userId != "sa")
             {
                 // The list number is shifted by a fixed offset so that it can match the SECURITYID
@@ -37,6 +37,7 @@ namespace SmartView.Connectors
 
                 switch (userSecurityType)
                 {
+                    case Enums.SecurityType.User:
                     case Enums.SecurityType.LinkedUser:
                         sqlText += "and SECURITYTASKID in (select SECURITYTASKID from {0}..SY10600 where SECURITYROLEID in ";
                         // {1} and {3} are quoted by SqlHelper.FormatString, and {2} is the company
@@ -55,7 +56,7 @@ namespace SmartView.Connectors
             sqlText = String.Format(sqlText, new object[] 
                 { 
                     smartViewDatabase, 
-                    Classes.SqlHelper.FormatString(linkedUserId), 
+                    Classes.SqlHelper.FormatString(userSecurityType == Enums.SecurityType.User ? userId : linkedUserId), 
                     currentCompanyNumber,
                     Classes.SqlHelper.FormatString(securityRole)
                 });

@@ -39,6 +39,7 @@ namespace SmartView.Connectors
 
                 switch (userSecurityType)
                 {
+                    case Enums.SecurityType.User:
                     case Enums.SecurityType.LinkedUser:
                         sqlText += "and SECURITYTASKID in (select SECURITYTASKID from {0}..SY10600 where SECURITYROLEID in ";
                         sqlText += "(select SECURITYROLEID from {0}..SY10500 where USERID = {1} and CMPANYID = {2})))";
@@ -58,7 +59,7 @@ namespace SmartView.Connectors
             sqlText = String.Format(sqlText, new object[] 
                 { 
                     smartViewDatabase,
-                    Classes.SqlHelper.FormatString(linkedUserId),
+                    Classes.SqlHelper.FormatString(userSecurityType == Enums.SecurityType.User ? userId : linkedUserId),
                     currentCompanyNumber,
                     Classes.SqlHelper.FormatString(securityRole)
                 });

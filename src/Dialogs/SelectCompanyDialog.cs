@@ -40,12 +40,15 @@ public class SelectCompanyDialog : RibbonForm
 
 	public void SelectCompany()
 	{
+		// Nothing is selected while no company is focused, for example in an empty tree.
+		if (CompanyTree.FocusedNode == null)
+			return;
 		// Indexes 0, 1 and 2 follow the column order set in InitializeComponent: name, database,
 		// number. The last two columns are hidden but are still read here.
 		string vCompanyName = CompanyTree.FocusedNode.GetDisplayText(0);
 		string vDatabase = CompanyTree.FocusedNode.GetDisplayText(1);
-		// A node must be focused and its number text must parse as a short. Otherwise this throws
-		// before anything below is cleared.
+		// The number text must parse as a short. Otherwise this throws before anything below is
+		// cleared.
 		short vCompanyNumber = short.Parse(CompanyTree.FocusedNode.GetDisplayText(2));
 		// The previous company's fields and grid are emptied before the switch so none of its data
 		// stays shown.

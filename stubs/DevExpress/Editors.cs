@@ -109,10 +109,11 @@ namespace DevExpress.XtraEditors.Repository
     }
 
 
-    public class RepositoryItemCollection
+    public class RepositoryItemCollection : System.Collections.IEnumerable
     {
         private readonly List<RepositoryItem> _items = new List<RepositoryItem>();
         public int Add(RepositoryItem item) { if (!_items.Contains(item)) _items.Add(item); return _items.IndexOf(item); }
+        public System.Collections.IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 
 }

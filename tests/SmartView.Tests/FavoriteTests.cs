@@ -35,7 +35,7 @@ namespace SmartView.Tests
         {
             _program.Open("Sales", "Customers");
             var form = _program.Form;
-            form.gridView1.ActiveFilterString = "StartsWith([Customer Name], 'A')";
+            form.gridView1.ActiveFilterString = "StartsWith([Customer Name], 'A') And [Customer Name] <> 'Smith and Sons'";
             _program.Pump();
             form.gridView1.Columns["Customer Name"].SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
             form.gridView1.Columns["Customer Class"].GroupIndex = 0;
@@ -51,14 +51,14 @@ namespace SmartView.Tests
             var node = _program.FindNode("A customers", _program.FindNode("Customers", _program.FindNode("Sales")));
             Assert.NotNull(node);
             var favoriteNumber = (int)node.Tag;
-            Assert.Equal("StartsWith([Customer Name], 'A')", form.DataObject.GetFilterString(favoriteNumber));
+            Assert.Equal("StartsWith([Customer Name], 'A') And [Customer Name] <> 'Smith and Sons'", form.DataObject.GetFilterString(favoriteNumber));
             Assert.Equal(1, CountRows("SV00103", favoriteNumber));
             Assert.Equal(1, CountRows("SV00104", favoriteNumber));
 
             // Opened from another list, the favourite brings back its filter, sort and groups.
             _program.Open("Financial", "Accounts");
             _program.Open("Sales", "Customers", "A customers");
-            Assert.Contains("rtrim(RM00101.CUSTNAME) like  'A%'", _program.LastSql);
+            Assert.Contains("rtrim(RM00101.CUSTNAME) like  'A%' And rtrim(RM00101.CUSTNAME) <> 'Smith and Sons'", _program.LastSql);
             Assert.All(_program.Column("Customer Name"), name => Assert.StartsWith("A", name));
             Assert.Equal(DevExpress.Data.ColumnSortOrder.Descending, form.gridView1.Columns["Customer Name"].SortOrder);
             Assert.Equal(1, form.gridView1.GroupCount);

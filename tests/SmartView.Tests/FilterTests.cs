@@ -1,4 +1,8 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
+using DevExpress.Data.Filtering;
+using DevExpress.Xpo.DB;
 using Xunit;
 
 namespace SmartView.Tests
@@ -18,6 +22,8 @@ namespace SmartView.Tests
         {
             Assert.Equal("CURTRXAM > 100.5", Replace("[Balance] > 100.5m", 4, "[Balance]", "CURTRXAM"));
             Assert.Equal("CURTRXAM between 100 and 200", Replace("[Balance] Between(100m, 200m)", 4, "[Balance]", "CURTRXAM"));
+            // Text keeps its letters.
+            Assert.Equal("SIZE = 'A12s'", Replace("[Size] = 'A12s'", (int)Enums.SmartViewFieldTypes.StringField, "[Size]", "SIZE"));
         }
 
         [Fact]
@@ -27,6 +33,36 @@ namespace SmartView.Tests
             var today = DateTime.Today.ToString("yyyyMMdd");
             Assert.Equal($"DOCDATE = '{today}'", Replace("IsOutlookIntervalToday([Document Date])", 3, "[Document Date]", "DOCDATE"));
             Assert.Equal($"DOCDATE < '{today}'", Replace("[Document Date] < LocalDateTimeToday()", 3, "[Document Date]", "DOCDATE"));
+
+            // Weeks start on Sunday; intervals end on their own last day.
+            var week = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+            var monthEnd = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddDays(-1);
+            Assert.Equal($"DOCDATE between '{week.AddDays(-7):yyyyMMdd}' and '{week.AddDays(-1):yyyyMMdd}'", Replace("IsOutlookIntervalLastWeek([Document Date])", 3, "[Document Date]", "DOCDATE"));
+            Assert.Equal($"DOCDATE between '{week.AddDays(14):yyyyMMdd}' and '{monthEnd:yyyyMMdd}'", Replace("IsOutlookIntervalLaterThisMonth([Document Date])", 3, "[Document Date]", "DOCDATE"));
+            Assert.Equal($"DOCDATE >= '{week.AddDays(14):yyyyMMdd}'", Replace("[Document Date] >= LocalDateTimeTwoWeeksAway()", 3, "[Document Date]", "DOCDATE"));
+        }
+
+        [Fact]
+        public void RestrictionDatesAndTimes()
+        {
+            var saturday = DateTime.Today.AddDays(6 - (int)DateTime.Today.DayOfWeek);
+            Assert.Equal($"'{saturday:yyyyMMdd}'", DataAccess.GetRestrictionDateOptionValue(5, DateTime.Today));
+            var restriction = new DataTable();
+            restriction.Columns.Add("STRTTIME");
+            restriction.Rows.Add("1900-01-01 10:15:30");
+            Assert.Equal("'19000101 10:15:30'", DataAccess.GetRestrictionSingleValue(restriction.Rows[0], 12, 0));
+        }
+
+        [Fact]
+        public void MonthAndWeekdayNamesAreTheSameInSql()
+        {
+            foreach (var function in new ICustomFunctionOperatorFormattable[] { new GetMonthStr(), new GetDayOfWeekStr() })
+            using (var connection = ProgramFixture.SystemDatabase())
+            using (var command = new SqlCommand("select " + function.Format(typeof(ConnectionProviderSql), "'20261214'"), connection))
+            {
+                connection.Open();
+                Assert.Equal(function.Evaluate(new DateTime(2026, 12, 14)), command.ExecuteScalar().ToString().Trim());
+            }
         }
 
         [Fact]

@@ -46,8 +46,13 @@ namespace SmartView.Tests
             Assert.Equal(172870m, liabilities);
             Assert.Equal(assets - liabilities, ReportValue(ReportNode("Equity"), "Closing Balance"));
 
-            // After Refresh Lists the report still previews, headed by its own node.
+            // Without zero balances, accounts with no opening balance still count.
             var form = _program.Form;
+            form.checkIncludeZeroBalances.Checked = false;
+            Assert.Equal(assets, ReportValue(ReportNode("Assets"), "Closing Balance"));
+            form.checkIncludeZeroBalances.Checked = true;
+
+            // After Refresh Lists the report still previews, headed by its own node.
             form.buttonRefreshSmartLists_ItemClick(form.buttonRefreshSmartLists, null);
             Assert.Equal("Balance Sheet", form.SmartListTreeList.FocusedNode.GetDisplayText(0));
             form.buttonPrintPreview_ItemClick(form.buttonPrintPreview, null);
@@ -77,6 +82,36 @@ namespace SmartView.Tests
             Assert.Equal(39000m, ReportValue(ReportNode("Sales - Products"), "Quarter 1 Net Change"));
             Assert.Equal(128300m, ReportValue(ReportNode("Sales"), "Balance"));
             form.cbProfitAndLossDateRangeOption.Checked = false;
+
+            // With unposted entries, a sale posted on 1 December counts in December alone.
+            form.checkIncludeUnposted.Checked = true;
+            Assert.Equal(0m, ReportValue(ReportNode("Sales - Service"), "November Net Change"));
+            Assert.Equal(4300m, ReportValue(ReportNode("Sales - Service"), "December Net Change"));
+            form.checkIncludeUnposted.Checked = false;
+        }
+
+        [Fact]
+        public void ProfitAndLossYearTotalsMonthsQuartersAndSubcategories()
+        {
+            var year = new DataAccess.ProfitAndLossData().AddYear(2026);
+            var sales = year.AddCategory("Sales");
+            sales.AddCategory("Services");
+            var services = sales.Category("Services");
+            var service = services.AddRow("4110", "Service");
+            var products = sales.AddRow("4100", "Products");
+            for (short month = 1; month <= 12; month++)
+            {
+                service.AddPeriodBalance(Enums.ProfitAndLossPeriodType.Month, month, month, month * (month + 1) / 2m);
+                products.AddPeriodBalance(Enums.ProfitAndLossPeriodType.Month, month, 100, 100 * month);
+            }
+            sales.UpdateTotals();
+
+            // A quarter's balance is its last month's; cells follow the month numbers.
+            Assert.Equal(6m, service.PeriodBalance(Enums.ProfitAndLossPeriodType.Quarter, 1).BalanceAmount);
+            Assert.Equal(306m, sales.Totals.PeriodBalance(Enums.ProfitAndLossPeriodType.Quarter, 1).BalanceAmount);
+            Assert.Equal(4m, service.Node[4]);
+            Assert.Equal(4m, services.Node[4]);
+            Assert.Equal(104m, sales.Node[4]);
         }
 
         [Fact]

@@ -158,6 +158,47 @@ namespace SmartView.Tests
             }
         }
 
+        private static void SetSecurityType(Enums.SecurityType securityType)
+        {
+            using (var connection = ProgramFixture.SystemDatabase())
+            using (var command = new System.Data.SqlClient.SqlCommand("update SV10000 set External_Security_Type = @type where USERID = @user", connection))
+            {
+                command.Parameters.AddWithValue("@type", (short)securityType);
+                command.Parameters.Add("@user", System.Data.SqlDbType.VarChar).Value = OtherUser;
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// User security, the default type, takes the user's own roles; started behind the licence check.
+        /// </summary>
+        [Fact]
+        public void UserSecurityListsWhatTheUsersRolesAllow()
+        {
+            var form = _program.Form;
+            try
+            {
+                SetSecurityType(Enums.SecurityType.User);
+                var dataObject = form.DataObject;
+                dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
+                dataObject.Debug = true;
+                Assert.True(dataObject.LoadDefaultCompany());
+                form.Login();
+                dataObject.LoadConnectors();
+                form.LoadSmartLists();
+                _program.Pump();
+                Assert.Equal(Enums.SecurityType.User, dataObject.UserSecurityType);
+                Assert.NotNull(_program.FindNode("Customer Contacts", _program.FindNode("Customers", _program.FindNode("Sales"))));
+                Assert.NotNull(_program.FindNode("Extender"));
+            }
+            finally
+            {
+                SetSecurityType(Enums.SecurityType.LinkedUser);
+                _program.SignInAsSa();
+            }
+        }
+
         [Fact]
         public void ThemeSettingChoosesTheSkin()
         {
