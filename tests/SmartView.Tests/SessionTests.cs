@@ -110,6 +110,21 @@ namespace SmartView.Tests
         }
 
         /// <summary>
+        /// The other user's sign-in on the window, from the steps that follow the licence check.
+        /// </summary>
+        private DataAccess SignInBehindTheLicenceCheck()
+        {
+            var dataObject = _program.Form.DataObject;
+            dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
+            dataObject.Debug = true;
+            Assert.True(dataObject.LoadDefaultCompany());
+            _program.Form.Login();
+            dataObject.LoadConnectors();
+            _program.Form.LoadSmartLists();
+            return dataObject;
+        }
+
+        /// <summary>
         /// The other user has two companies; the test starts behind the licence check, from the
         /// steps that follow it.
         /// </summary>
@@ -119,13 +134,7 @@ namespace SmartView.Tests
             var form = _program.Form;
             try
             {
-                var dataObject = form.DataObject;
-                dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
-                dataObject.Debug = true;
-                Assert.True(dataObject.LoadDefaultCompany());
-                form.Login();
-                dataObject.LoadConnectors();
-                form.LoadSmartLists();
+                var dataObject = SignInBehindTheLicenceCheck();
                 Assert.Equal("TWO", dataObject.DatabaseName);
                 Assert.Equal(2, dataObject.GetNumberOfCompanies());
 
@@ -180,13 +189,7 @@ namespace SmartView.Tests
             try
             {
                 SetSecurityType(Enums.SecurityType.User);
-                var dataObject = form.DataObject;
-                dataObject.Initialise("127.0.0.1,1433", OtherUser, OtherPassword);
-                dataObject.Debug = true;
-                Assert.True(dataObject.LoadDefaultCompany());
-                form.Login();
-                dataObject.LoadConnectors();
-                form.LoadSmartLists();
+                var dataObject = SignInBehindTheLicenceCheck();
                 _program.Pump();
                 Assert.Equal(Enums.SecurityType.User, dataObject.UserSecurityType);
                 Assert.NotNull(_program.FindNode("Customer Contacts", _program.FindNode("Customers", _program.FindNode("Sales"))));
