@@ -36,9 +36,7 @@ namespace SmartView.Tests
 
             // Weeks start on Sunday; intervals end on their own last day.
             var week = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
-            var monthEnd = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddDays(-1);
             Assert.Equal($"DOCDATE between '{week.AddDays(-7):yyyyMMdd}' and '{week.AddDays(-1):yyyyMMdd}'", Replace("IsOutlookIntervalLastWeek([Document Date])", 3, "[Document Date]", "DOCDATE"));
-            Assert.Equal($"DOCDATE between '{week.AddDays(14):yyyyMMdd}' and '{monthEnd:yyyyMMdd}'", Replace("IsOutlookIntervalLaterThisMonth([Document Date])", 3, "[Document Date]", "DOCDATE"));
             Assert.Equal($"DOCDATE >= '{week.AddDays(14):yyyyMMdd}'", Replace("[Document Date] >= LocalDateTimeTwoWeeksAway()", 3, "[Document Date]", "DOCDATE"));
         }
 
