@@ -13,6 +13,11 @@ namespace SmartView
 {
     public partial class DataAccess
     {
+        /// <summary>
+        /// Regex lookahead that holds outside quoted text: an even number of quotes follows.
+        /// </summary>
+        private const string OutsideQuotes = @"(?=(?:[^']*'[^']*')*[^']*$)";
+
         public void AddSortItem(int smartlistIndex, int columnIndex, int sortNumber, short sortOrder, short summaryMethod)
         {
             _sortItems.Add(new SortItem(columnIndex, sortNumber, sortOrder, summaryMethod));
@@ -309,9 +314,9 @@ namespace SmartView
                 case (int)Enums.SmartViewFieldTypes.TimeField:
                 case (int)Enums.SmartViewFieldTypes.MathField:
                 case (int)Enums.SmartViewFieldTypes.GP80000:
-                    // Type suffixes follow numbers outside quoted text (an even number of quotes follows).
-                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)s(?=(?:[^']*'[^']*')*[^']*$)", "$1");
-                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)m(?=(?:[^']*'[^']*')*[^']*$)", "$1");
+                    // Type suffixes follow numbers outside quoted text.
+                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)s" + OutsideQuotes, "$1");
+                    newFilterPart = Regex.Replace(newFilterPart, @"(\d+)m" + OutsideQuotes, "$1");
                     break;
                 case (int)Enums.SmartViewFieldTypes.DateField:
                     newFilterPart = newFilterPart.Replace("#", "'");
@@ -328,7 +333,7 @@ namespace SmartView
             newFilterPart = ReplaceBetweenFilterPart(newFilterPart, fieldType);
 
             newFilterPart = newFilterPart.Replace("like ?", "like ''");
-            newFilterPart = Regex.Replace(newFilterPart, @"\?(?=(?:[^']*'[^']*')*[^']*$)", GetBlankValue(fieldType));
+            newFilterPart = Regex.Replace(newFilterPart, @"\?" + OutsideQuotes, GetBlankValue(fieldType));
 
             // Replace Contains, StartsWith and EndsWith part:
             newFilterPart = ReplaceLikeFilterPart(newFilterPart, "Contains");
@@ -373,7 +378,7 @@ namespace SmartView
 
             newFilterPart = newFilterPart.Contains("))") ? newFilterPart.Replace("))", ")") : newFilterPart.Replace(")", string.Empty);
                 
-            newFilterPart = Regex.Replace(newFilterPart, @"\?(?=(?:[^']*'[^']*')*[^']*$)", GetBlankValue(fieldType));
+            newFilterPart = Regex.Replace(newFilterPart, @"\?" + OutsideQuotes, GetBlankValue(fieldType));
 
             return newFilterPart;
         }

@@ -95,6 +95,9 @@ namespace SmartView
 
         public string GetConnectorSmartListSql(Enums.ConnectorType connector)
         {
+            // User security takes the roles of the user itself where linked user security takes
+            // those of the linked user.
+            var rolesUserId = UserSecurityType == Enums.SecurityType.User ? _userId : LinkedUserId;
             switch (connector)
             {
                 case Enums.ConnectorType.DynamicsGp:
@@ -111,14 +114,14 @@ namespace SmartView
                     if (CanadianPayrollInstalled) foundation.Add(7131);
 
                     return DynamicsGpConnector.GetSmartListSql(UserSecurityType, _userId,
-                        LinkedUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(),
+                        rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(),
                         SmartListBuilderInstalled, SmartViewDatabase, foundation);
                 case Enums.ConnectorType.SmartListBuilder:
                     return SmartListBuilderConnector.GetSmartListSql(UserSecurityType, _userId,
-                        LinkedUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(), SmartViewDatabase);
+                        rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(), SmartViewDatabase);
                 case Enums.ConnectorType.Extender:
                     return ExtenderConnector.GetSmartListSql(UserSecurityType, _userId,
-                        LinkedUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(), SmartViewDatabase);
+                        rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(), SmartViewDatabase);
                 default:
                     // Unknown connectors yield an empty script.
                     return string.Empty;

@@ -456,7 +456,7 @@ namespace SmartView.Connectors
 			// The placeholders are {0} the SmartView database, {1} the (linked) user, {2} the
 			// company number and {3} the role, each quoted by FormatString. Any literal brace
 			// added to the query text would break string.Format.
-			query = string.Format(query, smartViewDatabase, (userSecurityType == Enums.SecurityType.User ? userId : linkedUserId).FormatString(), currentCompanyNumber, securityRole.FormatString());
+			query = string.Format(query, smartViewDatabase, linkedUserId.FormatString(), currentCompanyNumber, securityRole.FormatString());
 			return query;
 		}
 

@@ -56,7 +56,7 @@ namespace SmartView.Connectors
             sqlText = String.Format(sqlText, new object[] 
                 { 
                     smartViewDatabase, 
-                    Classes.SqlHelper.FormatString(userSecurityType == Enums.SecurityType.User ? userId : linkedUserId), 
+                    Classes.SqlHelper.FormatString(linkedUserId), 
                     currentCompanyNumber,
                     Classes.SqlHelper.FormatString(securityRole)
                 });
