@@ -721,10 +721,10 @@ namespace SmartView {
             _sortItems.Clear();
         }
 
-        public void RemoveSortItem(int fieldId) {
+        public void RemoveSortItem(int columnIndex) {
             // This removes only the first sort item with a matching index, then returns at once.
             // The early return also ends the enumeration right after the list is changed.
-            foreach (SortItem item in _sortItems.Where(item => item.Index == fieldId)) {
+            foreach (SortItem item in _sortItems.Where(item => item.Index == columnIndex)) {
                 _sortItems.Remove(item);
                 return;
             }

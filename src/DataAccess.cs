@@ -168,22 +168,21 @@ namespace SmartView
             // use overloaded function and get all extra info to ensure consistency
 
             string currencySymbol;
-            short currencyDecimals;
-            bool symbolFirst;
-            short pctDecimals;
-            short qtyDecimals;
-            short thouSeparator;
-            short decSeparator;
-            short numberDecimals;
+            short currencySymbolPlacement;
+            bool includeSpace;
+            short negativeSymbol;
+            short negativeSymbolPlacement;
+            short negativeSymbolAmountPlacement;
+            short decimalSymbol;
+            short thousandsSymbol;
 
-            var connectorType = Enums.ConnectorType.DynamicsGp;
-            GetCurrencySettings(connectorType, out currencySymbol, out currencyDecimals, out symbolFirst,
-                out pctDecimals, out qtyDecimals, out thouSeparator, out decSeparator, out numberDecimals);
+            GetCurrencySettings(Enums.ConnectorType.DynamicsGp, out currencySymbol, out currencySymbolPlacement, out includeSpace,
+                out negativeSymbol, out negativeSymbolPlacement, out negativeSymbolAmountPlacement, out decimalSymbol, out thousandsSymbol);
 
             // Number Formats
 
-            NumberFormats.GenerateNumberFormats(currencySymbol, currencyDecimals, symbolFirst, pctDecimals, qtyDecimals,
-                thouSeparator, decSeparator, numberDecimals, ref CurrencyFormats, ref CurrencyThousandsFormats,
+            NumberFormats.GenerateNumberFormats(currencySymbol, currencySymbolPlacement, includeSpace, negativeSymbol, negativeSymbolPlacement,
+                negativeSymbolAmountPlacement, decimalSymbol, thousandsSymbol, ref CurrencyFormats, ref CurrencyThousandsFormats,
                 ref QuantityFormats, ref QuantityThousandsFormats, ref PercentFormats, ref PercentThousandsFormats);
         }
 
@@ -750,14 +749,14 @@ namespace SmartView
         /// Determin the number of keys for a Dynamics form using this extender
         /// </summary>
         /// <param name="extender_form_id">The extender form</param>
-        /// <param name="CurrentCompanyId">The current company</param>
+        /// <param name="intercompanyId">The current company</param>
         /// <param name="overrideConnection">The connection</param>
         /// <returns>Number of form keys</returns>
-        public static short GetNumberOfExtenderKeys(string extender_form_id, string CurrentCompanyId, SqlConnection overrideConnection)
+        public static short GetNumberOfExtenderKeys(string extender_form_id, string intercompanyId, SqlConnection overrideConnection)
         {
             // Get Number of Keys
             var sql =
-                $"select Use_Secondary_Key from {CurrentCompanyId}..EXT20200 where Extender_Form_ID = {SqlHelper.FormatString(extender_form_id)}";
+                $"select Use_Secondary_Key from {intercompanyId}..EXT20200 where Extender_Form_ID = {SqlHelper.FormatString(extender_form_id)}";
 
             return (short) ((GetSqlIntegerValue(sql, "Use_Secondary_Key", 0, overrideConnection) == 0) ? 1 : 2);
         }
