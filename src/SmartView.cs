@@ -210,7 +210,7 @@ namespace SmartView
         private string _tempSortColumn;
 
         private string _viewName = "SmartView";
-        private string _itemName = "records";
+        private string _itemName = Constants.DefaultItemName;
 
         public static SmartView StaticVar;
 
@@ -457,10 +457,10 @@ namespace SmartView
             }
             catch (Exception e)
             {
-                var ErrorDialog = new ErrorDialog();
-                ErrorDialog.Activate();
-                ErrorDialog.Show();
-                ErrorDialog.DisplayError(e.Source, e.Message, e.StackTrace);
+                var errorDialog = new ErrorDialog();
+                errorDialog.Activate();
+                errorDialog.Show();
+                errorDialog.DisplayError(e.Source, e.Message, e.StackTrace);
             }
         }
 
@@ -644,9 +644,8 @@ namespace SmartView
                 }
 
                 var printSystem = new PrintingSystem();
-                var printableComponentLink = new PrintableComponentLink();
-                printableComponentLink.Component = ManagementReportTree;
-                var reportComponentLink = printableComponentLink;
+                var reportComponentLink = new PrintableComponentLink();
+                reportComponentLink.Component = ManagementReportTree;
 
                 var logoAdded = AddLogoToPrintDocument(reportComponentLink);
 
@@ -1115,7 +1114,7 @@ namespace SmartView
             groupStatus.Visible = status;
             tableLayoutPanel1.RowStyles[0] = columns ? new RowStyle(SizeType.Percent, 100) : new RowStyle(SizeType.Absolute, 0);
             tableLayoutPanel1.RowStyles[1] = !details ? new RowStyle(SizeType.Absolute, 0) : columns ? new RowStyle(SizeType.Absolute, 150) : new RowStyle(SizeType.Percent, 100);
-            tableLayoutPanel1.RowStyles[2] = !status ? new RowStyle(SizeType.Absolute, 0) : columns || details ? new RowStyle(SizeType.Absolute, 80) : new RowStyle(SizeType.Percent, 100);
+            tableLayoutPanel1.RowStyles[StatusPanel] = !status ? new RowStyle(SizeType.Absolute, 0) : columns || details ? new RowStyle(SizeType.Absolute, 80) : new RowStyle(SizeType.Percent, 100);
             var lower = columns || status || details;
             splitContainerControl2.PanelVisibility = lists && lower ? SplitPanelVisibility.Both : lists ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Panel2;
             splitContainerControl1.PanelVisibility = lists || lower ? SplitPanelVisibility.Both : SplitPanelVisibility.Panel2;
