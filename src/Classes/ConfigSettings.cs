@@ -35,9 +35,9 @@ namespace SmartView.Classes
             // apart from a missing one.
             try
             {
-                String[] myKey = ConfigurationManager.AppSettings.GetValues(key);
-                if (myKey != null && myKey.Length > 0)
-                    return myKey[0];
+                String[] values = ConfigurationManager.AppSettings.GetValues(key);
+                if (values != null && values.Length > 0)
+                    return values[0];
 
                 return String.Empty;
             }
@@ -126,8 +126,7 @@ namespace SmartView.Classes
         #region IsConfigReadOnly
         public static Boolean IsConfigReadOnly()
         {
-            FileInfo myFile = new FileInfo(GetConfigFilePath());
-            return myFile.IsReadOnly;
+            return new FileInfo(GetConfigFilePath()).IsReadOnly;
         }
         #endregion
 

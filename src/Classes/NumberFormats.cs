@@ -53,11 +53,11 @@ namespace SmartView.Classes
 			// Values: 1 - Minus Sign ('-'), 2 - Parenthesis "(x)", 3 - 'Cr', 4 - 'CR', 5 - 'cr'
 			switch (negativeSymbol)
 			{ 
-				case 3:
+				case (short)Enums.NegativeSymbol.CreditSmallcaps:
 					return "Cr";
-				case 4:
+				case (short)Enums.NegativeSymbol.CreditUppercase:
 					return "CR";
-				case 5:
+				case (short)Enums.NegativeSymbol.CreditLowercase:
 					return "cr";
 				default:
 					return string.Empty;
@@ -78,14 +78,14 @@ namespace SmartView.Classes
 			culture.NumberFormat.NumberGroupSeparator = GetThousandsSymbol(thousandsSymbol);
 			CultureInfo.CurrentCulture = culture;
 			string decimalSymbol = ".";
-            string thousandsSeparatorSymbol = "#,##0";
+            string thousandsPattern = "#,##0";
             string creditSymbol = GetCreditSymbol(negativeSymbol);
 			string tempCurSymbol = currencySymbol;
 
 			// The space goes between the symbol and the number. For example, "$" placed before
 			// becomes "$ " and placed after becomes " $".
 			if (includeSpace)
-				tempCurSymbol = (currencySymbolPlacement == 0) ? currencySymbol.PadRight(currencySymbol.Length + 1) : currencySymbol.PadLeft(currencySymbol.Length + 1);
+				tempCurSymbol = (currencySymbolPlacement == (short)Enums.CurrencySymbolPlacement.Before) ? currencySymbol.PadRight(currencySymbol.Length + 1) : currencySymbol.PadLeft(currencySymbol.Length + 1);
 
 			// Format arrays are indexed by decimal places 0 to 5, so every array passed in must
 			// hold at least 6 entries.
@@ -101,10 +101,10 @@ namespace SmartView.Classes
 				quantityFormats[decplaces] = string.Format("{{0:0{0}}}", decplacesString);
 				// The thousands pattern already ends in "0", so for 2 places this gives
 				// "{0:#,##0.00}".
-				quantityThousandsFormats[decplaces] = string.Format("{{0:{0}{1}}}", thousandsSeparatorSymbol, decplacesString);
+				quantityThousandsFormats[decplaces] = string.Format("{{0:{0}{1}}}", thousandsPattern, decplacesString);
 
 				percentFormats[decplaces] = string.Format("{{0:0{0}%}}", decplacesString);
-				percentThousandsFormats[decplaces] = string.Format("{{0:{0}{1}%}}", thousandsSeparatorSymbol, decplacesString);
+				percentThousandsFormats[decplaces] = string.Format("{{0:{0}{1}%}}", thousandsPattern, decplacesString);
 
 				switch (negativeSymbol)
 				{
@@ -112,12 +112,12 @@ namespace SmartView.Classes
                         if (currencySymbolPlacement == (short)Enums.CurrencySymbolPlacement.Before)
 						{
 							currencyFormats[decplaces] = string.Format("{{0:{0}0{1}}}", tempCurSymbol, decplacesString);
-							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", tempCurSymbol, thousandsSeparatorSymbol, decplacesString);
+							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", tempCurSymbol, thousandsPattern, decplacesString);
 						}
 						else
 						{
 							currencyFormats[decplaces] = string.Format("{{0:0{0}{1}}}", decplacesString, tempCurSymbol);
-							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", thousandsSeparatorSymbol, decplacesString, tempCurSymbol);
+							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", thousandsPattern, decplacesString, tempCurSymbol);
 						}
 						break;
 					case (short)Enums.NegativeSymbol.Parenthesis:
@@ -127,19 +127,19 @@ namespace SmartView.Classes
 							// in parentheses without a minus sign. Quantity and percent formats
 							// are rebuilt the same way.
 							currencyFormats[decplaces] = string.Format("{{0:{0}0{1};({0}0{1})}}", tempCurSymbol, decplacesString);
-							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};({0}{1}{2})}}", tempCurSymbol, thousandsSeparatorSymbol, decplacesString);
+							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};({0}{1}{2})}}", tempCurSymbol, thousandsPattern, decplacesString);
 						}
 						else
 						{
 							currencyFormats[decplaces] = string.Format("{{0:0{0}{1};(0{0}{1})}}", decplacesString, tempCurSymbol);
-							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};({0}{1}{2})}}", thousandsSeparatorSymbol, decplacesString, tempCurSymbol);
+							currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};({0}{1}{2})}}", thousandsPattern, decplacesString, tempCurSymbol);
 						}
 
 						quantityFormats[decplaces] = string.Format("{{0:0{0};(0{0})}}", decplacesString);
-						quantityThousandsFormats[decplaces] = string.Format("{{0:{0}{1};({0}{1})}}", thousandsSeparatorSymbol, decplacesString);
+						quantityThousandsFormats[decplaces] = string.Format("{{0:{0}{1};({0}{1})}}", thousandsPattern, decplacesString);
 
 						percentFormats[decplaces] = string.Format("{{0:0{0}%;(0{0}%)}}", decplacesString);
-						percentThousandsFormats[decplaces] = string.Format("{{0:{0}{1}%;({0}{1}%)}}", thousandsSeparatorSymbol, decplacesString);
+						percentThousandsFormats[decplaces] = string.Format("{{0:{0}{1}%;({0}{1}%)}}", thousandsPattern, decplacesString);
 						break;
 					case (short)Enums.NegativeSymbol.CreditLowercase:
 					case (short)Enums.NegativeSymbol.CreditUppercase:
@@ -153,21 +153,21 @@ namespace SmartView.Classes
 									// The credit text comes before the currency symbol, for
 									// example "Cr$0.00".
 									currencyFormats[decplaces] = string.Format("{{0:{0}0{1};{2}{0}0{1}}}", tempCurSymbol, decplacesString, creditSymbol);
-									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{3}{0}{1}{2}}}", tempCurSymbol, thousandsSeparatorSymbol, decplacesString, creditSymbol);
+									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{3}{0}{1}{2}}}", tempCurSymbol, thousandsPattern, decplacesString, creditSymbol);
 								}
 								else
 								{
 									// The credit text goes between the currency symbol and the
 									// number, for example "$Cr0.00".
 									currencyFormats[decplaces] = string.Format("{{0:{0}0{1};{0}{2}0{1}}}", tempCurSymbol, decplacesString, creditSymbol);
-									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{3}{1}{2}}}", tempCurSymbol, thousandsSeparatorSymbol, decplacesString, creditSymbol);
+									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{3}{1}{2}}}", tempCurSymbol, thousandsPattern, decplacesString, creditSymbol);
 								}
 							}
 							else
 							{
 								// The credit text follows the amount, for example "$0.00Cr".
 								currencyFormats[decplaces] = string.Format("{{0:{0}0{1};{0}0{1}{2}}}", tempCurSymbol, decplacesString, creditSymbol);
-								currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{2}{3}}}", tempCurSymbol, thousandsSeparatorSymbol, decplacesString, creditSymbol);
+								currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{2}{3}}}", tempCurSymbol, thousandsPattern, decplacesString, creditSymbol);
 							}
 						}
 						else
@@ -175,19 +175,19 @@ namespace SmartView.Classes
 							if (negativeSymbolAmountPlacement == (short)Enums.NegativeSymbolAmountPlacement.BeforeSymbol)
 							{
 								currencyFormats[decplaces] = string.Format("{{0:0{0}{1};{2}0{0}{1}}}", decplacesString, tempCurSymbol, creditSymbol);
-								currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{3}{0}{1}{2}}}", thousandsSeparatorSymbol, decplacesString, tempCurSymbol, creditSymbol);
+								currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{3}{0}{1}{2}}}", thousandsPattern, decplacesString, tempCurSymbol, creditSymbol);
 							}
 							else
 							{
 								if (negativeSymbolPlacement == (short)Enums.NegativeSymbolPlacement.BeginningOfNum)
 								{
 									currencyFormats[decplaces] = string.Format("{{0:0{0}{1};0{0}{2}{1}}}", decplacesString, tempCurSymbol, creditSymbol);
-									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{3}{2}}}", thousandsSeparatorSymbol, decplacesString, tempCurSymbol, creditSymbol);
+									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{3}{2}}}", thousandsPattern, decplacesString, tempCurSymbol, creditSymbol);
 								}
 								else
 								{
 									currencyFormats[decplaces] = string.Format("{{0:0{0}{1};0{0}{1}{2}}}", decplacesString, tempCurSymbol, creditSymbol);
-									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{2}{3}}}", thousandsSeparatorSymbol, decplacesString, tempCurSymbol, creditSymbol);
+									currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2};{0}{1}{2}{3}}}", thousandsPattern, decplacesString, tempCurSymbol, creditSymbol);
 								}
 							}
 						}
@@ -196,7 +196,7 @@ namespace SmartView.Classes
 						// Unknown negative settings use the raw currency symbol, so includeSpace
 						// is not applied here.
 						currencyFormats[decplaces] = string.Format("{{0:{0}0{1}}}", currencySymbol, decplacesString);
-						currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", currencySymbol, thousandsSeparatorSymbol, decplacesString);
+						currencyThousandsFormats[decplaces] = string.Format("{{0:{0}{1}{2}}}", currencySymbol, thousandsPattern, decplacesString);
 						break;
 				}
 			}

@@ -61,7 +61,7 @@ namespace SmartView.Classes
 
             string returnValue = string.Empty;
             string include = string.Empty;
-            string enter = string.Empty;
+            string literal = string.Empty;
             int pos = 0;
             int count = 0;
             int start = 1;
@@ -82,8 +82,8 @@ namespace SmartView.Classes
                             returnValue += " + ";
                         }
 
-                        returnValue += FormatString(enter);
-                        enter = string.Empty;
+                        returnValue += FormatString(literal);
+                        literal = string.Empty;
                         count = 1;
                         include = "X";
                     }
@@ -108,11 +108,11 @@ namespace SmartView.Classes
                         returnValue += string.Format("substring({0},{1},{2})", fieldName, start, count);
                         start += count;
                         include = mask.Substring(pos, 1);
-                        enter = include;
+                        literal = include;
                     }
                     else
                     {
-                        enter += mask.Substring(pos, 1);
+                        literal += mask.Substring(pos, 1);
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace SmartView.Classes
             }
             else
             {
-                returnValue += FormatString(enter);
+                returnValue += FormatString(literal);
             }
 
             return returnValue;
