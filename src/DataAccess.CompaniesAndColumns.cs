@@ -83,7 +83,7 @@ namespace SmartView {
             if (string.IsNullOrWhiteSpace(separator)) {
                 string sql = "select RTRIM(ACSEGSEP) as ACSEGSEP from {0}..SY01500 where CMPANYID = {1}";
                 sql = string.Format(sql, SmartViewDatabase, CurrentCompanyNumber);
-                separator = GetSqlStringValue(sql, "ACSEGSEP", "-");
+                separator = GetSqlStringValue(sql, "ACSEGSEP", Constants.DefaultAccountSeparator);
                 ConfigSettings.WriteSetting("AccountSeparator", separator);
             }
 
@@ -173,10 +173,10 @@ namespace SmartView {
             if (_userId == "sa") {
                 string databaseName = string.Empty;
                 string sql = "select rtrim(INTERID) as SqlDatabaseName from {0}..SY01500 where CMPANYID = -1";
-                sql = string.Format(sql, string.Format(SmartViewDatabase));
+                sql = string.Format(sql, SmartViewDatabase);
                 databaseName = GetSqlStringValue(sql, "SqlDatabaseName", string.Empty);
                 if (databaseName != string.Empty) {
-                    _companies.Add(new Company(-1, "Fabrikam", databaseName, true, "-"));
+                    _companies.Add(new Company(-1, "Fabrikam", databaseName, true, Constants.DefaultAccountSeparator));
                 }
             } else {
                 string sql = Connectors.DynamicsGpConnector.GetCompanyListSql(SmartViewDatabase, _userId);
@@ -190,7 +190,7 @@ namespace SmartView {
                     string database = dr["Database_Name"].ToString();
                     bool defaultCompany = short.Parse(dr["Default_Company"].ToString()) == 1;
 
-                    _companies.Add(new Company(companyNumber, companyName, database, defaultCompany, "-"));
+                    _companies.Add(new Company(companyNumber, companyName, database, defaultCompany, Constants.DefaultAccountSeparator));
                 }
             }
 
@@ -204,11 +204,11 @@ namespace SmartView {
             TreeListNode defaultNode = null;
             companyTree.Nodes.Clear();
             foreach (Company company in _companies) {
-                TreeListNode node1 = companyTree.AppendNode(new object[] { company.Name, company.Database, company.Number }, null);
+                TreeListNode node = companyTree.AppendNode(new object[] { company.Name, company.Database, company.Number }, null);
                 // The node for the current company gets focus. If the current company is not in
                 // the list, focus is left as TreeList sets it.
                 if (company.Number == CurrentCompanyNumber) {
-                    defaultNode = node1;
+                    defaultNode = node;
                 }
             }
 
@@ -371,14 +371,14 @@ namespace SmartView {
                 case 0:		//Currency
                     return CurrencyThousandsFormats[decimalPlaces];
                 case 1:		//Date
-                    return "d";
+                    return Constants.FormatDate;
                 case 2:		//Percent
                     return PercentThousandsFormats[decimalPlaces];
                 case 3:		//Quantity
                 case 4:		//Real
                     return QuantityFormats[decimalPlaces];
                 case 5:		//Time
-                    return "T";
+                    return Constants.FormatTime;
                 default:
                     return string.Empty;
             }
@@ -441,7 +441,7 @@ namespace SmartView {
         }
 
         public List<int> FillFiscalYearList() {
-            return _fiscalYears.Select(fiscalyear => fiscalyear.Year).Select(dummy => (int)dummy).ToList();
+            return _fiscalYears.Select(fiscalyear => fiscalyear.Year).Select(year => (int)year).ToList();
         }
 
         public void LoadFiscalPeriods(int year) {
@@ -573,12 +573,12 @@ namespace SmartView {
             // Loaded is true for every column whose field type is not 7; a type 7 column counts as
             // loaded only when it was selected. Default marks a selected column only when
             // favoriteNumber is 0.
-            Column newColumn = new Column(index, columnName, sqlScript, fieldType, format) { ColumnNumber = columnNumber, FieldNumber = fieldNumber, SortColumn = sortColumn, SortOrder = sortOrder, TableNumber = tableNumber, SummaryMethod = summaryMethod, ProductId = productId, ListId = listId, Loaded = (columnSelected && fieldType == 7) || fieldType != 7, Default = (columnSelected && favoriteNumber == 0) };
+            Column newColumn = new Column(index, columnName, sqlScript, fieldType, format) { ColumnNumber = columnNumber, FieldNumber = fieldNumber, SortColumn = sortColumn, SortOrder = sortOrder, TableNumber = tableNumber, SummaryMethod = summaryMethod, ProductId = productId, ListId = listId, Loaded = (columnSelected && fieldType == Constants.FieldTypeList) || fieldType != Constants.FieldTypeList, Default = (columnSelected && favoriteNumber == 0) };
             _columns.Add(newColumn);
 
             // Only selected type 7 columns from a SmartListBuilder list get their list item values
             // looked up. Every other column keeps the SQL script it was given.
-            if (columnSelected && fieldType == 7 && _smartLists[smartlistIndex].Connector == Enums.ConnectorType.SmartListBuilder) {
+            if (columnSelected && fieldType == Constants.FieldTypeList && _smartLists[smartlistIndex].Connector == Enums.ConnectorType.SmartListBuilder) {
                 string sql = GetListItemSql(smartlistIndex, index);
                 if (!string.IsNullOrWhiteSpace(sql)) {
                     DataTable dt = new DataTable();
@@ -612,17 +612,17 @@ namespace SmartView {
         public short GetFieldTypeFromCalcType(short calcType) {
             switch (calcType) {
                 case 0:		//Currency
-                    return 4;
+                    return Constants.FieldTypeCurrency;
                 case 1:		//Date
-                    return 3;
+                    return Constants.FieldTypeDate;
                 case 2:		//Percent
-                    return 14;
+                    return Constants.FieldTypePercentage;
                 case 3:		//Quantity
-                    return 15;
+                    return Constants.FieldTypeQuantity;
                 case 4:		//Real
                     return 5;
                 case 5:		//Time
-                    return 12;
+                    return Constants.FieldTypeTime;
                 default:
                     return 5;
             }

@@ -30,7 +30,7 @@ namespace SmartView
         public string LinkedUserId = null;
 
         // Dynamics GP Settings
-        public string AccountSeparator = "-";
+        public string AccountSeparator = Constants.DefaultAccountSeparator;
         public short DefaultDecimals = 2;
         public short CurrentCompanyNumber = 1;
         public string CurrentCompanyId = String.Empty;

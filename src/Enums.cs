@@ -53,8 +53,8 @@ namespace SmartView
     /// </summary>
     public static class FieldType
     {
-      public const int DateTime = 3;
-      public const int Money = 4;
+      public const int DateTime = Constants.FieldTypeDate;
+      public const int Money = Constants.FieldTypeCurrency;
     }
 
     public enum ListType
