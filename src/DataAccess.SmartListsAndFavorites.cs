@@ -84,12 +84,12 @@ namespace SmartView
                 string id = dr["SmartList_Id"].ToString().Trim();
                 string name = dr["SmartList_Name"].ToString().Trim();
                 string itemName = dr["Item_Name"].ToString().Trim();
-                short p = Int16.Parse(dr["Product_Id"].ToString());
-                short s = Int16.Parse(dr["Series_Number"].ToString());
-                short sln = Int16.Parse(dr["SmartList_Number"].ToString());
-                bool summary = Int32.Parse(dr["Summary_SmartList"].ToString()) > 0;
-                bool multi = Int32.Parse(dr["Company_Count"].ToString()) > 0;
-                AddSmartList(treeSmartLists, connector, id, name, itemName, p, s, sln, summary, multi);
+                short productId = Int16.Parse(dr["Product_Id"].ToString());
+                short seriesNumber = Int16.Parse(dr["Series_Number"].ToString());
+                short smartlistNumber = Int16.Parse(dr["SmartList_Number"].ToString());
+                bool summarySmartList = Int32.Parse(dr["Summary_SmartList"].ToString()) > 0;
+                bool multicompanySmartList = Int32.Parse(dr["Company_Count"].ToString()) > 0;
+                AddSmartList(treeSmartLists, connector, id, name, itemName, productId, seriesNumber, smartlistNumber, summarySmartList, multicompanySmartList);
             }
         }
 
@@ -104,18 +104,18 @@ namespace SmartView
                     // Product 0 is always included. The other product ids are added only for
                     // modules reported as installed, and this list is passed on to the GP
                     // connector query.
-                    var foundation = new List<short> { 0 };
-                    if (FieldServiceInstalled) foundation.Add(949);
-                    if (FixedAssetsInstalled) foundation.Add(309);
-                    if (HumanResourcesInstalled) foundation.Add(414);
-                    if (ManufacturingInstalled) foundation.Add(346);
-                    if (ProjectAccountingInstalled) foundation.Add(258);
-                    if (AnalyticalAccountingInstalled) foundation.Add(3180);
-                    if (CanadianPayrollInstalled) foundation.Add(7131);
+                    var installedProducts = new List<short> { 0 };
+                    if (FieldServiceInstalled) installedProducts.Add(949);
+                    if (FixedAssetsInstalled) installedProducts.Add(309);
+                    if (HumanResourcesInstalled) installedProducts.Add(414);
+                    if (ManufacturingInstalled) installedProducts.Add(346);
+                    if (ProjectAccountingInstalled) installedProducts.Add(258);
+                    if (AnalyticalAccountingInstalled) installedProducts.Add(3180);
+                    if (CanadianPayrollInstalled) installedProducts.Add(7131);
 
                     return DynamicsGpConnector.GetSmartListSql(UserSecurityType, _userId,
                         rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(),
-                        SmartListBuilderInstalled, SmartViewDatabase, foundation);
+                        SmartListBuilderInstalled, SmartViewDatabase, installedProducts);
                 case Enums.ConnectorType.SmartListBuilder:
                     return SmartListBuilderConnector.GetSmartListSql(UserSecurityType, _userId,
                         rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(), SmartViewDatabase);
@@ -318,7 +318,7 @@ namespace SmartView
             return GetSqlStringValue(sql, "Restriction_Text", string.Empty);
         }
 
-        public void LoadGroups(GridView gridView1, int favoriteNumber)
+        public void LoadGroups(GridView gridview, int favoriteNumber)
         {
             try
             {
@@ -328,7 +328,7 @@ namespace SmartView
                     {
                         // Each appended column takes the next group level, so group order follows
                         // _groupItems.
-                        gridView1.Columns[gi.ColumnName].GroupIndex = gridView1.SortInfo.GroupCount;
+                        gridview.Columns[gi.ColumnName].GroupIndex = gridview.SortInfo.GroupCount;
                     }
                 }
                 else
@@ -347,9 +347,9 @@ namespace SmartView
                         int i = int.Parse(dr["COLNUMBR"].ToString());
                         // Saved column numbers beyond the grid's current column count are ignored
                         // rather than throwing.
-                        if (i < gridView1.Columns.Count)
+                        if (i < gridview.Columns.Count)
                         {
-                            gridView1.Columns[i].GroupIndex = gridView1.SortInfo.GroupCount;
+                            gridview.Columns[i].GroupIndex = gridview.SortInfo.GroupCount;
                         }
                     }
                 }
