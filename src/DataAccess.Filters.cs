@@ -140,7 +140,7 @@ namespace SmartView
                 var splitArray = new[] {" And ", " Or ", " AND ", " OR ", " and ", " or "};
                 var individualParts = filterClause.Split(splitArray, StringSplitOptions.RemoveEmptyEntries);
 
-                for (int clauseIndex = individualParts.Length, i = 0; i < clauseIndex; i++)
+                for (int partCount = individualParts.Length, i = 0; i < partCount; i++)
                 {
                     int fieldType;
                     var start = individualParts[i].IndexOf('[');
@@ -191,8 +191,8 @@ namespace SmartView
             fieldType = 0;
             for (var i = 0; i < _columns.Count; i++)
             {
-                var addBrackets = SqlHelper.AddBrackets(_columns[i].ColumnName);
-                if (displayName == addBrackets)
+                var bracketedName = SqlHelper.AddBrackets(_columns[i].ColumnName);
+                if (displayName == bracketedName)
                 {
                     fieldType = _columns[i].FieldType;
                     var physicalName = _columns[i].SqlScript;
