@@ -32,7 +32,7 @@ namespace SmartView.Classes
 			return Enums.SmartListType.SmartListBuilder;
 		}
 
-		public static Enums.SmartListType GetSmartListType(Enums.ConnectorType connector, Int16 prodid, Int16 smartlist_number)
+		public static Enums.SmartListType GetSmartListType(Enums.ConnectorType connector, Int16 productId, Int16 smartlistNumber)
 		{
 			switch (connector)
 			{
@@ -41,7 +41,7 @@ namespace SmartView.Classes
 				case Enums.ConnectorType.SmartListBuilder:
 					// Product 3107 from the SmartList Builder connector is routed to the Extender
 					// path.
-					if (prodid == 3107)
+					if (productId == 3107)
 						return Enums.SmartListType.Extender;
 					else
 						return Enums.SmartListType.SmartListBuilder;
