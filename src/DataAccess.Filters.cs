@@ -75,8 +75,7 @@ namespace SmartView
 
         public void AddGroupItem(string columnName)
         {
-            var newGroupItem = new GroupItem {ColumnName = columnName};
-            _groupItems.Add(newGroupItem);
+            _groupItems.Add(new GroupItem {ColumnName = columnName});
         }
 
         public void AddCustomExportFormats()
@@ -704,9 +703,7 @@ namespace SmartView
             {
                 sb.IntegratedSecurity = true;
             }
-            var retConnection = sb.ConnectionString;
-            sb = null;
-            return retConnection;
+            return sb.ConnectionString;
         }
     }
 }

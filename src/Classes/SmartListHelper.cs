@@ -10,8 +10,7 @@ namespace SmartView.Classes
 	{
         public static Enums.SmartListType GetSmartListType(string smartlistId)
         {
-            string modifiedSmartListId = string.Empty;
-            return GetSmartListType(smartlistId, out modifiedSmartListId);
+            return GetSmartListType(smartlistId, out _);
         }
 
         public static Enums.SmartListType GetSmartListType(string smartlistId, out string modifiedSmartListId)
