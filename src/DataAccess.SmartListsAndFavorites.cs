@@ -104,14 +104,14 @@ namespace SmartView
                     // Product 0 is always included. The other product ids are added only for
                     // modules reported as installed, and this list is passed on to the GP
                     // connector query.
-                    var installedProducts = new List<short> { 0 };
-                    if (FieldServiceInstalled) installedProducts.Add(949);
-                    if (FixedAssetsInstalled) installedProducts.Add(309);
-                    if (HumanResourcesInstalled) installedProducts.Add(414);
-                    if (ManufacturingInstalled) installedProducts.Add(346);
-                    if (ProjectAccountingInstalled) installedProducts.Add(258);
-                    if (AnalyticalAccountingInstalled) installedProducts.Add(3180);
-                    if (CanadianPayrollInstalled) installedProducts.Add(7131);
+                    var installedProducts = new List<short> { Constants.DynamicsDict };
+                    if (FieldServiceInstalled) installedProducts.Add(Constants.FieldServiceDict);
+                    if (FixedAssetsInstalled) installedProducts.Add(Constants.FixedAssetsDict);
+                    if (HumanResourcesInstalled) installedProducts.Add(Constants.HumanResourcesDict);
+                    if (ManufacturingInstalled) installedProducts.Add(Constants.ManufacturingDict);
+                    if (ProjectAccountingInstalled) installedProducts.Add(Constants.ProjectAccountingDict);
+                    if (AnalyticalAccountingInstalled) installedProducts.Add(Constants.AnalyticalAccountingDict);
+                    if (CanadianPayrollInstalled) installedProducts.Add(Constants.CanadianPayrollDict);
 
                     return DynamicsGpConnector.GetSmartListSql(UserSecurityType, _userId,
                         rolesUserId, SecurityRole, CurrentCompanyNumber, IsPowerUser(),
@@ -144,10 +144,10 @@ namespace SmartView
                         case Enums.ConnectorType.DynamicsGp:
                             LoadSmartListsFromSql(treeSmartLists, GetConnectorSmartListSql(t), t);
                             // The management reports and aged trial balances sit in their series groups.
-                            AddSmartList(treeSmartLists, t, Enums.ListType.BalanceSheet, "BalanceSheet", "Balance Sheet", "accounts", 0, 1);
-                            AddSmartList(treeSmartLists, t, Enums.ListType.ProfitAndLoss, "ProfitAndLoss", "Profit and Loss", "accounts", 0, 1);
-                            AddSmartList(treeSmartLists, t, Enums.ListType.RmTrialBalance, "RmTrialBalance", "Receivables Aged Trial Balance", "customers", 0, 2);
-                            AddSmartList(treeSmartLists, t, Enums.ListType.PmTrialBalance, "PmTrialBalance", "Payables Aged Trial Balance", "vendors", 0, 3);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.BalanceSheet, "BalanceSheet", "Balance Sheet", "accounts", Constants.DynamicsDict, Constants.SeriesFinancial);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.ProfitAndLoss, "ProfitAndLoss", "Profit and Loss", "accounts", Constants.DynamicsDict, Constants.SeriesFinancial);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.RmTrialBalance, "RmTrialBalance", "Receivables Aged Trial Balance", "customers", Constants.DynamicsDict, Constants.SeriesSales);
+                            AddSmartList(treeSmartLists, t, Enums.ListType.PmTrialBalance, "PmTrialBalance", "Payables Aged Trial Balance", "vendors", Constants.DynamicsDict, Constants.SeriesPurchasing);
                             break;
                         case Enums.ConnectorType.Extender:
                             // Extender lists are loaded only when Extender is installed. Every
