@@ -17,7 +17,7 @@ namespace SmartView.Classes
 		{
 			// Only the parse has an effect here. A malformed "." id throws from the constructor,
 			// and the id itself is returned unchanged.
-			if (smartlistId.StartsWith("."))
+			if (smartlistId.StartsWith(Constants.DynamicsPrefix))
 			{
                 SmartListResource smartlistResource = new SmartListResource(smartlistId);
                 modifiedSmartListId = smartlistId;
@@ -25,7 +25,7 @@ namespace SmartView.Classes
 			}
 			
 			modifiedSmartListId = smartlistId;
-			if (smartlistId.StartsWith(":"))
+			if (smartlistId.StartsWith(Constants.ExtenderPrefix))
 				return Enums.SmartListType.Extender;
 			
 			return Enums.SmartListType.SmartListBuilder;
@@ -40,7 +40,7 @@ namespace SmartView.Classes
 				case Enums.ConnectorType.SmartListBuilder:
 					// Product 3107 from the SmartList Builder connector is routed to the Extender
 					// path.
-					if (productId == 3107)
+					if (productId == Constants.ExtenderDict)
 						return Enums.SmartListType.Extender;
 					else
 						return Enums.SmartListType.SmartListBuilder;
@@ -53,7 +53,7 @@ namespace SmartView.Classes
         {
             // This uses a multiplier of 32768, not the 100000 that SmartListResource uses. For
             // example, product 1 and number 5 give ".32773".
-            return "." + Convert.ToString((smartlist.ProductId * 32768) + smartlist.Number);
+            return Constants.DynamicsPrefix + Convert.ToString((smartlist.ProductId * 32768) + smartlist.Number);
         }
 	}
 }
