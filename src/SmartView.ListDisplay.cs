@@ -372,14 +372,14 @@ namespace SmartView
 
                         switch (fieldType)
                         {
-                            case 1:
-                            case 2:
+                            case Constants.FieldTypeInteger:
+                            case Constants.FieldTypeLongInteger:
                                 // It's an numeric column, 
                                 gridview.Columns[colName].DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
                                 gridview.Columns[colName].DisplayFormat.FormatString = DataObject.GetFormat(colIndex);
                                 gridview.Columns[colName].OptionsFilter.FilterPopupMode = FilterPopupMode.CheckedList;
                                 break;
-                            case 3:
+                            case Constants.FieldTypeDate:
                                 // It's a date column
                                 gridview.Columns[colName].DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
                                 gridview.Columns[colName].OptionsFilter.FilterPopupMode = _dateFilterMode;
@@ -387,9 +387,9 @@ namespace SmartView
                             // Type 12 holds times. The column shows the "T" pattern (long time),
                             // filters on display text, and edits with a time editor, the one the
                             // grid's repository already holds after the first call.
-                            case 12:
+                            case Constants.FieldTypeTime:
                                 gridview.Columns[colName].DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
-                                gridview.Columns[colName].DisplayFormat.FormatString = "T";
+                                gridview.Columns[colName].DisplayFormat.FormatString = Constants.FormatTime;
                                 gridview.Columns[colName].OptionsFilter.FilterPopupMode = DevExpress.XtraGrid.Columns.FilterPopupMode.CheckedList;
                                 gridview.Columns[colName].FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
                                 RepositoryItemTimeEdit timeEdit = SmartViewGrid.RepositoryItems.OfType<RepositoryItemTimeEdit>().FirstOrDefault() ?? new RepositoryItemTimeEdit();
@@ -398,9 +398,9 @@ namespace SmartView
                                 break;
                             // Types 4, 14 and 15 get a sum in the group summary and in the column
                             // footer, both using the column's own number format.
-                            case 4:
-                            case 14:
-                            case 15:
+                            case Constants.FieldTypeCurrency:
+                            case Constants.FieldTypePercentage:
+                            case Constants.FieldTypeQuantity:
                                 // It's an currency column, display the summary
                                 gridview.Columns[colName].DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
                                 string format = DataObject.GetFormat(colIndex);
