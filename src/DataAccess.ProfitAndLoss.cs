@@ -235,7 +235,7 @@ namespace SmartView
             foreach (TreeListNode childNode in profitAndLossTreeNode.Nodes)
             {
                 decimal calcBalance = 0;
-                decimal calcBloc = 0;
+                decimal calcBudget = 0;
 
                 // Only visible columns count. Hiding a period column changes the computed balance
                 // and budget.
@@ -259,9 +259,9 @@ namespace SmartView
                                     break;
                                 // Budget columns follow the same rule: tag 20 sums net changes and
                                 // tag 21 takes the last visible period balance.
-                                case 20: calcBloc += decimal.Parse(value);
+                                case 20: calcBudget += decimal.Parse(value);
                                     break;
-                                case 21: calcBloc = decimal.Parse(value);
+                                case 21: calcBudget = decimal.Parse(value);
                                     break;
                             }
                         }
@@ -270,15 +270,15 @@ namespace SmartView
                 foreach (TreeListColumn posColumn in profitAndLossTree.Columns)
                 {
                     if (int.Parse(posColumn.Tag.ToString()) == 3) childNode.SetValue(posColumn, calcBalance);
-                    if (int.Parse(posColumn.Tag.ToString()) == 26) childNode.SetValue(posColumn, calcBloc);
+                    if (int.Parse(posColumn.Tag.ToString()) == 26) childNode.SetValue(posColumn, calcBudget);
                     // Variance is budget minus balance, and variance % is that divided by budget.
                     // For example, balance 150 and budget 200 give 50 and 0.25. A zero budget
                     // gives 0.
-                    if (int.Parse(posColumn.Tag.ToString()) == 27) childNode.SetValue(posColumn, calcBloc - calcBalance);
+                    if (int.Parse(posColumn.Tag.ToString()) == 27) childNode.SetValue(posColumn, calcBudget - calcBalance);
                     if (int.Parse(posColumn.Tag.ToString()) == 28) 
                     {
-                        if (calcBloc == 0) childNode.SetValue(posColumn, 0); else
-                        childNode.SetValue(posColumn, (calcBloc - calcBalance) / calcBloc);
+                        if (calcBudget == 0) childNode.SetValue(posColumn, 0); else
+                        childNode.SetValue(posColumn, (calcBudget - calcBalance) / calcBudget);
                     }
                 }
 
@@ -304,7 +304,7 @@ namespace SmartView
         /// </summary>
         /// <param name="periodType">The type of period ('month', or 'quarter').</param>
         /// <returns>The number of periods in the year.</returns>
-        public short GetNumberCalendarOfCalendarPeriods(string periodType)
+        public short GetNumberOfCalendarPeriods(string periodType)
         {
             switch (periodType)
             {

@@ -262,7 +262,7 @@ namespace SmartView
 
             if (cbProfitAndLossDateRangeOption.Checked)
             {
-                short numberOfPeriods = DataObject.GetNumberCalendarOfCalendarPeriods(comboPeriodType.Text);
+                short numberOfPeriods = DataObject.GetNumberOfCalendarPeriods(comboPeriodType.Text);
                 DataObject.DisplayProfitAndLoss(ManagementReportTree, year, numberOfPeriods, columnVisible);
                 DataObject.RefreshProfitAndLoss(ManagementReportTree, year, numberOfPeriods, checkIncludeZeroBalances.Checked, checkIncludeUnposted.Checked, levels);
             }
