@@ -95,24 +95,24 @@ namespace SmartView
         public string GetExtenderWindowLink(short smartlistNumber)
         {
             var query = "select rtrim(Extender_Window_ID) as Extender_Window_ID";
-            for (var row = 1; row <= 5; row++)
+            for (var i = 1; i <= 5; i++)
             {
-                query += string.Format(", rtrim(Extender_SmartList_Keys_{0}) as Key{0}", row);
+                query += string.Format(", rtrim(Extender_SmartList_Keys_{0}) as Key{0}", i);
             }
             query += " from EXT20130 where Extender_SmartList_Num = {0}";
             query = string.Format(query, smartlistNumber);
 
             var table = string.Empty;
             var keyList = string.Empty;
-            bool separator;
-            var table1 = new DataTable();
+            bool firstKey;
+            var links = new DataTable();
             using (var adapter = new SqlDataAdapter(query, _dataConnection))
             {
-                adapter.Fill(table1);
+                adapter.Fill(links);
             }
-            foreach (DataRow row in table1.Rows)
+            foreach (DataRow row in links.Rows)
             {
-                separator = true;
+                firstKey = true;
                 keyList = string.Empty;
                 var windowId = row["Extender_Window_ID"].ToString().Trim();
                 // The fragment keeps {0}, {1} and {2} unresolved until the format at the end of
@@ -132,9 +132,9 @@ namespace SmartView
                         {
                             keyFieldPhysicalName = "GL00105.ACTNUMST";
                         }
-                        if (separator)
+                        if (firstKey)
                         {
-                            separator = false;
+                            firstKey = false;
                         }
                         else
                         {
@@ -318,7 +318,7 @@ namespace SmartView
         public string GetSmartListBuilderExtenderTableSql(short extenderType, string extenderId, string smartlistId, short tableNumber)
         {
             //Get helper table names
-            string detailTable, stringField, dateField, numberField, listField;
+            string detailTable, stringField, dateField, numberField, timeField;
             var tableHeader = GetExtenderHeaderTable(extenderType, out detailTable);
             var stringDataTable = ExtenderConnector.GetDataTable(extenderType, 2, false, out stringField);
             // String values are right-trimmed here once, so every string-typed join below yields
@@ -326,7 +326,7 @@ namespace SmartView
             stringField = string.Format("rtrim({0})", stringField);
             var dateDataTable = ExtenderConnector.GetDataTable(extenderType, 3, false, out dateField);
             var numberDataTable = ExtenderConnector.GetDataTable(extenderType, 4, false, out numberField);
-            var listDataTable = ExtenderConnector.GetDataTable(extenderType, 14, false, out listField);
+            var timeDataTable = ExtenderConnector.GetDataTable(extenderType, 14, false, out timeField);
 
             //Table reference
             var joined = tableHeader;
@@ -367,7 +367,7 @@ namespace SmartView
                         break;
                     case 12:
                         joined += string.Format(" left join (select Extender_Record_ID, {0} as {1} from {2} where Field_ID = {3}) {4} on {4}.Extender_Record_ID = {5}.Extender_Record_ID",
-                            listField, fieldName, listDataTable, fieldNumber, tableName, tableHeader);
+                            timeField, fieldName, timeDataTable, fieldNumber, tableName, tableHeader);
                         break;
                     case 3:
                         joined += string.Format(" left join (select Extender_Record_ID, {0} as {1} from {2} where Field_ID = {3}) {4} on {4}.Extender_Record_ID = {5}.Extender_Record_ID",
@@ -390,11 +390,11 @@ namespace SmartView
                 }
             }
 
-            var table = extenderType == 1 ? "Extender_Window_ID" : "Extender_Form_ID";
+            var idColumn = extenderType == 1 ? "Extender_Window_ID" : "Extender_Form_ID";
             // The id is embedded as a quoted literal with single quotes doubled. A null id becomes
             // an empty string.
             return string.Format("(select {0} from {1} where {2}.{3} = '{4}') T{5}",
-                columns, joined, tableHeader, table, (extenderId ?? string.Empty).Replace("'", "''"), tableNumber);
+                columns, joined, tableHeader, idColumn, (extenderId ?? string.Empty).Replace("'", "''"), tableNumber);
         }
 
         /// <summary>
