@@ -205,10 +205,10 @@ namespace SmartView
 
             public ProfitAndLossYear Year(FiscalYear fiscalYear)
             {
-                // FiscalYear instances are matched by reference through the object casts, so only
+                // FiscalYear instances are matched by reference, so only
                 // the same instance passed to AddYear finds its year; an equal but separate
                 // FiscalYear object returns null.
-                return Years.Where(year => year.Type == Enums.ManagementReportDateType.FiscalYear).FirstOrDefault(year => (object)year.FiscalYear == (object)fiscalYear);
+                return Years.Where(year => year.Type == Enums.ManagementReportDateType.FiscalYear).FirstOrDefault(year => year.FiscalYear == fiscalYear);
             }
         }
 
