@@ -164,8 +164,7 @@ namespace SmartView
             var query = GetExtenderWindowFieldListSql(smartlistIndex);
 
             //Generate extender SQL
-            var result = query;
-            if (result != string.Empty)
+            if (query != string.Empty)
             {
                 tableSql += GetExtenderWindowLink(_smartLists[smartlistIndex].SmartListNumber);
 

@@ -355,8 +355,7 @@ namespace SmartView
                 case Enums.ConnectorType.DynamicsGp:
                     break;
                 case Enums.ConnectorType.SmartListBuilder:
-                    var smartlistId = _smartLists[smartlistIndex].SmartlistId;
-                    return GetSmartListBuilderFixedRestrictionSql(smartlistId);
+                    return GetSmartListBuilderFixedRestrictionSql(_smartLists[smartlistIndex].SmartlistId);
                 default:
                     return string.Empty;
             }

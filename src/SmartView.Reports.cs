@@ -92,8 +92,7 @@ namespace SmartView
                     foreach (TreeListNode node in FieldTreeList.Nodes)
                     {
                         var tag = Convert.ToInt32(node.Tag);
-                        var shown = ManagementReportTree.Columns.Any(c => Convert.ToInt32(c.Tag) == tag && c.Visible);
-                        node.Checked = shown;
+                        node.Checked = ManagementReportTree.Columns.Any(c => Convert.ToInt32(c.Tag) == tag && c.Visible);
                         if (tag >= 20 && ManagementReportTree.Columns.Any(c => Convert.ToInt32(c.Tag) == tag))
                             node.Visible = true;
                     }

@@ -13,12 +13,11 @@ namespace SmartView.Classes
         /// </summary>
         public static string GetDateRestriction(DateTime agingDate, bool useDueDateForAging)
         {
-            var sql =
+            return
                 String.Format(
                     useDueDateForAging
                         ? "(DUEDATE <= {0} or (DUEDATE = '1900-01-01' and DOCDATE <= {0})) "
                         : "DOCDATE <= {0} ", SqlHelper.FormatDate(agingDate));
-            return sql;
         }
 
         /// <summary>
@@ -121,7 +120,7 @@ namespace SmartView.Classes
         /// </summary>
         public static string GetReceivablesDocumentTypeSql(string fieldName)
         {
-            var sql = String.Format("case {0} ", fieldName) +
+            return String.Format("case {0} ", fieldName) +
             "when 1 then 'Sales / Invoices' " +
             "when 2 then 'Scheduled Payments' " +
             "when 3 then 'Debit Memos' " +
@@ -132,12 +131,11 @@ namespace SmartView.Classes
             "when 8 then 'Returns' " +
             "when 9 then 'Payments' " +
             "else '' end";
-            return sql;
         }
 
         public static string GetPayablesDocumentTypeSql(string fieldName)
         {
-            var sql = String.Format("case {0} ", fieldName) +
+            return String.Format("case {0} ", fieldName) +
             "when 1 then 'Invoice' " +
             "when 2 then 'Finance Charge' " +
             "when 3 then 'Misc Charge' " +
@@ -145,7 +143,6 @@ namespace SmartView.Classes
             "when 5 then 'Credit Memo' " +
             "when 6 then 'Payment' " +
             "else '' end";
-            return sql;
         }
 
         /// <summary>
