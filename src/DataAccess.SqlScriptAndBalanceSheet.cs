@@ -380,37 +380,37 @@ namespace SmartView
         {
             switch (dateOption)
             {
-                case 1:
+                case Constants.DateOptionEnterValue:
                     return SqlHelper.FormatDate(dateValue);
-                case 3:
+                case Constants.DateOptionEndOfMonth:
                     {
                         var lastDayOfMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month,
                             DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month));
                         return SqlHelper.FormatDate(lastDayOfMonth);
                     }
-                case 5:
+                case Constants.DateOptionEndOfWeek:
                     {
                         var daysToAdd = 6 - ((int)DateTime.Today.DayOfWeek);
                         var saturday = DateTime.Today.AddDays(daysToAdd);
                         return SqlHelper.FormatDate(saturday);
                     }
-                case 7:
+                case Constants.DateOptionEndOfYear:
                     {
                         var lastDayOfYear = new DateTime(DateTime.Today.Year, 12, 31);
                         return SqlHelper.FormatDate(lastDayOfYear);
                     }
-                case 2:
+                case Constants.DateOptionStartOfMonth:
                     {
                         var firstDayOfMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
                         return SqlHelper.FormatDate(firstDayOfMonth);
                     }
-                case 4:
+                case Constants.DateOptionStartOfWeek:
                     {
                         var daysToSubtract = (int)DateTime.Today.DayOfWeek;
                         var sunday = DateTime.Today.AddDays(-daysToSubtract);
                         return SqlHelper.FormatDate(sunday);
                     }
-                case 6:
+                case Constants.DateOptionStartOfYear:
                     {
                         var firstDayOfYear = new DateTime(DateTime.Today.Year, 1, 1);
                         return SqlHelper.FormatDate(firstDayOfYear);
@@ -431,28 +431,28 @@ namespace SmartView
             string result;
             switch (fieldType)
             {
-                case 10:
-                case 5:
-                case 11:
+                case Constants.FieldTypePhone:
+                case Constants.FieldTypeString:
+                case Constants.FieldTypeSsn:
                     result = SqlHelper.FormatString(r["STRGA255"].ToString().Trim()) + " and ";
                     result += SqlHelper.FormatString(r["STRGB255"].ToString().Trim());
                     break;
-                case 3:
+                case Constants.FieldTypeDate:
                     var fromDateOption = Convert.ToInt16(decimal.Parse(r["From_Amount"].ToString()));
                     var toDateOption = Convert.ToInt16(decimal.Parse(r["To_Amount"].ToString()));
                     result = GetRestrictionDateOptionValue(fromDateOption, DateTime.Parse(r["STRTDATE"].ToString())) + " and ";
                     result += GetRestrictionDateOptionValue(toDateOption, DateTime.Parse(r["ENDDATE"].ToString()));
                     break;
-                case 12:
+                case Constants.FieldTypeTime:
                     result = SqlHelper.FormatTime(DateTime.Parse(r["STRTTIME"].ToString())) + " and ";
                     result += SqlHelper.FormatTime(DateTime.Parse(r["ENDTIME"].ToString()));
                     break;
-                case 4:
+                case Constants.FieldTypeCurrency:
                     result = decimal.Parse(r["From_Amount"].ToString()).ToString(CultureInfo.InvariantCulture) + " and ";
                     result += decimal.Parse(r["To_Amount"].ToString()).ToString(CultureInfo.InvariantCulture);
                     break;
-                case 1:
-                case 2:
+                case Constants.FieldTypeInteger:
+                case Constants.FieldTypeLongInteger:
                     result = Convert.ToInt32(decimal.Parse(r["From_Amount"].ToString())) + " and ";
                     result += Convert.ToInt32(decimal.Parse(r["To_Amount"].ToString())).ToString(CultureInfo.InvariantCulture);
                     break;
@@ -468,28 +468,28 @@ namespace SmartView
         {
             switch (fieldType)
             {
-                case 10:
-                case 5:
-                case 11:
+                case Constants.FieldTypePhone:
+                case Constants.FieldTypeString:
+                case Constants.FieldTypeSsn:
                     switch (restrictionType)
                     {
-                        case 1:
-                        case 10:
+                        case Constants.RestrictionTypeContains:
+                        case Constants.RestrictionTypeNotContains:
                             return SqlHelper.FormatString($"%{r["STRGA255"]}%");
-                        case 3:
-                        case 12:
+                        case Constants.RestrictionTypeStartsWith:
+                        case Constants.RestrictionTypeNotStartsWith:
                             return SqlHelper.FormatString($"{r["STRGA255"]?.ToString()}%");
                         default:
                             return SqlHelper.FormatString(r["STRGA255"].ToString().Trim());
                     }
-                case 3:
+                case Constants.FieldTypeDate:
                     return GetRestrictionDateOptionValue(Convert.ToInt16(decimal.Parse(r["From_Amount"].ToString())), DateTime.Parse(r["STRTDATE"].ToString()));
-                case 12:
+                case Constants.FieldTypeTime:
                     return SqlHelper.FormatTime(DateTime.Parse(r["STRTTIME"].ToString()));
-                case 4:
+                case Constants.FieldTypeCurrency:
                     return decimal.Parse(r["From_Amount"].ToString()).ToString(CultureInfo.InvariantCulture);
-                case 1:
-                case 2:
+                case Constants.FieldTypeInteger:
+                case Constants.FieldTypeLongInteger:
                     return Convert.ToInt32(decimal.Parse(r["From_Amount"].ToString())).ToString(CultureInfo.InvariantCulture);
                 default:
                     return Convert.ToInt32(decimal.Parse(r["From_Amount"].ToString())).ToString(CultureInfo.InvariantCulture);
@@ -506,11 +506,11 @@ namespace SmartView
             }
             switch (restrictionType)
             {
-                case 13:
-                case 16:
+                case Constants.RestrictionTypeEqualOneOf:
+                case Constants.RestrictionTypeNotEqualOneOf:
                     return GetRestrictionValueList(dt, fieldType);
-                case 4:
-                case 11:
+                case Constants.RestrictionTypeBetween:
+                case Constants.RestrictionTypeNotBetween:
                     return GetRestrictionBetweenClause(dt.Rows[0], fieldType);
                 default:
                     return GetRestrictionSingleValue(dt.Rows[0], fieldType, restrictionType);
@@ -521,31 +521,31 @@ namespace SmartView
         {
             switch (restrictionType)
             {
-                case 2:
+                case Constants.RestrictionTypeEqual:
                     return "=";
-                case 6:
+                case Constants.RestrictionTypeGreater:
                     return ">";
-                case 8:
+                case Constants.RestrictionTypeGreaterEqual:
                     return ">=";
-                case 7:
+                case Constants.RestrictionTypeLess:
                     return "<";
-                case 9:
+                case Constants.RestrictionTypeLessEqual:
                     return "<=";
-                case 3:
-                case 1:
+                case Constants.RestrictionTypeStartsWith:
+                case Constants.RestrictionTypeContains:
                     return "LIKE";
-                case 12:
-                case 10:
+                case Constants.RestrictionTypeNotStartsWith:
+                case Constants.RestrictionTypeNotContains:
                     return "NOT LIKE";
-                case 4:
+                case Constants.RestrictionTypeBetween:
                     return "BETWEEN";
-                case 11:
+                case Constants.RestrictionTypeNotBetween:
                     return "NOT BETWEEN";
-                case 5:
+                case Constants.RestrictionTypeNotEqual:
                     return "<>";
-                case 13:
+                case Constants.RestrictionTypeEqualOneOf:
                     return "IN";
-                case 16:
+                case Constants.RestrictionTypeNotEqualOneOf:
                     return "NOT IN";
                 default:
                     return string.Empty;
