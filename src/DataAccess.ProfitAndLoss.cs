@@ -980,16 +980,16 @@ namespace SmartView
             {
                 // Product 0 and any unlisted product count as installed. Only the listed modules
                 // depend on their installed flags.
-                case 0: return true;
-                case 3830: return SmartListBuilderInstalled;
-                case 949: return FieldServiceInstalled;
-                case 258: return ProjectAccountingInstalled;
-                case 3107: return ExtenderInstalled;
-                case 309: return FixedAssetsInstalled;
-                case 414: return HumanResourcesInstalled;
-                case 3180: return AnalyticalAccountingInstalled;
-                case 346: return ManufacturingInstalled;
-                case 7131: return CanadianPayrollInstalled;
+                case Constants.DynamicsDict: return true;
+                case Constants.SmartListBuilderDict: return SmartListBuilderInstalled;
+                case Constants.FieldServiceDict: return FieldServiceInstalled;
+                case Constants.ProjectAccountingDict: return ProjectAccountingInstalled;
+                case Constants.ExtenderDict: return ExtenderInstalled;
+                case Constants.FixedAssetsDict: return FixedAssetsInstalled;
+                case Constants.HumanResourcesDict: return HumanResourcesInstalled;
+                case Constants.AnalyticalAccountingDict: return AnalyticalAccountingInstalled;
+                case Constants.ManufacturingDict: return ManufacturingInstalled;
+                case Constants.CanadianPayrollDict: return CanadianPayrollInstalled;
                 default: return true;
             }
         }
@@ -1009,7 +1009,7 @@ namespace SmartView
                 case Enums.ConnectorType.SmartListBuilder:
                     // Core items (product 0) and series numbers of 100 or more are grouped by
                     // series. Other products are grouped by product name.
-                    if (productId == 0 || seriesNumber >= 100)
+                    if (productId == Constants.DynamicsDict || seriesNumber >= 100)
                     {
                         return DynamicsGpConnector.GetSeriesName(seriesNumber);
                     }

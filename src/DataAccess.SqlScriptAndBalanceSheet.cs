@@ -363,10 +363,10 @@ namespace SmartView
             var smartlistNumber = _smartLists[smartlistIndex].SmartListNumber;
             switch (productId)
             {
-                case 346:
+                case Constants.ManufacturingDict:
                     switch (smartlistNumber)
                     {
-                        case 1:
+                        case Constants.ManufacturingSmartListSoMoLink:
                             return "MANUFACTUREORDER_I <> ''";                        
                         default:                            
                             return string.Empty;
