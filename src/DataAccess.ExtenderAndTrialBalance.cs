@@ -850,11 +850,11 @@ namespace SmartView
                 GetPayablesSettings();
                 LoadPayablesAgingBuckets();
             }
-            _columns.Add(new Column(0, "Vendor ID", "rtrim(PM00200.VENDORID)", 5, string.Empty, false, true));
-            _columns.Add(new Column(1, "Vendor Name", "rtrim(PM00200.VENDNAME)", 5, string.Empty, false, true));
-            _columns.Add(new Column(2, "Vendor Class", "rtrim(PM00200.VNDCLSID)", 5, string.Empty, false, true));
-            _columns.Add(new Column(3, _payablesUserDefinedPrompts[0], "rtrim(PM00200.USERDEF1)", 5, string.Empty, false, false));
-            _columns.Add(new Column(4, _payablesUserDefinedPrompts[1], "rtrim(PM00200.USERDEF2)", 5, string.Empty, false, false));
+            _columns.Add(new Column(0, "Vendor ID", "rtrim(PM00200.VENDORID)", (short)Column.DatatypeValue.Char, string.Empty, false, true));
+            _columns.Add(new Column(1, "Vendor Name", "rtrim(PM00200.VENDNAME)", (short)Column.DatatypeValue.Char, string.Empty, false, true));
+            _columns.Add(new Column(2, "Vendor Class", "rtrim(PM00200.VNDCLSID)", (short)Column.DatatypeValue.Char, string.Empty, false, true));
+            _columns.Add(new Column(3, _payablesUserDefinedPrompts[0], "rtrim(PM00200.USERDEF1)", (short)Column.DatatypeValue.Char, string.Empty, false, false));
+            _columns.Add(new Column(4, _payablesUserDefinedPrompts[1], "rtrim(PM00200.USERDEF2)", (short)Column.DatatypeValue.Char, string.Empty, false, false));
             // Example: with 4 buckets, header bucket columns get indexes 5 to 8, and aging ends at
             // 5, so Control Number is 5+4=9. The detail columns then run through index 16, and the
             // detail bucket columns are 17 to 20. Indexes stay unique and contiguous for any
@@ -862,24 +862,24 @@ namespace SmartView
             short aging = 1;
             foreach (var bucket in _payablesAgingBuckets)
             {
-                _columns.Add(new Column(4 + aging, bucket.Name, string.Format("isnull(AgingBucket{0}, 0)", aging), 4, CurrencyThousandsFormats[DefaultDecimals], false, true));
+                _columns.Add(new Column(4 + aging, bucket.Name, string.Format("isnull(AgingBucket{0}, 0)", aging), (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], false, true));
                 aging++;
             }
-            _columns.Add(new Column(4 + aging, "Control Number", "rtrim(VCHRNMBR)", 5, string.Empty, true, true));
-            _columns.Add(new Column(5 + aging, "Document Type", TrialBalance.GetPayablesDocumentTypeSql("DOCTYPE"), 5, string.Empty, true, true));
-            _columns.Add(new Column(6 + aging, "Document Number", "rtrim(DOCNUMBR)", 5, string.Empty, true, true));
-            _columns.Add(new Column(7 + aging, "Document Date", "DOCDATE", 3, string.Empty, true, true));
-            _columns.Add(new Column(8 + aging, "Due Date", "DUEDATE", 3, string.Empty, true, true));
-            _columns.Add(new Column(9 + aging, "Document Amount", "CURTRXAM", 4, CurrencyThousandsFormats[DefaultDecimals], true, true));
-            _columns.Add(new Column(10 + aging, "Discount Date", "DISCDATE", 3, string.Empty, true, true));
-            _columns.Add(new Column(11 + aging, "Discount Available", "DISCAMNT", 4, CurrencyThousandsFormats[DefaultDecimals], true, true));
-            _columns.Add(new Column(12 + aging, "Writeoff Amount", "WROFAMNT", 4, CurrencyThousandsFormats[DefaultDecimals], true, false));
+            _columns.Add(new Column(4 + aging, "Control Number", "rtrim(VCHRNMBR)", (short)Column.DatatypeValue.Char, string.Empty, true, true));
+            _columns.Add(new Column(5 + aging, "Document Type", TrialBalance.GetPayablesDocumentTypeSql("DOCTYPE"), (short)Column.DatatypeValue.Char, string.Empty, true, true));
+            _columns.Add(new Column(6 + aging, "Document Number", "rtrim(DOCNUMBR)", (short)Column.DatatypeValue.Char, string.Empty, true, true));
+            _columns.Add(new Column(7 + aging, "Document Date", "DOCDATE", (short)Column.DatatypeValue.Date, string.Empty, true, true));
+            _columns.Add(new Column(8 + aging, "Due Date", "DUEDATE", (short)Column.DatatypeValue.Date, string.Empty, true, true));
+            _columns.Add(new Column(9 + aging, "Document Amount", "CURTRXAM", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
+            _columns.Add(new Column(10 + aging, "Discount Date", "DISCDATE", (short)Column.DatatypeValue.Date, string.Empty, true, true));
+            _columns.Add(new Column(11 + aging, "Discount Available", "DISCAMNT", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
+            _columns.Add(new Column(12 + aging, "Writeoff Amount", "WROFAMNT", (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, false));
             short col = 1;
             foreach (var bucket in _payablesAgingBuckets)
             {
                 // The detail bucket columns reuse the same AgingBucketN SQL names as the header
                 // columns. The detail query must expose those names too.
-                _columns.Add(new Column(12 + aging + col, bucket.Name, string.Format("isnull(AgingBucket{0}, 0)", col), 4, CurrencyThousandsFormats[DefaultDecimals], true, true));
+                _columns.Add(new Column(12 + aging + col, bucket.Name, string.Format("isnull(AgingBucket{0}, 0)", col), (short)Column.DatatypeValue.Currency, CurrencyThousandsFormats[DefaultDecimals], true, true));
                 col++;
             }
             LoadTrialBalanceColumns(headerColumns, detailColumns);
