@@ -186,7 +186,7 @@ namespace SmartView
                         string dataField;
                         // Type 1 selects the window-style data tables, and the detail flag is
                         // always false because the field list here carries only header fields.
-                        var dataTable = ExtenderConnector.GetDataTable(1, fieldType, false, out dataField);
+                        var dataTable = ExtenderConnector.GetDataTable(Constants.ExtenderTypeWindow, fieldType, false, out dataField);
 
                         var windowId = SqlHelper.AddBrackets(row["Extender_Window_ID"].ToString().Trim());
 
@@ -211,10 +211,10 @@ namespace SmartView
         {
             switch (extenderType)
             {
-                case 1: //Window
+                case Constants.ExtenderTypeWindow: //Window
                     detailTable = "EXT01110"; //For now, cannot distinguish which window has detailed fields, so return the actual table
                     return "EXT01100";
-                case 2: //Form
+                case Constants.ExtenderTypeForm: //Form
                     detailTable = "EXT01110";
                     return "EXT01200";
             }
@@ -237,11 +237,11 @@ namespace SmartView
             string query;
             switch (extenderType)
             {
-                case 1: //Window
+                case Constants.ExtenderTypeWindow: //Window
                     query = string.Format("select Extender_Key_Fields_{0} as FieldName from {1}..EXT20100 where Extender_Window_ID = {2}",
                         fieldNumber, DatabaseName, SqlHelper.FormatString(extenderId));
                     break;
-                case 2: //Form
+                case Constants.ExtenderTypeForm: //Form
                     switch (fieldNumber)
                     {
                         case 1:
@@ -275,7 +275,7 @@ namespace SmartView
             string result;
             switch (extenderType)
             {
-                case 1: //Window
+                case Constants.ExtenderTypeWindow: //Window
                     result = string.Empty;
                     // Window key slots 1 to 5 are listed. A slot whose prompt is blank is skipped,
                     // and each call runs one query.
@@ -288,7 +288,7 @@ namespace SmartView
                         result += string.Format(", EXT01100.Extender_Key_Values_{0} as [_{0}]", key);
                     }
                     break;
-                case 2: //Form
+                case Constants.ExtenderTypeForm: //Form
                     var key1Prompt = GetExtenderHeaderFieldName(extenderType, extenderId, 1);
                     // The second form column is labelled with slot 3, the description prompt, not
                     // the second key prompt.
@@ -389,7 +389,7 @@ namespace SmartView
                 }
             }
 
-            var idColumn = extenderType == 1 ? "Extender_Window_ID" : "Extender_Form_ID";
+            var idColumn = extenderType == Constants.ExtenderTypeWindow ? "Extender_Window_ID" : "Extender_Form_ID";
             // The id is embedded as a quoted literal with single quotes doubled. A null id becomes
             // an empty string.
             return string.Format("(select {0} from {1} where {2}.{3} = '{4}') T{5}",
@@ -434,7 +434,7 @@ namespace SmartView
                         var isDetailField = int.Parse(row["DetailField"].ToString()) == 1;
                         var tableName = "A" + fieldId;
                         string dataField;
-                        var dataTable = ExtenderConnector.GetDataTable(2, fieldType, isDetailField, out dataField);
+                        var dataTable = ExtenderConnector.GetDataTable(Constants.ExtenderTypeForm, fieldType, isDetailField, out dataField);
 
                         var tableSnippet = "(select Extender_Record_ID, {0} as {1} from {2} where Field_ID = {3}) {4}";
                         tableSnippet = string.Format(tableSnippet, dataField, fieldName, dataTable, fieldId, tableName);
