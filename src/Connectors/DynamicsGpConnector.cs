@@ -390,7 +390,7 @@ namespace SmartView.Connectors
 			}
 		}
 
-		public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string linkedUserId, string securityRole, short currentCompanyNumber, bool isPowerUser, bool builderInstalled, string smartViewDatabase, List<short> installedProducts)
+		public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string rolesUserId, string securityRole, short currentCompanyNumber, bool isPowerUser, bool builderInstalled, string smartViewDatabase, List<short> installedProducts)
 		{
 			var query = "select SV90000.SmartList_ID as SmartList_Id, rtrim(SV90000.SmartList_Name) as SmartList_Name, rtrim(SV90000.SmartList_Name) as Item_Name";
 			query += "  , PRODID as Product_Id, Series_Number, SV90000.SmartList_Number, isnull(Favorite_Count, 0) as Favorite_Count, 0 as Summary_SmartList, 0 as Company_Count ";
@@ -453,10 +453,10 @@ namespace SmartView.Connectors
 				}
 			}
 			query += " order by PRODID, Series_Number";
-			// The placeholders are {0} the SmartView database, {1} the (linked) user, {2} the
+			// The placeholders are {0} the SmartView database, {1} the user whose roles apply, {2} the
 			// company number and {3} the role, each quoted by FormatString. Any literal brace
 			// added to the query text would break string.Format.
-			query = string.Format(query, smartViewDatabase, linkedUserId.FormatString(), currentCompanyNumber, securityRole.FormatString());
+			query = string.Format(query, smartViewDatabase, rolesUserId.FormatString(), currentCompanyNumber, securityRole.FormatString());
 			return query;
 		}
 

@@ -13,7 +13,7 @@ namespace SmartView.Connectors
         /// see every row, and everyone else is filtered through the security tables of the given
         /// database.
         /// </summary>
-        public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string linkedUserId,
+        public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string rolesUserId,
                                              string securityRole, short currentCompanyNumber, bool isPowerUser,
                                              string smartViewDatabase)
         // Get all SmartLists, based on the security role, user ID or company
@@ -56,7 +56,7 @@ namespace SmartView.Connectors
             sqlText = String.Format(sqlText, new object[] 
                 { 
                     smartViewDatabase, 
-                    Classes.SqlHelper.FormatString(linkedUserId), 
+                    Classes.SqlHelper.FormatString(rolesUserId), 
                     currentCompanyNumber,
                     Classes.SqlHelper.FormatString(securityRole)
                 });

@@ -12,7 +12,7 @@ namespace SmartView.Connectors
         /// Same visibility rules as the Extender version, with company and favorite counts joined
         /// in. Lists that have no SV90000 row are treated as enabled.
         /// </summary>
-        public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string linkedUserId, 
+        public static string GetSmartListSql(Enums.SecurityType userSecurityType, string userId, string rolesUserId, 
                                              string securityRole, short currentCompanyNumber, bool isPowerUser, 
                                              string smartViewDatabase)
         // Get all SmartLists, based on the security role, user ID or company
@@ -59,7 +59,7 @@ namespace SmartView.Connectors
             sqlText = String.Format(sqlText, new object[] 
                 { 
                     smartViewDatabase,
-                    Classes.SqlHelper.FormatString(linkedUserId),
+                    Classes.SqlHelper.FormatString(rolesUserId),
                     currentCompanyNumber,
                     Classes.SqlHelper.FormatString(securityRole)
                 });
