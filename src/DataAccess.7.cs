@@ -349,7 +349,7 @@ namespace SmartView
         /// </summary>
         public string GetGroupByClause(string smartlistId)
         {
-            string sql = Connectors.SmartListBuilderConnector.GetGroupByClause(SmartViewDatabase, smartlistId);
+            string sql = Connectors.SmartListBuilderConnector.GetGroupByFieldsSql(SmartViewDatabase, smartlistId);
             System.Data.DataTable dataTable = new System.Data.DataTable();
             using (var dataAdapter = new SqlDataAdapter(sql, _dataConnection))
             {

@@ -180,7 +180,7 @@ namespace SmartView.Connectors
         /// <summary>
         /// Selects the fields whose Summary_Method is 1, which are then used to build a GROUP BY.
         /// </summary>
-        public static string GetGroupByClause(string smartViewDatabase, string smartListId)
+        public static string GetGroupByFieldsSql(string smartViewDatabase, string smartListId)
         {
             return String.Format("select" +
                         " SLB10200.FIELDTYPE, SLB10200.Date_Display_Option, SLB10200.Table_Number, SLB10200.Field_Number, SLB10100.External_Table, SLB10200.SmartList_Field_Name " +
