@@ -23,11 +23,11 @@ namespace SmartView.Classes
 		public ExtenderResource(string smartlistId)
 		{
 			// The first character is dropped and the rest is split on ':'. For example, ":2:ABC"
-			// gives Type 2 and Id "ABC". Input with no ':' after that makes ExtProduct[1] throw.
-			string[] ExtProduct = smartlistId.Substring(1).Split(':');
+			// gives Type 2 and Id "ABC". Input with no ':' after that makes parts[1] throw.
+			string[] parts = smartlistId.Substring(1).Split(':');
 
-			Type = Convert.ToInt16(ExtProduct[0]);
-			Id = ExtProduct[1];
+			Type = Convert.ToInt16(parts[0]);
+			Id = parts[1];
 		}
 		
 		#endregion
