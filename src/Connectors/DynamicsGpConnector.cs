@@ -347,20 +347,20 @@ namespace SmartView.Connectors
 		{
 			switch (seriesNumber)
 			{
-				case 1:
-					return "Financial";
-				case 2:
-					return "Sales";
-				case 3:
-					return "Purchasing";
-				case 4:
-					return "Inventory";
-				case 5:
-					return "Payroll";
-				case 7:
-					return "System";
-				case 8:
-					return "Company";
+				case Constants.SeriesFinancial:
+					return Constants.SeriesFinancialName;
+				case Constants.SeriesSales:
+					return Constants.SeriesSalesName;
+				case Constants.SeriesPurchasing:
+					return Constants.SeriesPurchasingName;
+				case Constants.SeriesInventory:
+					return Constants.SeriesInventoryName;
+				case Constants.SeriesPayroll:
+					return Constants.SeriesPayrollName;
+				case Constants.SeriesSystem:
+					return Constants.SeriesSystemName;
+				case Constants.SeriesCompany:
+					return Constants.SeriesCompanyName;
 				default:
 					// Custom series between 100 and 32768 are named from SLB12000 in the SmartView
 					// database. Any other unlisted number, including 6, is shown as "Other".
@@ -384,9 +384,9 @@ namespace SmartView.Connectors
 						query = String.Format(query, StaticVar.DataObject.SmartViewDatabase, seriesNumber.ToString());
 						// "Other" is passed as the default value, and the result is trimmed
 						// because the column is padded.
-						return StaticVar.DataObject.GetSqlStringValue(query, "Series_Name", "Other").Trim();
+						return StaticVar.DataObject.GetSqlStringValue(query, "Series_Name", Constants.SeriesOtherName).Trim();
 					}
-					return "Other";
+					return Constants.SeriesOtherName;
 			}
 		}
 
