@@ -493,21 +493,21 @@ namespace SmartView.Connectors
 		/// </summary>
 		public static bool HasStatus(short productId, short smartListNumber)
 		{
-			if (productId == 0)
+			if (productId == Constants.DynamicsDict)
 			{
 				switch (smartListNumber)
 				{
-					case 6:
-					case 7:
-					case 8:
-					case 9:
-					case 12:
-					case 19:
-					case 20:
-					case 21:
-					case 22:
-					case 27:
-					case 28:
+					case Constants.GpSmartListSalesTrx:
+					case Constants.GpSmartListPurchaseOrders:
+					case Constants.GpSmartListReceivablesTrx:
+					case Constants.GpSmartListPayablesTrx:
+					case Constants.GpSmartListAccountTrx:
+					case Constants.GpSmartListInventoryTrx:
+					case Constants.GpSmartListSalesLineItems:
+					case Constants.GpSmartListPurchaseLineItems:
+					case Constants.GpSmartListBankTrx:
+					case Constants.GpSmartListReceivingsTrx:
+					case Constants.GpSmartListReceivingsLineItems:
 						return true;
 				}
 			}
@@ -527,36 +527,36 @@ namespace SmartView.Connectors
 		public static List<string> GetStatusList(short productId, short smartListNumber)
 		{
 			var newStatusList = new List<string>();
-			if (productId == 0)
+			if (productId == Constants.DynamicsDict)
 			{
 				switch (smartListNumber)
 				{
-					case 6:
-					case 7:
-					case 19:
-					case 20:
-					case 21:
-					case 22:
+					case Constants.GpSmartListSalesTrx:
+					case Constants.GpSmartListPurchaseOrders:
+					case Constants.GpSmartListInventoryTrx:
+					case Constants.GpSmartListSalesLineItems:
+					case Constants.GpSmartListPurchaseLineItems:
+					case Constants.GpSmartListBankTrx:
 						newStatusList.Add("Unposted");
 						newStatusList.Add("Posted");
 						break;
-					case 8:
-					case 9:
+					case Constants.GpSmartListReceivablesTrx:
+					case Constants.GpSmartListPayablesTrx:
 						newStatusList.Add("Unposted");
 						newStatusList.Add("Posted");
 						newStatusList.Add("History");
 						break;
-					case 12:
+					case Constants.GpSmartListAccountTrx:
 						newStatusList.Add("Work");
 						newStatusList.Add("Open");
 						newStatusList.Add("History");
 						break;
-					case 13:
+					case Constants.GpSmartListAccountSummary:
 						newStatusList.Add("Current");
 						newStatusList.Add("History");
 						break;
-					case 27:
-					case 28:
+					case Constants.GpSmartListReceivingsTrx:
+					case Constants.GpSmartListReceivingsLineItems:
 						newStatusList.Add("Unposted");
 						newStatusList.Add("Posted");
 						break;
@@ -628,7 +628,7 @@ namespace SmartView.Connectors
 		{
 			switch (smartListNumber)
 			{
-					case 6:
+					case Constants.GpSmartListSalesTrx:
 						if (status[0] && status[1])
 							return "svSOPTrx";
 						if (status[0])
@@ -636,7 +636,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svSOPTrx_Hist";
 						break;
-					case 7:
+					case Constants.GpSmartListPurchaseOrders:
 						if (status[0] && status[1])
 							return "svPOPTrx";
 						if (status[0])
@@ -644,7 +644,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svPOPTrx_Hist";
 						break;
-					case 12:
+					case Constants.GpSmartListAccountTrx:
 						if (status[0] && status[1] && status[2])
 							return "svGLTrx";
 						if (status[0] && status[1])
@@ -660,7 +660,7 @@ namespace SmartView.Connectors
 						if (status[2])
 							return "svGLTrx_Hist";
 						break;
-					case 22:
+					case Constants.GpSmartListBankTrx:
 						if (status[0] && status[1])
 							return "svBankTrx";
 						if (status[0])
@@ -668,7 +668,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svBankTrx_Hist";
 						break;
-					case 19:
+					case Constants.GpSmartListInventoryTrx:
 						if (status[0] && status[1])
 							return "svIVTrx";
 						if (status[0])
@@ -676,7 +676,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svIVTrx_Hist";
 						break;
-					case 9:
+					case Constants.GpSmartListPayablesTrx:
 						if (status[0] && status[1] && status[2])
 							return "svPMTrx";
 						if (status[0] && status[1])
@@ -692,7 +692,7 @@ namespace SmartView.Connectors
 						if (status[2])
 							return "svPMTrx_Hist";
 						break;
-					case 21:
+					case Constants.GpSmartListPurchaseLineItems:
 						if (status[0] && status[1])
 							return "svPOPLine";
 						if (status[0])
@@ -700,7 +700,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svPOPLine_Hist";
 						break;
-					case 8:
+					case Constants.GpSmartListReceivablesTrx:
 						if (status[0] && status[1] && status[2])
 							return "svRMTrx";
 						if (status[0] && status[1])
@@ -716,7 +716,7 @@ namespace SmartView.Connectors
 						if (status[2])
 							return "svRMTrx_Hist";
 						break;
-					case 28:
+					case Constants.GpSmartListReceivingsLineItems:
 						if (status[0] && status[1])
 							return "svReceivingLine";
 						if (status[0])
@@ -724,7 +724,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svReceivingLine_Hist";
 						break;
-					case 27:
+					case Constants.GpSmartListReceivingsTrx:
 						if (status[0] && status[1])
 							return "svReceivingTrx";
 						if (status[0])
@@ -732,7 +732,7 @@ namespace SmartView.Connectors
 						if (status[1])
 							return "svReceivingTrx_Hist";
 						break;
-					case 20:
+					case Constants.GpSmartListSalesLineItems:
 						if (status[0] && status[1])
 							return "svSOPLine";
 						if (status[0])
