@@ -757,7 +757,7 @@ namespace SmartView.Connectors
 			var view = GetStatusView(smartListNumber, status);
 			switch (smartListNumber)
 			{
-				case 1:
+				case Constants.GpSmartListAccounts:
 					query += "GL00100 with (NOLOCK) inner join GL00105 with (NOLOCK) on GL00100.ACTINDX = GL00105.ACTINDX  ";
 					if (addAnalyticalAccountingFields)
 					{
@@ -765,28 +765,28 @@ namespace SmartView.Connectors
 						query += string.Format("left join {0} on AAG00201.ACTINDX = GL00100.ACTINDX ", GetAnalyticalAccountingAdditionalFieldSql("aaAccountClass", 1));
 					}
 					break;
-				case 2:
+				case Constants.GpSmartListCustomers:
 					query += "RM00101 with (NOLOCK) inner join RM00103 with (NOLOCK) on RM00101.CUSTNMBR = RM00103.CUSTNMBR ";
 					if (addAnalyticalAccountingFields)
 					{
 						query += string.Format("left join {0} on AAG00601.aaMasterID = RM00101.CUSTNMBR", GetAnalyticalAccountingAdditionalFieldSql("aaNode", 2));
 					}
 					break;
-				case 3:
+				case Constants.GpSmartListVendors:
 					query += "PM00200 with (NOLOCK) left join PM00201 with (NOLOCK) on PM00200.VENDORID = PM00201.VENDORID ";
 					if (addAnalyticalAccountingFields)
 					{
 						query += string.Format("left join {0} on AAG00601.aaMasterID = PM00200.VENDORID", GetAnalyticalAccountingAdditionalFieldSql("aaNode", 3));
 					}
 					break;
-				case 4:
+				case Constants.GpSmartListItems:
 					query += "IV00101 with (NOLOCK) left join IV00115 with (NOLOCK) on IV00101.ITEMNMBR = IV00115.ITEMNMBR ";
 					if (addAnalyticalAccountingFields)
 					{
 						query += string.Format("left join {0} on AAG00601.aaMasterID = IV00101.ITEMNMBR", GetAnalyticalAccountingAdditionalFieldSql("aaNode", 4));
 					}
 					break;
-				case 5:
+				case Constants.GpSmartListEmployees:
 					query += "UPR00100 with (NOLOCK) left join UPR00300 with (NOLOCK) on UPR00100.EMPLOYID = UPR00300.EMPLOYID ";
 					query += "left join UPR00102 with (NOLOCK) on UPR00100.EMPLOYID = UPR00102.EMPLOYID and UPR00100.ADRSCODE = UPR00102.ADRSCODE ";
 					if (addAnalyticalAccountingFields)
@@ -794,20 +794,20 @@ namespace SmartView.Connectors
 						query += string.Format("left join {0} on AAG00601.aaMasterID = UPR00100.EMPLOYID", GetAnalyticalAccountingAdditionalFieldSql("aaNode", 5));
 					}
 					break;
-				case 6:
+				case Constants.GpSmartListSalesTrx:
 					query += "{0} svSOPTrx with (NOLOCK) left join RM00101 with (NOLOCK) on svSOPTrx.CUSTNMBR = RM00101.CUSTNMBR ";
 					query += " left join RM00103 with (NOLOCK) on svSOPTrx.CUSTNMBR = RM00103.CUSTNMBR ";
 					query += " left join SOP10106 with (NOLOCK) on svSOPTrx.SOPNUMBE = SOP10106.SOPNUMBE and svSOPTrx.SOPTYPE = SOP10106.SOPTYPE ";
 					query += " left join SOP10100 with (NOLOCK) on svSOPTrx.SOPNUMBE = SOP10100.SOPNUMBE and svSOPTrx.SOPTYPE = SOP10100.SOPTYPE ";
 					break;
-				case 7:
+				case Constants.GpSmartListPurchaseOrders:
 					query += "{0} svPOPTrx with (NOLOCK) left join PM00200 with (NOLOCK) on svPOPTrx.VENDORID = PM00200.VENDORID ";
 					query += "left join PM00201 with (NOLOCK) on svPOPTrx.VENDORID = PM00201.VENDORID ";
 					query += "left join RM00101 with (NOLOCK) on svPOPTrx.CUSTNMBR = RM00101.CUSTNMBR ";
 					query += "left join RM00103 with (NOLOCK) on svPOPTrx.CUSTNMBR = RM00103.CUSTNMBR ";
 					query += "left join POP10100 with (NOLOCK) on svPOPTrx.PONUMBER = POP10100.PONUMBER ";
 					break;
-				case 8:
+				case Constants.GpSmartListReceivablesTrx:
 					// The inner join drops receivables documents whose customer has no RM00101
 					// row.
 					query += "{0} svRMTrx with (NOLOCK) inner join RM00101 with (NOLOCK) on svRMTrx.CUSTNMBR = RM00101.CUSTNMBR ";
@@ -817,25 +817,25 @@ namespace SmartView.Connectors
 					query += "left join RM20101 with (NOLOCK) on svRMTrx.RMDTYPAL = RM20101.RMDTYPAL and svRMTrx.DOCNUMBR = RM20101.DOCNUMBR ";
 					query += "left join RM10301 with (NOLOCK) on svRMTrx.RMDTYPAL = RM10301.RMDTYPAL and svRMTrx.DOCNUMBR = RM10301.DOCNUMBR ";
 					break;
-				case 9:
+				case Constants.GpSmartListPayablesTrx:
 					query += "{0} svPMTrx with (NOLOCK) left join PM00200 with (NOLOCK) on svPMTrx.VENDORID = PM00200.VENDORID ";
 					query += "left join PM00201 with (NOLOCK) on svPMTrx.VENDORID = PM00201.VENDORID ";
 					query += "left join MC020103 with (NOLOCK) on svPMTrx.VCHRNMBR = MC020103.VCHRNMBR and svPMTrx.DOCTYPE = MC020103.DOCTYPE ";
 					query += "left join PM10000 with (NOLOCK) on svPMTrx.VCHRNMBR = PM10000.VCHRNMBR and svPMTrx.DOCTYPE = PM10000.DOCTYPE ";
 					query += "left join PM30200 with (NOLOCK) on svPMTrx.VCHRNMBR = PM30200.VCHRNMBR and svPMTrx.DOCTYPE = PM30200.DOCTYPE ";
 					break;
-				case 10:
+				case Constants.GpSmartListPayrollTrx:
 					query += "UPR10302 with (NOLOCK) inner join UPR00100 with (NOLOCK) on UPR10302.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00300 with (NOLOCK) on UPR00300.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00102 with (NOLOCK) on UPR00100.EMPLOYID = UPR00102.EMPLOYID and UPR00100.ADRSCODE = UPR00102.ADRSCODE";
 					break;
-				case 11:
+				case Constants.GpSmartListItemQuantities:
 					query += "IV00102 with (NOLOCK) inner join IV00101 with (NOLOCK) on IV00102.ITEMNMBR = IV00101.ITEMNMBR ";
 					query += "left join IV00103 with (NOLOCK) on IV00102.ITEMNMBR = IV00103.ITEMNMBR and IV00102.PRIMVNDR = IV00103.VENDORID ";
 					query += "left join PM00200 with (NOLOCK) on IV00103.VENDORID = PM00200.VENDORID ";
 					query += "left join IV40201 with (NOLOCK) on IV40201.UOMSCHDL = IV00101.UOMSCHDL ";
 					break;
-				case 12:
+				case Constants.GpSmartListAccountTrx:
 					query += "{0} svGLTrx with (NOLOCK) inner join GL00100 with (NOLOCK) on svGLTrx.ACTINDX = GL00100.ACTINDX ";
 					// The SmartView database is placed now by its own Format, so when the final
 					// Format runs, this text has no {0} left.
@@ -844,10 +844,10 @@ namespace SmartView.Connectors
 					query += "left join GL10001 with (NOLOCK) on svGLTrx.JRNENTRY = GL10001.JRNENTRY and svGLTrx.SQNCLINE = GL10001.SQNCLINE ";
 					query += "left join GL30000 with (NOLOCK) on svGLTrx.JRNENTRY = GL30000.JRNENTRY and svGLTrx.ACTINDX = GL30000.ACTINDX and svGLTrx.OPENYEAR = GL30000.HSTYEAR ";
 					break;
-				case 13:
+				case Constants.GpSmartListAccountSummary:
 					query += "svGLSum with (NOLOCK) inner join GL00100 with (NOLOCK) on svGLSum.ACTINDX = GL00100.ACTINDX";
 					break;
-				case 14:
+				case Constants.GpSmartListMda:
 					query += "DTA10200 with (NOLOCK) inner join DTA10100 with (NOLOCK) on ";
 					query += "DTA10200.DTASERIES = DTA10100.DTASERIES and ";
 					query += "DTA10200.ACTINDX = DTA10100.ACTINDX and ";
@@ -856,34 +856,34 @@ namespace SmartView.Connectors
 					query += "AND DTA10200.DTAREF = DTA10100.DTAREF ";
 					query += "inner join GL00100 with (NOLOCK) on DTA10200.ACTINDX = GL00100.ACTINDX ";
 					break;
-				case 15:
+				case Constants.GpSmartListCustomerAddresses:
 					query += "RM00102 with (NOLOCK) inner join RM00101 with (NOLOCK) on RM00102.CUSTNMBR = RM00101.CUSTNMBR ";
 					// Address rows are limited to customers, so a vendor sharing the ID and
 					// address code cannot match. The vendor list below does the same with 'VEN'.
 					query += "left join (select * from SY01200 with (NOLOCK) where Master_Type = 'CUS') SY01200 ";
 					query += "on RM00102.CUSTNMBR = SY01200.Master_ID and RM00102.ADRSCODE = SY01200.ADRSCODE";
 					break;
-				case 16:
+				case Constants.GpSmartListVendorAddresses:
 					query += "PM00300 with (NOLOCK) inner join PM00200 with (NOLOCK) on PM00300.VENDORID = PM00200.VENDORID ";
 					query += "left join (select * from SY01200 with (NOLOCK) where Master_Type = 'VEN') SY01200 ";
 					query += "on PM00300.VENDORID = SY01200.Master_ID and PM00300.ADRSCODE = SY01200.ADRSCODE";
 					break;
-				case 17:
+				case Constants.GpSmartListProspects:
 					query += "SOP00200 with (NOLOCK) ";
 					break;
-				case 18:
+				case Constants.GpSmartListPayrollHistTrx:
 					query += "UPR30300 with (NOLOCK) inner join UPR00100 with (NOLOCK) on UPR30300.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00300 with (NOLOCK) on UPR00300.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00102 with (NOLOCK) on UPR00100.EMPLOYID = UPR00102.EMPLOYID and UPR00100.ADRSCODE = UPR00102.ADRSCODE";
 					break;
-				case 19:
+				case Constants.GpSmartListInventoryTrx:
 					query += "{0} svIVTrx with (NOLOCK) inner join IV00101 with (NOLOCK) on svIVTrx.ITEMNMBR = IV00101.ITEMNMBR ";
 					query += "left join IV30300 with (NOLOCK) on svIVTrx.IVDOCTYP = IV30300.DOCTYPE and svIVTrx.DOCNUMBR = IV30300.DOCNUMBR and svIVTrx.LNSEQNBR = IV30300.LNSEQNBR ";
 					query += "left join IV10001 with (NOLOCK) on svIVTrx.IVDOCTYP = IV10001.IVDOCTYP and svIVTrx.DOCNUMBR = IV10001.IVDOCNBR and svIVTrx.LNSEQNBR = IV10001.LNSEQNBR ";
 					query += "left join IV30200 with (NOLOCK) on svIVTrx.IVDOCTYP = IV30200.IVDOCTYP and svIVTrx.DOCNUMBR = IV30200.DOCNUMBR  ";
 					query += "left join IV10000 with (NOLOCK) on svIVTrx.IVDOCTYP = IV10000.IVDOCTYP and svIVTrx.DOCNUMBR = IV10000.IVDOCNBR  ";
 					break;
-				case 20:
+				case Constants.GpSmartListSalesLineItems:
 					// Lines are matched to headers with the same document status too, so a work
 					// line never joins a history header with the same number.
 					query += "{0} svSOPLine with (NOLOCK) inner join svSOPTrx with (NOLOCK) on svSOPLine.SOPTYPE = svSOPTrx.SOPTYPE and svSOPLine.SOPNUMBE = svSOPTrx.SOPNUMBE and svSOPLine.ASI_Document_Status = svSOPTrx.ASI_Document_Status ";
@@ -895,7 +895,7 @@ namespace SmartView.Connectors
 					query += "left join SOP30300 with (NOLOCK) on svSOPLine.SOPTYPE = SOP30300.SOPTYPE and svSOPLine.SOPNUMBE = SOP30300.SOPNUMBE and svSOPLine.LNITMSEQ = SOP30300.LNITMSEQ and svSOPLine.CMPNTSEQ = SOP30300.CMPNTSEQ ";
 					query += "left join SOP10200 with (NOLOCK) on svSOPLine.SOPTYPE = SOP10200.SOPTYPE and svSOPLine.SOPNUMBE = SOP10200.SOPNUMBE and svSOPLine.LNITMSEQ = SOP10200.LNITMSEQ and svSOPLine.CMPNTSEQ = SOP10200.CMPNTSEQ ";
 					break;
-				case 21:
+				case Constants.GpSmartListPurchaseLineItems:
 					query += "{0} svPOPLine with (NOLOCK) left join PM00200 with (NOLOCK) on svPOPLine.VENDORID = PM00200.VENDORID ";
 					query += "left join PM00201 with (NOLOCK) on svPOPLine.VENDORID = PM00201.VENDORID ";
 					query += "left join IV00101 with (NOLOCK) on svPOPLine.ITEMNMBR = IV00101.ITEMNMBR ";
@@ -911,28 +911,28 @@ namespace SmartView.Connectors
 					query += "SUM(QTYINVRESERVE) as QTYINVRESERVE, SUM(QTYMATCH) as QTYMATCH, SUM(Total_Landed_Cost_Amount) as Total_Landed_Cost_Amount ";
 					query += "from POP10500 where Status = 1 group by PONUMBER, POLNENUM) POP10500 on svPOPLine.PONUMBER = POP10500.PONUMBER and svPOPLine.ORD = POP10500.POLNENUM";
 					break;
-				case 22:
+				case Constants.GpSmartListBankTrx:
 					query += "{0} svBankTrx with (NOLOCK) left join CM20300 with (NOLOCK) on svBankTrx.CMRECNUM = CM20300.CMRECNUM ";
 					query += "left join CM20200 with (NOLOCK) on svBankTrx.CMRECNUM = CM20200.CMRECNUM ";
 					break;
-				case 23:
+				case Constants.GpSmartListVendorItems:
 					query += "IV00103 with (NOLOCK) ";
 					break;
-				case 24:
+				case Constants.GpSmartListCustomerItems:
 					query += "SOP60300 with (NOLOCK) inner join RM00101 with (NOLOCK) on SOP60300.CUSTNMBR = RM00101.CUSTNMBR ";
 					query += "inner join IV00101 with (NOLOCK) on SOP60300.ITEMNMBR = IV00101.ITEMNMBR ";
 					query += "inner join RM00103 with (NOLOCK) on SOP60300.CUSTNMBR = RM00103.CUSTNMBR ";
 					query += "left join SOP00300 with (NOLOCK) on SOP60300.CUSTNMBR = SOP00300.CUSTNMBR and SOP60300.ITEMNMBR = SOP00300.ITEMNMBR ";
 					break;
-				case 27:
+				case Constants.GpSmartListReceivingsTrx:
 					query += "{0} svReceivingTrx with (NOLOCK) left outer join PM00201 with (NOLOCK) on svReceivingTrx.VENDORID = PM00201.VENDORID ";
 					query += "left join POP30300 with (NOLOCK) on svReceivingTrx.POPRCTNM = POP30300.POPRCTNM ";
 					query += "left join POP10306 with (NOLOCK) on svReceivingTrx.POPRCTNM = POP10306.POPRCTNM ";
 					break;
-				case 28:
+				case Constants.GpSmartListReceivingsLineItems:
 					query += "{0} svReceivingLine with (NOLOCK) ";
 					break;
-				case 29:
+				case Constants.GpSmartListTaxDetailTrx:
 					query += "TX30000 with (NOLOCK) ";
 					query += "inner join TX00201 with (NOLOCK) on TX30000.TAXDTLID = TX00201.TAXDTLID ";
 					query += "left join GL00100 with (NOLOCK) on TX00201.ACTINDX = GL00100.ACTINDX ";
@@ -941,19 +941,19 @@ namespace SmartView.Connectors
 					query += "left join RM00101 with (NOLOCK) on TX30000.CustomerVendor_ID = RM00101.CUSTNMBR ";
 					query += "left join PM00200 with (NOLOCK) on TX30000.CustomerVendor_ID = PM00200.VENDORID ";
 					break;
-				case 30:
+				case Constants.GpSmartListLandedCosts:
 					query += "IV41100 with (NOLOCK) ";
 					break;
-				case 31:
+				case Constants.GpSmartListLandedCostGroups:
 					query += "IV41102 with (NOLOCK) inner join IV41101 with (NOLOCK) on IV41102.Landed_Cost_Group_ID = IV41101.Landed_Cost_Group_ID ";
 					query += "inner join IV41100 with (NOLOCK) on IV41102.Landed_Cost_ID = IV41100.Landed_Cost_ID ";
 					break;
-				case 32:
+				case Constants.GpSmartListEmployeeSummary:
 					query += "UPR00900 with (NOLOCK) left join UPR00901 with (NOLOCK) on UPR00900.EMPLOYID = UPR00901.EMPLOYID ";
 					query += "inner join UPR00100 with (NOLOCK) on UPR00900.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00300 with (NOLOCK) on UPR00900.EMPLOYID = UPR00300.EMPLOYID ";
 					break;
-				case 36:
+				case Constants.GpSmartListInventoryPurchaseReceipts:
 					query += "IV10200 with (NOLOCK) ";
 					break;
 			}
