@@ -970,59 +970,59 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 26005:
+				case Constants.FieldServiceSmartListFieldServiceCalls:
 					// Only equipment line 1 is joined, so each service call produces one row.
 					query += "SVC00200 with (NOLOCK) left join (select * from SVC00202 with (NOLOCK) where EQPLINE = 1) SVC00202 ";
 					query += "on SVC00200.SRVRECTYPE = SVC00202.SRVRECTYPE and SVC00200.CALLNBR = SVC00202.CALLNBR ";
 					query += "left join SVC00300 with (NOLOCK) on SVC00202.EQUIPID = SVC00300.EQUIPID ";
 					break;
-				case 26006:
+				case Constants.FieldServiceSmartListEquipment:
 					query += "SVC00300 with (NOLOCK) left join RM00101 with (NOLOCK) on SVC00300.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26007:
+				case Constants.FieldServiceSmartListContracts:
 					query += "SVC00600 with (NOLOCK) left join RM00101 with (NOLOCK) on SVC00600.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26008:
+				case Constants.FieldServiceSmartListContractLines:
 					query += "SVC00601 with (NOLOCK) left join RM00101 with (NOLOCK) on SVC00601.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26009:
+				case Constants.FieldServiceSmartListRmas:
 					query += "SVC05000 with (NOLOCK) ";
 					break;
-				case 26010:
+				case Constants.FieldServiceSmartListRtvs:
 					query += "SVC05600 with (NOLOCK) ";
 					break;
-				case 26011:
+				case Constants.FieldServiceSmartListWorkOrders:
 					query += "SVC06100 with (NOLOCK) left join RM00101 with (NOLOCK) on SVC06100.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26012:
+				case Constants.FieldServiceSmartListHistFieldServiceCalls:
 					query += "SVC30200 with (NOLOCK) left join (select * from SVC30202 with (NOLOCK) where EQPLINE = 1) SVC30202 ";
 					query += "on SVC30200.SRVRECTYPE = SVC30202.SRVRECTYPE and SVC30200.CALLNBR = SVC30202.CALLNBR ";
 					query += "left join SVC00300 with (NOLOCK) on SVC30202.EQUIPID = SVC00300.EQUIPID";
 					break;
-				case 26013:
+				case Constants.FieldServiceSmartListHistContracts:
 					// A plain join is an inner join, so contracts without a customer row are
 					// dropped.
 					query += "SVC30600 with (NOLOCK) join RM00101 with (NOLOCK) on SVC30600.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26014:
+				case Constants.FieldServiceSmartListHistContractLines:
 					query += "SVC30601 with (NOLOCK) left join RM00101 with (NOLOCK) on SVC30601.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 26015:
+				case Constants.FieldServiceSmartListRmaLines:
 					query += "SVC05200 with (NOLOCK) ";
 					break;
-				case 26016:
+				case Constants.FieldServiceSmartListHistRmas:
 					query += "SVC35000 with (NOLOCK) ";
 					break;
-				case 26017:
+				case Constants.FieldServiceSmartListHistRmaLines:
 					query += "SVC35200 with (NOLOCK) ";
 					break;
-				case 26018:
+				case Constants.FieldServiceSmartListHistRtvs:
 					query += "SVC35600 with (NOLOCK) ";
 					break;
-				case 26019:
+				case Constants.FieldServiceSmartListRtvLines:
 					query += "SVC05601 with (NOLOCK) ";
 					break;
-				case 26020:
+				case Constants.FieldServiceSmartListHistRtvLines:
 					query += "SVC35601 with (NOLOCK) ";
 					break;
 			}
@@ -1034,61 +1034,61 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 1:
+				case Constants.ProjectSmartListContracts:
 					query += "PA01101 with (NOLOCK) ";
 					break;
-				case 2:
+				case Constants.ProjectSmartListProjects:
 					query += "PA01201 with (NOLOCK) ";
 					break;
-				case 3:
+				case Constants.ProjectSmartListCostCategories:
 					query += "PA01001 with (NOLOCK) left join PA41001 with (NOLOCK) on PA01001.PACOSTCATCLASID = PA41001.PACOSTCATCLASID";
 					break;
-				case 4:
+				case Constants.ProjectSmartListEquipment:
 					query += "PA00701 with (NOLOCK) left join PA40701 with (NOLOCK) on PA00701.PAEQUIPTCLSID = PA40701.PAEQUIPTCLSID";
 					break;
-				case 5:
+				case Constants.ProjectSmartListMiscellaneous:
 					query += "PA00801 with (NOLOCK) left join PA40801 with (NOLOCK) on PA00801.PAMISCCID = PA40801.PAMISCCID";
 					break;
-				case 6:
+				case Constants.ProjectSmartListBillingCycle:
 					query += "PA02000 with (NOLOCK) ";
 					break;
-				case 7:
+				case Constants.ProjectSmartListEmployeeExpenseTrx:
 					query += "PA10500 with (NOLOCK) ";
 					break;
-				case 8:
+				case Constants.ProjectSmartListEquipmentLogTrx:
 					query += "PA10100 with (NOLOCK) ";
 					break;
-				case 9:
+				case Constants.ProjectSmartListIvTransferTrx:
 					query += "PA10900 with (NOLOCK) ";
 					break;
-				case 10:
+				case Constants.ProjectSmartListMiscLogTrx:
 					query += "PA10200 with (NOLOCK) ";
 					break;
-				case 11:
+				case Constants.ProjectSmartListTimesheetTrx:
 					query += "PA10000 with (NOLOCK) ";
 					break;
-				case 12:
+				case Constants.ProjectSmartListMiscLogHistTrx:
 					query += "PA30300 with (NOLOCK) ";
 					break;
-				case 13:
+				case Constants.ProjectSmartListEquipmentLogHistTrx:
 					query += "PA30200 with (NOLOCK) ";
 					break;
-				case 14:
+				case Constants.ProjectSmartListTimesheetHistTrx:
 					query += "PA30100 with (NOLOCK) ";
 					break;
-				case 15:
+				case Constants.ProjectSmartListIvTransferHistTrx:
 					query += "PA30900 with (NOLOCK) ";
 					break;
-				case 16:
+				case Constants.ProjectSmartListEmployeeExpenseHistTrx:
 					query += "PA30500 with (NOLOCK) ";
 					break;
-				case 17:
+				case Constants.ProjectSmartListBillingHistTrx:
 					query += "PA33100 with (NOLOCK) left join RM00101 with (NOLOCK) on PA33100.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 18:
+				case Constants.ProjectSmartListBillingWorkTrx:
 					query += "PA13100 with (NOLOCK) left join RM00101 with (NOLOCK) on PA13100.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
-				case 23:
+				case Constants.ProjectSmartListBillingOpenTrx:
 					query += "PA23100 with (NOLOCK) left join RM00101 with (NOLOCK) on PA23100.CUSTNMBR = RM00101.CUSTNMBR";
 					break;
 			}
@@ -1100,7 +1100,7 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 1:
+				case Constants.FixedAssetsSmartListAssets:
 					query += "FA00100 with (NOLOCK) left join FA00400 with (NOLOCK) on FA00100.ASSETINDEX = FA00400.ASSETINDEX ";
 					query += "left join FA00600 with (NOLOCK) on FA00100.ASSETINDEX = FA00600.ASSETINDEX ";
 					query += "left join FA00500 with (NOLOCK) on FA00100.ASSETINDEX = FA00500.ASSETINDEX ";
@@ -1108,11 +1108,11 @@ namespace SmartView.Connectors
 					query += "left join FA19900 with (NOLOCK) on FA00100.ASSETINDEX = FA19900.ASSETINDEX ";
 					query += "left join FA41200 with (NOLOCK) on FA00600.INSCLASSINDX = FA41200.INSCLASSINDX ";
 					break;
-				case 2:
+				case Constants.FixedAssetsSmartListAssetBooks:
 					query += "FA00200 with (NOLOCK) inner join FA00100 with (NOLOCK) on FA00200.ASSETINDEX = FA00100.ASSETINDEX ";
 					query += "inner join FA40200 with (NOLOCK) on FA00200.BOOKINDX = FA40200.BOOKINDX";
 					break;
-				case 3:
+				case Constants.FixedAssetsSmartListAssetPurchase:
 					query += "FA01400 with (NOLOCK) inner join FA00100 with (NOLOCK) on FA01400.ASSETINDEX = FA00100.ASSETINDEX";
 					break;
 			}
@@ -1124,25 +1124,25 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartlistNumber)
 			{
-				case 35:
+				case Constants.CanadianPayrollSmartListBankedLeave:
 					query += "CPY10115 with (NOLOCK) ";
 					break;
-				case 33:
+				case Constants.CanadianPayrollSmartListBankedOvertime:
 					query += "CPY10110 with (NOLOCK) ";
 					break;
-				case 32:
+				case Constants.CanadianPayrollSmartListBankedSick:
 					query += "CPY10130 with (NOLOCK) ";
 					break;
-				case 34:
+				case Constants.CanadianPayrollSmartListBankedStat:
 					query += "CPY10120 with (NOLOCK) ";
 					break;
-				case 30:
+				case Constants.CanadianPayrollSmartListEmployees:
 					query += "CPY10100 with (NOLOCK) ";
 					break;
-				case 36:
+				case Constants.CanadianPayrollSmartListEmployeeT4:
 					query += "CPY10103 with (NOLOCK) ";
 					break;
-				case 31:
+				case Constants.CanadianPayrollSmartListPaycodeYtd:
 					query += "CPY10160 with (NOLOCK) ";
 					break;
 			}
@@ -1154,23 +1154,23 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 20:
+				case Constants.HumanResourcesSmartListApplicant:
 					// Applicant tables are read from the SmartView database, and the others from
 					// the current company database.
 					query += smartViewDatabase + "..HR2APP12 HR2APP12 with (NOLOCK) ";
 					break;
-				case 23:
+				case Constants.HumanResourcesSmartListEmployeeEducation:
 					query += "UPR00112 with (NOLOCK) inner join UPR00100 with (NOLOCK) on UPR00112.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00102 with (NOLOCK) on UPR00100.EMPLOYID = UPR00102.EMPLOYID and UPR00100.ADRSCODE = UPR00102.ADRSCODE";
 					break;
-				case 24:
+				case Constants.HumanResourcesSmartListApplicantEducation:
 					query += string.Format("{0}..HR2APP04 HR2APP04 with (NOLOCK) inner join {0}..HR2APP12 HR2APP12 with (NOLOCK) on HR2APP04.APPLICANTNUMBER_I = HR2APP12.APPLICANTNUMBER_I", smartViewDatabase);
 					break;
-				case 25:
+				case Constants.HumanResourcesSmartListEmployeeBenefit:
 					query += "BE010130 with (NOLOCK) inner join UPR00100 with (NOLOCK) on BE010130.EMPID_I = UPR00100.EMPLOYID ";
 					query += "inner join UPR00102 with (NOLOCK) on UPR00100.EMPLOYID = UPR00102.EMPLOYID and UPR00100.ADRSCODE = UPR00102.ADRSCODE";
 					break;
-				case 26:
+				case Constants.HumanResourcesSmartListPostDatedPayRates:
 					query += "UPR00402 with (NOLOCK) inner join UPR00100 with (NOLOCK) on UPR00402.EMPLOYID = UPR00100.EMPLOYID ";
 					query += "inner join UPR00400 with (NOLOCK) on UPR00402.EMPLOYID = UPR00400.EMPLOYID and UPR00402.PAYRCORD = UPR00400.PAYRCORD ";
 					query += "left join HR2UNI01 with (NOLOCK) on UPR00402.EMPLOYID = HR2UNI01.EMPID_I ";
@@ -1185,33 +1185,33 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 1:
+				case Constants.AnalyticalAccountingTrxDimensions:
 					query += "AAG00400 with (NOLOCK) ";
 					break;
-				case 2:
+				case Constants.AnalyticalAccountingTrxDimensionCodes:
 					query += "AAG00401 with (NOLOCK) inner join AAG00400 with (NOLOCK) on AAG00401.aaTrxDimID = AAG00400.aaTrxDimID ";
 					query += "left join AAG00401V with (NOLOCK) on AAG00401.aaTrxDimID = AAG00401V.aaTrxDimID and AAG00401.aaTrxDimCodeID = AAG00401V.aaTrxDimCodeID";
 					break;
-				case 3:
+				case Constants.AnalyticalAccountingAccountingClasses:
 					query += "AAG00201 with (NOLOCK) ";
 					break;
-				case 4:
+				case Constants.AnalyticalAccountingTrees:
 					query += "AAG00600 with (NOLOCK) left join AAG00400 with (NOLOCK) on AAG00600.aaDimID = AAG00400.aaTrxDimID";
 					break;
-				case 6:
+				case Constants.AnalyticalAccountingDistributionQueries:
 					query += "AAG00300 with (NOLOCK) ";
 					break;
-				case 7:
+				case Constants.AnalyticalAccountingMultilevelQueries:
 					query += "AAG00310 with (NOLOCK) ";
 					break;
-				case 8:
+				case Constants.AnalyticalAccountingTransactions:
 					query += "AAG30003 with (NOLOCK) inner join AAG30002 with (NOLOCK) on AAG30003.aaGLDistID = AAG30002.aaGLDistID and AAG30003.aaGLHdrID = AAG30002.aaGLHdrID and AAG30003.aaGLAssignID = AAG30002.aaGLAssignID ";
 					query += "inner join AAG30001 with (NOLOCK) on AAG30003.aaGLDistID = AAG30001.aaGLDistID and AAG30003.aaGLHdrID = AAG30001.aaGLHdrID ";
 					query += "inner join AAG30000 with (NOLOCK) on AAG30003.aaGLHdrID = AAG30000.aaGLHdrID ";
 					query += "inner join GL00100 with (NOLOCK) on AAG30001.ACTINDX = GL00100.ACTINDX ";
 					query += "left join AAG00401 with (NOLOCK) on AAG30003.aaTrxDimID = AAG00401.aaTrxDimID and AAG30003.aaTrxCodeID = AAG00401.aaTrxDimCodeID";
 					break;
-				case 9:
+				case Constants.AnalyticalAccountingDimensionBalances:
 					// Unlike list 8, the inner join to AAG00401 drops distributions that have no
 					// matching dimension code.
 					query += "AAG30003 with (NOLOCK) inner join AAG30002 with (NOLOCK) on AAG30003.aaGLDistID = AAG30002.aaGLDistID and AAG30003.aaGLHdrID = AAG30002.aaGLHdrID and AAG30003.aaGLAssignID = AAG30002.aaGLAssignID ";
@@ -1229,32 +1229,32 @@ namespace SmartView.Connectors
 			var query = " from ";
 			switch (smartListNumber)
 			{
-				case 1:
+				case Constants.ManufacturingSmartListSoMoLink:
 					query += "IS010001 with (NOLOCK) ";
 					break;
-				case 2:
+				case Constants.ManufacturingSmartListWorkInProcess:
 					query += "MOP1000 with (NOLOCK) ";
 					break;
-				case 3:
+				case Constants.ManufacturingSmartListSalesDocumentsNotLinkedToManufacturing:
 					query += "EXPV1000 with (NOLOCK) ";
 					break;
-				case 4:
+				case Constants.ManufacturingSmartListBillOfMaterials:
 					query += "EXPV1001 with (NOLOCK) ";
 					break;
-				case 5:
+				case Constants.ManufacturingSmartListManufacturingOrders:
 					query += "WO010032 with (NOLOCK) left join IV00101 with (NOLOCK) on WO010032.ITEMNMBR = IV00101.ITEMNMBR";
 					break;
-				case 6:
+				case Constants.ManufacturingSmartListRecordedOutsourcingShipments:
 					query += "OSRC1300 with (NOLOCK) ";
 					break;
-				case 7:
+				case Constants.ManufacturingSmartListSuggestedOutsourcingShipments:
 					query += "OSRC1200 with (NOLOCK) left join IV00101 with (NOLOCK) on OSRC1200.ITEMNMBR = IV00101.ITEMNMBR ";
 					query += "left join IV40201 with (NOLOCK) on IV00101.UOMSCHDL = IV40201.UOMSCHDL";
 					break;
-				case 8:
+				case Constants.ManufacturingSmartListSuggestedOutsourcingPurchaseOrders:
 					query += "EXPV1002 with (NOLOCK) ";
 					break;
-				case 9:
+				case Constants.ManufacturingSmartListPicklists:
 					query += "EXPV1003 with (NOLOCK) ";
 					break;
 			}
