@@ -79,19 +79,19 @@ namespace SmartView.Connectors
 
             switch (fieldType)
             {
-                case 14:
+                case Constants.ExtenderFieldTypeTime:
                     dataField = "TIME1";
                     return String.Format("EXT01{0}{1}{2}", extenderType, suffix, 4);
-                case 3:
+                case Constants.ExtenderFieldTypeDate:
                     dataField = "DATE1";
                     return String.Format("EXT01{0}{1}{2}", extenderType, suffix, 2);
-                case 4:
-                case 5:
-                case 6:
-                case 7:
-                case 9:
-                case 10:
-                case 15:
+                case Constants.ExtenderFieldTypeCurrency:
+                case Constants.ExtenderFieldTypeNumber:
+                case Constants.ExtenderFieldTypeList:
+                case Constants.ExtenderFieldTypeCheckbox:
+                case Constants.ExtenderFieldTypePercentage:
+                case Constants.ExtenderFieldTypeQuantity:
+                case Constants.ExtenderFieldTypeAccount:
                     dataField = "TOTAL";
                     return String.Format("EXT01{0}{1}{2}", extenderType, suffix, 3);
                 // Any field type not listed here is read as a string from the table ending in 1.
