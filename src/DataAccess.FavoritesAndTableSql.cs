@@ -21,12 +21,12 @@ namespace SmartView
             try
             {
                 treeUsers.Nodes.Clear();
-                TreeListNode mainNode = treeUsers.AppendNode(new object[] { "Dynamics GP Roles" }, null);
-                mainNode.Tag = (short)1;
-                TreeListNode serviceNode = treeUsers.AppendNode(new object[] { "Dynamics GP Users" }, null);
-                serviceNode.Tag = (short)2;
-                TreeListNode powerNode = treeUsers.AppendNode(new object[] { "SmartView Users" }, null);
-                powerNode.Tag = (short)3;
+                TreeListNode rolesNode = treeUsers.AppendNode(new object[] { "Dynamics GP Roles" }, null);
+                rolesNode.Tag = (short)1;
+                TreeListNode gpUsersNode = treeUsers.AppendNode(new object[] { "Dynamics GP Users" }, null);
+                gpUsersNode.Tag = (short)2;
+                TreeListNode smartViewUsersNode = treeUsers.AppendNode(new object[] { "SmartView Users" }, null);
+                smartViewUsersNode.Tag = (short)3;
 
                 System.Data.DataTable dataTable = new System.Data.DataTable();
                 int count = 0;
@@ -61,7 +61,7 @@ namespace SmartView
                         }
                     }
 
-                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, mainNode, checkState);
+                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, rolesNode, checkState);
                     securityNode.Tag = securityId;
                 }
 
@@ -69,7 +69,7 @@ namespace SmartView
                 // only some are. With no checked child it keeps its default state.
                 if (count > 0)
                 {
-                    mainNode.CheckState = count == mainNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
+                    rolesNode.CheckState = count == rolesNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
                 }
 
                 // The same DataTable is reused for the next group. Clear drops the rows, and
@@ -101,13 +101,13 @@ namespace SmartView
                         }
                     }
 
-                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, serviceNode, checkState);
+                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, gpUsersNode, checkState);
                     securityNode.Tag = securityId;
                 }
 
                 if (count > 0)
                 {
-                    serviceNode.CheckState = count == serviceNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
+                    gpUsersNode.CheckState = count == gpUsersNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
                 }
 
                 dataTable.Clear();
@@ -147,13 +147,13 @@ namespace SmartView
                         }
                     }
 
-                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, powerNode, checkState);
+                    TreeListNode securityNode = treeUsers.AppendNode(new object[] { securityName }, smartViewUsersNode, checkState);
                     securityNode.Tag = securityId;
                 }
 
                 if (count > 0)
                 {
-                    powerNode.CheckState = count == powerNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
+                    smartViewUsersNode.CheckState = count == smartViewUsersNode.Nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
                 }
 
                 // Sorting on the first column orders the children of each root by display name;
