@@ -746,10 +746,10 @@ namespace SmartView
             LoadField(treeFieldList, 0, "rtrim(EXT01200.UD_Form_Field_Desc)", descField, (short)Column.DatatypeValue.Char, "", 0,
                     1, favoriteNumber, true, -1, -1, 0, 0, 0, 0, 0, 0);
 
-            // Window type 2 makes the form's fields default to shown in the field list query.
-            bool defaultColumn = windowType == 2;
+            // Window type 2 adds the form's detail fields to the field list query.
+            bool hasDetail = windowType == 2;
 
-            string fieldSql = GetExtenderFieldListSql(extenderFormId, defaultColumn);
+            string fieldSql = GetExtenderFieldListSql(extenderFormId, hasDetail);
 
             var fieldDataTable = new DataTable();
             using (var dataAdapter = new SqlDataAdapter(fieldSql, _dataConnection))
@@ -819,7 +819,7 @@ namespace SmartView
                     short negativeTable = short.Parse(dataRow["Negative_Table"].ToString());
                     short negativeField = short.Parse(dataRow["Negative_Field"].ToString());
 
-                    string textFile = dataRow["TXTFIELD"].ToString();
+                    string textField = dataRow["TXTFIELD"].ToString();
                     string tableName = dataRow["Table_Name"].ToString();
                     string tableDatabase = dataRow["SQL_Database_Name"].ToString().Trim();
 
@@ -853,7 +853,7 @@ namespace SmartView
                     }
 
                     string currencyFormat;
-                    fieldSql = GetFieldSql(smartlistIndex, tableNumber, fieldNumber, fieldType, textFile,
+                    fieldSql = GetFieldSql(smartlistIndex, tableNumber, fieldNumber, fieldType, textField,
                         fieldPhysicalName, displayCurrencySymbol, displayThousands, displayPercentSymbol,
                         decimalPlaces, stringFormat, stringMask, out currencyFormat, displayAsAccount, displayAsNote,
                         displayAsNegative, negativeTable, negativeField, includeBlankDates, tableName, tableDatabase);
