@@ -77,17 +77,17 @@ namespace SmartView
 
         public void LoadColumnsFromSql(TreeList treeFieldList, string columnSql, int smartlistIndex, int favoriteNumber)
         {
-            var ds = new DataTable();
+            var dataTable = new DataTable();
             using (var adapter = new SqlDataAdapter(columnSql, _dataConnection))
             {
-                adapter.Fill(ds);
+                adapter.Fill(dataTable);
             }
 
-            foreach (DataRow row in ds.Rows)
+            foreach (DataRow row in dataTable.Rows)
             {
                 var nFieldNumber = short.Parse(row["Field_Number"].ToString());
                 var szDisplayName = row["Field_Display_Name"].ToString();
-                var shDefault = int.Parse(row["Default_Field"].ToString()) == 1;
+                var isDefault = int.Parse(row["Default_Field"].ToString()) == 1;
                 var nFieldType = short.Parse(row["Field_Type"].ToString());
                 var szFieldOrig = row["Field_Physical_Name"].ToString();
                 var nListId = short.Parse(row["List_ID"].ToString());
@@ -104,7 +104,7 @@ namespace SmartView
                 // not -1.
                 if (favoriteNumber == 0)
                 {
-                    isSelected = shDefault;
+                    isSelected = isDefault;
                 }
                 else
                 {
@@ -436,17 +436,17 @@ namespace SmartView
             var sql = "select rtrim(TBLPHYSNM) as TBLPHYSNM, rtrim(substring(TXTFIELD, 1, 255)) as TXTFIELD  from {0}..SLB10200 where SmartList_ID = {1} and Table_Number = {2} and Field_Number = {3}";
             sql = string.Format(sql, SmartViewDatabase, SqlHelper.FormatString(smartlistId), tableNumber, fieldNumber);
 
-            var tbl = GetSqlStringValue(sql, "TBLPHYSNM", string.Empty);
-            var col = GetSqlStringValue(sql, "TXTFIELD", string.Empty);
+            var physicalName = GetSqlStringValue(sql, "TBLPHYSNM", string.Empty);
+            var textField = GetSqlStringValue(sql, "TXTFIELD", string.Empty);
 
             // The text field name is preferred, and the table physical name is used only when the
             // text field is blank; both values come from two separate runs of the same query.
-            if (!string.IsNullOrWhiteSpace(col))
+            if (!string.IsNullOrWhiteSpace(textField))
             {
-                return col;
+                return textField;
             }
             
-            return tbl;
+            return physicalName;
         }
 
         public short GetSmartListBuilderFieldType(string smartlistId, short tableNumber, short fieldNumber)
@@ -1041,11 +1041,11 @@ namespace SmartView
             return BuildKeyListByNumberOfKeys(StaticVar.NumberOfKeys);
         }
 
-        public string BuildKeyListByNumberOfKeys(int numsegs)
+        public string BuildKeyListByNumberOfKeys(int numberOfKeys)
         {
             var keys = string.Empty;
 
-            for (var ndx = 0; ndx < numsegs; ndx++)
+            for (var ndx = 0; ndx < numberOfKeys; ndx++)
             {
                 // Each key becomes a placeholder column, e.g. 2 keys give "0 as lanlera_ptr_0,0
                 // as lanlera_ptr_1,", with a trailing comma for the next column.
