@@ -530,7 +530,7 @@ namespace SmartView
             }
         }
 
-        public short GetNumberofKeys(int smartlist_index)
+        public short GetNumberOfKeys(int smartlist_index)
         {
             var connector = _smartLists[smartlist_index].Connector;
             var prodid = _smartLists[smartlist_index].ProductId;
