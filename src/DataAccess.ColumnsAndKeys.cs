@@ -497,9 +497,7 @@ namespace SmartView
 
         public static char GetKeySeparator()
         {
-            var keySeparator = ":"[0];
-
-            return keySeparator;
+            return ':';
         }
 
         public static short GetNumberOfKeys(string smartlistId, string intercompanyID, string system_db, SqlConnection overrideConnection)
@@ -511,10 +509,9 @@ namespace SmartView
                 switch (smartlistType)
                 {
                     case Enums.SmartListType.Dynamics:
-                        var listRes = new SmartListResource(smartlistId);
                         // For Dynamics lists the key count comes from a fixed table of product and
                         // list numbers.
-                        return GetNumberOfDynamicKeys(listRes);
+                        return GetNumberOfDynamicKeys(new SmartListResource(smartlistId));
                     case Enums.SmartListType.Extender:
                         var extenderResource = new ExtenderResource(smartlistId);
                         return GetNumberOfExtenderKeys(smartlistId, intercompanyID, overrideConnection);
@@ -537,10 +534,9 @@ namespace SmartView
             var smartlist_number = _smartLists[smartlist_index].SmartListNumber;
             var smartlist_id = _smartLists[smartlist_index].SmartlistId;
 
-            var smlist = SmartListHelper.GetSmartListType(connector, prodid, smartlist_number);
             // This overload resolves the list type from connector, product and number before
             // delegating.
-            return GetNumberOfKeys(smlist, prodid, smartlist_number, smartlist_id);
+            return GetNumberOfKeys(SmartListHelper.GetSmartListType(connector, prodid, smartlist_number), prodid, smartlist_number, smartlist_id);
         }
 
         public short GetNumberOfKeys(Enums.SmartListType smartlist_type, short prodid, short smartList_number, string smartlist_id)
@@ -574,9 +570,7 @@ namespace SmartView
         /// </summary>
         public static short GetNumberOfDynamicKeys(SmartListResource smartlist)
         {
-            var prodid = smartlist.ProductId;
-            
-            switch (prodid)
+            switch (smartlist.ProductId)
             {
                 case 0:
                     switch (smartlist.Number)
@@ -750,10 +744,7 @@ namespace SmartView
         /// </summary>
         public static string GetDynamicKeySql(SmartListResource smartlist)
         {
-            var prodid = smartlist.ProductId;
-            
-
-            switch (prodid)
+            switch (smartlist.ProductId)
             {
                 case 0:
                     switch (smartlist.Number)
@@ -1023,8 +1014,7 @@ namespace SmartView
                 switch (smartlistType)
                 {
                     case Enums.SmartListType.Dynamics:
-                        var listRes = new SmartListResource(smartlistId);
-                        return GetDynamicKeySql(listRes);
+                        return GetDynamicKeySql(new SmartListResource(smartlistId));
                 }
                 return string.Empty;
             }
