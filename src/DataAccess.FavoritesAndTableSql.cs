@@ -22,11 +22,11 @@ namespace SmartView
             {
                 treeUsers.Nodes.Clear();
                 TreeListNode rolesNode = treeUsers.AppendNode(new object[] { "Dynamics GP Roles" }, null);
-                rolesNode.Tag = (short)1;
+                rolesNode.Tag = Constants.SecurityTypeGpRole;
                 TreeListNode gpUsersNode = treeUsers.AppendNode(new object[] { "Dynamics GP Users" }, null);
-                gpUsersNode.Tag = (short)2;
+                gpUsersNode.Tag = Constants.SecurityTypeGpUser;
                 TreeListNode smartViewUsersNode = treeUsers.AppendNode(new object[] { "SmartView Users" }, null);
-                smartViewUsersNode.Tag = (short)3;
+                smartViewUsersNode.Tag = Constants.SecurityTypeSmartViewUser;
 
                 System.Data.DataTable dataTable = new System.Data.DataTable();
                 int count = 0;
@@ -37,7 +37,7 @@ namespace SmartView
                 // them apart.
                 string sql = string.Format(@"select rtrim(SY09100.SECURITYROLEID) as SECURITYROLEID, rtrim(SY09100.SECURITYROLENAME) as SECURITYROLENAME, isnull(A.SecurityCount, 0) as SecurityCount from {0}..SY09100 "
                     + @"left join (select SECURITYROLEID, count(*) as SecurityCount from {0}..SV00105 where Favorite_Number = {1} and User_Type = {2}  group by SECURITYROLEID) A on SY09100.SECURITYROLEID = A.SECURITYROLEID",
-                    SmartViewDatabase, favoriteNumber, (short)1);
+                    SmartViewDatabase, favoriteNumber, Constants.SecurityTypeGpRole);
                 using (SqlDataAdapter dataAdapter = new SqlDataAdapter(sql, _dataConnection))
                 {
                     dataAdapter.Fill(dataTable);
@@ -80,7 +80,7 @@ namespace SmartView
 
                 sql = string.Format(@"select rtrim(USERID) as USERID, rtrim(USERNAME) as USERNAME, isnull(A.SecurityCount, 0) as SecurityCount from {0}..SY01400 "
                     + @"left join (select SECURITYROLEID, count(*) as SecurityCount from {0}..SV00105 where Favorite_Number = {1} and User_Type = {2}  group by SECURITYROLEID) A on SY01400.USERID = A.SECURITYROLEID",
-                    SmartViewDatabase, favoriteNumber, (short)2);
+                    SmartViewDatabase, favoriteNumber, Constants.SecurityTypeGpUser);
                 using (SqlDataAdapter dataAdapter = new SqlDataAdapter(sql, _dataConnection))
                 {
                     dataAdapter.Fill(dataTable);
@@ -116,7 +116,7 @@ namespace SmartView
                 sql = string.Format("select rtrim(USERID) as USERID, rtrim(USERNAME) as USERNAME, isnull(A.SecurityCount, 0) as SecurityCount from {0}..SV10000 "
                     + "left join (select SECURITYROLEID, count(*) as SecurityCount from {0}..SV00105 where Favorite_Number = {1} and User_Type = {2} "
                     + " group by SECURITYROLEID) A on SV10000.USERID = A.SECURITYROLEID",
-                    SmartViewDatabase, favoriteNumber, (short)3);
+                    SmartViewDatabase, favoriteNumber, Constants.SecurityTypeSmartViewUser);
                 using (SqlDataAdapter dataAdapter = new SqlDataAdapter(sql, _dataConnection))
                 {
                     dataAdapter.Fill(dataTable);
