@@ -178,7 +178,7 @@ namespace SmartView
 
                                 // Extender window fields are added only when product 3107 is installed
                                 // and the list belongs to product 0.
-                                if (IsProductInstalled(3107) && _smartLists[smartlistIndex].ProductId == 0)
+                                if (IsProductInstalled(Constants.ExtenderDict) && _smartLists[smartlistIndex].ProductId == Constants.DynamicsDict)
                                 {
                                     LoadExtenderWindowFields(treeFieldList, smartlistIndex, favoriteNumber);
                                 }
@@ -572,7 +572,7 @@ namespace SmartView
         {
             switch (smartlist.ProductId)
             {
-                case 0:
+                case Constants.DynamicsDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -615,7 +615,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 258:
+                case Constants.ProjectAccountingDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -643,7 +643,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 309:
+                case Constants.FixedAssetsDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -655,7 +655,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 949:
+                case Constants.FieldServiceDict:
                     switch (smartlist.Number)
                     {
                         case 26006:
@@ -681,7 +681,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 414:
+                case Constants.HumanResourcesDict:
                     switch (smartlist.Number)
                     {
                         case 20:
@@ -696,7 +696,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 346:
+                case Constants.ManufacturingDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -714,7 +714,7 @@ namespace SmartView
                             return 0;
                     }
 
-                case 3180:
+                case Constants.AnalyticalAccountingDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -746,7 +746,7 @@ namespace SmartView
         {
             switch (smartlist.ProductId)
             {
-                case 0:
+                case Constants.DynamicsDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -817,7 +817,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 258:
+                case Constants.ProjectAccountingDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -862,7 +862,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 309:
+                case Constants.FixedAssetsDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -875,7 +875,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 949:
+                case Constants.FieldServiceDict:
                     switch (smartlist.Number)
                     {
                         case 26005:
@@ -914,7 +914,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 414:
+                case Constants.HumanResourcesDict:
                     switch (smartlist.Number)
                     {
                         case 20:
@@ -933,7 +933,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 346:
+                case Constants.ManufacturingDict:
                     switch (smartlist.Number)
                     {
                         case 1:
@@ -958,7 +958,7 @@ namespace SmartView
                             return String.Empty;
                     }
 
-                case 3180:
+                case Constants.AnalyticalAccountingDict:
                     switch (smartlist.Number)
                     {
                         case 1:

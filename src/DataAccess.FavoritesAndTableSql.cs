@@ -507,7 +507,7 @@ namespace SmartView
                 // which gives the same result here.
                 if (smartlistNumber >= 1 & smartlistNumber <= 5)
                 {
-                    return _columns.Any(column => column.ProductId == 3180);
+                    return _columns.Any(column => column.ProductId == Constants.AnalyticalAccountingDict);
                 }
 
                 return false;
@@ -538,7 +538,7 @@ namespace SmartView
                                 // Product 0 holds the core lists, and only these use statuses. The
                                 // array has three slots, so a status tree with more than three
                                 // nodes would overflow it.
-                                case 0:
+                                case Constants.DynamicsDict:
                                     bool[] selectedStatuses = new bool[3];
                                     if (HasStatus(smartlistIndex))
                                     {
@@ -555,38 +555,38 @@ namespace SmartView
 
                                     returnFields = Connectors.DynamicsGpConnector.GetDynamicsTableSql(_smartLists[smartlistIndex].SmartListNumber,
                                         AddAnalyticalAccountingFields(_smartLists[smartlistIndex].SmartListNumber), selectedStatuses, SmartViewDatabase);
-                                    if (IsProductInstalled(3107))
+                                    if (IsProductInstalled(Constants.ExtenderDict))
                                     {
                                         returnFields = AddExtenderFields(returnFields, smartlistIndex);
                                     }
                                     break;
 
-                                case 949:
+                                case Constants.FieldServiceDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetFieldServiceTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;
-                                case 258:
+                                case Constants.ProjectAccountingDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetProjectAccountingTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;
-                                case 414:
+                                case Constants.HumanResourcesDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetHumanResourcesTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber,
                                                 SmartViewDatabase);
                                     break;
-                                case 309:
+                                case Constants.FixedAssetsDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetFixedAssetsTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;
-                                case 3180:
+                                case Constants.AnalyticalAccountingDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetAnalyticalAccountingTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;
-                                case 346:
+                                case Constants.ManufacturingDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetManufacturingTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;
-                                case 7131:
+                                case Constants.CanadianPayrollDict:
                                     returnFields = Connectors.DynamicsGpConnector.GetCanadianPayrollTableSql(
                                                 _smartLists[smartlistIndex].SmartListNumber);
                                     break;

@@ -124,11 +124,11 @@ namespace SmartView
             switch (_smartLists[smartlistIndex].Connector)
             {
                 case Enums.ConnectorType.DynamicsGp:
-                    if(_columns[columnIndex].ProductId == 3107)
+                    if(_columns[columnIndex].ProductId == Constants.ExtenderDict)
                         return ExtenderConnector.GetListItemSql(_columns[columnIndex].ListId);
                     return DynamicsGpConnector.GetListItemSql(SmartViewDatabase, _columns[columnIndex].ListId);
                 case Enums.ConnectorType.SmartListBuilder:
-                    if(_columns[columnIndex].ProductId == 3107)
+                    if(_columns[columnIndex].ProductId == Constants.ExtenderDict)
                         return ExtenderConnector.GetListItemSql(_columns[columnIndex].ListId);
                     return SmartListBuilderConnector.GetListItemSql(SmartViewDatabase, _smartLists[smartlistIndex].SmartlistId,
                         _columns[columnIndex].TableNumber, _columns[columnIndex].FieldNumber);
@@ -494,7 +494,7 @@ namespace SmartView
                 // default columns.
                 bool columnSelected = IsColumnSelected(favoriteNumber, 1, extenderFormFieldId, false, out columnNumber, out sortColumn, out sortOrder, out footerSummaryMethod, out groupSummaryMethod);
 
-                LoadField(treeFieldList, smartListIndex, formFieldSql, extenderFormFieldPhysicalName, fieldType, currencyFormat, 0, extenderFormFieldId, favoriteNumber, columnSelected, columnNumber, sortColumn, sortOrder, footerSummaryMethod, groupSummaryMethod, 3107, 0, extenderListId);
+                LoadField(treeFieldList, smartListIndex, formFieldSql, extenderFormFieldPhysicalName, fieldType, currencyFormat, 0, extenderFormFieldId, favoriteNumber, columnSelected, columnNumber, sortColumn, sortOrder, footerSummaryMethod, groupSummaryMethod, Constants.ExtenderDict, 0, extenderListId);
             }
         }
 
