@@ -575,41 +575,41 @@ namespace SmartView
                 case Constants.DynamicsDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
-                        case 2:
-                        case 3:
-                        case 4:
-                        case 5:
-                        case 17:
-                        case 22:
-                        case 27:
-                        case 30:
-                        case 31:
-                        case 32:
+                        case Constants.GpSmartListAccounts:
+                        case Constants.GpSmartListCustomers:
+                        case Constants.GpSmartListVendors:
+                        case Constants.GpSmartListItems:
+                        case Constants.GpSmartListEmployees:
+                        case Constants.GpSmartListProspects:
+                        case Constants.GpSmartListBankTrx:
+                        case Constants.GpSmartListReceivingsTrx:
+                        case Constants.GpSmartListLandedCosts:
+                        case Constants.GpSmartListLandedCostGroups:
+                        case Constants.GpSmartListEmployeeSummary:
                             return 1;
-                        case 10:
-                        case 13:
-                        case 15:
-                        case 16:
-                        case 23:
-                        case 24:
-                        case 28:
-                        case 36:
+                        case Constants.GpSmartListPayrollTrx:
+                        case Constants.GpSmartListAccountSummary:
+                        case Constants.GpSmartListCustomerAddresses:
+                        case Constants.GpSmartListVendorAddresses:
+                        case Constants.GpSmartListVendorItems:
+                        case Constants.GpSmartListCustomerItems:
+                        case Constants.GpSmartListReceivingsLineItems:
+                        case Constants.GpSmartListInventoryPurchaseReceipts:
                             return 2;
-                        case 7:
-                        case 11:
-                        case 18:
-                        case 19:
-                        case 21:
+                        case Constants.GpSmartListPurchaseOrders:
+                        case Constants.GpSmartListItemQuantities:
+                        case Constants.GpSmartListPayrollHistTrx:
+                        case Constants.GpSmartListInventoryTrx:
+                        case Constants.GpSmartListPurchaseLineItems:
                             return 3;
-                        case 6:
-                        case 8:
-                        case 9:
-                        case 20:
+                        case Constants.GpSmartListSalesTrx:
+                        case Constants.GpSmartListReceivablesTrx:
+                        case Constants.GpSmartListPayablesTrx:
+                        case Constants.GpSmartListSalesLineItems:
                             return 4;
-                        case 12:
-                        case 14:
-                        case 29:
+                        case Constants.GpSmartListAccountTrx:
+                        case Constants.GpSmartListMda:
+                        case Constants.GpSmartListTaxDetailTrx:
                             return 6;
                         default:
                             return 0;
@@ -618,26 +618,26 @@ namespace SmartView
                 case Constants.ProjectAccountingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
-                        case 2:
-                        case 3:
-                        case 4:
-                        case 5:
-                        case 6:
-                        case 9:
-                        case 15:
+                        case Constants.ProjectSmartListContracts:
+                        case Constants.ProjectSmartListProjects:
+                        case Constants.ProjectSmartListCostCategories:
+                        case Constants.ProjectSmartListEquipment:
+                        case Constants.ProjectSmartListMiscellaneous:
+                        case Constants.ProjectSmartListBillingCycle:
+                        case Constants.ProjectSmartListIvTransferTrx:
+                        case Constants.ProjectSmartListIvTransferHistTrx:
                             return 1;
-                        case 7:
-                        case 8:
-                        case 10:
-                        case 11:
-                        case 12:
-                        case 13:
-                        case 14:
-                        case 16:
-                        case 17:
-                        case 18:
-                        case 23:
+                        case Constants.ProjectSmartListEmployeeExpenseTrx:
+                        case Constants.ProjectSmartListEquipmentLogTrx:
+                        case Constants.ProjectSmartListMiscLogTrx:
+                        case Constants.ProjectSmartListTimesheetTrx:
+                        case Constants.ProjectSmartListMiscLogHistTrx:
+                        case Constants.ProjectSmartListEquipmentLogHistTrx:
+                        case Constants.ProjectSmartListTimesheetHistTrx:
+                        case Constants.ProjectSmartListEmployeeExpenseHistTrx:
+                        case Constants.ProjectSmartListBillingHistTrx:
+                        case Constants.ProjectSmartListBillingWorkTrx:
+                        case Constants.ProjectSmartListBillingOpenTrx:
                             return 2;
                         default:
                             return 0;
@@ -646,10 +646,10 @@ namespace SmartView
                 case Constants.FixedAssetsDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
-                        case 3:
+                        case Constants.FixedAssetsSmartListAssets:
+                        case Constants.FixedAssetsSmartListAssetPurchase:
                             return 1;
-                        case 2:
+                        case Constants.FixedAssetsSmartListAssetBooks:
                             return 2;
                         default:
                             return 0;
@@ -658,24 +658,24 @@ namespace SmartView
                 case Constants.FieldServiceDict:
                     switch (smartlist.Number)
                     {
-                        case 26006:
-                        case 26009:
-                        case 26010:
-                        case 26016:
-                        case 26018:
+                        case Constants.FieldServiceSmartListEquipment:
+                        case Constants.FieldServiceSmartListRmas:
+                        case Constants.FieldServiceSmartListRtvs:
+                        case Constants.FieldServiceSmartListHistRmas:
+                        case Constants.FieldServiceSmartListHistRtvs:
                             return 1;
-                        case 26005:
-                        case 26007:
-                        case 26011:
-                        case 26012:
-                        case 26013:
-                        case 26015:
-                        case 26017:
-                        case 26019:
-                        case 26020:
+                        case Constants.FieldServiceSmartListFieldServiceCalls:
+                        case Constants.FieldServiceSmartListContracts:
+                        case Constants.FieldServiceSmartListWorkOrders:
+                        case Constants.FieldServiceSmartListHistFieldServiceCalls:
+                        case Constants.FieldServiceSmartListHistContracts:
+                        case Constants.FieldServiceSmartListRmaLines:
+                        case Constants.FieldServiceSmartListHistRmaLines:
+                        case Constants.FieldServiceSmartListRtvLines:
+                        case Constants.FieldServiceSmartListHistRtvLines:
                             return 2;
-                        case 26008:
-                        case 26014:
+                        case Constants.FieldServiceSmartListContractLines:
+                        case Constants.FieldServiceSmartListHistContractLines:
                             return 3;
                         default:
                             return 0;
@@ -684,13 +684,13 @@ namespace SmartView
                 case Constants.HumanResourcesDict:
                     switch (smartlist.Number)
                     {
-                        case 20:
+                        case Constants.HumanResourcesSmartListApplicant:
                             return 1;
-                        case 23:
-                        case 24:
-                        case 25:
+                        case Constants.HumanResourcesSmartListEmployeeEducation:
+                        case Constants.HumanResourcesSmartListApplicantEducation:
+                        case Constants.HumanResourcesSmartListEmployeeBenefit:
                             return 2;
-                        case 26:
+                        case Constants.HumanResourcesSmartListPostDatedPayRates:
                             return 0;
                         default:
                             return 0;
@@ -699,16 +699,16 @@ namespace SmartView
                 case Constants.ManufacturingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
-                        case 4:
-                        case 5:
-                        case 6:
-                        case 7:
-                        case 8:
-                        case 9:
+                        case Constants.ManufacturingSmartListSoMoLink:
+                        case Constants.ManufacturingSmartListBillOfMaterials:
+                        case Constants.ManufacturingSmartListManufacturingOrders:
+                        case Constants.ManufacturingSmartListRecordedOutsourcingShipments:
+                        case Constants.ManufacturingSmartListSuggestedOutsourcingShipments:
+                        case Constants.ManufacturingSmartListSuggestedOutsourcingPurchaseOrders:
+                        case Constants.ManufacturingSmartListPicklists:
                             return 1;
-                        case 2:
-                        case 3:
+                        case Constants.ManufacturingSmartListWorkInProcess:
+                        case Constants.ManufacturingSmartListSalesDocumentsNotLinkedToManufacturing:
                             return 3;
                         default:
                             return 0;
@@ -717,16 +717,16 @@ namespace SmartView
                 case Constants.AnalyticalAccountingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
-                        case 3:
-                        case 4:
-                        case 8:
-                        case 9:
+                        case Constants.AnalyticalAccountingTrxDimensions:
+                        case Constants.AnalyticalAccountingAccountingClasses:
+                        case Constants.AnalyticalAccountingTrees:
+                        case Constants.AnalyticalAccountingTransactions:
+                        case Constants.AnalyticalAccountingDimensionBalances:
                             return 1;
-                        case 2:
+                        case Constants.AnalyticalAccountingTrxDimensionCodes:
                             return 2;
-                        case 6:
-                        case 7:
+                        case Constants.AnalyticalAccountingDistributionQueries:
+                        case Constants.AnalyticalAccountingMultilevelQueries:
                             return 0;
                         default:
                             return 0;
@@ -749,69 +749,69 @@ namespace SmartView
                 case Constants.DynamicsDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
+                        case Constants.GpSmartListAccounts:
                             return "GL00100.ACTINDX, ";
-                        case 2:
+                        case Constants.GpSmartListCustomers:
                             return "RM00101.CUSTNMBR, ";
-                        case 3:
+                        case Constants.GpSmartListVendors:
                             return "PM00200.VENDORID, ";
-                        case 4:
+                        case Constants.GpSmartListItems:
                             return "IV00101.ITEMNMBR, ";
-                        case 5:
+                        case Constants.GpSmartListEmployees:
                             return "UPR00100.EMPLOYID, ";
-                        case 6:
+                        case Constants.GpSmartListSalesTrx:
                             return "svSOPTrx.SOPNUMBE, svSOPTrx.SOPTYPE, svSOPTrx.DOCID, svSOPTrx.CUSTNMBR, ";
-                        case 7:
+                        case Constants.GpSmartListPurchaseOrders:
                             return "svPOPTrx.PONUMBER, svPOPTrx.POTYPE, svPOPTrx.VENDORID, ";
-                        case 8:
+                        case Constants.GpSmartListReceivablesTrx:
                             return "svRMTrx.DOCNUMBR, svRMTrx.RMDTYPAL, svRMTrx.CUSTNMBR, svRMTrx.ASI_Document_Status, ";
-                        case 9:
+                        case Constants.GpSmartListPayablesTrx:
                             return "svPMTrx.VCHRNMBR, svPMTrx.DOCTYPE, svPMTrx.VENDORID, svPMTrx.ASI_Document_Status, ";
-                        case 10:
+                        case Constants.GpSmartListPayrollTrx:
                             return "UPR10302.EMPLOYID, UPR10302.COMPTRNM, ";
-                        case 11:
+                        case Constants.GpSmartListItemQuantities:
                             return "IV00102.ITEMNMBR, IV00102.RCRDTYPE, IV00102.LOCNCODE, ";
-                        case 12:
+                        case Constants.GpSmartListAccountTrx:
                             return "svGLTrx.ACTINDX, svGLTrx.JRNENTRY, svGLTrx.ASI_Document_Status, svGLTrx.BCHSOURC, svGLTrx.ORGNATYP, svGLTrx.OPENYEAR, ";
-                        case 13:
+                        case Constants.GpSmartListAccountSummary:
                             return "svGLSum.ACTINDX, svGLSum.YEAR1, ";
-                        case 14:
+                        case Constants.GpSmartListMda:
                             return "DTA10200.DTASERIES, DTA10200.DTAREF, DTA10200.SEQNUMBR, DTA10200.GROUPID, DTA10200.CODEID, DTA10200.ACTINDX, ";
-                        case 15:
+                        case Constants.GpSmartListCustomerAddresses:
                             return "RM00102.CUSTNMBR, RM00102.ADRSCODE, ";
-                        case 16:
+                        case Constants.GpSmartListVendorAddresses:
                             return "PM00300.VENDORID, PM00300.ADRSCODE, ";
-                        case 17:
+                        case Constants.GpSmartListProspects:
                             return "SOP00200.PROSPID, ";
-                        case 18:
+                        case Constants.GpSmartListPayrollHistTrx:
                             return "UPR30300.EMPLOYID, UPR30300.AUCTRLCD, UPR30300.CHEKNMBR, ";
-                        case 19:
+                        case Constants.GpSmartListInventoryTrx:
                             return "svIVTrx.IVDOCTYP, svIVTrx.DOCNUMBR, svIVTrx.ITEMNMBR, ";
-                        case 20:
+                        case Constants.GpSmartListSalesLineItems:
                             return "svSOPLine.SOPTYPE, svSOPLine.SOPNUMBE, svSOPLine.CMPNTSEQ, svSOPLine.LNITMSEQ, ";
-                        case 21:
+                        case Constants.GpSmartListPurchaseLineItems:
                             return "svPOPLine.PONUMBER, svPOPLine.ORD, svPOPLine.ITEMNMBR, ";
-                        case 22:
+                        case Constants.GpSmartListBankTrx:
                             return "svBankTrx.CMRECNUM, ";
-                        case 23:
+                        case Constants.GpSmartListVendorItems:
                             return "IV00103.ITEMNMBR, IV00103.VENDORID, ";
-                        case 24:
+                        case Constants.GpSmartListCustomerItems:
                             return "SOP60300.ITEMNMBR, SOP60300.CUSTNMBR, ";
-                        case 27:
+                        case Constants.GpSmartListReceivingsTrx:
                             return "svReceivingTrx.POPRCTNM, ";
-                        case 28:
+                        case Constants.GpSmartListReceivingsLineItems:
                             return "svReceivingLine.POPRCTNM, svReceivingLine.RCPTLNNM, ";
-                        case 29:
+                        case Constants.GpSmartListTaxDetailTrx:
                             // SERIES is aliased so it does not clash with another column of that
                             // name in the select list.
                             return "TX30000.TAXDTLID, TX30000.DOCNUMBR, TX30000.CustomerVendor_ID, TX30000.DOCTYPE, TX30000.SERIES as Series1, TX30000.CURRNIDX, ";
-                        case 30:
+                        case Constants.GpSmartListLandedCosts:
                             return "IV41100.Landed_Cost_ID, ";
-                        case 31:
+                        case Constants.GpSmartListLandedCostGroups:
                             return "IV41102.Landed_Cost_Group_ID, ";
-                        case 32:
+                        case Constants.GpSmartListEmployeeSummary:
                             return "UPR00900.EMPLOYID, ";
-                        case 36:
+                        case Constants.GpSmartListInventoryPurchaseReceipts:
                             return "IV10200.ITEMNMBR, IV10200.TRXLOCTN, ";
                         default:
                             return String.Empty;
@@ -820,43 +820,43 @@ namespace SmartView
                 case Constants.ProjectAccountingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
+                        case Constants.ProjectSmartListContracts:
                             return "PA01101.PACONTNUMBER, ";
-                        case 2:
+                        case Constants.ProjectSmartListProjects:
                             return "PA01201.PAPROJNUMBER, ";
-                        case 3:
+                        case Constants.ProjectSmartListCostCategories:
                             return "PA01001.PACOSTCATID, ";
-                        case 4:
+                        case Constants.ProjectSmartListEquipment:
                             return "PA00701.PAEQUIPTID, ";
-                        case 5:
+                        case Constants.ProjectSmartListMiscellaneous:
                             return "PA00801.PSMISCID, ";
-                        case 6:
+                        case Constants.ProjectSmartListBillingCycle:
                             return "PA02000.PABILLCYCLEID, ";
-                        case 7:
+                        case Constants.ProjectSmartListEmployeeExpenseTrx:
                             return "PA10500.PAertrxtype, PA10500.PAerdocnumber, ";
-                        case 8:
+                        case Constants.ProjectSmartListEquipmentLogTrx:
                             return "PA10100.PAEQLTRX, PA10100.PAEQLOGNO, ";
-                        case 9:
+                        case Constants.ProjectSmartListIvTransferTrx:
                             return "PA10900.PAIV_Document_No, ";
-                        case 10:
+                        case Constants.ProjectSmartListMiscLogTrx:
                             return "PA10200.PSMISCLTRXTYPE, PA10200.PAMISCLDOCNO, ";
-                        case 11:
+                        case Constants.ProjectSmartListTimesheetTrx:
                             return "PA10000.PATSTYP, PA10000.PATSNO, ";
-                        case 12:
+                        case Constants.ProjectSmartListMiscLogHistTrx:
                             return "PA30300.PSMISCLTRXTYPE, PA30300.PAMISCLDOCNO, ";
-                        case 13:
+                        case Constants.ProjectSmartListEquipmentLogHistTrx:
                             return "PA30200.PAEQLTRX, PA30200.PAEQLOGNO, ";
-                        case 14:
+                        case Constants.ProjectSmartListTimesheetHistTrx:
                             return "PA30100.PATSTYP, PA30100.PATSNO, ";
-                        case 15:
+                        case Constants.ProjectSmartListIvTransferHistTrx:
                             return "PA30900.PAIV_Document_No, ";
-                        case 16:
+                        case Constants.ProjectSmartListEmployeeExpenseHistTrx:
                             return "PA30500.PAertrxtype, PA30500.PAerdocnumber, ";
-                        case 17:
+                        case Constants.ProjectSmartListBillingHistTrx:
                             return "PA33100.PABILLTRXT, PA33100.PADocnumber20, ";
-                        case 18:
+                        case Constants.ProjectSmartListBillingWorkTrx:
                             return "PA13100.PABILLTRXT, PA13100.PADocnumber20, ";
-                        case 23:
+                        case Constants.ProjectSmartListBillingOpenTrx:
                             return "PA23100.PABILLTRXT, PA23100.PADocnumber20, ";
                         default:
                             return String.Empty;
@@ -865,11 +865,11 @@ namespace SmartView
                 case Constants.FixedAssetsDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
+                        case Constants.FixedAssetsSmartListAssets:
                             return "FA00100.ASSETINDEX, ";
-                        case 2:
+                        case Constants.FixedAssetsSmartListAssetBooks:
                             return "FA00200.ASSETINDEX, FA00200.BOOKINDX, ";
-                        case 3:
+                        case Constants.FixedAssetsSmartListAssetPurchase:
                             return "FA01400.ASSETINDEX, ";
                         default:
                             return String.Empty;
@@ -878,37 +878,37 @@ namespace SmartView
                 case Constants.FieldServiceDict:
                     switch (smartlist.Number)
                     {
-                        case 26005:
+                        case Constants.FieldServiceSmartListFieldServiceCalls:
                             return "SVC00200.SRVRECTYPE, SVC00200.CALLNBR, ";
-                        case 26012:
+                        case Constants.FieldServiceSmartListHistFieldServiceCalls:
                             return "SVC30200.SRVRECTYPE, SVC30200.CALLNBR, ";
-                        case 26006:
+                        case Constants.FieldServiceSmartListEquipment:
                             return "SVC00300.EQUIPID, ";
-                        case 26009:
+                        case Constants.FieldServiceSmartListRmas:
                             return "SVC05000.RETDOCID, ";
-                        case 26010:
+                        case Constants.FieldServiceSmartListRtvs:
                             return "SVC05600.RTV_Number, ";
-                        case 26011:
+                        case Constants.FieldServiceSmartListWorkOrders:
                             return "SVC06100.WORECTYPE, SVC06100.WORKORDNUM, ";
-                        case 26016:
+                        case Constants.FieldServiceSmartListHistRmas:
                             return "SVC35000.RETDOCID, ";
-                        case 26018:
+                        case Constants.FieldServiceSmartListHistRtvs:
                             return "SVC35600.RTV_Number, ";
-                        case 26007:
+                        case Constants.FieldServiceSmartListContracts:
                             return "SVC00600.CONSTS, SVC00600.CONTNBR, ";
-                        case 26013:
+                        case Constants.FieldServiceSmartListHistContracts:
                             return "SVC30600.CONSTS, SVC30600.CONTNBR, ";
-                        case 26015:
+                        case Constants.FieldServiceSmartListRmaLines:
                             return "SVC05200.RETDOCID, SVC05200.LNSEQNBR, ";
-                        case 26017:
+                        case Constants.FieldServiceSmartListHistRmaLines:
                             return "SVC35200.RETDOCID, SVC35200.LNSEQNBR, ";
-                        case 26019:
+                        case Constants.FieldServiceSmartListRtvLines:
                             return "SVC05601.RTV_Number, SVC05601.RTV_Line, ";
-                        case 26020:
+                        case Constants.FieldServiceSmartListHistRtvLines:
                             return "SVC35601.RTV_Number, SVC35601.RTV_Line, ";
-                        case 26008:
+                        case Constants.FieldServiceSmartListContractLines:
                             return "SVC00601.CONSTS, SVC00601.CONTNBR, SVC00601.LNSEQNBR, ";
-                        case 26014:
+                        case Constants.FieldServiceSmartListHistContractLines:
                             return "SVC30601.CONSTS, SVC30601.CONTNBR, SVC30601.LNSEQNBR, ";
                         default:
                             return String.Empty;
@@ -917,17 +917,17 @@ namespace SmartView
                 case Constants.HumanResourcesDict:
                     switch (smartlist.Number)
                     {
-                        case 20:
+                        case Constants.HumanResourcesSmartListApplicant:
                             return "HR2APP12.APPLICANTNUMBER_I, ";
-                        case 23:
+                        case Constants.HumanResourcesSmartListEmployeeEducation:
                             return "UPR00112.EMPLOYID, UPR00112.SEQNUMBR, ";
-                        case 24:
+                        case Constants.HumanResourcesSmartListApplicantEducation:
                             return "HR2APP04.APPLICANTNUMBER_I, HR2APP04.ISEQUENCENUMBER_I, ";
-                        case 25:
+                        case Constants.HumanResourcesSmartListEmployeeBenefit:
                             // BENEFIT is aliased to BENEFITKEY to keep the key column name apart
                             // from the regular field.
                             return "BE010130.EMPID_I, BE010130.BENEFIT as BENEFITKEY, ";
-                        case 26:
+                        case Constants.HumanResourcesSmartListPostDatedPayRates:
                             return String.Empty;
                         default:
                             return String.Empty;
@@ -936,23 +936,23 @@ namespace SmartView
                 case Constants.ManufacturingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
+                        case Constants.ManufacturingSmartListSoMoLink:
                             return "IS010001.MANUFACTUREORDER_I, ";
-                        case 2:
+                        case Constants.ManufacturingSmartListWorkInProcess:
                             return "MOP1000.MANUFACTUREORDER_I, MOP1000.ITEMNMBR, MOP1000.TO_SITE_I, ";
-                        case 3:
+                        case Constants.ManufacturingSmartListSalesDocumentsNotLinkedToManufacturing:
                             return "EXPV1000.SOPTYPE, EXPV1000.SOPNUMBE, EXPV1000.ITEMNMBR, ";
-                        case 4:
+                        case Constants.ManufacturingSmartListBillOfMaterials:
                             return "EXPV1001.PPN_I, ";
-                        case 5:
+                        case Constants.ManufacturingSmartListManufacturingOrders:
                             return "WO010032.MANUFACTUREORDER_I, ";
-                        case 6:
+                        case Constants.ManufacturingSmartListRecordedOutsourcingShipments:
                             return "OSRC1300.MANUFACTUREORDER_I, ";
-                        case 7:
+                        case Constants.ManufacturingSmartListSuggestedOutsourcingShipments:
                             return "OSRC1200.MANUFACTUREORDER_I, ";
-                        case 8:
+                        case Constants.ManufacturingSmartListSuggestedOutsourcingPurchaseOrders:
                             return "EXPV1002.MANUFACTUREORDER_I, ";
-                        case 9:
+                        case Constants.ManufacturingSmartListPicklists:
                             return "EXPV1003.MANUFACTUREORDER_I, ";
                         default:
                             return String.Empty;
@@ -961,21 +961,21 @@ namespace SmartView
                 case Constants.AnalyticalAccountingDict:
                     switch (smartlist.Number)
                     {
-                        case 1:
+                        case Constants.AnalyticalAccountingTrxDimensions:
                             return "AAG00400.aaTrxDimID, ";
-                        case 2:
+                        case Constants.AnalyticalAccountingTrxDimensionCodes:
                             return "AAG00401.aaTrxDimID, AAG00401.aaTrxDimCodeID, ";
-                        case 3:
+                        case Constants.AnalyticalAccountingAccountingClasses:
                             return "AAG00201.aaAcctClassID, ";
-                        case 4:
+                        case Constants.AnalyticalAccountingTrees:
                             return "AAG00600.aaTreeID, ";
-                        case 8:
+                        case Constants.AnalyticalAccountingTransactions:
                             return "AAG30000.JRNENTRY, ";
-                        case 9:
+                        case Constants.AnalyticalAccountingDimensionBalances:
                             return "AAG30000.JRNENTRY, ";
-                        case 6:
+                        case Constants.AnalyticalAccountingDistributionQueries:
                             return String.Empty;
-                        case 7:
+                        case Constants.AnalyticalAccountingMultilevelQueries:
                             return String.Empty;
                         default:
                             return String.Empty;
