@@ -611,21 +611,21 @@ namespace SmartView
         {
             switch(extenderFieldType)
             {
-                case 4:
+                case Constants.ExtenderFieldTypeCurrency:
                     return (short)Column.DatatypeValue.Currency;
-                case 15:
+                case Constants.ExtenderFieldTypeAccount:
                     return (short)Column.DatatypeValue.AccountNumber;
-                case 7:
+                case Constants.ExtenderFieldTypeCheckbox:
                     return (short)Column.DatatypeValue.Boolean;
-                case 6:
+                case Constants.ExtenderFieldTypeList:
                     return (short)Column.DatatypeValue.Choice;
-                case 10:
+                case Constants.ExtenderFieldTypeQuantity:
                     return (short)Column.DatatypeValue.Quantity;
-                case 14:
+                case Constants.ExtenderFieldTypeTime:
                     return (short)Column.DatatypeValue.Time;
-                case 9:
+                case Constants.ExtenderFieldTypePercentage:
                     return (short)Column.DatatypeValue.Percent;
-                case 3:
+                case Constants.ExtenderFieldTypeDate:
                     return (short)Column.DatatypeValue.Date;
                 default:
                     return (short)Column.DatatypeValue.Char;
@@ -657,34 +657,34 @@ namespace SmartView
                     // 13 is Title Message
                     // 20 is button
                     return string.Empty;
-                case 15:
+                case Constants.ExtenderFieldTypeAccount:
                     return GetAccountIndexSql(fieldName, DatabaseName);
-                case 7:
+                case Constants.ExtenderFieldTypeCheckbox:
                     // Returns either true or false, true if the value is > 0
                     return SqlHelper.GetBooleanSql(fieldName);
-                case 4:
+                case Constants.ExtenderFieldTypeCurrency:
                     currencyFormat = GetNumberFormat(true, true, false, decimalPlaces);
                     return fieldName;
-                case 10:
+                case Constants.ExtenderFieldTypeQuantity:
                     currencyFormat = GetNumberFormat(false, true, false, decimalPlaces);
                     return fieldName;
-                case 9:
+                case Constants.ExtenderFieldTypePercentage:
                     currencyFormat = GetNumberFormat(false, true, true, decimalPlaces);
                     return fieldName;
-                case 2:
+                case Constants.ExtenderFieldTypeShortString:
                     if (!string.IsNullOrWhiteSpace(stringMask))
                     {
                         return GetStringSql(fieldName, stringMask, "", "", "");
                     }
                     // Unmasked strings are only trimmed of trailing spaces.
                     return string.Format("rtrim({0})", fieldName);
-                case 3:
+                case Constants.ExtenderFieldTypeDate:
                     // Date
                     return fieldName;
-                case 6:
+                case Constants.ExtenderFieldTypeList:
                     // Choice
                     return fieldName;
-                case 14:
+                case Constants.ExtenderFieldTypeTime:
                     // Time
                     return fieldName;
                 default:
