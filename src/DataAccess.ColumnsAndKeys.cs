@@ -257,15 +257,15 @@ namespace SmartView
                 // expression and an empty number format.
                 switch (fieldType)
                 {
-                    case 5:
+                    case Constants.FieldTypeString:
                         var stringMask = GetStringMask(stringFormat, mask);
                         sql = GetStringSql(sql, stringMask, tableName, sqlDatabaseName, string.Format("T{0}", tableNumber));
                         break;
-                    case 6:
+                    case Constants.FieldTypeBoolean:
                         sql = SqlHelper.GetBooleanSql(sql);
                         break;
-                    case 1:
-                    case 2:
+                    case Constants.FieldTypeInteger:
+                    case Constants.FieldTypeLongInteger:
                         if (decimals > 0 || usePercentSymbol)
                         {
                             if (decimals > 0)
@@ -299,7 +299,7 @@ namespace SmartView
 
                         numberFormat = GetNumberFormat(useCurrencySymbol, useThousands, usePercentSymbol, decimals);
                         break;
-                    case 4:
+                    case Constants.FieldTypeCurrency:
                         if (usePercentSymbol)
                         {
                             // Type 4 values are divided by 100 only for a percent display; the
@@ -315,7 +315,7 @@ namespace SmartView
 
                         numberFormat = GetNumberFormat(useCurrencySymbol, useThousands, usePercentSymbol, decimals);
                         break;
-                    case 3:
+                    case Constants.FieldTypeDate:
                         if (displayBlankDates == 1)
                         {
                             // The value '1900-01-01' is treated as the blank date and turned into

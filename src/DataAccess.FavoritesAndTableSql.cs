@@ -378,7 +378,7 @@ namespace SmartView
                     var column = string.Format("T{0}.{1}", tableNumber, SqlHelper.AddBrackets(physicalName));
                     // Field type 3 is grouped on the same date expression used for display, for
                     // example DATEPART(yy, T1.[col]), so the grouping matches the displayed value.
-                    if (fieldType == 3)
+                    if (fieldType == Constants.FieldTypeDate)
                     {
                         column = GetDateDisplaySql(dateDisplayOption, column);
                     }
@@ -691,16 +691,16 @@ namespace SmartView
                     {
                         switch (short.Parse(row["FIELDTYPE"].ToString()))
                         {
-                            case 3:
-                            case 12:
+                            case Constants.FieldTypeDate:
+                            case Constants.FieldTypeTime:
                                 selectSql += "'1900-01-01'";
                                 break;
-                            case 1:
-                            case 2:
-                            case 4:
-                            case 6:
-                            case 14:
-                            case 15:
+                            case Constants.FieldTypeInteger:
+                            case Constants.FieldTypeLongInteger:
+                            case Constants.FieldTypeCurrency:
+                            case Constants.FieldTypeBoolean:
+                            case Constants.FieldTypePercentage:
+                            case Constants.FieldTypeQuantity:
                                 selectSql += "0";
                                 break;
                             default:

@@ -286,33 +286,33 @@ namespace SmartView
         {
             switch (fieldType)
             {
-                case 1:
-                case 2:
+                case Constants.FieldTypeInteger:
+                case Constants.FieldTypeLongInteger:
                     return "Integer";
-                case 3:
+                case Constants.FieldTypeDate:
                     return "Date";
-                case 4:
-                case 17:
+                case Constants.FieldTypeCurrency:
+                case Constants.FieldTypeMulticurrency:
                     return "Currency";
-                case 5:
-                case 10:
-                case 11:
-                case 13:
+                case Constants.FieldTypeString:
+                case Constants.FieldTypePhone:
+                case Constants.FieldTypeSsn:
+                case Constants.FieldTypeAccountCategory:
                     return "String";
-                case 6:
+                case Constants.FieldTypeBoolean:
                     return "Yes/No";
-                case 7:
+                case Constants.FieldTypeList:
                     return "List";
-                case 8:
-                case 9:
+                case Constants.FieldTypeIndex:
+                case Constants.FieldTypeAccount:
                     return "Account Number";
-                case 12:
+                case Constants.FieldTypeTime:
                     return "Time";
-                case 14:
+                case Constants.FieldTypePercentage:
                     return "Percentage";
-                case 15:
+                case Constants.FieldTypeQuantity:
                     return "Quantity";
-                case 16:
+                case Constants.FieldTypeText:
                     return "Text";
                 default:
                     return string.Empty;
@@ -329,15 +329,15 @@ namespace SmartView
         {
             switch (fieldType)
             {
-                case 1:
-                case 2:
+                case Constants.FieldTypeInteger:
+                case Constants.FieldTypeLongInteger:
                     return GetNumberFormat(false, true, false, 0);
-                case 4:
+                case Constants.FieldTypeCurrency:
                     return GetNumberFormat(true, true, false, DefaultDecimals);
-                case 17:
-                case 15:
+                case Constants.FieldTypeMulticurrency:
+                case Constants.FieldTypeQuantity:
                     return GetNumberFormat(false, true, false, DefaultDecimals);
-                case 14:
+                case Constants.FieldTypePercentage:
                     return GetNumberFormat(false, true, true, 2);
             }
             return string.Empty;
@@ -387,30 +387,30 @@ namespace SmartView
         {
             switch (fieldType)
             {
-                case 9:
+                case Constants.FieldTypeAccount:
                     // Account Indexes
                     return GetAccountNumberSql(fieldSql);
-                case 8:
+                case Constants.FieldTypeIndex:
                     return GetAccountIndexSql(fieldSql, DatabaseName);
-                case 13:
+                case Constants.FieldTypeAccountCategory:
                     // Account Category
                     return string.Format("isnull((select top 1 rtrim(ACCATDSC) from {0}..GL00102 where ACCATNUM = {1}),'0') ", DatabaseName, fieldSql);
-                case 6:
+                case Constants.FieldTypeBoolean:
                     // Boolean
                     return SqlHelper.GetBooleanSql(fieldSql);
-                case 7:
+                case Constants.FieldTypeList:
                     // List
                     return GetDynamicsListSql(fieldSql, listId);
-                case 10:
+                case Constants.FieldTypePhone:
                     // Phone Number
                     return SqlHelper.GetMaskStringSql(fieldSql, MaskPhoneNumber);
-                case 14:
+                case Constants.FieldTypePercentage:
                     // Percentage Value
                     return string.Format("cast({0} as numeric(19,5))/10000", fieldSql);
-                case 11:
+                case Constants.FieldTypeSsn:
                     // Social Security Number
                     return SqlHelper.GetMaskStringSql(fieldSql, MaskSsn);
-                case 3:
+                case Constants.FieldTypeDate:
                     // Dates
                     return string.Format("case when {0} = '1900-01-01' then NULL else {0} end ", fieldSql);
                 default:
@@ -849,7 +849,7 @@ namespace SmartView
                     // stored type.
                     if (displayAsAccount || displayAsNote)
                     {
-                        fieldType = 5;
+                        fieldType = Constants.FieldTypeString;
                     }
 
                     string currencyFormat;
