@@ -20,6 +20,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using System.Timers;
 using DevExpress.XtraSplashScreen;
+using System.Globalization;
 
 namespace SmartView
 {
@@ -264,7 +265,7 @@ namespace SmartView
 
 
                     //add the "tracking" of changes
-                    if (Convert.ToDecimal(GPMajorMinorVersion) >= Convert.ToDecimal("18.02"))
+                    if (Convert.ToDecimal(GPMajorMinorVersion, CultureInfo.InvariantCulture) >= Convert.ToDecimal("18.02", CultureInfo.InvariantCulture))
                     {
                         string smartlistId = DataObject.GetSmartListIdFromIndex(smartlistIndex);
                         string sqlTextTrack = GetTrackingSQLText(); 

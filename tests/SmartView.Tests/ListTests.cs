@@ -30,6 +30,26 @@ namespace SmartView.Tests
             // The same list picked again shows its rows again.
             _program.Open("Financial", "Accounts");
             Assert.Equal(22, _program.Column("Account Number").Count);
+
+            // A comma decimal symbol with space thousands, as a company's currency setup may give.
+            var settings = new[] { "CurrencySymbol", "CurrencySymbolPlacement", "NegativeSymbol", "DecimalSymbol", "ThousandsSymbol" };
+            var saved = settings.Select(Classes.ConfigSettings.ReadSetting).ToArray();
+            try
+            {
+                var values = new[] { "€", "1", "1", "3", "1" };
+                for (int i = 0; i < settings.Length; i++)
+                    ProgramFixture.SetSetting(settings[i], values[i]);
+                _program.SignInAsSa();
+                _program.Open("Financial", "Account Transactions");
+                var debit = _program.Form.gridView1.Columns["Debit Amount"];
+                Assert.Contains(Enumerable.Range(0, 196), row => _program.Form.gridView1.GetRowCellDisplayText(row, debit) == "1 000,00€");
+            }
+            finally
+            {
+                for (int i = 0; i < settings.Length; i++)
+                    ProgramFixture.SetSetting(settings[i], saved[i]);
+                _program.SignInAsSa();
+            }
         }
 
         [Fact]
